@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using FileReader.Concrete;
+using Omu.ValueInjecter;
+using SelectBusiness.Abstract;
+using SelectBusiness.Models;
+using SelectBusiness.SelectObjects;
+
+namespace DataManager.Concrete
+{
+    public class ProjectFileStore : IProjectFileStore
+    {
+        protected readonly SelectData _data = SelectData.Instance;
+
+        public SelectData Data
+        {
+            get { return _data; }
+        }
+
+        public void SaveProject(ProjectModel projectModel, Guid userId, string fileName)
+        {
+            ProjectFile projectFile = new ProjectFile();
+            projectFile.InjectFrom(projectModel);
+            if (projectModel.LegacyFields != null)
+            {
+                projectFile.InjectFrom(projectModel.LegacyFields);
+            }
+
+            try
+            {
+                using (Stream stream = File.Open(fileName, FileMode.Create, FileAccess.Write, FileShare.None))
+                {
+                    var bin = new BinaryFormatter();
+                    bin.Serialize(stream, projectFile);
+                    stream.Close();
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public ProjectModel LoadProject(string fileName)
+        {
+            ProjectFile projectFile = null;
+            using (Stream stream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                try
+                {
+                    var bin = new BinaryFormatter();
+                    projectFile = (ProjectFile) bin.Deserialize(stream);
+                }
+                catch (Exception)
+                {
+                }
+                stream.Close();
+            }
+            ProjectModel project = null;
+            if (projectFile != null)
+            {
+                project = new ProjectModel(_data);
+                project.ErpFilterIndex = 0;
+                project.InjectFrom(projectFile);
+                project.LegacyFields.InjectFrom(projectFile);
+
+                if (project.View == ProductGroup.Unknown)
+                {
+                    project.View = projectFile.IsCondensingUnitView ? ProductGroup.CondensingUnit : ProductGroup.Mechanical;
+                }
+                if (project.View == ProductGroup.AllView)
+                {
+                    project.UseAll = true;
+                }
+            }
+
+            return project;
+        }
+
+        public ProjectModel NewProject(Guid userId)
+        {
+            var project = new ProjectModel(_data) {Id = Guid.NewGuid(), UserId = userId, IsAutoSave = true, ErpFilterIndex = 0};
+            project.InsertDefaults();
+            return project;
+        }
+    }
+}

@@ -1,0 +1,230 @@
+using System.Collections.Generic;
+using SelectBusiness.SelectObjects;
+
+
+namespace R744SystemCore
+{
+    public interface System
+    {
+        void calculateOverAllSystem();
+
+        void calculateSide(Side side, OpConditions conditions);
+
+        void ignoreSide(Side side, bool value);
+
+        bool isSideIgnored(Side side);
+
+        void AssignSidePack(Side side, List<PackItem> pack);
+
+        double Value(OutputParameters param, Side side);
+
+        void AdjustPackItemToRequirement(PackItem pack, OpConditions condition, double value, ComputationBasis comp);
+
+        ErrorCode calculatePackItemData(List<PackItem> pack, OpConditions cond, Side side);
+    }
+
+    public abstract class AbstractSystem : System
+    {
+ 
+        public abstract void calculateOverAllSystem();
+
+        public abstract void calculateSide(Side side, OpConditions conditions);
+ 
+        public abstract void ignoreSide(Side side, bool value);
+
+        public abstract bool isSideIgnored(Side side);
+
+        public abstract void AssignSidePack(Side side, List<PackItem> pack);
+
+        public abstract double Value(OutputParameters param, Side side);
+
+
+        public abstract void AdjustPackItemToRequirement(PackItem pack, OpConditions condition, double value, ComputationBasis comp);
+
+        /// <summary>
+        /// Fills capacity, speed range, mass flow, discharge temperature, heat rejection and power
+        /// for each pack item on the given side. Null items are skipped, an empty list returns
+        /// NONE, and items whose packType is Unknown are left unchanged. Only the error of the last
+        /// failing item is returned; earlier failures can be seen only on each item's own
+        /// ErrorCode.
+        /// </summary>
+        public ErrorCode calculatePackItemData(List<PackItem> packList, OpConditions cond, Side side)
+        {
+            var retVal = ErrorCode.NONE;
+            if (side == Side.LowTemp)
+            {
+                foreach (var packItem in packList)
+                {
+                    if (packItem != null)
+                    {
+                        if (packItem.packType == PackType.Variable)
+                        {
+                            if (packItem.compType == CompressorFam.Scroll)
+                            {
+                                packItem.comp.requiredLoading = 100;
+                                // Scroll variable packs are computed once at full loading; the
+                                // minimum is then taken as a tenth of that point rather than
+                                // computed.
+                                packItem.ErrorCode = packItem.comp.calculate(cond, default(ProductClass), false);
+                            }
+                            else
+                            {
+                                // A direction of -1 asks for the low speed end; the compressor is
+                                // left at that end so its capacity and RequiredHzSpeed can be read
+                                // as the minimum.
+                                packItem.ErrorCode = packItem.comp.getEndSpeed(cond, default(ProductClass), -1);
+                            }
+
+                            // Codes below SMALL_SIDEFLOW count as usable results; this relies on
+                            // the declared order of ErrorCode values.
+                            if (packItem.ErrorCode < ErrorCode.SMALL_SIDEFLOW)
+                            {
+                                if (packItem.compType == CompressorFam.Scroll)
+                                {
+                                    // capacity still holds the previous assignment here, so a
+                                    // value of 50 gives a minimum of 5; capacity is overwritten
+                                    // with the full-load value further down.
+                                    packItem.minCapacity = packItem.capacity * 0.1;
+                                    packItem.maxSpeed = 100;
+                                    packItem.speedload = 100;
+                                    packItem.minSpeed = 10;
+                                }
+                                else
+                                {
+                                    packItem.minCapacity = packItem.comp.getValue(Params.CAPACITY);
+                                    packItem.minSpeed = packItem.comp.RequiredHzSpeed;
+                                    // The return code of this call is not checked; the maximum
+                                    // values below come from whatever state the compressor is left
+                                    // in.
+                                    packItem.comp.getEndSpeed(cond, default(ProductClass), 1);
+                                    packItem.maxSpeed = packItem.comp.RequiredHzSpeed;
+                                    packItem.speedload = packItem.maxSpeed;
+                                }
+                                // These reads must follow the end-speed or full-load calculation,
+                                // since getValue returns the compressor's latest computed point.
+                                packItem.maxCapacity = packItem.comp.getValue(Params.CAPACITY);
+                                packItem.maxPower = packItem.comp.getValue(Params.POWER);
+                                // Mass flow is divided by 1000, so 500 from the compressor is
+                                // stored as 0.5.
+                                packItem.maxMassflow = packItem.comp.getValue(Params.MASSFLOW) / 1000;
+                                packItem.maxDischTemp = packItem.comp.getValue(Params.DISCHTEMP);
+                                packItem.maxHeatRejection = packItem.comp.getValue(Params.HEATREJECT);
+
+                                // Current working values start at the maximum point;
+                                // AdjustPackItemToRequirement can lower them later.
+                                packItem.capacity = packItem.maxCapacity;
+                                packItem.dischargeTemp = packItem.maxDischTemp;
+                                packItem.heatRejection = packItem.maxHeatRejection;
+                                packItem.massFlow = packItem.maxMassflow;
+                                packItem.power = packItem.maxPower;
+                            }
+                            else
+                            {
+                                // On failure on this side only maxCapacity and speedload are
+                                // cleared; other values from earlier runs stay on the item.
+                                packItem.maxCapacity = 0;
+                                packItem.speedload = 0;
+                                retVal = packItem.ErrorCode;
+                            }
+                        }
+                        else if (packItem.packType == PackType.Fixed)
+                        {
+                            packItem.ErrorCode = packItem.comp.calculate(cond, default(ProductClass), false);
+                            if (packItem.ErrorCode < ErrorCode.SMALL_SIDEFLOW)
+                            {
+                                packItem.capacity = packItem.comp.getValue(Params.CAPACITY);
+                                packItem.massFlow = packItem.comp.getValue(Params.MASSFLOW) / 1000;
+                                packItem.dischargeTemp = packItem.comp.getValue(Params.DISCHTEMP);
+                                packItem.heatRejection = packItem.comp.getValue(Params.HEATREJECT);
+                                packItem.power = packItem.comp.getValue(Params.POWER);
+                            }
+                            else
+                            {
+                                // Power is not reset here, so a failing fixed pack keeps its
+                                // previous power.
+                                packItem.capacity = 0;
+                                packItem.massFlow = 0;
+                                packItem.dischargeTemp = 0;
+                                packItem.heatRejection = 0;
+                                retVal = packItem.ErrorCode;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (side == Side.MediumTemp || side == Side.ParallelComp)
+            {
+                foreach (var packItem in packList)
+                {
+                    if (packItem != null)
+                    {
+                        if (packItem.packType == PackType.Variable)
+                        {
+                            // Speed and loading are set before the search; the search may depend
+                            // on this starting point.
+                            packItem.comp.RequiredHzSpeed = 70;
+                            packItem.comp.requiredLoading = 100;
+                            packItem.ErrorCode = packItem.comp.getEndSpeed(cond, default(ProductClass), -1);
+                            if (packItem.ErrorCode < ErrorCode.SMALL_SIDEFLOW)
+                            {
+                                packItem.minCapacity = packItem.comp.getValue(Params.CAPACITY);
+                                packItem.minSpeed = packItem.comp.RequiredHzSpeed;
+                                packItem.comp.getEndSpeed(cond, default(ProductClass), 1);
+                                packItem.maxCapacity = packItem.comp.getValue(Params.CAPACITY);
+                                packItem.maxSpeed = packItem.comp.RequiredHzSpeed;
+                                packItem.maxDischTemp = packItem.comp.getValue(Params.DISCHTEMP);
+                                packItem.maxMassflow = packItem.comp.getValue(Params.MASSFLOW) / 1000;
+                                packItem.maxHeatRejection = packItem.comp.getValue(Params.HEATREJECT);
+
+                                packItem.heatRejection = packItem.maxHeatRejection;
+                                packItem.capacity = packItem.maxCapacity;
+                                packItem.speedload = packItem.comp.RequiredHzSpeed;
+                                packItem.massFlow = packItem.maxMassflow;
+                                packItem.power = packItem.comp.getValue(Params.POWER);
+                                // The maximum power is taken from the high-speed point computed
+                                // just above.
+                                packItem.maxPower = packItem.power;
+                            }
+                            else
+                            {
+                                // Unlike the low temperature path, a failing variable pack here
+                                // clears every current and maximum value except discharge
+                                // temperature and minSpeed.
+                                packItem.capacity = 0;
+                                packItem.massFlow = 0;
+                                packItem.maxCapacity = 0;
+                                packItem.minCapacity = 0;
+                                packItem.speedload = 0;
+                                packItem.maxMassflow = 0;
+                                packItem.power = 0;
+                                packItem.maxPower = 0;
+                                retVal = packItem.ErrorCode;
+                            }
+                        }
+                        else if (packItem.packType == PackType.Fixed)
+                        {
+                            packItem.ErrorCode = packItem.comp.calculate(cond, default(ProductClass), false);
+                            if (packItem.ErrorCode < ErrorCode.SMALL_SIDEFLOW)
+                            {
+                                packItem.capacity = packItem.comp.getValue(Params.CAPACITY);
+                                packItem.massFlow = packItem.comp.getValue(Params.MASSFLOW) / 1000;
+                                packItem.dischargeTemp = packItem.comp.getValue(Params.DISCHTEMP);
+                                packItem.heatRejection = packItem.comp.getValue(Params.HEATREJECT);
+                                packItem.power = packItem.comp.getValue(Params.POWER);
+                            }
+                            else
+                            {
+                                packItem.capacity = 0;
+                                packItem.massFlow = 0;
+                                packItem.dischargeTemp = 0;
+                                packItem.heatRejection = 0;
+                                retVal = packItem.ErrorCode;
+                            }
+                        }
+                    }
+                }
+            }
+            return retVal;
+        }
+    }
+}

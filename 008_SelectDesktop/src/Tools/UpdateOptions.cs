@@ -1,0 +1,11 @@
+using DevExpress.Mvvm;
+
+namespace SelectDesktop.Tools
+{
+    public class UpdateOptions
+    {
+        public UpdateOptions()
+        {
+        }
+    }
+}
