@@ -151,7 +151,7 @@ namespace SelectBusiness
         /// engine calcs and viewing the before/after values), which cannot be looked up to find the the gas saturation 
         /// temperature in the property tables (no entry for 244.22¾F).
         /// </summary>
-        public static double ToRoundedDouble(this double value, int decimalPlaces)
+        public static double ToRoundedDouble(this double value, int decimalPlaces = 2)
         {
             if (double.IsNaN(value) || double.IsInfinity(value))
             {

@@ -101,6 +101,18 @@ namespace SelectBusiness {
 			}
 		}
 
+		/// <summary>
+		/// Low-temp preset for booster-compatible CO2 units: the R744 low-temp conditions with the
+		/// project's default flash tank pressure.
+		/// </summary>
+		public static OpCondsPreset R744CuNewCoolLowTempPresets {
+			get {
+				OpCondsPreset preset = R744CuLowTempPresets;
+				preset.FlashTankAbsPressure = 38.0;
+				return preset;
+			}
+		}
+
 		public static OpCondsPreset R744CuMedTempPresets {
 			get {
 				return new OpCondsPreset() {
@@ -134,6 +146,17 @@ namespace SelectBusiness {
 					SuctSuperheat = 11.11,
 					Ambient = 32.22
 				};
+			}
+		}
+
+		/// <summary>
+		/// AHRI counterpart of R744CuNewCoolLowTempPresets.
+		/// </summary>
+		public static OpCondsPreset AhriR744CuNewCoolLowTempPresets {
+			get {
+				OpCondsPreset preset = AhriR744CuLowTempPresets;
+				preset.FlashTankAbsPressure = 38.0;
+				return preset;
 			}
 		}
 

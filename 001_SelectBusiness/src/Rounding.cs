@@ -5,7 +5,7 @@ namespace SelectBusiness
 {
     public static class Rounding
     {
-        public static int Precision(Params param)
+        public static int Precision(this Params param)
         {
             // Temperatures and the other listed params are shown with 1 decimal place. Every other
             // param gets 2.
@@ -26,7 +26,7 @@ namespace SelectBusiness
         /// Snaps a value to a step that grows with its size, then trims it to Precision(param)
         /// decimals. The step is chosen by param group and magnitude.
         /// </summary>
-        public static double KRound(double value, Params param)
+        public static double KRound(this double value, Params param)
         {
             var roundTo = 0.01;
             var precision = Precision(param);

@@ -11,7 +11,7 @@ namespace SelectBusiness
         /// call, so earlier results change when this is called again. A null model returns the
         /// table unchanged.
         /// </summary>
-        public TableObject SelectTableData(BaseModel baseModel, ProductGroup productGroup, OpConditions opConditions, MeasurementUnits units, bool isForPolynomial)
+        public TableObject SelectTableData(BaseModel baseModel, ProductGroup productGroup, OpConditions opConditions, MeasurementUnits units, bool isForPolynomial = false)
         {
             if (baseModel != null)
             {
@@ -63,7 +63,7 @@ namespace SelectBusiness
 
             return _dataTable;
         }
-        public TableObject SelectTableData(BaseModel baseModel, ProductGroup productGroup, OpConditions opConditions, MeasurementUnits units, CustomTableModel table, bool isForPolynomial)
+        public TableObject SelectTableData(BaseModel baseModel, ProductGroup productGroup, OpConditions opConditions, MeasurementUnits units, CustomTableModel table, bool isForPolynomial = false)
         {
             if (baseModel != null)
             {

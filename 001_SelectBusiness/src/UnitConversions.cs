@@ -362,7 +362,7 @@ namespace SelectBusiness
         /// listed fall back to defaultUnit. The table lookups throw KeyNotFoundException for any
         /// unit system other than SI, Imperial and KCal.
         /// </summary>
-        public static string GetUnitForParam(Params dataParam, MeasurementUnits conversionUnits, string defaultUnit)
+        public static string GetUnitForParam(Params dataParam, MeasurementUnits conversionUnits, string defaultUnit = "")
         {
             string outputValue;
             switch (dataParam)

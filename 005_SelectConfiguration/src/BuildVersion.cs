@@ -12,6 +12,8 @@ namespace SelectConfiguration {
 		ASIA_CUSTOMER = 6,
 		MEA = 7,
 		COMPONENTONLY = 8,
+		MVC5Select = 9,
+		Provision = 10,
 		TEST = 99
 	}
 }

@@ -194,5 +194,7 @@ namespace SelectBusiness.Abstract
         bool IsFilterDrierForCurrentProject(Guid userId);
 
         bool IsSuctionAccumulatorForCurrentProject(Guid userId);
+
+        void ResetObbemexSelectedColumns(Guid userId, List<SelectionListColumn> defaultColumns);
     }
 }

@@ -232,7 +232,6 @@ namespace SelectBusiness.Abstract
         /// The filter strings narrow results by manufacturer, group and model.
         /// </summary>
         Component[] GetComponentsForFilter(
-            Refrigerant refrigerant, 
             Family[] families, 
             string manufacturer, 
             string group, 
@@ -243,7 +242,6 @@ namespace SelectBusiness.Abstract
         /// This overload has no manufacturer, group or model filter.
         /// </summary>
         Component[] GetComponentsForFilter(
-            Refrigerant refrigerant, 
             Family[] families, 
             int systemOfUnits);
     }

@@ -195,8 +195,8 @@ namespace SelectBusiness.Abstract
         string[] GetComponentFilterManufacturers();
         string[] GetComponentFilterGroups(string manufacturer);
         string[] GetComponentFilterModels(string manufacturer, string group);
-        Component[] GetComponentsForFilter(Refrigerant refrigerant, Family[] families, string manufacturer, string group, string model, int systemOfUnits);
-        Component[] GetComponentsForFilter(Refrigerant refrigerant, Family[] families, int systemOfUnits);
+        Component[] GetComponentsForFilter(Family[] families, string manufacturer, string group, string model, int systemOfUnits);
+        Component[] GetComponentsForFilter(Family[] families, int systemOfUnits);
 
         #endregion ValveFilters
     }

@@ -268,5 +268,11 @@ namespace SelectBusiness.Abstract
         DataFrameTableViewModel GetDataFrameTableForCurrentProject(Guid userId, List<BaseModel> models, MeasurementUnits units);
 
         DataFrameTableViewModel GetDataFrameTableForCurrentProject(Guid userId, MeasurementUnits units);
+
+        PackViewModel AdjustPackForCurrentProject(Guid userId, PackViewModel pack, double requiredCapacity);
+
+        List<SelectionListColumn> GetDefaultSelectionListColumnForComponent(Guid userId);
+
+        double GetFlashTankPressureFromAmbientAndCond(Guid userId, double ambient, bool condIsTemp, double cond, MeasurementUnits units);
     }
 }

@@ -86,6 +86,28 @@ namespace SelectBusiness.Abstract
         double? DischargeLinePd { get; set; }
 
         double? EviLiquidLineTempRise { get; set; }
+
+        bool IsFixSpeedRunning { get; set; }
+
+        int CycleOptionSelection { get; set; }
+
+        decimal FlashTankPressure { get; set; }
+
+        decimal? DeltaTEconomizer { get; set; }
+
+        decimal? EconomizerSuperHeat { get; set; }
+
+        double LiquidLineDiameter { get; set; }
+
+        double LiquidLineLength { get; set; }
+
+        double SuctionLineDiameter { get; set; }
+
+        double SuctionLineLength { get; set; }
+
+        double EvaporatorInnerVolume { get; set; }
+
+        double EvaporatorFillingLevel { get; set; }
         
         // Valve Parameters
         

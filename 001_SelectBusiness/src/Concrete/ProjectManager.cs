@@ -226,10 +226,10 @@ namespace SelectBusiness.Concrete
             if(settings.OpConds != null) {
                 this.SetOpCondsToPreset(ref opConditions, settings.OpConds, units);
             }
-            opConditions.RefrigerantProtocol = settings.UseMidPoint ? GlideRefrigerantProtocol.MidPoint : GlideRefrigerantProtocol.BubbleDew;
-            // A cap requirement type of 2 means a pressure-ratio requirement; any other value
+            opConditions.RefrigerantProtocol = settings.UseMidPoint ? GlideRefrigerantProtocol.MidPoint : GlideRefrigerantProtocol.DewPoint;
+            // A cap requirement type of 2 means a heating requirement; any other value
             // means cooling power.
-            opConditions.CapRequirementType = settings.CapRequirementType == 2 ? CapacityRequirementType.PdRatio : CapacityRequirementType.CoolingPower;
+            opConditions.CapRequirementType = settings.CapRequirementType == 2 ? CapacityRequirementType.Heating : CapacityRequirementType.Cooling;
 
             // When the speed unit changes, the incoming Speed is still in the old unit, so it is
             // converted to the new one before use.
@@ -1041,7 +1041,7 @@ namespace SelectBusiness.Concrete
             //Reset filter back to default on type of product switch
             if (view != ProductGroup.Compressors)
             {
-                project.CapRequirementType = (int)CapacityRequirementType.CoolingPower;
+                project.CapRequirementType = (int)CapacityRequirementType.Cooling;
             }
 
             // Condensing units start without system-view losses.
@@ -1084,8 +1084,8 @@ namespace SelectBusiness.Concrete
                 customFamilies = new List<CustomFamilyModel>();
             }
 
-            Params cap = (project.CapRequirementType == (int)CapacityRequirementType.PdRatio)
-                ? Params.AsercomRatio
+            Params cap = (project.CapRequirementType == (int)CapacityRequirementType.Heating)
+                ? Params.HeatingCapacity
                 : Params.Capacity;
             var selectionList = this._selectData.GetSelectionList(project, customFamilies, new SelectionListColumn(cap), false);
             SelectionListCompressor selectedCompressor = null;
@@ -2363,8 +2363,8 @@ namespace SelectBusiness.Concrete
             }
             else
             {
-                Params cap = (project.CapRequirementType == (int)CapacityRequirementType.PdRatio)
-                    ? Params.AsercomRatio
+                Params cap = (project.CapRequirementType == (int)CapacityRequirementType.Heating)
+                    ? Params.HeatingCapacity
                     : Params.Capacity;
                 SelectionList defaultSelectionList = this._selectData.GetSelectionList(project, customFamilies, new SelectionListColumn(cap), false);
                 // The smallest rounded value that is at least the requirement wins. With

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using SelectBusiness.BaseUnitCalcs;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using System.Text.RegularExpressions;
@@ -25,7 +24,7 @@ namespace SelectBusiness.Concrete
                 baseModels = baseModels.Where(m => modelName.IsMatch(m.modelName)).ToList();
                 // Models whose application range or technology is Unknown are always dropped in
                 // advanced mode, so no Include flag can bring them back.
-                baseModels = baseModels.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Unknown || m.family.TechnologyType == TechnologyType.Unknown)).ToList();
+                baseModels = baseModels.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Unknown || m.family.TechnologyType == TechnologyType.NotSet)).ToList();
 
                 if (project.View == ProductGroup.CondensingUnits)
                 {
@@ -37,7 +36,7 @@ namespace SelectBusiness.Concrete
                     }
                     else
                     {
-                        baseModels = baseModels.Where(m => m.family.UnitPlacementType != UnitPlacementType.Unknown).ToList();
+                        baseModels = baseModels.Where(m => m.family.UnitPlacementType != UnitPlacementType.NotSet).ToList();
                     }
                 }
 

@@ -72,12 +72,12 @@ namespace SelectBusiness.Concrete
                                                                 : "[key.DewPoint]";
                         // Taken only when the error ranks below NoSeprEntered; COP[0] replaces
                         // SEPR when the entry uses COP.
-                        if (condModel.SeprLt != null && condModel.SeprLt.Error < ProductError.NoSeprEntered)
+                        if (condModel.SeprLt != null && condModel.SeprLt.Error < ErrorCode.FirstFatalError)
                         {
                             dataFrameTableRow.SEPR_COP_LT = condModel.SeprLt.UsesCOP ? condModel.SeprLt.COP[0] : condModel.SeprLt.Sepr;
                         }
 
-                        if (condModel.SeprMt != null && condModel.SeprMt.Error < ProductError.NoSeprEntered)
+                        if (condModel.SeprMt != null && condModel.SeprMt.Error < ErrorCode.FirstFatalError)
                         {
                             dataFrameTableRow.SEPR_COP_MT = condModel.SeprMt.UsesCOP ? condModel.SeprMt.COP[0] : condModel.SeprMt.Sepr;
                         }
@@ -138,7 +138,7 @@ namespace SelectBusiness.Concrete
                                 // For isEVI() models at valid points, subcooling is p1_t_B at the
                                 // condensing pressure minus the liquid temperature, e.g. 40 − 35 =
                                 // 5.
-                                if (model.isEVI() && row.ErrorNumber(col) < ProductError.NoSeprEntered)
+                                if (model.isEVI() && row.ErrorNumber(col) < ErrorCode.FirstFatalError)
                                 {
                                     double subCool = model.refrigerant.p1_t_B(row.GetData(col, Params.CondPressure)) - row.GetData(col, Params.LiquidTemp);
                                     DataFrameTableDataRow.SubCooling = Rounding.KRound(UnitConversions.ConvertFromSI(subCool, Params.TempDiff, units), Params.Temperature).ToRoundedDouble(2);
@@ -149,7 +149,7 @@ namespace SelectBusiness.Concrete
                             {
                                 // Failed points get 0 so every row keeps one value per header;
                                 // displacement is written regardless.
-                                if (row.ErrorNumber(col) < ProductError.NoSeprEntered || perfParam == Params.Displacement)
+                                if (row.ErrorNumber(col) < ErrorCode.FirstFatalError || perfParam == Params.Displacement)
                                 {
                                     DataFrameTableDataRow.PerformanceData.Add(Rounding.KRound(UnitConversions.ConvertFromSI(row.GetData(col, perfParam), perfParam, units), perfParam).ToRoundedDouble(2));
                                 }
@@ -181,7 +181,7 @@ namespace SelectBusiness.Concrete
             // them.
             var customFamilies = _customData != null && project.ShowCustomFamilies ? _customData.GetCustomFamiliesForUser(project.UserId.GetValueOrDefault()) : new List<CustomFamilyModel>();           
             // Each listed entry is looked up again by index as a base model of the current view.
-            var baseModels = _selectData.GetSelectionList(project, customFamilies).CompressorData.Select(comp => _selectData.GetBaseModelByIndex(comp.Index, project.View)).ToList();
+            var baseModels = _selectData.GetSelectionList(project, customFamilies, null, false).CompressorData.Select(comp => _selectData.GetBaseModelByIndex(comp.Index, project.View)).ToList();
 
             return GetDataFrameTableForCurrentProject(userId, baseModels, units);
         }

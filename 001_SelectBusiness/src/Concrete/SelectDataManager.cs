@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Runtime.Remoting.Messaging;
 using SelectBusiness.Abstract;
-using SelectBusiness.BaseUnitCalcs;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.SelectResultsCalcs;
 
 namespace SelectBusiness.Concrete
 {
@@ -355,18 +353,18 @@ namespace SelectBusiness.Concrete
 
         /// <summary>
         /// Two overloads exist: this one narrows by manufacturer, group and model, and the other
-        /// takes only refrigerant, families and unit system.
+        /// takes only families and unit system.
         /// </summary>
-        public Component[] GetComponentsForFilter(Refrigerant refrigerant, Family[] families, string manufacturer, string group, string model, int systemOfUnits)
+        public Component[] GetComponentsForFilter(Family[] families, string manufacturer, string group, string model, int systemOfUnits)
         {
-            return _selectData.GetComponentsForFilter(refrigerant, families, manufacturer, group, model, systemOfUnits);
+            return _selectData.GetComponentsForFilter(families, manufacturer, group, model, systemOfUnits);
         }
 
-        public Component[] GetComponentsForFilter(Refrigerant refrigerant, 
+        public Component[] GetComponentsForFilter(
             Family[] families, 
             int systemOfUnits)
         {
-            return _selectData.GetComponentsForFilter(refrigerant, families, systemOfUnits);
+            return _selectData.GetComponentsForFilter(families, systemOfUnits);
         }
     }
 }

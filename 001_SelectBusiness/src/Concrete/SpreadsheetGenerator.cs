@@ -33,6 +33,18 @@ namespace SelectBusiness.Concrete
             }
         }
 
+        /// <summary>
+        /// csvFormat holds a CSVFormat value; International replaces the language's separators.
+        /// </summary>
+        public SpreadsheetGenerator(string language, int csvFormat) : this(language)
+        {
+            if (csvFormat == (int)CSVFormat.International)
+            {
+                DecimalSeparator = ".";
+                CsvDelimiter = ",";
+            }
+        }
+
         public string GeneratePolynomialsCsv(PolynomialsViewModel polynomials, bool isGlide, string dataVersion)
         {
             return GeneratePolynomialsCsv(polynomials, isGlide, dataVersion, null);
@@ -387,7 +399,7 @@ namespace SelectBusiness.Concrete
                 {
                     // The requirement may be null, in which case only the unit follows the empty
                     // value.
-                    if (conditions.CapRequirementType == (int)SelectBusiness.SelectObjects.RequirementType.ApplicationHeating)
+                    if (conditions.CapRequirementType == (int)SelectBusiness.SelectObjects.CapacityRequirementType.Heating)
                     {
                         strCsv.AppendLine($"[key.HeatingCapRequirement]{CsvDelimiter}\"{(conditions.Requirement.HasValue ? conditions.Requirement.GetValueOrDefault().ToRoundedString(1, DecimalSeparator) : null)} {conditions.CapacityUnit}\"");
                     }
@@ -1464,7 +1476,7 @@ namespace SelectBusiness.Concrete
                     }
                     else if (tables[j].IsForOutputComparison)
                     {
-                        if (displayedTitle.Equals(ParameterType.CurrentAt.ToString()))
+                        if (displayedTitle.Equals("CurrentAt"))
                         {
                             displayedTitle = Params.Current.ToString();
                         }

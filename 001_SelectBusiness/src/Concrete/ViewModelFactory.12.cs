@@ -50,7 +50,7 @@ namespace SelectBusiness.Concrete
 
                 // Models with an Unknown application range or family technology are dropped before
                 // any checkbox filter runs, so no combination of filters can ever show them.
-                matches = matches.Where(m => m.ApplicationRange != BaseUnitApplicationRange.Unknown && m.family.TechnologyType != TechnologyType.Unknown).ToList();
+                matches = matches.Where(m => m.ApplicationRange != BaseUnitApplicationRange.Unknown && m.family.TechnologyType != TechnologyType.NotSet).ToList();
 
                 if (view == ProductGroup.CondensingUnits)
                 {
@@ -62,7 +62,7 @@ namespace SelectBusiness.Concrete
                     }
                     else
                     {
-                        matches = matches.Where(m => m.family.UnitPlacementType != UnitPlacementType.Unknown).ToList();
+                        matches = matches.Where(m => m.family.UnitPlacementType != UnitPlacementType.NotSet).ToList();
                     }
                 }
 
@@ -220,6 +220,14 @@ namespace SelectBusiness.Concrete
             return result;
         }
 
+
+        /// <summary>
+        /// The interface's form without the ErP filter: all models, compliant or not.
+        /// </summary>
+        public AvailableBaseModelsViewModel GetAvailableBaseModels(Guid userId, string familyData, string customFamilyData, int[] refrigerantIndexes, int[] powerSupplyIndexes, ProductGroup view, int modelFilterIndex, IVisibleFamilies visibleFamilies, int valveConnectionType, int valveSystemOfUnits, int valveEqualizerType, int valveMOPFlag, int valveValveType, string selectedManufacturer, string selectedGroup, string selectedCompModel)
+        {
+            return GetAvailableBaseModels(userId, familyData, customFamilyData, refrigerantIndexes, powerSupplyIndexes, view, modelFilterIndex, (int)ErpFilterOptions.AllModels, visibleFamilies, valveConnectionType, valveSystemOfUnits, valveEqualizerType, valveMOPFlag, valveValveType, selectedManufacturer, selectedGroup, selectedCompModel);
+        }
 
         /// <summary>
         /// Collects the catalogue models for the chosen families, refrigerants and power supplies,

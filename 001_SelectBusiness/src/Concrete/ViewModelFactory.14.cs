@@ -1,13 +1,11 @@
 using SelectBusiness.Abstract;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.Translations;
 using SelectBusiness.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Translation.CodDep;
 
 namespace SelectBusiness.Concrete
 {
@@ -93,7 +91,7 @@ namespace SelectBusiness.Concrete
 
                         if (project.UserId != null)
                         {
-                            this._projectRepository.UpdateCurrentProject(project, (int)project.UserId);
+                            this._projectRepository.UpdateCurrentProject(project, project.UserId.Value);
                         }
                     }
                     else
@@ -109,7 +107,7 @@ namespace SelectBusiness.Concrete
                             project.OperatingConditions = oc;
                             if (project.UserId != null)
                             {
-                                this._projectRepository.UpdateCurrentProject(project, (int)project.UserId);
+                                this._projectRepository.UpdateCurrentProject(project, project.UserId.Value);
                             }
                         }
                     }
@@ -142,12 +140,12 @@ namespace SelectBusiness.Concrete
                         project.NominalSpeed = project.NominalSpeed == 0 ? baseModel.NominalSpeed : project.NominalSpeed;
                         project.PowerSupply = baseModel.powerSupply;
 
-                        if (baseModel.Type != BaseModelType.NoRefrigDependenciesComponent)
+                        if (baseModel.Type != BaseModelType.Component)
                         {
                             // The model is calculated against the current conditions before any
                             // getValue reads below. Skipping this would make those reads stale.
                             // Components without refrigerant dependencies are not calculated.
-                            baseModel.calculate(oc, (project.View == ProductGroup.CondensingUnits ? ProductClass.CondensingUnit : ProductClass.Component));
+                            baseModel.calculate(oc, (project.View == ProductGroup.CondensingUnits ? ProductClass.CondUnit : ProductClass.Component));
                         }
 
                         // Family categories 10–19 and non-synchronous models show drive frequency
@@ -174,7 +172,7 @@ namespace SelectBusiness.Concrete
                                 // Booster-compatible units force the standard cycle option and a
                                 // flash tank pressure range of 30–60 SI pressure units, converted
                                 // for display.
-                                viewModel.CycleOptionIndex = (int)CycleOption.Standard;
+                                viewModel.CycleOptionIndex = (int)SystemCycleOptions.BoosterSystem;
                                 viewModel.InputFlashTankPressure = UnitConversions.ConvertFromSI(oc.FlashTankAbsPressure, Params.EvapPressure, units);
                                 viewModel.MinFlashTankPress = UnitConversions.ConvertFromSI(30, Params.EvapPressure, units);
                                 viewModel.MaxFlashTankPress = UnitConversions.ConvertFromSI(60, Params.EvapPressure, units);
@@ -189,7 +187,7 @@ namespace SelectBusiness.Concrete
                             viewModel.EvaporatorInnerVolume = oc.evaporatorInnerVol;
                             viewModel.EvaporatorFillingLevel = oc.evaporatorFillingLevel;
                         }
-                        else if (project.View == ProductGroup.Components && baseModel.Type != BaseModelType.NoRefrigDependenciesComponent)
+                        else if (project.View == ProductGroup.Components && baseModel.Type != BaseModelType.Component)
                         {
                             // The default differential is condensing minus evaporating pressure
                             // minus obbemexPD. Solenoid valves use the model's own calculated
@@ -242,12 +240,12 @@ namespace SelectBusiness.Concrete
                                     // values above, when the booster cycle is in use.
                                     if (!comp.IsBoosterCycleCompatible)
                                     {
-                                        if (project.EviSetupFilterIndex == (int)EviSetupFilterType.EviCloseToSaturatedVapour)
+                                        if (project.EviSetupFilterIndex == (int)MusselEviSetupOptions.FlashTank)
                                         {
                                             viewModel.DiagramFlashTankTemp = (decimal)Rounding.KRound(UnitConversions.ConvertFromSI(comp.getValue(Params.FlashTankTemp, 0), Params.FlashTankTemp, units), Params.FlashTankTemp);
                                             viewModel.DiagramFlashTankPressure = (decimal)Rounding.KRound(UnitConversions.ConvertFromSI(project.Refrigerant.p1_p_D(comp.getValue(Params.TsiDew, 0)), Params.EvapPressure, units), Params.EvapPressure);
                                         }
-                                        else if (project.EviSetupFilterIndex == (int)EviSetupFilterType.EviCloseToSaturatedLiquid)
+                                        else if (project.EviSetupFilterIndex == (int)MusselEviSetupOptions.EconomizerHX)
                                         {
                                             // Saturated liquid uses the stored flash tank pressure
                                             // and its bubble temperature. It also widens the
@@ -446,7 +444,7 @@ namespace SelectBusiness.Concrete
                 viewModel.SpeedHz = project.SpeedHz.GetValueOrDefault();
 
                 // if it's not a synchronous compressor, the speed type defaults to rpm
-                viewModel.SpeedTypeIndex = isSync ? project.SpeedTypeIndex : (int)CompSpeedType.RPM;
+                viewModel.SpeedTypeIndex = isSync ? project.SpeedTypeIndex : (int)SpeedType.SpeedTypeRpm;
                 viewModel.IsSynchronous = isSync;
 
                 // The coerced speed type is written back to the project but not saved here. It
@@ -459,8 +457,8 @@ namespace SelectBusiness.Concrete
                 // The speed range comes from the view model's CompressorIndex, or 0 when unset,
                 // and the current percent load. The rpm values derive from it using the supply
                 // frequency and nominal speed.
-                viewModel.MaxSpeedHz = _selectData.MaxSpeedHzForCompressorIndex(viewModel.CompressorIndex.GetValueOrDefault(), oc.percentLoaded);
-                viewModel.MinSpeedHz = _selectData.MinSpeedHzForCompressorIndex(viewModel.CompressorIndex.GetValueOrDefault(), oc.percentLoaded);
+                viewModel.MaxSpeedHz = (double)_selectData.MaxSpeedHzForCompressorIndex(viewModel.CompressorIndex.GetValueOrDefault(), oc.percentLoaded);
+                viewModel.MinSpeedHz = (double)_selectData.MinSpeedHzForCompressorIndex(viewModel.CompressorIndex.GetValueOrDefault(), oc.percentLoaded);
                 viewModel.MaxSpeedRpm = UnitConversions.ConvertHzToRpm(viewModel.MaxSpeedHz, poleFrequency, project.NominalSpeed);
                 viewModel.MinSpeedRpm = UnitConversions.ConvertHzToRpm(viewModel.MinSpeedHz, poleFrequency, project.NominalSpeed);
 
@@ -489,7 +487,7 @@ namespace SelectBusiness.Concrete
                 {
                     if (project.UserId != null)
                     {
-                        this._projectRepository.UpdateCurrentProject(project, (int)project.UserId);
+                        this._projectRepository.UpdateCurrentProject(project, project.UserId.Value);
                     }
                 }
 
@@ -602,14 +600,14 @@ namespace SelectBusiness.Concrete
                 viewModel.SysChargeLenUnit = UnitConversions.GetUnitForParam(Params.SystemChargeInputLength, units, "m");
 
                 // valve global filter
-                viewModel.SelectedValveConnectionType = viewModel.ShowConnectionTypeFilter ? project.SelectedValveConnectionType : (int)ObbemexValveConnectionType.DefaultConnection;
-                // Hidden filters are reported with their default value rather than the project's
+                viewModel.SelectedValveConnectionType = viewModel.ShowConnectionTypeFilter ? project.SelectedValveConnectionType : 0;
+                // Hidden filters are reported with their default value (0, "Any") rather than the project's
                 // stored choice. A stale selection therefore cannot narrow results on a filter the
                 // user cannot see. The project itself is not changed.
-                viewModel.SelectedValveEqualizerType = viewModel.ShowEqualizerTypeFilter ? project.SelectedValveEqualizerType : (int)ObbemexValveEqualizerType.DefaultEqualizer;
-                viewModel.SelectedValveMOPFlag = viewModel.ShowMOPFlagFilter ? project.SelectedValveMOPFlag : (int)ObbemexValveMOPFlag.DefaultMOP;
+                viewModel.SelectedValveEqualizerType = viewModel.ShowEqualizerTypeFilter ? project.SelectedValveEqualizerType : 0;
+                viewModel.SelectedValveMOPFlag = viewModel.ShowMOPFlagFilter ? project.SelectedValveMOPFlag : 0;
                 viewModel.SelectedValveSystemOfUnits = project.SelectedValveSystemOfUnits;
-                viewModel.SelectedValveValveType = viewModel.ShowValveTypeFilter ? project.SelectedValveValveType : (int)ObbemexValveType.DefaultValveType;
+                viewModel.SelectedValveValveType = viewModel.ShowValveTypeFilter ? project.SelectedValveValveType : 0;
 
                 // Component Filter ViewModel
                 viewModel.ComponentFilter = GetComponentFilter(project.SelectedManufacturerFilter, project.SelectedGroupFilter, project.SelectedCompModelFilter);

@@ -592,7 +592,7 @@ namespace SelectBusiness.Concrete
                 {
                     viewmodel.Refrigerant = GetViewModelForRefrigerant(baseModel.refrigerant);
                 }
-                else if (baseModel.Type == BaseModelType.NoRefrigDependenciesComponent)
+                else if (baseModel.Type == BaseModelType.Component)
                 {
                     viewmodel.Refrigerant = new RefrigerantViewModel();
                 }

@@ -1,7 +1,5 @@
 using Omu.ValueInjecter;
 using SelectBusiness.Abstract;
-using SelectBusiness.Concrete.ValueInjecter;
-using SelectBusiness.Concrete.ViewModelsAdapters;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
@@ -109,7 +107,7 @@ namespace SelectBusiness.Concrete
                     c = (Compressor)_selectData.GetBaseModelByIndex(m.Index, ProductGroup.Compressors);
                     c.calculate(oc, ProductClass.Compressor, true);
                     m.SpeedHz = c.RequiredHzSpeed.KRound(Params.InverterSpeed);
-                    m.SpeedRPM = c.RequiredRpmSpeed.KRound(Params.InverterSpeed);
+                    m.SpeedRPM = ((double)c.RequiredRpmSpeed).KRound(Params.InverterSpeed);
                     m.PercentLoad = c.requiredLoading;
                     // When CapRequirementType is 2, heating capacity is reported instead of
                     // capacity.
@@ -161,7 +159,7 @@ namespace SelectBusiness.Concrete
             }
             // In the condensing units view, values are read as condensing unit values; in all
             // other views they are read as compressor values.
-            ProductClass productClass = (project.View == ProductGroup.CondensingUnits) ? ProductClass.CondensingUnit : ProductClass.Compressor;
+            ProductClass productClass = (project.View == ProductGroup.CondensingUnits) ? ProductClass.CondUnit : ProductClass.Compressor;
 
             foreach (var model in potentialModels)
             {
@@ -191,7 +189,7 @@ namespace SelectBusiness.Concrete
             PackViewModel pack = new PackViewModel();
             List<BaseModel> allPackModels = GetPackBaseModelsForProject(project);
             OpConditions oc = project.OperatingConditions;
-            ProductClass productClass = (project.View == ProductGroup.CondensingUnits) ? ProductClass.CondensingUnit : ProductClass.Compressor;
+            ProductClass productClass = (project.View == ProductGroup.CondensingUnits) ? ProductClass.CondUnit : ProductClass.Compressor;
             pack.CapacityUnit = UnitConversions.GetUnitForParam(Params.Capacity, units, "kW");
             double requiredCapacitySI = UnitConversions.ConvertToSI(requiredCapacity, Params.Capacity, units);
             double minCapacitySI = UnitConversions.ConvertToSI(minCapacity, Params.Capacity, units);
@@ -241,7 +239,7 @@ namespace SelectBusiness.Concrete
                     NumberInPack = m.SuggestedPackNumber,
                     PolePairs = m.PolePairs,
                     SpeedHz = m.RequiredHzSpeed.KRound(Params.InverterSpeed),
-                    SpeedRPM = m.RequiredRpmSpeed.KRound(Params.InverterSpeed),
+                    SpeedRPM = ((double)m.RequiredRpmSpeed).KRound(Params.InverterSpeed),
                     UseRPM = useRpm,
                     PercentLoad = m.requiredLoading,
                     IsEvi = m.isEVI(),

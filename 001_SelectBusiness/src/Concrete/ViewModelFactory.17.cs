@@ -171,7 +171,7 @@ namespace SelectBusiness.Concrete
 
                             // The operating point counts as inside if it lies inside any drawn
                             // envelope. One hit is enough.
-                            if (env.inside(cond, evap, refrigerant.glide) == SE_RR_STATUS.INSIDE)
+                            if (env.inside(cond, evap, refrigerant.glide) == ErrorCode.NoError)
                             {
                                 viewModel.ConditionsInsideEnvelope = true;
                             }
@@ -202,7 +202,7 @@ namespace SelectBusiness.Concrete
 
                         if(!viewModel.ConditionsInsideEnvelope)
                         {
-                            if (compressor.data.MaximumSuperheatEnvelope.inside(cond, evap, refrigerant.glide) == SE_RR_STATUS.INSIDE || compressor.data.MaximumSuperheatEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
+                            if (compressor.data.MaximumSuperheatEnvelope.inside(cond, evap, refrigerant.glide) == ErrorCode.NoError || compressor.data.MaximumSuperheatEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
                             {
                                 viewModel.ConditionsInsideEnvelope = true;
                             }
@@ -237,7 +237,7 @@ namespace SelectBusiness.Concrete
 
                             if (!viewModel.ConditionsInsideEnvelope)
                             {
-                                if (compressor.data.ControlledDischargeEnvelope.inside(cond, evap, refrigerant.glide) == SE_RR_STATUS.INSIDE || compressor.data.ControlledDischargeEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
+                                if (compressor.data.ControlledDischargeEnvelope.inside(cond, evap, refrigerant.glide) == ErrorCode.NoError || compressor.data.ControlledDischargeEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
                                 {
                                     viewModel.ConditionsInsideEnvelope = true;
                                 }
@@ -259,7 +259,7 @@ namespace SelectBusiness.Concrete
 
                         if (!viewModel.ConditionsInsideEnvelope)
                         {
-                            if (compressor.data.WorkingLimitEnvelope.inside(cond, evap, refrigerant.glide) == SE_RR_STATUS.INSIDE || compressor.data.WorkingLimitEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
+                            if (compressor.data.WorkingLimitEnvelope.inside(cond, evap, refrigerant.glide) == ErrorCode.NoError || compressor.data.WorkingLimitEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
                             {
                                 viewModel.ConditionsInsideEnvelope = true;
                             }

@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelectBusiness.Abstract;
-using SelectBusiness.Controllers;
-using SelectBusiness.Helper;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
-using SelectBusiness.Guids;
-using SelectBusiness.Helpers;
-using SelectBusiness.Services;
 
 namespace SelectBusiness.Concrete
 {
@@ -23,7 +18,7 @@ namespace SelectBusiness.Concrete
         {
             // Day and night tariffs that are not set count as zero, so their costs come out as
             // zero instead of throwing.
-            AnnualRunningCostViewModel model = new AnnualRunningCostViewModel(project.DayElectricityCost ?? 0.0, project.NightElectricityCost ?? 0.0);
+            AnnualRunningCostViewModel model = new AnnualRunningCostViewModel(project.DayElectricityCost ?? 0m, project.NightElectricityCost ?? 0m);
             AnnualRunningCostDetailViewModel TotalColumn = new AnnualRunningCostDetailViewModel();
 
             model.CurrencySymbol = GetCurrencySymbolForProject(project);
@@ -97,7 +92,7 @@ namespace SelectBusiness.Concrete
             opConditions.matchRequirement = true;
 
             // HLR condensing units are not taken down this branch. They are priced as compressors
-            // from the HighLoad group, using a condensing temperature in place of ambient.
+            // from the CondensingUnits group, using a condensing temperature in place of ambient.
             if (baseModel is CondensingUnit && !baseModel.isHlr)
             {
 
@@ -109,7 +104,7 @@ namespace SelectBusiness.Concrete
             }
             else
             {
-                Compressor compressor = _selectData.BaseModelCompressor(baseModel, baseModel.isHlr ? ProductGroup.HighLoad : ProductGroup.Compressors);
+                Compressor compressor = _selectData.BaseModelCompressor(baseModel, baseModel.isHlr ? ProductGroup.CondensingUnits : ProductGroup.Compressors);
                 if (compressor != null)
                 {
                     //Compressor units use condensing temperature instead
@@ -181,7 +176,7 @@ namespace SelectBusiness.Concrete
       /// </summary>
       private AnnualRunningCostViewModel GetAnnualRunningCostComparisonForProject(ProjectModel project, int modelQuantity, double condAboveAmbient, double minCond, ICustomLoadInterval[] loads, double evapTemp, double subcooling, BaseModelViewModel comparisonModel)
         {
-            AnnualRunningCostViewModel model = new AnnualRunningCostViewModel(project.DayElectricityCost ?? 0.0, project.NightElectricityCost ?? 0.0);
+            AnnualRunningCostViewModel model = new AnnualRunningCostViewModel(project.DayElectricityCost ?? 0m, project.NightElectricityCost ?? 0m);
             AnnualRunningCostDetailViewModel TotalColumn = new AnnualRunningCostDetailViewModel();
 
             model.CurrencySymbol = GetCurrencySymbolForProject(project);

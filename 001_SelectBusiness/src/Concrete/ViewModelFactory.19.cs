@@ -7,9 +7,7 @@ using SelectBusiness.ViewModels;
 using System.IO;
 using SelectConfiguration;
 using SelectBusiness.Models;
-using SelectBusiness.Enums;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.Resources.Localization;
 using System.Resources;
 
 namespace SelectBusiness.Concrete

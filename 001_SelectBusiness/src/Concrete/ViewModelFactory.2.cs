@@ -1,6 +1,5 @@
 using Omu.ValueInjecter;
 using SelectBusiness.Abstract;
-using SelectBusiness.Migration;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
@@ -584,7 +583,7 @@ namespace SelectBusiness.Concrete
                         cond.CalcSepr();
                         if (cond.SeprLt != null)
                         {
-                            if (cond.SeprLt.Error == ErrorCode.OK)
+                            if (cond.SeprLt.Error == ErrorCode.NoError)
                             {
                                 if (cond.SeprLt.UsesCOP)
                                 {
@@ -613,7 +612,7 @@ namespace SelectBusiness.Concrete
 
                         if (cond.SeprMt != null)
                         {
-                            if (cond.SeprMt.Error == ErrorCode.OK)
+                            if (cond.SeprMt.Error == ErrorCode.NoError)
                             {
                                 if (cond.SeprMt.UsesCOP)
                                 {

@@ -6,7 +6,6 @@ using SelectBusiness.SelectObjects;
 using SelectBusiness.Abstract;
 using SelectBusiness.Models;
 using SelectBusiness.ViewModels;
-using SelectBusiness.DataAccess;
 
 namespace SelectBusiness.Concrete
 {
@@ -244,7 +243,7 @@ namespace SelectBusiness.Concrete
                     var component_paramList = new List<Params>();
                     // Components without refrigerant dependencies get an empty parameter list but
                     // are still sent on to table building.
-                    if (comp.Type != BaseModelType.NoRefrigDependenciesComponent)
+                    if (comp.Type != BaseModelType.Component)
                     {
                         // CO2 Obbemex BPV and HPV valves show mass flow only, with no capacity
                         // row.

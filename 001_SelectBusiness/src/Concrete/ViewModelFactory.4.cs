@@ -5,7 +5,6 @@ using SelectBusiness.Abstract;
 using SelectBusiness.Models;
 using SelectBusiness.ViewModels;
 using SelectBusiness.SelectObjects;
-using SelectConfiguration.Models;
 
 namespace SelectBusiness.Concrete
 {

@@ -14,14 +14,6 @@ namespace SelectBusiness.Concrete
 {
     public partial class ViewModelFactory : IViewModelFactory
     {
-        private IUserRepository _userRepository;
-        private ISelectDataManager _selectData;
-
-        /// <summary>
-        /// Used for every formatted number in the list.
-        /// </summary>
-        public string DecimalSeparator { get; set; }
-
         private SelectionListViewModel GetSelectionListForProject(ProjectModel project, List<CustomFamilyModel> customFamilies, int sortColumn, SelectionListColumn[] columns, MeasurementUnits units)
         {
             SelectionListViewModel viewModel = new SelectionListViewModel();

@@ -471,7 +471,7 @@ namespace SelectBusiness.Concrete
                                     EnvelopeIndex = keyEnv.header.index,
                                 });
                             }
-                            if (iEnv.inside(model.Cond, model.Evap, db.glide) == EnvLocation.inside)
+                            if (iEnv.inside(model.Cond, model.Evap, db.glide) == ErrorCode.NoError)
                             {
                                 model.ConditionsInsideEnvelope = true;
                             }
@@ -498,7 +498,7 @@ namespace SelectBusiness.Concrete
                         // as inside.
                         if (!model.ConditionsInsideEnvelope)
                         {
-                            if (comp.data.MaximumSuperheatEnvelope.inside(model.Cond, model.Evap, db.glide) == EnvLocation.inside
+                            if (comp.data.MaximumSuperheatEnvelope.inside(model.Cond, model.Evap, db.glide) == ErrorCode.NoError
                                 || comp.data.MaximumSuperheatEnvelope.isInTriangle(model.Cond, model.Evap, db.glide))
                             {
                                 model.ConditionsInsideEnvelope = true;
@@ -526,7 +526,7 @@ namespace SelectBusiness.Concrete
 
                                 if (!model.ConditionsInsideEnvelope)
                                 {
-                                    if (comp.data.ControlledDischargeEnvelope.inside(model.Cond, model.Evap, db.glide) == EnvLocation.inside ||
+                                    if (comp.data.ControlledDischargeEnvelope.inside(model.Cond, model.Evap, db.glide) == ErrorCode.NoError ||
                                         comp.data.ControlledDischargeEnvelope.isInTriangle(model.Cond, model.Evap, db.glide))
                                     {
                                         model.ConditionsInsideEnvelope = true;
@@ -551,7 +551,7 @@ namespace SelectBusiness.Concrete
 
                         if (!model.ConditionsInsideEnvelope)
                         {
-                            if (comp.data.WorkingLimitEnvelope.inside(model.Cond, model.Evap, db.glide) == EnvLocation.inside
+                            if (comp.data.WorkingLimitEnvelope.inside(model.Cond, model.Evap, db.glide) == ErrorCode.NoError
                                 || comp.data.WorkingLimitEnvelope.isInTriangle(model.Cond, model.Evap, db.glide))
                             {
                                 model.ConditionsInsideEnvelope = true;

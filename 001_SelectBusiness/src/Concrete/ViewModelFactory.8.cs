@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SelectBusiness.Abstract;
-using SelectBusiness.Data;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;

@@ -8,12 +8,8 @@ using Omu.ValueInjecter;
 
 namespace SelectBusiness.Concrete
 {
-    public class ViewModelFactory : IViewModelFactory
+    public partial class ViewModelFactory : IViewModelFactory
     {
-        private IUserRepository _userRepository;
-
-        private ISelectDataManager _selectData;
-
         #region Supporting Methods
 
         /// <summary>
@@ -55,47 +51,47 @@ namespace SelectBusiness.Concrete
                     {
                         retViewModel.HighSideProperties.Add(
                             new RefrigerantDetailsItemViewModel("DischargePressureForOptimizedCOP",
-                                UnitConversions.ConvertFromSI(opConds.CondensingPressure, Params.DischAbsPressure, units).KRound(Params.DischAbsPressure).ToRoundedDecimal(2),
+                                UnitConversions.ConvertFromSI(opConds.CondensingPressure, Params.DischAbsPressure, units).KRound(Params.DischAbsPressure).ToRoundedDouble(2),
                                 UnitConversions.GetUnitForParam(Params.DischAbsPressure, units, "bar")));
                     }
                     else
                     {
                         retViewModel.HighSideProperties.Add(
                             new RefrigerantDetailsItemViewModel("DischargePressure",
-                                UnitConversions.ConvertFromSI(opConds.CondensingPressure, Params.DischAbsPressure, units).KRound(Params.DischAbsPressure).ToRoundedDecimal(2),
+                                UnitConversions.ConvertFromSI(opConds.CondensingPressure, Params.DischAbsPressure, units).KRound(Params.DischAbsPressure).ToRoundedDouble(2),
                                 UnitConversions.GetUnitForParam(Params.DischAbsPressure, units, "bar")));
                     }
 
                     retViewModel.HighSideProperties.Add(
                         new RefrigerantDetailsItemViewModel("CoolGasTemperature",
-                            UnitConversions.ConvertFromSI(opConds.CoolGasTemperature, Params.CoolGasTemp, units).KRound(Params.CoolGasTemp).ToRoundedDecimal(2),
+                            UnitConversions.ConvertFromSI(opConds.CoolGasTemperature, Params.CoolGasTemp, units).KRound(Params.CoolGasTemp).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.CoolGasTemp, units, "&#176;C")));
                     retViewModel.HighSideProperties.Add(
                         new RefrigerantDetailsItemViewModel("CoolGasEnthalpy",
-                            UnitConversions.ConvertFromSI(refrigerant.p1_h_V(opConds.CoolGasTemperature, opConds.CondensingPressure), Params.EnergyMass, units).KRound(Params.EnergyMass).ToRoundedDecimal(2),
+                            UnitConversions.ConvertFromSI(refrigerant.p1_h_V(opConds.CoolGasTemperature, opConds.CondensingPressure), Params.EnergyMass, units).KRound(Params.EnergyMass).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.EnergyMass, units, "kJ/kg")));
                 }
                 else
                 {
                     retViewModel.HighSideProperties.Add(
                         new RefrigerantDetailsItemViewModel("CondensingTemperature",
-                            UnitConversions.ConvertFromSI(opConds.CondensingTemperature, Params.CondTemp, units).KRound(Params.CondTemp).ToRoundedDecimal(2),
+                            UnitConversions.ConvertFromSI(opConds.CondensingTemperature, Params.CondTemp, units).KRound(Params.CondTemp).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.CondTemp, units, "&#176;C")));
                     retViewModel.HighSideProperties.Add(
                         new RefrigerantDetailsItemViewModel("CondensingPressure",
-                            UnitConversions.ConvertFromSI(opConds.CondensingPressure, Params.CondPressure, units).KRound(Params.CondPressure).ToRoundedDecimal(2),
+                            UnitConversions.ConvertFromSI(opConds.CondensingPressure, Params.CondPressure, units).KRound(Params.CondPressure).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.CondPressure, units, "bar")));
                     retViewModel.HighSideProperties.Add(
                         new RefrigerantDetailsItemViewModel("DewPoint",
-                            UnitConversions.ConvertFromSI(dewPointCondSI, Params.TsiDew, units).KRound(Params.TsiDew).ToRoundedDecimal(2),
+                            UnitConversions.ConvertFromSI(dewPointCondSI, Params.TsiDew, units).KRound(Params.TsiDew).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.TsiDew, units, "&#176;C")));
                     retViewModel.HighSideProperties.Add(
                         new RefrigerantDetailsItemViewModel("BubblePoint",
-                            UnitConversions.ConvertFromSI(refrigerant.p1_t_B(opConds.CondensingPressure), Params.TsiBubble, units).KRound(Params.TsiBubble).ToRoundedDecimal(2),
+                            UnitConversions.ConvertFromSI(refrigerant.p1_t_B(opConds.CondensingPressure), Params.TsiBubble, units).KRound(Params.TsiBubble).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.TsiBubble, units, "&#176;C")));
                     retViewModel.HighSideProperties.Add(
                         new RefrigerantDetailsItemViewModel("SatVapourEnthalpy",
-                            UnitConversions.ConvertFromSI(refrigerant.p1_h_V(dewPointCondSI, opConds.CondensingPressure), Params.EnergyMass, units).KRound(Params.EnergyMass).ToRoundedDecimal(2),
+                            UnitConversions.ConvertFromSI(refrigerant.p1_h_V(dewPointCondSI, opConds.CondensingPressure), Params.EnergyMass, units).KRound(Params.EnergyMass).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.EnergyMass, units, "kJ/kg")));
                     // The result of p1_v_V is scaled by 1000 to match the dm³/kg unit, so 0.045
                     // becomes 45.
@@ -103,7 +99,7 @@ namespace SelectBusiness.Concrete
                         new RefrigerantDetailsItemViewModel("SpecificSatVapourVol",
                                 UnitConversions.ConvertFromSI(refrigerant.p1_v_V(dewPointCondSI, opConds.CondensingPressure) * 1000,
                                     Params.VolumeMass,
-                                    units).KRound(Params.VolumeMass).ToRoundedDecimal(2),
+                                    units).KRound(Params.VolumeMass).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.VolumeMass, units, "dm³/kg")));
                     // Liquid rows appear only for EVI or booster-cycle-compatible models. Both
                     // operands are always evaluated, but the result is the same as with ||.
@@ -111,11 +107,11 @@ namespace SelectBusiness.Concrete
                     {
                         retViewModel.HighSideProperties.Add(
                             new RefrigerantDetailsItemViewModel("LiquidTemperature",
-                                UnitConversions.ConvertFromSI(opConds.LiquidTemperature, Params.LiquidTemp, units).KRound(Params.LiquidTemp).ToRoundedDecimal(2),
+                                UnitConversions.ConvertFromSI(opConds.LiquidTemperature, Params.LiquidTemp, units).KRound(Params.LiquidTemp).ToRoundedDouble(2),
                                 UnitConversions.GetUnitForParam(Params.LiquidTemp, units, "&#176;C")));
                         retViewModel.HighSideProperties.Add(
                             new RefrigerantDetailsItemViewModel("LiquidEnthalpy",
-                                UnitConversions.ConvertFromSI(refrigerant.p1_h_L(opConds.LiquidTemperature, opConds.CondensingPressure), Params.EnergyMass, units).KRound(Params.EnergyMass).ToRoundedDecimal(2),
+                                UnitConversions.ConvertFromSI(refrigerant.p1_h_L(opConds.LiquidTemperature, opConds.CondensingPressure), Params.EnergyMass, units).KRound(Params.EnergyMass).ToRoundedDouble(2),
                                 UnitConversions.GetUnitForParam(Params.EnergyMass, units, "kJ/kg")));
                     }
 
@@ -130,36 +126,36 @@ namespace SelectBusiness.Concrete
 
                 retViewModel.LowSideProperties.Add(
                     new RefrigerantDetailsItemViewModel("EvaporatingTemperature",
-                        UnitConversions.ConvertFromSI(opConds.EvaporatingTemperature, Params.Temperature, units).KRound(Params.Temperature).ToRoundedDecimal(2),
+                        UnitConversions.ConvertFromSI(opConds.EvaporatingTemperature, Params.Temperature, units).KRound(Params.Temperature).ToRoundedDouble(2),
                         UnitConversions.GetUnitForParam(Params.Temperature, units, "&#176;C")));
                 retViewModel.LowSideProperties.Add(
                     new RefrigerantDetailsItemViewModel("EvaporatingPressure",
-                        UnitConversions.ConvertFromSI(opConds.EvaporatingPressure, Params.EvapPressure, units).KRound(Params.EvapPressure).ToRoundedDecimal(2),
+                        UnitConversions.ConvertFromSI(opConds.EvaporatingPressure, Params.EvapPressure, units).KRound(Params.EvapPressure).ToRoundedDouble(2),
                         UnitConversions.GetUnitForParam(Params.EvapPressure, units, "bar")));
                 retViewModel.LowSideProperties.Add(
                     new RefrigerantDetailsItemViewModel("DewPoint",
-                        UnitConversions.ConvertFromSI(dewPointEvapSI, Params.TsiDew, units).KRound(Params.TsiDew).ToRoundedDecimal(2),
+                        UnitConversions.ConvertFromSI(dewPointEvapSI, Params.TsiDew, units).KRound(Params.TsiDew).ToRoundedDouble(2),
                         UnitConversions.GetUnitForParam(Params.TsiDew, units, "&#176;C")));
                 retViewModel.LowSideProperties.Add(
                     new RefrigerantDetailsItemViewModel("BubblePoint",
-                        UnitConversions.ConvertFromSI(refrigerant.p1_t_B(opConds.EvaporatingPressure), Params.TsiBubble, units).KRound(Params.TsiBubble).ToRoundedDecimal(2),
+                        UnitConversions.ConvertFromSI(refrigerant.p1_t_B(opConds.EvaporatingPressure), Params.TsiBubble, units).KRound(Params.TsiBubble).ToRoundedDouble(2),
                         UnitConversions.GetUnitForParam(Params.TsiBubble, units, "&#176;C")));
                 // Specific volume and enthalpy below are taken at the suction gas return
                 // temperature, not at the dew point.
                 retViewModel.LowSideProperties.Add(
                     new RefrigerantDetailsItemViewModel("WithVapourAt",
-                        UnitConversions.ConvertFromSI(opConds.SuctionGasReturnTemperature, Params.Temperature, units).KRound(Params.Temperature).ToRoundedDecimal(2),
+                        UnitConversions.ConvertFromSI(opConds.SuctionGasReturnTemperature, Params.Temperature, units).KRound(Params.Temperature).ToRoundedDouble(2),
                         UnitConversions.GetUnitForParam(Params.Temperature, units, "&#176;C")));
                 retViewModel.LowSideProperties.Add(
                     new RefrigerantDetailsItemViewModel("SpecificVolume",
                             UnitConversions.ConvertFromSI(
                                     refrigerant.p1_v_V(opConds.SuctionGasReturnTemperature,
                                         opConds.EvaporatingPressure) * 1000, Params.VolumeMass,
-                                    units).KRound(Params.VolumeMass).ToRoundedDecimal(2),
+                                    units).KRound(Params.VolumeMass).ToRoundedDouble(2),
                             UnitConversions.GetUnitForParam(Params.VolumeMass, units, "dm³/kg")));
                 retViewModel.LowSideProperties.Add(
                     new RefrigerantDetailsItemViewModel("Enthalpy",
-                        UnitConversions.ConvertFromSI(refrigerant.p1_h_V(opConds.SuctionGasReturnTemperature, opConds.EvaporatingPressure), Params.EnergyMass, units).KRound(Params.EnergyMass).ToRoundedDecimal(2),
+                        UnitConversions.ConvertFromSI(refrigerant.p1_h_V(opConds.SuctionGasReturnTemperature, opConds.EvaporatingPressure), Params.EnergyMass, units).KRound(Params.EnergyMass).ToRoundedDouble(2),
                         UnitConversions.GetUnitForParam(Params.EnergyMass, units, "kJ/kg")));
             }
 
@@ -183,21 +179,21 @@ namespace SelectBusiness.Concrete
                 opCondsForDiagram.advanced = !opCondsForDiagram.useBoosterCycle;
                 // Values from the system diagram are in the user's units and must be in SI before
                 // the cycle is calculated.
-                opCondsForDiagram.SuctionGasReturnTemperature = UnitConversions.ConvertToSI(system.SuctionGasReturn, Params.Temperature, userModel.Units);
-                opCondsForDiagram.LiquidTemperature = UnitConversions.ConvertToSI(system.LiquidTemperature, Params.Temperature, userModel.Units);
-                opCondsForDiagram.EvaporatingTemperature = UnitConversions.ConvertToSI(system.EvaporatingTemperature, Params.Temperature, userModel.Units);
-                opCondsForDiagram.CondensingTemperature = UnitConversions.ConvertToSI(system.CondensingTemperature, Params.Temperature, userModel.Units);
+                opCondsForDiagram.SuctionGasReturnTemperature = UnitConversions.ConvertToSI((double)system.SuctionGasReturn, Params.Temperature, userModel.Units);
+                opCondsForDiagram.LiquidTemperature = UnitConversions.ConvertToSI((double)system.LiquidTemperature, Params.Temperature, userModel.Units);
+                opCondsForDiagram.EvaporatingTemperature = UnitConversions.ConvertToSI((double)system.EvaporatingTemperature, Params.Temperature, userModel.Units);
+                opCondsForDiagram.CondensingTemperature = UnitConversions.ConvertToSI((double)system.CondensingTemperature, Params.Temperature, userModel.Units);
                 // These flags make the diagram's return gas, liquid, condensing and evaporating
                 // temperatures the inputs, instead of whatever the project had selected.
                 opCondsForDiagram.useSGR = true;
                 opCondsForDiagram.useLiq = true;
                 opCondsForDiagram.useCondTemp = true;
                 opCondsForDiagram.useEvapTemp = true;
-                opCondsForDiagram.UsefulSuperheat = UnitConversions.ConvertToSI(system.UsefulSuperheat, Params.TempDiff, userModel.Units);
+                opCondsForDiagram.UsefulSuperheat = UnitConversions.ConvertToSI((double)system.UsefulSuperheat, Params.TempDiff, userModel.Units);
                 opCondsForDiagram.useAll = false;
-                opCondsForDiagram.slpd = UnitConversions.ConvertToSI(system.SuctionLinePd, Params.TempDiff, userModel.Units);
-                opCondsForDiagram.dlpd = UnitConversions.ConvertToSI(system.DischargeLinePd, Params.TempDiff, userModel.Units);
-                opCondsForDiagram.heatgain = UnitConversions.ConvertToSI(system.EviLiquidLineTempRise, Params.TempDiff, userModel.Units);
+                opCondsForDiagram.slpd = UnitConversions.ConvertToSI((double)system.SuctionLinePd, Params.TempDiff, userModel.Units);
+                opCondsForDiagram.dlpd = UnitConversions.ConvertToSI((double)system.DischargeLinePd, Params.TempDiff, userModel.Units);
+                opCondsForDiagram.heatgain = UnitConversions.ConvertToSI((double)system.EviLiquidLineTempRise, Params.TempDiff, userModel.Units);
 
                 // Both calculations must run before any of the reads below, which take values from
                 // opCondsForDiagram and baseModelSi.
@@ -209,43 +205,43 @@ namespace SelectBusiness.Concrete
                 diagramSettingsViewModel.OutletVapourTemperature =
                     UnitConversions.ConvertFromSI(baseModelSi.getValue(Params.TsiDew) + opCondsForDiagram.HXsh, Params.Temperature, userModel.Units)
                         .KRound(Params.Temperature)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
                 diagramSettingsViewModel.IntermediateDewPointSuctionTemp =
                     UnitConversions.ConvertFromSI(baseModelSi.getValue(Params.TsiDew), Params.Temperature, userModel.Units)
                         .KRound(Params.Temperature)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
                 diagramSettingsViewModel.IntermediateSuctionPressure =
                     UnitConversions.ConvertFromSI(baseModelSi.getValue(Params.IntermediatePressure), Params.EvapPressure, userModel.Units)
                         .KRound(Params.EvapPressure)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
                 diagramSettingsViewModel.HeatExchangerOutletLiquidTemp =
                     UnitConversions.ConvertFromSI(baseModelSi.getValue(Params.LiquidTemp), Params.Temperature, userModel.Units)
                         .KRound(Params.Temperature)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
                 // Falls back to 0 when the model has no flash tank value.
                 diagramSettingsViewModel.DiagramFlashTankTemp =
                     UnitConversions.ConvertFromSI(baseModelSi.getValue(Params.FlashTankTemp, 0d), Params.FlashTankTemp, userModel.Units)
                         .KRound(Params.FlashTankTemp)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
                 // Pressure is derived from the TsiDew value with p1_p_D. A missing TsiDew falls
                 // back to 0 before the lookup.
                 diagramSettingsViewModel.DiagramFlashTankPressure =
                     UnitConversions.ConvertFromSI(project.Refrigerant.p1_p_D(baseModelSi.getValue(Params.TsiDew, 0d)), Params.EvapPressure, userModel.Units)
                         .KRound(Params.EvapPressure)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
                 // Liquid temperature plus the EVI line heat gain, so 30 with a gain of 2 gives 32.
                 diagramSettingsViewModel.ValveInletLiquidTemp =
                     UnitConversions.ConvertFromSI(baseModelSi.getValue(Params.LiquidTemp) + opCondsForDiagram.heatgain, Params.Temperature, userModel.Units)
                         .KRound(Params.Temperature)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
                 diagramSettingsViewModel.SuctionPressure =
                     UnitConversions.ConvertFromSI(opCondsForDiagram.pressSuc, Params.EvapPressure, userModel.Units)
                         .KRound(Params.EvapPressure)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
                 diagramSettingsViewModel.DischargePressure =
                     UnitConversions.ConvertFromSI(opCondsForDiagram.pressDis, Params.EvapPressure, userModel.Units)
                         .KRound(Params.EvapPressure)
-                        .ToRoundedDecimal(2);
+                        .ToRoundedDouble(2);
 
                 // In booster cycle the flash tank temperature is taken from the op conditions and
                 // replaces the value set above. Unlike the rows above, these values skip KRound.
@@ -253,13 +249,13 @@ namespace SelectBusiness.Concrete
                 {
                     diagramSettingsViewModel.DiagramFlashTankTemp =
                         UnitConversions.ConvertFromSI(opCondsForDiagram.FlashTankTemp, Params.Temperature, userModel.Units)
-                            .ToRoundedDecimal(2);
+                            .ToRoundedDouble(2);
                     diagramSettingsViewModel.Subcooling =
                         UnitConversions.ConvertFromSI(opCondsForDiagram.Subcooling, Params.TempDiff, userModel.Units)
-                            .ToRoundedDecimal(2);
+                            .ToRoundedDouble(2);
                     diagramSettingsViewModel.UsefulSuperheat =
                         UnitConversions.ConvertFromSI(opCondsForDiagram.UsefulSuperheat, Params.TempDiff, userModel.Units)
-                            .ToRoundedDecimal(2);
+                            .ToRoundedDouble(2);
                 }
 
                 // This check runs after the generic flash tank pressure, so for this case the op
@@ -269,7 +265,7 @@ namespace SelectBusiness.Concrete
                     diagramSettingsViewModel.DiagramFlashTankPressure =
                         UnitConversions.ConvertFromSI(opCondsForDiagram.FlashTankAbsPressure, Params.EvapPressure, userModel.Units)
                             .KRound(Params.EvapPressure)
-                            .ToRoundedDecimal(2);
+                            .ToRoundedDouble(2);
                 }
             }
 

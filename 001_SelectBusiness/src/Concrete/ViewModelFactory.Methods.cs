@@ -454,9 +454,9 @@ namespace SelectBusiness.Concrete
             double power = 0d;
             double heatRejection = 0d;
 
-            // Any error code other than NONE leaves the values at 0, so run time and kWh for this
+            // Any error code other than NoError leaves the values at 0, so run time and kWh for this
             // column are 0.
-            if (condUnit.errorCode == ErrorCode.NONE)
+            if (condUnit.errorCode == ErrorCode.NoError)
             {
                 capacity = condUnit.getValue(Params.Capacity);
                 power = condUnit.getValue(Params.Power);

@@ -26,7 +26,7 @@ namespace SelectBusiness.Models
         public bool ShowSemiHermeticOthers { get; set; }
         public bool ShowCondensingUnitScroll { get; set; }
         public bool ShowCondensingUnitEasyCool { get; set; }
-        public bool ShowCondensingUnitJALVANO { get; set; }
+        public bool ShowCondensingUnitDWM { get; set; }
         public bool ShowUnitScrollIndoor { get; set; }
         public bool ShowUnitScrollHLR { get; set; }
         public bool ShowUnitScrollOther { get; set; }
@@ -85,7 +85,7 @@ namespace SelectBusiness.Models
             // these five.
             ShowScrolls = true;
             ShowSemiHermetics = true;
-            ShowCondensingUnitJALVANO = true;
+            ShowCondensingUnitDWM = true;
             ShowCondensingUnitEasyCool = true;
             ShowCondensingUnitScroll = true;
             ShowUnitEazyCoolIndoor = template.ShowUnitEazyCoolIndoor;

@@ -55,7 +55,7 @@ namespace SelectBusiness.Models
         /// <summary>
         /// Any code at or above tolLimit_Fatal counts as fatal.
         /// </summary>
-        public bool IsFatalError => ErrorCode >= ErrorCode.tolLimit_Fatal;
+        public bool IsFatalError => ErrorCode >= ErrorCode.FirstFatalError;
 
         public bool IsVariableSpeed { get; set; }
 
@@ -225,8 +225,8 @@ namespace SelectBusiness.Models
                     LoadRatioMinPoint = ((Component)baseModel).LoadRatioMinPoint;
                     LoadRatioOrangePoint = ((Component)baseModel).LoadRatioOrangePoint;
 
-                    ErrorCode = baseModel.Type == BaseModelType.NoRefrigDependenciesComponent ?
-                        ErrorCode.ok :
+                    ErrorCode = baseModel.Type == BaseModelType.Component ?
+                        ErrorCode.NoError :
                         baseModel.calculate(operatingConditions, ProductClass.Component);
 
                     IsCo2ExpansionPWM = ((Component)baseModel).IsCo2ExpansionPWM;
@@ -256,7 +256,7 @@ namespace SelectBusiness.Models
                         }
                     }
                 }
-                else if (baseModel.Type != BaseModelType.NoRefrigDependenciesComponent)
+                else if (baseModel.Type != BaseModelType.Component)
                 {
                     // The result is not kept, so ErrorCode keeps its default for these components.
                     baseModel.calculate(operatingConditions, ProductClass.Component);
@@ -413,7 +413,7 @@ namespace SelectBusiness.Models
                     double seprValueLT = 0;
                     // A missing result or a fatal error leaves 0, which is shown as "-". COP based
                     // results use the first COP entry.
-                    if (cu.SeprLt != null && cu.SeprLt.Error < ErrorCode.tolLimit_Fatal)
+                    if (cu.SeprLt != null && cu.SeprLt.Error < ErrorCode.FirstFatalError)
                     {
                         seprValueLT = cu.SeprLt.UsesCOP ? cu.SeprLt.COP[0] : cu.SeprLt.Sepr;
                     }
@@ -423,7 +423,7 @@ namespace SelectBusiness.Models
 
                     //Sepr/Cop MT
                     double seprValueMT = 0;
-                    if (cu.SeprMt != null && cu.SeprMt.Error < ErrorCode.tolLimit_Fatal)
+                    if (cu.SeprMt != null && cu.SeprMt.Error < ErrorCode.FirstFatalError)
                     {
                         seprValueMT = cu.SeprMt.UsesCOP ? cu.SeprMt.COP[0] : cu.SeprMt.Sepr;
                     }

@@ -55,103 +55,6 @@ namespace SelectBusiness.SelectObjects
         A2LRestriction2022
     }
     
-    /// <summary>
-    /// Starts at 1 so that 0 is never a valid category; Unknown sits at 1000, well apart from the
-    /// real categories.
-    /// </summary>
-    public enum CategoryType
-    {
-        /// <summary>
-        /// FamilyGroup copies these values by cast, so renumbering here changes stored family
-        /// groups too.
-        /// </summary>
-        Refrigeration=1,
-        AirCon,
-        Heating,
-        Competitor,
-        Other,
-        Stream,
-        Valrerix,
-        ServiceCompressor,
-        PreviousGen,
-        Indoor,
-        HLR,
-        Outdoor,
-        OutdoorNetwork,
-        Hermetic,
-        HermeticUnits,
-        FractionalUnits,
-        ScrollCDU,
-        ObbemexTXV,
-        ObbemexTXVHermetic,
-        ObbemexElectroExpansion,
-        SuctionDuty,
-        LiquidHeadPressureDuty,
-        HotGasBypass,
-        HeatReclaim,
-        ObbemexHPV,
-        ObbemexBPV,
-        OilManagement,
-        LiquidLineFilterDrier,
-        SuctionLineFilterDrier,
-        LiquidLineSolenoid,
-        HotGasSolenoid,
-        SuctionLineSolenoid,
-        ObbemexLiquidInjection,
-        SuctionAccumulator,
-        OilSeparator,
-        HotGasBypassRegulator,
-        EvapBypassRegulator,
-        Unknown = 1000
-    }
-    
-    public enum BaseModelType
-    {
-        Compressor,
-        CondensingUnit,
-        Component,
-        Valve,
-        Filter,
-        Unknown
-    }
-
-    /// <summary>
-    /// Values are not contiguous: 5 and 7 are skipped, so Unknown is 9 and LowTempBooster is 10.
-    /// </summary>
-    public enum BaseUnitApplicationRange
-    {
-        LowTemperature = 1,
-        MeduimTemperature,
-        BothLowAndMediumTemperature,
-        AirConditioning,
-        /// <summary>
-        /// Explicit 6 pins this and the values after it; inserting a member above cannot shift
-        /// them.
-        /// </summary>
-        BothAirConAndMediumTemperature = 6,
-        HeatPump = 8,
-        Unknown,
-        LowTempBooster
-    }
-
-    public enum BOMCategory
-    {
-        Unknown,
-        Valve,
-        Orifice,
-        Assembly,
-        Flange,
-        BOMSpecifications,
-        BOMVariations,
-        Coil,
-        Adapter,
-        CableAlarmRelay,
-        PowerSupplyCableAssembly,
-        Body,
-        SuctionLineShell,
-        ReplaceableCore
-    }
-   
     public enum SubCategoryType
     {
         LevelWater=1,
@@ -418,17 +321,6 @@ namespace SelectBusiness.SelectObjects
         HighPressureDiffOverValve
     }
 
-    public enum CapControlMethod
-    {
-        noCapControl,
-        method1,
-        method2,
-        method3,
-        method4,
-        method101,
-        method102,
-    }
-    
     /// <summary>
     /// Values equal the frequency in hertz, so the number can be used directly.
     /// </summary>
@@ -443,12 +335,6 @@ namespace SelectBusiness.SelectObjects
         NotSet=0,
         Indoor=1,
         Outdoor=2
-    }
-
-    public enum CapacityRequirementType
-    {
-        Cooling=1,
-        Heating=2
     }
 
     /// <summary>

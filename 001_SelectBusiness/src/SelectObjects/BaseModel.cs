@@ -1,10 +1,7 @@
 using Omu.ValueInjecter;
-using SelectBusiness.Databases;
-using SelectBusiness.SelectObjects.Condensing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static SelectBusiness.SelectObjects.SelectionData;
 
 namespace SelectBusiness.SelectObjects
 {
@@ -111,9 +108,9 @@ namespace SelectBusiness.SelectObjects
                         switch (family.CategoryType)
                         {
                             case CategoryType.OilManagement:
-                                return BaseModelType.NoRefrigDependenciesComponent;
-                            case CategoryType.AccumulatorAndFilters:
-                            case CategoryType.ReceiverAndFilters:
+                                return BaseModelType.Component;
+                            case CategoryType.SuctionLineFilterDrier:
+                            case CategoryType.LiquidLineFilterDrier:
                                 return BaseModelType.Filter;
                             default:
                                 return BaseModelType.Valve;
@@ -138,21 +135,21 @@ namespace SelectBusiness.SelectObjects
                 case ModelFilterOptions.AllModels:
                     return true;
                 case ModelFilterOptions.LowTempModels:
-                    return appRange == (int)BaseUnitApplicationRange.LowTemp
-                        || appRange == (int)BaseUnitApplicationRange.LowAndMediumTemp
-                        || appRange == (int)BaseUnitApplicationRange.LTMT_high_SDT;
+                    return appRange == (int)BaseUnitApplicationRange.LowTemperature
+                        || appRange == (int)BaseUnitApplicationRange.BothLowAndMediumTemperature
+                        || appRange == (int)BaseUnitApplicationRange.LowTempBooster;
                 case ModelFilterOptions.MediumTempModels:
-                    return appRange == (int)BaseUnitApplicationRange.MediumTemp
-                        || appRange == (int)BaseUnitApplicationRange.LowAndMediumTemp;
+                    return appRange == (int)BaseUnitApplicationRange.MeduimTemperature
+                        || appRange == (int)BaseUnitApplicationRange.BothLowAndMediumTemperature;
                 case ModelFilterOptions.LowAndMediumTempModels:
                     // This relies on the numeric order of BaseUnitApplicationRange: every range
-                    // numbered at or below LowAndMediumTemp is accepted.
-                    return (int)BaseUnitApplicationRange.LowAndMediumTemp >= appRange
-                        || appRange == (int)BaseUnitApplicationRange.LTMT_high_SDT;
+                    // numbered at or below BothLowAndMediumTemperature is accepted.
+                    return (int)BaseUnitApplicationRange.BothLowAndMediumTemperature >= appRange
+                        || appRange == (int)BaseUnitApplicationRange.LowTempBooster;
                 case ModelFilterOptions.HighTempModels:
-                    return appRange == (int)BaseUnitApplicationRange.HighTempLow
-                        || appRange == (int)BaseUnitApplicationRange.HT_high
-                        || appRange == (int)BaseUnitApplicationRange.HighTempHigh;
+                    return appRange == (int)BaseUnitApplicationRange.AirConditioning
+                        || appRange == (int)BaseUnitApplicationRange.BothAirConAndMediumTemperature
+                        || appRange == (int)BaseUnitApplicationRange.HeatPump;
                 default:
                     // Filter options without a case here throw instead of matching nothing.
                     throw new ArgumentOutOfRangeException("filterOption");
@@ -274,7 +271,7 @@ namespace SelectBusiness.SelectObjects
         public virtual decimal getVSMaxSpeed(int loading) { return decimal.Zero; }
         public virtual decimal getVSMinSpeed(int loading) { return decimal.Zero; }
         public virtual bool isPrelim() { return false; }
-        public virtual RestrictionType getRestriction() { return Databases.RestrictionType.None; }
+        public virtual RestrictionType getRestriction() { return RestrictionType.None; }
 
         public virtual bool isEVI()
         {

@@ -48,6 +48,12 @@ namespace SelectBusiness.SelectObjects
         /// An int, unlike the double fan power coefficients.
         /// </summary>
         public int FanMaxSpeed { get; set; }
+        /// <summary>
+        /// Subcooling at the gas cooler outlet in K, and auxiliary power in kW added to the unit
+        /// power; both are read with the unit's data.
+        /// </summary>
+        public double GasCoolerSubcooling { get; set; }
+        public double AuxiliaryPowerLoss { get; set; }
  
 
     }

@@ -870,6 +870,33 @@ namespace SelectBusiness.SelectObjects
             }
         }
 
+        /// <summary>
+        /// The CO2 PWM valve split by use: liquid injection, or expansion for any other category.
+        /// </summary>
+        public bool IsCo2ExpansionPWM
+        {
+            get
+            {
+                return IsCo2ElectroPWM && family.CategoryType != CategoryType.ObbemexLiquidInjection;
+            }
+        }
+
+        public bool IsCo2InjectionPWM
+        {
+            get
+            {
+                return IsCo2ElectroPWM && family.CategoryType == CategoryType.ObbemexLiquidInjection;
+            }
+        }
+
+        public bool IsCo2SuctionDuty
+        {
+            get
+            {
+                return family.CategoryType == CategoryType.SuctionDuty && refrigerant.isCO2;
+            }
+        }
+
         public bool IsSolenoid
         {
             get

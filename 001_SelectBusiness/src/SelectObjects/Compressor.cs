@@ -198,7 +198,7 @@ namespace SelectBusiness.SelectObjects
             calcComp(oc, tempratio, mode);
 
             // update comp COP so it is according heating capacity and power.
-            if (mode == ProductClass.HeatPump && errorCode < ErrorCode.OffEnvelope && getValue(Params.Power) != 0d)
+            if (mode == ProductClass.HeatPump && errorCode < ErrorCode.FirstFatalError && getValue(Params.Power) != 0d)
             {
                 // The cooling COP is kept as RefCop before COP is redefined as heating capacity
                 // over power.
@@ -780,7 +780,7 @@ namespace SelectBusiness.SelectObjects
                         scalePosition = loading - 33.33;
                     }
                     //Interpolates between any of the two measurements
-                    if ((errorCode < ErrorCode.OffEnvelope) && loading > 33)
+                    if ((errorCode < ErrorCode.FirstFatalError) && loading > 33)
                     {
                         // Runs for every loading above 33. At exactly 33 only the 33% result
                         // exists, and the final scaling below is skipped, so those values stand
@@ -816,7 +816,7 @@ namespace SelectBusiness.SelectObjects
                         // Example: loading 75 gives (75 − 50) / 50 = 0.5, halfway between the two
                         // results.
                         errorCode = doCalc(opConditions, ratio, loaded66);
-                        if (errorCode < ErrorCode.OffEnvelope)
+                        if (errorCode < ErrorCode.FirstFatalError)
                         {
                             hiLoading = new PerfData(performanceValues);
                             errorCode = doCalc(opConditions, ratio, data);
@@ -826,7 +826,7 @@ namespace SelectBusiness.SelectObjects
                 }
 
                 //Scales properly after calculation is complete
-                if (errorCode < ErrorCode.OffEnvelope && loading != 33)
+                if (errorCode < ErrorCode.FirstFatalError && loading != 33)
                 {
                     // Every listed value is interpolated linearly. Example: capacity 6 at the
                     // lower end, 9 at the upper end and position 0.4 give 7.2. Values not listed
@@ -880,7 +880,7 @@ namespace SelectBusiness.SelectObjects
             performanceValues.errorCode = errorCode;
 
             //resets all performance values to 0 in case of errors
-            if (errorCode >= ErrorCode.OffEnvelope)
+            if (errorCode >= ErrorCode.FirstFatalError)
             {
                 // The injection-flow error keeps its results in condensing-unit mode; every other
                 // failure zeroes them.
@@ -1331,7 +1331,7 @@ namespace SelectBusiness.SelectObjects
             // data.
             var useFlashTank = (opConditions.EviSetup == MusselEviSetupOptions.FlashTank) && isEVI() && (theData.valid_data == 8 || theData.valid_data == 9);
             var systemLess = (opConditions.EviSetup == MusselEviSetupOptions.SystemLess) && isEVI();
-            var useEconomizer = (opConditions.EviSetup == MusselEviSetupOptions.Economizer) && isEVI() && (theData.valid_data == 8 || theData.valid_data == 9);
+            var useEconomizer = (opConditions.EviSetup == MusselEviSetupOptions.EconomizerHX) && isEVI() && (theData.valid_data == 8 || theData.valid_data == 9);
 
             var useMiddleCondition = (opConditions.RefrigerantProtocol == GlideRefrigerantProtocol.MidPoint) && (refrigerant.glide != 'N');
 
@@ -1475,7 +1475,7 @@ namespace SelectBusiness.SelectObjects
             ErrorCode status;
             // Only off-envelope statuses stop here. A lower status stays in status and is returned
             // at the end unless overwritten.
-            if (!appcheck(checkEvapTemp, checkCondTemp, condPress, sgr, sht, RequiredHzSpeed, theData, out status, opConditions.IsCO2UnitOpConds) && status >= ErrorCode.OffEnvelope)
+            if (!appcheck(checkEvapTemp, checkCondTemp, condPress, sgr, sht, RequiredHzSpeed, theData, out status, opConditions.IsCO2UnitOpConds) && status >= ErrorCode.FirstFatalError)
             {
                 return status;
             }
@@ -1959,7 +1959,7 @@ namespace SelectBusiness.SelectObjects
                         status = computeIntermediatePressure(useFlashTank, evapPress, condPress, speedRatio, tliq, sht, hxSuper, approach, theData, opConditions.IsCO2UnitOpConds, out ratedInterPress);
                         // Overwrites the appcheck status. A lower code from the solver becomes the
                         // returned status.
-                        if (status >= ErrorCode.OffEnvelope)
+                        if (status >= ErrorCode.FirstFatalError)
                         {
                             return status;
                         }
@@ -2116,7 +2116,7 @@ namespace SelectBusiness.SelectObjects
                             liquidOutTemp += SATURATION_TWEAK;
                             vapourQuality = refrigerant.computeVapourQualityInFlashTank(condLiquidTemp, condPress, liquidOutTemp);
                         }
-                        if (liquidOutStatus >= ErrorCode.OffEnvelope)
+                        if (liquidOutStatus >= ErrorCode.FirstFatalError)
                         {
                             return liquidOutStatus;
                         }
@@ -3161,10 +3161,10 @@ namespace SelectBusiness.SelectObjects
                     // The full-load result is read first (held in mincap) and the 66% result
                     // second (held in maxcap). If the full-load value does not exceed the
                     // requirement, loading stays 100.
-                    if ((doCalc(opConditions, 1, data) < ErrorCode.OffEnvelope))
+                    if ((doCalc(opConditions, 1, data) < ErrorCode.FirstFatalError))
                     {
                         mincap = getPrimaryValue(mode, paramIndex);
-                        if ((mincap > opConditions.RequiredCapacity) && doCalc(opConditions, 1, loaded66) < ErrorCode.OffEnvelope)
+                        if ((mincap > opConditions.RequiredCapacity) && doCalc(opConditions, 1, loaded66) < ErrorCode.FirstFatalError)
                         {
                             maxcap = getPrimaryValue(mode, paramIndex);
                             if (loaded33 == null)
@@ -3194,7 +3194,7 @@ namespace SelectBusiness.SelectObjects
                                     // the 33% value the lower end. Example: 66% at 7, 33% at 4 and
                                     // required 5.5 give 66.667 − 33.333 × 1.5 / 3 ≈ 50.
                                     mincap = maxcap;
-                                    if (doCalc(opConditions, 1, loaded33) < ErrorCode.OffEnvelope)
+                                    if (doCalc(opConditions, 1, loaded33) < ErrorCode.FirstFatalError)
                                     {
                                         maxcap = getPrimaryValue(mode, paramIndex);
                                         if (opConditions.RequiredCapacity > maxcap)
@@ -3232,7 +3232,7 @@ namespace SelectBusiness.SelectObjects
                         }
                     }
                 }
-                else if ((doCalc(opConditions, 1, data) < ErrorCode.OffEnvelope))
+                else if ((doCalc(opConditions, 1, data) < ErrorCode.FirstFatalError))
                 {
                     // Digital without partial-load data compares the full-load value against
                     // requiredCap. The computed loading is never set below 10.
@@ -3558,7 +3558,7 @@ namespace SelectBusiness.SelectObjects
                         }
                         // p changes only when the chosen pressure calculates without an
                         // off-envelope error.
-                        if (result < ErrorCode.OffEnvelope)
+                        if (result < ErrorCode.FirstFatalError)
                         {
                             p = valB;
                         }
@@ -4099,7 +4099,7 @@ namespace SelectBusiness.SelectObjects
                             }
                         }
                         overallError = envVS.getSpeedRange(tc, pv2, t0, refrigerant.glide, out minSpeed, out maxSpeed);
-                        if (overallError < ErrorCode.OffEnvelope)
+                        if (overallError < ErrorCode.FirstFatalError)
                         {
                             if ((minSpeed < minv) || (minv == 0.0))
                                 minv = minSpeed;

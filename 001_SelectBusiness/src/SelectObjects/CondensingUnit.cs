@@ -255,10 +255,10 @@ namespace SelectBusiness.SelectObjects
                 // Compressor appcheck
                 ErrorCode appCheck = ErrorCode.NoError;
                 // check that the evap/cond working point is within the application envelope +- 2 K/0.10 bar
-                if (!appcheck(opConditions.EvaporatingTemperature, opConditions.ambient, 0, suction, superh, this.RequiredHzSpeed, u_data, out appCheck, true) && appCheck >= ErrorCode.LowRatio)
+                if (!appcheck(opConditions.EvaporatingTemperature, opConditions.ambient, 0, suction, superh, this.RequiredHzSpeed, u_data, out appCheck, true) && appCheck >= ErrorCode.FirstFatalError)
                 {
                     // appcheck received the ambient in place of a condensing temperature, so its
-                    // LowCond is reported as LowAmbient. Only results at or above LowRatio stop
+                    // LowCond is reported as LowAmbient. Only results at or above FirstFatalError stop
                     // the calculation here.
                     if (appCheck == ErrorCode.LowCond)
                         return ErrorCode.LowAmbient;
@@ -447,7 +447,7 @@ namespace SelectBusiness.SelectObjects
                 errCode = ErrorCode.NoApplication;
             }
 
-            if (errCode < ErrorCode.LowRatio)
+            if (errCode < ErrorCode.FirstFatalError)
             {
                 // UNIT OUTPUT CALCULATION
                 //  Compressor
@@ -599,7 +599,7 @@ namespace SelectBusiness.SelectObjects
 
                     CalculatedResult capacityNext = RatioOfCapacities(createOpConditionsForIteration, condenserOutletTemp + 0.001, speedCorrectionFactor);
                     errCode = capacityInitial.ErrorCode;
-                    if (errCode < ErrorCode.LowRatio && capacityNext.ErrorCode < ErrorCode.LowRatio)
+                    if (errCode < ErrorCode.FirstFatalError && capacityNext.ErrorCode < ErrorCode.FirstFatalError)
                     {
                         // Derive the gradient (dY/dX) of the capacity ratio as a function of temperature
                         double dyOnDx = Math.Abs(DeriveRatioOfCapacities(capacityInitial.Value, capacityNext.Value, 0.001));
@@ -739,7 +739,7 @@ namespace SelectBusiness.SelectObjects
                 if (ex is ValueTooHighForTableRangeException)
                     errCode = ErrorCode.HighAmbient;
             }
-            if (errCode < ErrorCode.LowRatio)
+            if (errCode < ErrorCode.FirstFatalError)
             {
                 errCode = comp.calculate(oCond, ProductClass.CondUnit, false);
                 // This compressor code counts as success for these units.
@@ -825,7 +825,7 @@ namespace SelectBusiness.SelectObjects
             {
                 errCode = ErrorCode.NoApplication;
             }
-            if (errCode < ErrorCode.LowRatio)
+            if (errCode < ErrorCode.FirstFatalError)
             {
                 double compDischargeTemp = this.comp.getValue(Params.DischargeTemp);
                 double compDischargeMinusAmbientTemp = compDischargeTemp - conditions.ambient;
@@ -933,7 +933,7 @@ namespace SelectBusiness.SelectObjects
             errCode = comp.calculate(oCond, ProductClass.CondUnit, false);
             // In case of Backup operation the App envelope can be changed not considering gas return with high superheat
             // In this case the App check can be successful however with Hz speed above max compressor range
-            if (hasUnitPerf && errCode > ErrorCode.LowRatio)
+            if (hasUnitPerf && errCode > ErrorCode.FirstFatalError)
             {
                 // With unit data and an error, the run is retried with the lower limit from
                 // getVSenvelopeRange at this evaporating temperature. TL compressors compare that
@@ -971,7 +971,7 @@ namespace SelectBusiness.SelectObjects
             originalConditions.useCO2UnitPressure = false;
             copyPerfFrom(comp);
 
-            if (errCode < ErrorCode.LowRatio)
+            if (errCode < ErrorCode.FirstFatalError)
             {
                 if (errCode == ErrorCode.NeedsFan) { errCode = ErrorCode.NoError; }
                 if (!oCond.useAll)
@@ -1052,7 +1052,7 @@ namespace SelectBusiness.SelectObjects
                 originalConditions.SpeedHz = minCoolingSpeed;
                 oCond = GetCO2UnitOpConditions(originalConditions);
                 this.comp.RequiredHzSpeed = minCoolingSpeed;
-                if (comp.calculate(oCond, ProductClass.CondUnit, false) < ErrorCode.LowRatio)
+                if (comp.calculate(oCond, ProductClass.CondUnit, false) < ErrorCode.FirstFatalError)
                 {
                     performanceValues.setValue(comp.getValue(Params.Capacity), Params.MinCoolingCapacity);
                 }
@@ -1062,7 +1062,7 @@ namespace SelectBusiness.SelectObjects
                 originalConditions.SpeedHz = maxCoolingSpeed;
                 oCond = GetCO2UnitOpConditions(originalConditions);
                 this.comp.RequiredHzSpeed = maxCoolingSpeed;
-                if (comp.calculate(oCond, ProductClass.CondUnit, false) < ErrorCode.LowRatio)
+                if (comp.calculate(oCond, ProductClass.CondUnit, false) < ErrorCode.FirstFatalError)
                 {
                     performanceValues.setValue(comp.getValue(Params.Capacity), Params.MaxCoolingCapacity);
                 }
@@ -1114,7 +1114,7 @@ namespace SelectBusiness.SelectObjects
                 // Compressor appcheck
                 ErrorCode appCheck = ErrorCode.NoError;
                 // check that the evap/cond working point is within the application envelope +- 2 K/0.10 bar
-                if (!appcheck(conditions.EvaporatingTemperature, conditions.ambient, 0, suction, superh, this.RequiredHzSpeed, u_data, out appCheck, true) && appCheck >= ErrorCode.LowRatio)
+                if (!appcheck(conditions.EvaporatingTemperature, conditions.ambient, 0, suction, superh, this.RequiredHzSpeed, u_data, out appCheck, true) && appCheck >= ErrorCode.FirstFatalError)
                     return appCheck;
             }
 
@@ -1164,7 +1164,7 @@ namespace SelectBusiness.SelectObjects
                 {
                     errCode = ErrorCode.NoApplication;
                 }
-                if (errCode < ErrorCode.LowRatio)
+                if (errCode < ErrorCode.FirstFatalError)
                 {
                     // Example: with ambient 25, heat rejection 10 and rate 0.5, cond is 45. From a
                     // guess of 30 the next guess is (30 + 45) / 2 = 37.5.
@@ -1222,12 +1222,12 @@ namespace SelectBusiness.SelectObjects
 
             // Without a pressure limit, MaxPressureAsTemp is float.MinValue, which is below every
             // temperature. The absoluteMaxPressure > 0 test keeps that case from giving HighCond.
-            if (errCode < ErrorCode.LowRatio && absoluteMaxPressure > 0 && MaxPressureAsTemp < condTempAdj)
+            if (errCode < ErrorCode.FirstFatalError && absoluteMaxPressure > 0 && MaxPressureAsTemp < condTempAdj)
             {
                 errCode = ErrorCode.HighCond;
             }
             copyPerfFrom(comp);
-            if (errCode < ErrorCode.LowRatio)
+            if (errCode < ErrorCode.FirstFatalError)
             {
                 if (errCode == ErrorCode.NeedsFan) { errCode = ErrorCode.NoError; }
                 // When the caller did not request useAll, capacity is divided by the ratio of
@@ -1384,11 +1384,11 @@ namespace SelectBusiness.SelectObjects
                 ErrorCode minSpeedErrCode = comp.calculate(isBcc ? originalCond : GetCO2UnitOpConditions(originalCond, minSpeed, co2CompLoad), ProductClass.CondUnit, false);
 
                 // Min Search
-                if (minSpeedErrCode < ErrorCode.LowRatio)
+                if (minSpeedErrCode < ErrorCode.FirstFatalError)
                 {
                     // Decrease Target Speed (0.01Hz, but 0.1 Hz can be used in some conditions to go faster)
                     double currMinSpeed = minSpeed;
-                    while (minSpeedErrCode < ErrorCode.LowRatio)
+                    while (minSpeedErrCode < ErrorCode.FirstFatalError)
                     {
                         currMinSpeed -= 0.01;
                         RequiredHzSpeed = currMinSpeed;
@@ -1415,7 +1415,7 @@ namespace SelectBusiness.SelectObjects
                     // The envelope minimum fails, so speed is stepped up until appcheck passes. An
                     // exception at a step counts as HighSuperheat and the search goes on. Reaching
                     // maxSpeed returns minSpeed 0, meaning no usable range.
-                    while (minSpeedErrCode >= ErrorCode.LowRatio)
+                    while (minSpeedErrCode >= ErrorCode.FirstFatalError)
                     {
                         currMinSpeed += 0.01;
 
@@ -1453,11 +1453,11 @@ namespace SelectBusiness.SelectObjects
                 ErrorCode maxSpeedErrCode = comp.calculate(isBcc ? originalCond : GetCO2UnitOpConditions(originalCond, maxSpeed, co2CompLoad), ProductClass.CondUnit, false);
 
                 // Max Search
-                if (maxSpeedErrCode < ErrorCode.LowRatio)
+                if (maxSpeedErrCode < ErrorCode.FirstFatalError)
                 {
                     // Increase Target Speed (0.01Hz, but 0.1 Hz can be used in some conditions to go faster)
                     double currMaxSpeed = maxSpeed;
-                    while (maxSpeedErrCode < ErrorCode.LowRatio)
+                    while (maxSpeedErrCode < ErrorCode.FirstFatalError)
                     {
                         currMaxSpeed += 0.01;
                         RequiredHzSpeed = currMaxSpeed;
@@ -1509,7 +1509,7 @@ namespace SelectBusiness.SelectObjects
                     // The envelope maximum fails, so speed is stepped down until appcheck passes.
                     // Reaching minSpeed, which may already be 0 from the minimum search, returns
                     // maxSpeed 0.
-                    while (maxSpeedErrCode >= ErrorCode.LowRatio)
+                    while (maxSpeedErrCode >= ErrorCode.FirstFatalError)
                     {
                         currMaxSpeed -= 0.01;
 
@@ -1776,7 +1776,7 @@ namespace SelectBusiness.SelectObjects
             Dictionary<double, SpeedCalculationItem> searchList = new Dictionary<double, SpeedCalculationItem>();
 
             double Speed = this.getVSpeed();
-            // Holds the last speed that calculated below LowRatio, and 0 until one does. It only
+            // Holds the last speed that calculated below FirstFatalError, and 0 until one does. It only
             // ever takes a value already stored in searchList, so searchList[prevHz] below is
             // always present.
             double prevHz = 0;
@@ -1817,12 +1817,12 @@ namespace SelectBusiness.SelectObjects
                 searchList[Speed] = new SpeedCalculationItem() { SpeedHz = Speed, Result = errC, Capacity = returnedValue };
 
                 // Continue while the current speed is valid or a previous speed is known
-                if (errC < ErrorCode.LowRatio || prevHz > 0)
+                if (errC < ErrorCode.FirstFatalError || prevHz > 0)
                 {
                     // A failing speed after a valid one: bisect between the failing speed and
                     // prevHz so the search moves back toward the speeds that worked. prevHz is
                     // left unchanged here and stays the last valid speed.
-                    if (errC >= ErrorCode.LowRatio)
+                    if (errC >= ErrorCode.FirstFatalError)
                     {
                         if (prevHz > Speed)
                         {
@@ -1916,9 +1916,9 @@ namespace SelectBusiness.SelectObjects
             }
 
             // edge case
-            if (searchList[Speed].Result >= ErrorCode.LowRatio && prevHz > 0)
+            if (searchList[Speed].Result >= ErrorCode.FirstFatalError && prevHz > 0)
             {
-                if (searchList[prevHz].Result < ErrorCode.LowRatio)
+                if (searchList[prevHz].Result < ErrorCode.FirstFatalError)
                 {
                     this.RequiredHzSpeed = prevHz;
                     Speed = prevHz;
@@ -1936,7 +1936,7 @@ namespace SelectBusiness.SelectObjects
             if (searchList.ContainsKey(Speed) && searchList[Speed].Capacity < requiredCap - epsilon)
             {
                 // Sort By capacity in search list and set the speed from the lowest value greater than required capacity
-                var item = searchList.Values.Where(v => v.Capacity >= requiredCap - epsilon && v.Result < ErrorCode.LowRatio).OrderBy(v => v.Capacity).FirstOrDefault();
+                var item = searchList.Values.Where(v => v.Capacity >= requiredCap - epsilon && v.Result < ErrorCode.FirstFatalError).OrderBy(v => v.Capacity).FirstOrDefault();
                 if (item != null)
                 {
                     this.RequiredHzSpeed = item.SpeedHz;

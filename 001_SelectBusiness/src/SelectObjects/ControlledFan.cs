@@ -37,6 +37,15 @@ namespace SelectBusiness.SelectObjects
         }
 
         /// <summary>
+        /// Power at the given load multiplied by scaling (1 for a single compressor; a tandem's
+        /// total over its speed-controlled maximum displacement).
+        /// </summary>
+        public double Power(double ambient, double load, double scaling)
+        {
+            return Power(ambient, load) * scaling;
+        }
+
+        /// <summary>
         /// Relative output scaled by MaxSpeed and rounded. For example, an output of 0.5 with
         /// MaxSpeed 1400 gives 700.
         /// </summary>

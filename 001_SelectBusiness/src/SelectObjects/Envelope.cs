@@ -475,6 +475,11 @@ namespace SelectBusiness.SelectObjects
         }
         public bool useRPM { get; set; }
         /// <summary>
+        /// Motor speed in rpm at 50 Hz, used to turn Hz into rpm for envelopes stored in rpm; the
+        /// data reader sets it for each envelope of a model.
+        /// </summary>
+        public int MotorNominalSpeedAt50Hz { get; set; } = 2900;
+        /// <summary>
         /// Bounding values of the envelope. All outputs are 0 and the result is false if either
         /// list is empty. maxEvap is taken only from the max list and minEvap only from the min
         /// list.

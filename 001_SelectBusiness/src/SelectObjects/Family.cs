@@ -301,19 +301,19 @@ namespace SelectBusiness.SelectObjects
                     case 1:
                         // Any set index other than 0 counts as semi-hermetic, including 10 and
                         // unmapped sets.
-                        CategoryType = (SetIndex == 0) ? CategoryType.ScrollIndoor : CategoryType.SemihermeticIndoor;
+                        CategoryType = (SetIndex == 0) ? CategoryType.Refrigeration : CategoryType.Stream;
                         break;
                     //Scroll, Semi-hermetic Outdoor
                     case 2:
-                        CategoryType = (SetIndex == 0) ? CategoryType.ScrollOutdoor : CategoryType.SemihermeticOutdoor;
+                        CategoryType = (SetIndex == 0) ? CategoryType.AirCon : CategoryType.Valrerix;
                         break;
                     //Scroll, Semi-hermetic IndoorMTPH
                     case 3:
-                        CategoryType = (SetIndex == 0) ? CategoryType.ScrollMTPH : CategoryType.SemihermeticMTPH;
+                        CategoryType = (SetIndex == 0) ? CategoryType.Heating : CategoryType.ServiceCompressor;
                         break;
                     //CDU
                     case 4:
-                        CategoryType = 	(SetIndex == 0) ? CategoryType.CondensingDrive : CategoryType.SemiOutdoor;
+                        CategoryType = 	(SetIndex == 0) ? CategoryType.Other : CategoryType.PreviousGen;
                         break;
                     //Hermetic
                     case 5:

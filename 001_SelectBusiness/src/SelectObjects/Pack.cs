@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Configuration;
 
 namespace SelectBusiness.SelectObjects
 {
@@ -29,7 +28,7 @@ namespace SelectBusiness.SelectObjects
                 b.SuggestedPackNumber = 0;
                 // Only models whose error code is below MAX_LEGAL_CODE take part. Every model,
                 // including rejected ones, is reset to 0 first so no stale count survives.
-                if (b.calculate(opConditions, prodCat) < ErrorCode.MAX_LEGAL_CODE)
+                if (b.calculate(opConditions, prodCat) < ErrorCode.FirstFatalError)
                 {
                     listBeforeMin.Add(b);
                 }
@@ -43,7 +42,7 @@ namespace SelectBusiness.SelectObjects
             b1 = listBeforeMin[0];
             // Heating requirements compare heating capacity, and all others compare net capacity.
             // The requirement must be given in the same quantity.
-            calcParam = ((opConditions.CapRequirementType == CapacityRequirementType.Heating) ? Params.capacity_heating : Params.net_capacity);
+            calcParam = ((opConditions.CapRequirementType == CapacityRequirementType.Heating) ? Params.HeatingCapacity : Params.Capacity);
 
             if (numberModelTypes == 1)
             {

@@ -1,5 +1,4 @@
 using System;
-using Configuration;
 
 namespace SelectBusiness.SelectObjects
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Configuration;
 
 namespace SelectBusiness.SelectObjects
 {
@@ -138,7 +137,7 @@ namespace SelectBusiness.SelectObjects
                 {
                     // Cells with an error code at or above MAX_LEGAL_CODE, or with an Engineering
                     // error, are left out of the fit.
-                    if (aRow.ErrorNumber(index) < ErrorCode.MAX_LEGAL_CODE && aRow.ErrorNumber(index) != ErrorCode.Engineering)
+                    if (aRow.ErrorNumber(index) < ErrorCode.FirstFatalError && aRow.ErrorNumber(index) != ErrorCode.Engineering)
                     {
                         // get SUCTION  TEMP AND DISCHARGE TEMP FOR GIVEN COLUMN
                         double suctionT = table.columnHeads[index];

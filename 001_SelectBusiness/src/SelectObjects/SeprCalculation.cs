@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dorrevia.Cipos.Select.Utilities;
 
 namespace SelectBusiness.SelectObjects
 {
@@ -371,8 +370,8 @@ namespace SelectBusiness.SelectObjects
                 errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
             }
             RequiredSpeed[0] = IsSynchronous ? unit.RequiredRpmSpeed : unit.RequiredHzSpeed;
-            // Codes ordered below ExceedingMinEvapTemp count as success throughout.
-            if (errorCode < ErrorCode.ExceedingMinEvapTemp)
+            // Codes ordered below FirstFatalError count as success throughout.
+            if (errorCode < ErrorCode.FirstFatalError)
             {
                 Capacity[0] = unit.getValue(Params.Capacity);
                 COP[0] = unit.getValue(Params.COP);
@@ -390,7 +389,7 @@ namespace SelectBusiness.SelectObjects
                
             }
 
-            if (errorCode < ErrorCode.ExceedingMinEvapTemp)
+            if (errorCode < ErrorCode.FirstFatalError)
             {
                 // Variable-speed units target the 25 °C demand.
                 if (unit.isVariableSpeed())
@@ -404,7 +403,7 @@ namespace SelectBusiness.SelectObjects
                 {
                     opConds.ambient = ambi[1];
                     errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
-                    if (errorCode < ErrorCode.ExceedingMinEvapTemp)
+                    if (errorCode < ErrorCode.FirstFatalError)
                     {
                         Capacity[1] = unit.getValue(Params.Capacity);
                         COP[1] = unit.getValue(Params.COP);
@@ -422,7 +421,7 @@ namespace SelectBusiness.SelectObjects
                     opConds.ambient = ambi[1];
                     errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
                     RequiredSpeed[1] = IsSynchronous ? unit.RequiredRpmSpeed : unit.RequiredHzSpeed;
-                    if (errorCode < ErrorCode.ExceedingMinEvapTemp)
+                    if (errorCode < ErrorCode.FirstFatalError)
                     {
                         Capacity[1] = unit.getValue(Params.Capacity);
                         COP[1] = unit.getValue(Params.COP);
@@ -434,14 +433,14 @@ namespace SelectBusiness.SelectObjects
                         opConds.RequiredCapacity = coolingDemand[2];
                         errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
 
-                        if (errorCode >= ErrorCode.ExceedingMinEvapTemp)
+                        if (errorCode >= ErrorCode.FirstFatalError)
                         {
                             // Cal for 15 not possoble, start to go up tempature, find the highest possible tempature
 
                             opConds.ambient = ambi[2];
                             // Raises ambient 1 °C at a time; the loop ends only when calculate
                             // succeeds. The result is reused as the 5 °C point.
-                            while (errorCode >= ErrorCode.ExceedingMinEvapTemp)
+                            while (errorCode >= ErrorCode.FirstFatalError)
                             {
                                 opConds.ambient++;
                                 errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
@@ -477,12 +476,12 @@ namespace SelectBusiness.SelectObjects
                             opConds.IsFixSpeedRunning = false;
                             errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
 
-                            if (errorCode >= ErrorCode.ExceedingMinEvapTemp)
+                            if (errorCode >= ErrorCode.FirstFatalError)
                             {
                                 // Cal for 5 not possoble, start to go up tempature, find the highest possible tempature
 
                                 opConds.ambient = ambi[3];
-                                while (errorCode >= ErrorCode.ExceedingMinEvapTemp)
+                                while (errorCode >= ErrorCode.FirstFatalError)
                                 {
                                     opConds.ambient++;
                                     errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
@@ -510,7 +509,7 @@ namespace SelectBusiness.SelectObjects
             opConds.ambient = ambi[4];
             opConds.matchRequirement = false;
             opConds.IsFixSpeedRunning = false;
-            UseMaxAmbient = !unit.isVariableSpeed() && unit.calculate(opConds, ProductClass.CondUnit, true, true) < ErrorCode.ExceedingMinEvapTemp;
+            UseMaxAmbient = !unit.isVariableSpeed() && unit.calculate(opConds, ProductClass.CondUnit, true, true) < ErrorCode.FirstFatalError;
             if (UseMaxAmbient)
             {
                 Capacity[4] = unit.getValue(Params.Capacity);
@@ -523,7 +522,7 @@ namespace SelectBusiness.SelectObjects
 
             // Error is set only by the 32 and 25 °C points. Failures at 15 and 5 °C are handled by
             // raising ambient.
-            if (Error >= ErrorCode.ExceedingMinEvapTemp)
+            if (Error >= ErrorCode.FirstFatalError)
             {
                 return -1;
             }

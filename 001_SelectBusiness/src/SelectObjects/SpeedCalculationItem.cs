@@ -1,4 +1,3 @@
-using Dorrevia.Cipos.Select.Utilities;
 
 namespace SelectBusiness.SelectObjects
 {

@@ -1,4 +1,3 @@
-using Dorrevia.Cipos.Select.Utilities;
 using SelectBusiness.Models;
 using System;
 using System.Collections.Generic;

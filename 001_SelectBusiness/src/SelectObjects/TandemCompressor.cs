@@ -1,5 +1,4 @@
 using System;
-using Dorrevia.Cipos.Select.Utilities;
 
 namespace SelectBusiness.SelectObjects
 {

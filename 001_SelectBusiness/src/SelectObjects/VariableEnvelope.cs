@@ -77,7 +77,7 @@ namespace SelectBusiness.SelectObjects
         /// </summary>
         public override bool isMaximal(double f)
         {
-            f = useRPM ? UnitConversions.ConvertHzToRpm(f, 50, Envelope.MotorNominalSpeedAt50Hz).ToRoundedDouble(0) : f;
+            f = useRPM ? UnitConversions.ConvertHzToRpm(f, 50, MotorNominalSpeedAt50Hz).ToRoundedDouble(0) : f;
             return f >= this.speed && f <= this.hiSpeed;
         }
 
@@ -173,7 +173,7 @@ namespace SelectBusiness.SelectObjects
         public virtual ErrorCode inside(double ct, double et, char glide, double f)
         {
             // Speeds are compared in the stored unit. With useRPM the Hz input becomes whole rpm.
-            double speedValue = useRPM ? Math.Round(UnitConversions.ConvertHzToRpm(f, 50, Envelope.MotorNominalSpeedAt50Hz)) : f;
+            double speedValue = useRPM ? Math.Round(UnitConversions.ConvertHzToRpm(f, 50, MotorNominalSpeedAt50Hz)) : f;
             if (speedValue < minSpeed)
             {
                 return ErrorCode.LowSpeed;
@@ -204,7 +204,7 @@ namespace SelectBusiness.SelectObjects
         /// <returns>The envelope that corresponds to the exact speed requested.</returns>
         public override Envelope getSpeedEnvelope(double f)
         {
-            double speedValue = useRPM ? Math.Round(UnitConversions.ConvertHzToRpm(f, 50, Envelope.MotorNominalSpeedAt50Hz)) : f;
+            double speedValue = useRPM ? Math.Round(UnitConversions.ConvertHzToRpm(f, 50, MotorNominalSpeedAt50Hz)) : f;
             // Same speed as the last built envelope, so it is returned unchanged.
             if (this.speedEnvelope.speed == speedValue)
             {
@@ -228,7 +228,7 @@ namespace SelectBusiness.SelectObjects
             {
                 // Interpolation uses the unrounded speed so the factor is not stepped by rpm
                 // rounding.
-                speedValue = useRPM ? UnitConversions.ConvertHzToRpm(f, 50, Envelope.MotorNominalSpeedAt50Hz) : f;
+                speedValue = useRPM ? UnitConversions.ConvertHzToRpm(f, 50, MotorNominalSpeedAt50Hz) : f;
                 Envelope below = null;
                 Envelope above = null;
                 bool loop = true;
@@ -456,19 +456,19 @@ namespace SelectBusiness.SelectObjects
                     {
                         // speed is in the stored unit, but getSpeedEnvelope takes Hz, so rpm
                         // values are converted back before each call.
-                        Envelope env = this.getSpeedEnvelope(useRPM ? UnitConversions.ConvertRpmToHz(speed + increment, 50, Envelope.MotorNominalSpeedAt50Hz) : (speed + increment));
+                        Envelope env = this.getSpeedEnvelope(useRPM ? UnitConversions.ConvertRpmToHz(speed + increment, 50, MotorNominalSpeedAt50Hz) : (speed + increment));
                         // Walks up until the point falls inside. That speed is the lowest usable
                         // one.
                         while (env != null && env.inside(isPressure ? pv2 : tc, t0, glide) != ErrorCode.NoError)
                         {
-                            env = this.getSpeedEnvelope(useRPM ? UnitConversions.ConvertRpmToHz(env.speed + increment, 50, Envelope.MotorNominalSpeedAt50Hz) : (env.speed + increment));
+                            env = this.getSpeedEnvelope(useRPM ? UnitConversions.ConvertRpmToHz(env.speed + increment, 50, MotorNominalSpeedAt50Hz) : (env.speed + increment));
                         }
                         lastKnownSpeed = env.speed;
                     }
                     break;
                 default:
                     {
-                        Envelope env = this.getSpeedEnvelope(useRPM ? UnitConversions.ConvertRpmToHz(speed + increment, 50, Envelope.MotorNominalSpeedAt50Hz) : (speed + increment));
+                        Envelope env = this.getSpeedEnvelope(useRPM ? UnitConversions.ConvertRpmToHz(speed + increment, 50, MotorNominalSpeedAt50Hz) : (speed + increment));
                         // Walks up while the point stays inside and stops at maxSpeed, beyond
                         // which getSpeedEnvelope returns null.
                         while (env != null && env.inside(isPressure ? pv2 : tc, t0, glide) == ErrorCode.NoError)
@@ -478,7 +478,7 @@ namespace SelectBusiness.SelectObjects
                             {
                                 break;
                             }
-                            env = this.getSpeedEnvelope(useRPM ? UnitConversions.ConvertRpmToHz(env.speed + increment, 50, Envelope.MotorNominalSpeedAt50Hz) : (env.speed + increment));
+                            env = this.getSpeedEnvelope(useRPM ? UnitConversions.ConvertRpmToHz(env.speed + increment, 50, MotorNominalSpeedAt50Hz) : (env.speed + increment));
                         }
                         // Nothing above the start was inside, so the start speed itself is the
                         // limit.

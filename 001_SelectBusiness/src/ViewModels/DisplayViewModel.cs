@@ -49,8 +49,8 @@ namespace SelectBusiness.ViewModels {
     /// "!= true" test pass and every "== true" or "?? false" test fail.
     /// </summary>
     public DisplayViewModel(ConditionsSettingsViewModel conditions) {
-      // Results need both a selected model and a product group other than None.
-      ResultsAvailable = conditions.BaseModel != null && conditions.View != ProductGroup.None;
+      // Results need both a selected model and a product group other than NotSet.
+      ResultsAvailable = conditions.BaseModel != null && conditions.View != ProductGroup.NotSet;
       ShowAmbient = conditions.View == ProductGroup.CondensingUnits && !conditions.IsCompressorOrHlr;
       ShowSuction = conditions.View != ProductGroup.Components;
       ShowEvap = conditions.BaseModel?.IsHotGasBypass != true

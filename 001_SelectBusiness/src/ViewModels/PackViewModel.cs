@@ -84,6 +84,26 @@ namespace SelectBusiness.ViewModels
         }
 
         /// <summary>
+        /// True only when the in-pack models include both kinds; an empty pack gives false.
+        /// </summary>
+        public bool ContainsVariableSpeedAndNonVariableSpeed
+        {
+            get
+            {
+                bool containsVariableSpeed = false;
+                bool containsNonVariableSpeed = false;
+
+                foreach (var model in Models.Where(model => model.NumberInPack > 0))
+                {
+                    if (model.IsVariableSpeed) containsVariableSpeed = true;
+                    else containsNonVariableSpeed = true;
+                }
+
+                return containsNonVariableSpeed && containsVariableSpeed;
+            }
+        }
+
+        /// <summary>
         /// Every in-pack model needs a Refrigerant here, since Refrigerant.Index is read directly.
         /// Stops as soon as a second distinct index is seen.
         /// </summary>

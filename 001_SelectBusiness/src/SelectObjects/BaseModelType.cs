@@ -1,0 +1,12 @@
+namespace SelectBusiness.SelectObjects
+{
+    public enum BaseModelType
+    {
+        Compressor,
+        CondensingUnit,
+        Component,
+        Valve,
+        Filter,
+        Unknown
+    }
+}

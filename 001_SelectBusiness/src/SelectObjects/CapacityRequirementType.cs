@@ -1,0 +1,8 @@
+namespace SelectBusiness.SelectObjects
+{
+    public enum CapacityRequirementType
+    {
+        Cooling=1,
+        Heating=2
+    }
+}
