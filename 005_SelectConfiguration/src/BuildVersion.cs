@@ -14,6 +14,7 @@ namespace SelectConfiguration {
 		COMPONENTONLY = 8,
 		MVC5Select = 9,
 		Provision = 10,
+		selectDev = 11,
 		TEST = 99
 	}
 }

@@ -965,7 +965,7 @@ namespace FileReader
                         {
                             switch (tmpItem.Header.Type)
                             {
-                                case TechType.Accessories:
+                                case TechType.Accessory:
                                     // Accessory items are kept only when the header index is
                                     // positive.
                                     if (tmpItem.Header?.Index > 0)
@@ -973,16 +973,16 @@ namespace FileReader
                                         z.Value.ObbemexTechData.Add(tmpItem);
                                     }
                                     break;
-                                case TechType.MOPS:
+                                case TechType.MOPOption:
                                     z.Value.MOPOptions.Add(tmpItem);
                                     break;
-                                case TechType.TempRanges:
+                                case TechType.TemperatureRange:
                                     z.Value.TempRanges.Add(tmpItem);
                                     break;
                                 case TechType.MaxBulbTemp:
                                     z.Value.MaxBulbTemps.Add(tmpItem);
                                     break;
-                                case TechType.Controllers:
+                                case TechType.Controller:
                                     z.Value.Controllers.Add(tmpItem);
                                     break;
                             }
@@ -1061,7 +1061,7 @@ namespace FileReader
                                 }
 
                                 break;
-                            case ProductClass.CondensingUnit:
+                            case ProductClass.CondUnit:
                                 if (data.CondensingUnits.ContainsKey(item.ProductWebId))
                                 {
                                     data.CondensingUnits[item.ProductWebId]?.BoMItems.Add(item);
@@ -1302,7 +1302,7 @@ namespace FileReader
               compressor.SparePartsKey,
               0,
               'D',
-              CuType.Standard,
+              CuType.Normal,
               compressor.DocumentationKey,
               compressor.isOfficialModel() ? 1 : 0);
 
@@ -2334,8 +2334,8 @@ namespace FileReader
                                 customRefrigerant,
                                 brand,
                                 controlTableIndex == 1
-                                    ? CuType.New
-                                    : (controlTableIndex == 2 ? CuType.Remote : CuType.Standard),
+                                    ? CuType.CO2
+                                    : (controlTableIndex == 2 ? CuType.Normal_SystemCharge : CuType.Normal),
                                 documentationKey,
                                 officialModel);
 

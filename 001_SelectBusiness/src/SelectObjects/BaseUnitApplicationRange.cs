@@ -16,6 +16,7 @@ namespace SelectBusiness.SelectObjects
         BothAirConAndMediumTemperature = 6,
         HeatPump = 8,
         Unknown,
-        LowTempBooster
+        LowTempBooster,
+        CoolerCondensingUnit
     }
 }

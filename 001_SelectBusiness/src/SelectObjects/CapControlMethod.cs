@@ -9,5 +9,6 @@ namespace SelectBusiness.SelectObjects
         method4,
         method101,
         method102,
+        OilFree,
     }
 }

@@ -47,6 +47,7 @@ namespace SelectBusiness.SelectObjects
         OilSeparator,
         HotGasBypassRegulator,
         EvapBypassRegulator,
+        CO2,
         Unknown = 1000
     }
 }

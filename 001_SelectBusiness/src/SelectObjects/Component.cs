@@ -28,6 +28,23 @@ namespace SelectBusiness.SelectObjects
 
         private const double delta = 0.0001;
 
+        /// <summary>
+        /// Id shared by the component's records in alcotech, access5 and the other side tables.
+        /// </summary>
+        public int NonUniqueId { get; set; }
+
+        public Component(int id, int nonUniqueId, string name, string orifice,
+                    double nominalCapacity, double kpFactor,
+                    int idDrawing2D, int idDrawing3D, int idDrawingPr, string introText,
+                    string sparePartsKey, string docsKey,
+                    int connectionType, int connectionSoU, int mopType,
+                    int equalizerType, int valveType, double aKv, int pubStatus)
+            : this(id, name, orifice, nominalCapacity, kpFactor, idDrawing2D, idDrawing3D, idDrawingPr, introText,
+                  sparePartsKey, docsKey, connectionType, connectionSoU, mopType, equalizerType, valveType, aKv, pubStatus)
+        {
+            NonUniqueId = nonUniqueId;
+        }
+
         public Component(int id, string name, string orifice,
                     double nominalCapacity, double kpFactor,
                     int idDrawing2D, int idDrawing3D, int idDrawingPr, string introText,

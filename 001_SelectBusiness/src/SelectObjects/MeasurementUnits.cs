@@ -7,6 +7,8 @@ namespace SelectBusiness.SelectObjects
     {
         SI = 0,
         Imperial = 1,
-        KCal = 2
+        KCal = 2,
+        Celsius = 3,
+        Kelvin = 4
     }
 }

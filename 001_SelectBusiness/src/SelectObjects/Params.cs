@@ -2,7 +2,7 @@ namespace SelectBusiness.SelectObjects
 {
     /// <summary>
     /// Values do not follow declaration order (ByPassMassFlow 59, Temperature 42,
-    /// MaxCoolingCapacity 70); the highest is 75, so check existing numbers before adding one.
+    /// MaxCoolingCapacity 70); the highest is 82, so check existing numbers before adding one.
     /// </summary>
     public enum Params
     {
@@ -90,5 +90,13 @@ namespace SelectBusiness.SelectObjects
         DeSuperheaterOutletTemp = 73,
         DeSuperheaterCapacity = 74,
         LiquidInjectionMassFlow = 75,
+
+        ADV_capacity_level_B = 76,
+        ADV_power_input_level_B = 77,
+        ADV_heat_flow_level_B = 78,
+        KutVar = 79,
+        RFA = 80,
+        MOP = 81,
+        HeatFlow = 82,
     }
 }

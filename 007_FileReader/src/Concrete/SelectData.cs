@@ -8,7 +8,7 @@ using System.IO;
 using SelectBusiness.Resources;
 using SelectConfiguration;
 using SelectBusiness.Models;
-using SelectBusiness.Helper;
+using SelectBusiness;
 using System.Reflection;
 using System.Text.RegularExpressions;
 
@@ -238,7 +238,7 @@ namespace FileReader.Concrete
             return CondensingUnits.Where(condensingUnit => condensingUnit.refrigerant == refrigerant &&
                                                            condensingUnit.powerSupply == powerSupply &&
                                                            families.Contains(condensingUnit.family) &&
-                                                           (condensingUnit.SeprStatus > 0 || erpFilter == ErpFilterOptions.All || condensingUnit.isHlr)
+                                                           (condensingUnit.SeprStatus > 0 || erpFilter == ErpFilterOptions.AllModels || condensingUnit.isHlr)
                                                            ).ToList()
                                                            .Select(condensingUnit => condensingUnit as BaseModel).ToList();
         }
@@ -248,7 +248,7 @@ namespace FileReader.Concrete
             return CondensingUnits.Where(condensingUnit => condensingUnit.refrigerant == refrigerant &&
                                                            condensingUnit.powerSupply == powerSupply &&
                                                            families.Contains(condensingUnit.family) &&
-                                                           (condensingUnit.SeprStatus > 0 || erpFilter == ErpFilterOptions.All || condensingUnit.isHlr) &&
+                                                           (condensingUnit.SeprStatus > 0 || erpFilter == ErpFilterOptions.AllModels || condensingUnit.isHlr) &&
                                                            condensingUnit.ApplicationRangeIsInFilterSet(modelFilter)
                                                            ).ToList()
                                                            .Select(condensingUnit => condensingUnit as BaseModel).ToList();
@@ -451,12 +451,12 @@ namespace FileReader.Concrete
             {
                 switch (productGroup)
                 {
-                    case ProductGroup.CondensingUnit:
+                    case ProductGroup.CondensingUnits:
                         // A null index or any other product group returns null.
                         return GetCondensingUnitByIndex(index.GetValueOrDefault());
-                    case ProductGroup.Compressor:
+                    case ProductGroup.Compressors:
                         return GetCompressorByIndex(index.GetValueOrDefault());
-                    case ProductGroup.Component:
+                    case ProductGroup.Components:
                         return GetComponentByIndex(index.GetValueOrDefault());
                     default:
                         break;
@@ -492,9 +492,9 @@ namespace FileReader.Concrete
             if (baseModel == null) { return null; }
             switch (productGroup)
             {
-                case ProductGroup.Compressor:
+                case ProductGroup.Compressors:
                     return baseModel as Compressor;
-                case ProductGroup.CondensingUnit:
+                case ProductGroup.CondensingUnits:
                     CondensingUnit cu = baseModel as CondensingUnit;
                     // For a condensing unit, the compressor it contains is returned, or null if
                     // the model is not a condensing unit.
@@ -511,7 +511,7 @@ namespace FileReader.Concrete
             {
                 case Params.Capacity:
                 case Params.ADV_capacity_level_B:
-                case Params.PowerInput:
+                case Params.Power:
                 case Params.ADV_power_input_level_B:
                     result = "kW";
                     break;
@@ -521,7 +521,7 @@ namespace FileReader.Concrete
                 case Params.MassFlow:
                     result = "g/s";
                     break;
-                case Params.SDT:
+                case Params.CondTemp:
                     // The degree sign is an HTML entity, so it renders correctly only in HTML
                     // output.
                     result = "&deg;C";
@@ -557,7 +557,7 @@ namespace FileReader.Concrete
             refrigerants.AddRange(project.SelectedRefrigerants);
             powerSupplies.AddRange(project.SelectedPowerSupplies);
 
-            if (project.View == ProductGroup.CondensingUnit)
+            if (project.View == ProductGroup.CondensingUnits)
             {
                 foreach (Refrigerant refrigerant in refrigerants)
                 {
@@ -567,19 +567,19 @@ namespace FileReader.Concrete
                     }
                 }
             }
-            else if (project.View == ProductGroup.Component)
+            else if (project.View == ProductGroup.Components)
             {
                 foreach (Refrigerant refrigerant in refrigerants)
                 {
                     // Filter driers are left out of the per-refrigerant valve query. They are
                     // added once, after this loop, through the two GetComponentsForFilter calls,
                     // so refrigerant does not restrict them.
-                    Family[] xyz = project.AvailableComponentFamilies.Where(f => f.CategoryType != CategoryType.FilterDrier).ToArray();
+                    Family[] xyz = project.AvailableComponentFamilies.Where(f => f.CategoryType != CategoryType.LiquidLineFilterDrier && f.CategoryType != CategoryType.SuctionLineFilterDrier).ToArray();
                     selection.AddRange(GetComponents(refrigerant, xyz, project.SelectedValveConnectionType, project.SelectedValveSystemOfUnits, project.SelectedValveMOPFlag, project.SelectedValveEqualizerType, project.SelectedValveValveType));
                 }
 
-                Family[] fdfams = project.AvailableComponentFamilies.Where(f => f.CategoryType == CategoryType.FilterDrier && f.SubCategoryType != SubCategoryType.Suction).ToArray();
-                Family[] fdsuction = project.AvailableComponentFamilies.Where(f => f.CategoryType == CategoryType.FilterDrier && f.SubCategoryType == SubCategoryType.Suction).ToArray();
+                Family[] fdfams = project.AvailableComponentFamilies.Where(f => f.CategoryType == CategoryType.LiquidLineFilterDrier).ToArray();
+                Family[] fdsuction = project.AvailableComponentFamilies.Where(f => f.CategoryType == CategoryType.SuctionLineFilterDrier).ToArray();
 
                 selection.AddRange(GetComponentsForFilter(fdfams, project.SelectedManufacturerFilter, project.SelectedGroupFilter, project.SelectedCompModelFilter, project.SelectedValveSystemOfUnits));
                 // Suction filter driers are chosen only by family and system of units. The
@@ -629,7 +629,7 @@ namespace FileReader.Concrete
                     {
                         foreach (int CompIndex in selectedIds)
                         {
-                            BaseModel compressorModel = GetBaseModelByIndex(CompIndex, ProductGroup.Compressor);
+                            BaseModel compressorModel = GetBaseModelByIndex(CompIndex, ProductGroup.Compressors);
                             if (compressorModel != null && compressorModel.refrigerant.index == refrigerant.index && compressorModel.powerSupply.index == powerSupply.index)
                             {
                                 selection.Add(compressorModel);
@@ -650,7 +650,7 @@ namespace FileReader.Concrete
                 // survive every step that applies to it.
                 selection = selection.Where(m => m.ApplicationRange != BaseUnitApplicationRange.CoolerCondensingUnit && (uint)m.family.TechnologyType != 0).ToList();
 
-                if (project.View == ProductGroup.CondensingUnit)
+                if (project.View == ProductGroup.CondensingUnits)
                 {
                     if (project.IncludeLiquidReceiverFilter)
                     {
@@ -666,29 +666,29 @@ namespace FileReader.Concrete
 
                 if (!project.IncludeACFilter)
                 {
-                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Air_Conditioning_System_Outdoor_Condensing_Unit_Medium_Temp)).ToList();
+                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.AirConditioning)).ToList();
                 }
 
                 if (!project.IncludeRefLTFilter)
                 {
-                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Freezers_LowTemp)).ToList();
+                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.LowTemperature)).ToList();
                 }
 
                 // Medium-temperature models are dropped only when both the MT option and the
                 // liquid receiver option are off.
                 if (!project.IncludeRefMTFilter && !project.IncludeLiquidReceiverFilter)
                 {
-                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Refrigerators_MediumTemp)).ToList();
+                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.MeduimTemperature)).ToList();
                 }
 
                 if (!project.IncludeRefLTBoosterFilter)
                 {
-                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Low_Temperature_Supermarket_Rack_System)).ToList();
+                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.LowTempBooster)).ToList();
                 }
 
                 if (!project.IncludeHeatingFilter)
                 {
-                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Heat_Pumps_Chillers_Rooftops_and_Dehumidifiers)).ToList();
+                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.HeatPump)).ToList();
                 }
 
                 // Combined application ranges are dropped only when every related option is off.
@@ -696,25 +696,25 @@ namespace FileReader.Concrete
                 // models are kept.
                 if (!project.IncludeACFilter && !project.IncludeRefMTFilter)
                 {
-                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Heat_Pumps_Chillers_and_Medium_Temperature)).ToList();
+                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.BothAirConAndMediumTemperature)).ToList();
                 }
 
                 if (!project.IncludeRefLTFilter && !project.IncludeRefMTFilter)
                 {
-                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.Medium_Low_Temperature_Commercial)).ToList();
+                    selection = selection.Where(m => !(m.ApplicationRange == BaseUnitApplicationRange.BothLowAndMediumTemperature)).ToList();
                 }
 
                 if (!project.IncludePistonsFilter)
                 {
-                    selection = selection.Where(m => !(m.family.TechnologyType == TechnologyType.Piston)).ToList();
+                    selection = selection.Where(m => !(m.family.TechnologyType == TechnologyType.Pistons)).ToList();
                 }
                 if (!project.IncludeScrollsFilter)
                 {
-                    selection = selection.Where(m => !(m.family.TechnologyType == TechnologyType.Scroll)).ToList();
+                    selection = selection.Where(m => !(m.family.TechnologyType == TechnologyType.Scrolls)).ToList();
                 }
                 if (!project.IncludeOtherTechFilter)
                 {
-                    selection = selection.Where(m => !(m.family.TechnologyType == TechnologyType.Screw)).ToList();
+                    selection = selection.Where(m => !(m.family.TechnologyType == TechnologyType.Others)).ToList();
                 }
 
                 if (!project.IncludeIndoorFilter)
@@ -754,7 +754,7 @@ namespace FileReader.Concrete
             {
                 SelectionListCompressor slc = new SelectionListCompressor(sm, opConditions, true);
                 SelectionListColumn[] enabledColumns;
-                if (project.View == ProductGroup.CondensingUnit)
+                if (project.View == ProductGroup.CondensingUnits)
                 {
                     enabledColumns = project.CondensingUnitSelectionListDataColumns;
                 }
@@ -797,7 +797,7 @@ namespace FileReader.Concrete
 
             // Only variable-speed reciprocating compressors report 117. Every other compressor,
             // and an unknown index, reports 70.
-            if (comp != null && comp.isVariableSpeed() && comp.data.comp_typ == CompressorType.Reciprocating)
+            if (comp != null && comp.isVariableSpeed() && comp.data.comp_typ == CompressorType.SEMIHERMETIC)
             {
                 return 117;
             }
