@@ -53,6 +53,8 @@ FAMILIES = [
 	(69, "ZO R744 LT scroll", "C", 1),
 	(70, "R744 transcritical scroll", "C", 1),
 	(81, "ZOD R744 LT variable speed scroll", "C", 1),
+	(11, "R134a outdoor condensing units", "U", 11),
+	(1, "R134a thermostatic expansion valves", "V", 1),
 ]
 # envelope types: id, name, control code, gas temperature is SGR, superheat limit K, subcooling
 ENVELOPE_TYPES = [
@@ -93,8 +95,26 @@ MODELS = [
 	(8, "ZB-X045", 10, 1, 2, "MT", 14.5, 4500, 2000, 4.0, 1, None),
 	(9, "ZB-X090", 10, 1, 2, "MT", 29.0, 9000, 3900, 7.5, 1, None),
 ]
+# drawings: id, file, checksum, extension, kind (c/u/v), sub kind (2D/3D/PR); comp5 links model 2
+DRAWINGS = [(1, "ZO-X050_2D", "0" * 40, "pdf", "c", "2D")]
+# condensing units: id, name, family, compressor id, motor code, rate kW/K, fan kW, max pressure bar g
+UNITS = [(1, "UB-X045", 11, 8, 1, 0.5, 0.15, 27.0)]
+# components: id, name, orifice, family, refrigerant, nominal kW, kp factor, kv
+COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
+# technical data: header25 (id, keyed by C = product id, kind M/E/A), compTech5 and condTech5 rows
+# (product id, header, text, value), access5 rows (product id, header, component, type, standard)
+TECH_HEADERS = [(1, "C", "M"), (2, "C", "E"), (3, "C", "A")]
+COMP_TECH = [(2, 1, "Oil charge (l)", 1.0), (2, 2, "Locked rotor current (A)", 21.0)]
+COND_TECH = [(1, 1, "Receiver volume (l)", 4.0)]
+ACCESSORIES = [(2, 3, 1, "V", "I")]
+# bill of materials: product id, class (C/U/V), category, part number, description
+BOM = [(2, "C", 0, "100-0001", "Mounting kit")]
 # day/night climate records: name, tag, 12 monthly temperatures, day hours, night hours
-DAY_NIGHT = []
+_HOURS = [d * 12 for d in (31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31)]
+DAY_NIGHT = [
+	("Central Europe", 1, [0, 1, 5, 9, 14, 17, 19, 19, 15, 10, 5, 1], _HOURS, _HOURS),
+	("Southern Europe", 2, [10, 11, 13, 15, 19, 23, 26, 26, 23, 19, 14, 11], _HOURS, _HOURS),
+]
 
 
 # --- files --------------------------------------------------------------------------------
@@ -129,7 +149,7 @@ def comp5():
 		motors = bytes([motor]) + bytes(19)
 		rows.append(rec("HH30sxhhh20sHHHfffHHHHH40sHB35s100sBB",
 			mid, mid, s(name, 30), fam, ref, POWER_SUPPLIES[0][0], motors,
-			mid, 0, 0, 1.0, 1.0, 1.0, 0, 0, 0, 0, 0, b"", app, 0, b"", b"", 1, 0))
+			mid, 0, 0, 1.0, 1.0, 1.0, 0, 0, 1 if mid == 2 else 0, 0, 0, b"", app, 0, b"", b"", 1, 0))
 	return rows
 
 
@@ -194,6 +214,26 @@ def day_night():
 		for name, tag, temps, days, nights in DAY_NIGHT]
 
 
+def draw6():
+	return [bytes(83)] + [rec("H35s40s3s1s2s", i, s(f, 35), s(c, 40), s(e, 3), s(k, 1), s(sk, 2)) for i, f, c, e, k, sk in DRAWINGS]
+
+
+def cond5():
+	return [version_row(267, 52)] + [rec("H25sxhH20sffHHHH40sxxBfH35sBcBf100sBHfB",
+		uid, s(name, 25), fam, comp, bytes([motor]) + bytes(19), rate, fan, uid, 0, 0, 0, b"", 0, pmax, 0, b"",
+		0, b"D", 0, 0.0, b"", 1, 0, 0.0, 0) for uid, name, fam, comp, motor, rate, fan, pmax in UNITS]
+
+
+def obbemex_mod():
+	return [version_row(259, 60)] + [rec("HH25s25shhhffhhh40s35s100sBBBBfBB",
+		cid, cid, s(name, 25), s(orifice, 25), fam, ref, 0, nominal, kp, 0, 0, 0, b"", b"", b"", 1, 1, 0, 1, kv, 1, 1)
+		for cid, name, orifice, fam, ref, nominal, kp, kv in COMPONENTS]
+
+
+def tech(length, text):
+	return lambda rows: [version_row(length, length - 4)] + [rec("HH%dsf" % text, i, h, s(t, text), v) for i, h, t, v in rows]
+
+
 def version_only(length, at):
 	return lambda: [version_row(length, at)]
 
@@ -203,17 +243,21 @@ def empty():
 
 
 FILES = {
-	"header5.DWM": header5, "envtype5.DWM": envtype5, "motcod5.DWM": motcod5, "Draw6.DWM": empty,
+	"header5.DWM": header5, "envtype5.DWM": envtype5, "motcod5.DWM": motcod5, "Draw6.DWM": draw6,
 	"comp5.DWM": comp5, "crate5.DWM": crate5, "rpmdata.DWM": rpmdata, "envdata5.DWM": envdata5,
 	"condmod.DWM": empty, "ctrlset.DWM": empty, "condSysCh.DWM": empty,
-	"cond5.DWM": version_only(267, 52), "alcokorr5.DWM": version_only(261, 5),
-	"obbemexMod.DWM": version_only(259, 60), "header25.DWM": empty,
-	"compTech5.DWM": version_only(73, 69), "condTech5.DWM": version_only(43, 39),
-	"access5.DWM": empty, "alcotech.DWM": version_only(133, 129), "bomdata.DWM": empty,
+	"cond5.DWM": cond5, "alcokorr5.DWM": version_only(261, 5), "obbemexMod.DWM": obbemex_mod,
+	"header25.DWM": lambda: [bytes(4)] + [rec("Hcc", i, t.encode(), k.encode()) for i, t, k in TECH_HEADERS],
+	"compTech5.DWM": lambda: tech(73, 65)(COMP_TECH), "condTech5.DWM": lambda: tech(43, 35)(COND_TECH),
+	"access5.DWM": lambda: [bytes(8)] + [rec("HHHcc", i, h, r, t.encode(), d.encode()) for i, h, r, t, d in ACCESSORIES],
+	"alcotech.DWM": version_only(133, 129),
+	"bomdata.DWM": lambda: [rec("HcB10s50sii", i, c.encode(), k, s(n, 10), s(d, 50), 0, 0) for i, c, k, n, d in BOM],
 	"dayNight.dat": day_night, "alcoadafit.DWM": empty,
 }
 SIZES = {"header5.DWM": 50, "envtype5.DWM": 89, "motcod5.DWM": 83, "comp5.DWM": 269, "crate5.DWM": 642,
-	"rpmdata.DWM": 324, "envdata5.DWM": 15, "dayNight.dat": 174}
+	"rpmdata.DWM": 324, "envdata5.DWM": 15, "dayNight.dat": 174, "Draw6.DWM": 83, "cond5.DWM": 267,
+	"obbemexMod.DWM": 259, "header25.DWM": 4, "compTech5.DWM": 73, "condTech5.DWM": 43, "access5.DWM": 8,
+	"bomdata.DWM": 72}
 
 if __name__ == "__main__":
 	os.makedirs(OUT, exist_ok=True)

@@ -31,6 +31,13 @@ namespace Select.Tests.FileReader {
 				Assert.Equal("R134a", c.refrigerant.name);
 				Assert.Equal(3, c.powerSupply.phases);
 			});
+
+			// side tables join their products
+			Assert.Equal("ZB-X045", manager.CondensingUnits.Single(u => u.modelName == "UB-X045").comp.modelName);
+			Assert.Equal("R134a", manager.GetComponentByIndex(1).refrigerant.name);
+			var zo = manager.GetCompressorsByName("ZO-X050").Single();
+			Assert.True(zo.MechanicalData.Count == 1 && zo.ElectricalData.Count == 1 && zo.AccessoriesIncluded.Count == 1 && zo.BoMItems.Count == 1 && zo.Drawing2d != null);
+			Assert.Equal(12, manager.GetDayNightRecordByLocationName("Central Europe").Days.Length);
 		}
 
 		[Fact]
