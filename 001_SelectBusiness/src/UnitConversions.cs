@@ -62,6 +62,9 @@ namespace SelectBusiness
                 case Params.MassFlow:
                 case Params.InjectionMassFlow:
                 case Params.DischargeMassFlow:
+                case Params.ByPassMassFlow:
+                case Params.LTCompMassFlow:
+                case Params.LiquidInjectionMassFlow:
                     switch (conversionUnits)
                     {
                         case MeasurementUnits.Imperial:
@@ -114,6 +117,8 @@ namespace SelectBusiness
                 case Params.EvapPressure:
                 case Params.CondPressure:
                 case Params.DischAbsPressure:
+                case Params.IntermediatePressure:
+                case Params.FlashTankPressure:
                     if (conversionUnits == MeasurementUnits.Imperial)
                     {
                         // bar to psi, so 10 bar shows as 145.04.
@@ -247,6 +252,8 @@ namespace SelectBusiness
                 case Params.InjectionMassFlow:
                 case Params.DischargeMassFlow:
                 case Params.LTCompMassFlow:
+                case Params.ByPassMassFlow:
+                case Params.LiquidInjectionMassFlow:
                     switch (conversionUnits)
                     {
                         case MeasurementUnits.Imperial:
@@ -295,6 +302,8 @@ namespace SelectBusiness
                 case Params.EvapPressure:
                 case Params.CondPressure:
                 case Params.DischAbsPressure:
+                case Params.IntermediatePressure:
+                case Params.FlashTankPressure:
                     if (conversionUnits == MeasurementUnits.Imperial)
                     {
                         outputValue = dataValue / 14.5037738;
