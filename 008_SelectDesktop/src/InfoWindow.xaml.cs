@@ -1,4 +1,3 @@
-using SelectConfiguration.Services;
 using SelectDesktop.ViewModels;
 using System.ComponentModel;
 using System.Windows;

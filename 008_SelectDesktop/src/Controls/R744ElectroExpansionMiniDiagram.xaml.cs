@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using SelectDesktop.Managers;
-using SelectDesktop.Models;
 using SelectDesktop.ViewModels;
 
 namespace SelectDesktop.Controls

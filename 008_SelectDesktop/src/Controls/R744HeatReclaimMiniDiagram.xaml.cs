@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using SelectDesktop.Models;
 using SelectDesktop.ViewModels;
 
 namespace SelectDesktop.Controls

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.PdfViewer;
-using DevExpress.Xpf.PdfViewer.Localization;
 using SelectDesktop.Properties;
 
 namespace SelectDesktop.Tools

@@ -10,7 +10,6 @@ using System.Xml;
 
 using Microsoft.Win32;
 
-using DevExpress.Xpf.Grid;
 
 using SelectBusiness.Abstract;
 using SelectBusiness.SelectObjects;
@@ -19,7 +18,6 @@ using SelectBusiness;
 
 using SelectDesktop.Extensions;
 using SelectDesktop.ViewModels;
-using SelectDesktop.Controllers;
 
 namespace SelectDesktop.Tools
 {

@@ -1,5 +1,4 @@
 using DevExpress.Mvvm;
-using SelectBusiness.Helpers;
 using SelectBusiness.ViewModels;
 using System;
 using System.Drawing;

@@ -8,7 +8,6 @@ using SelectBusiness.Abstract.Families;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
 using SelectConfiguration;
-using SelectConfiguration.Utils;
 using SelectDesktop.Properties;
 
 namespace SelectDesktop.ViewModels

@@ -5,7 +5,6 @@ using System.Windows.Documents;
 using SelectBusiness.Abstract;
 using SelectBusiness.Abstract.Families;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.ViewModels.PressureDrop;
 using SelectDesktop.Properties;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

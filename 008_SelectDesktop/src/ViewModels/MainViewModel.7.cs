@@ -1,17 +1,8 @@
 using DevExpress.Mvvm;
-using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.Native;
-using DevExpress.Xpf.Editors.Filtering;
-using DevExpress.Xpf.Editors.Popups;
-using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Grid;
 using SelectBusiness;
 using SelectBusiness.Abstract;
-using SelectBusiness.CalculateDimensions;
-using SelectBusiness.Extensions;
-using SelectBusiness.PerformanceCalculation;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.Validation;
 using SelectBusiness.ViewModels;
 using SelectConfiguration;
 using SelectDesktop.Tools;

@@ -3,14 +3,10 @@ using DevExpress.Xpf.Ribbon;
 using Ninject;
 using SelectBusiness;
 using SelectBusiness.Abstract;
-using SelectBusiness.Cryptlib;
-using SelectBusiness.Extensions;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
 using SelectConfiguration;
 using SelectDesktop.Properties;
-using SelectDesktop.Views;
-using SelectData;
 using System;
 using System.Linq;
 using System.Net;
@@ -20,12 +16,10 @@ using System.Windows.Data;
 
 namespace SelectDesktop.ViewModels
 {
-    using ProductLocale = SelectBusiness.ProductLocale;
     using Thread = System.Threading.Thread;
 
     using DevExpress.Xpf.Core;
     using System.Windows.Threading;
-    using SelectBusiness.Filters;
 
     public partial class MainViewModel : BindableBase, IDesktopProjectSettings
     {

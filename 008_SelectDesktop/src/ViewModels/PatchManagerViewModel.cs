@@ -5,7 +5,6 @@ using Omu.ValueInjecter;
 using SelectBusiness.Abstract;
 using SelectBusiness.Concrete;
 using SelectConfiguration;
-using SelectDesktop.Views;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using SelectBusiness.Abstract;
 using SelectBusiness.ViewModels;
-using SelectBusiness.Tools;
 using Omu.ValueInjecter;
 using SelectBusiness.Abstract.Refrigerants;
 

@@ -1,6 +1,4 @@
 using DevExpress.Mvvm.Native;
-using DevExpress.Mvvm.ViewModel;
-using DevExpress.Xpf.Window;
 using SelectBusiness.ViewModels;
 using System;
 using System.Collections.Generic;

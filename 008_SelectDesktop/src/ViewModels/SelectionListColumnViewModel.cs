@@ -1,5 +1,4 @@
 using DevExpress.Mvvm.Native;
-using DevExpress.Xpf.Window;
 using SelectBusiness.ViewModels;
 
 namespace SelectDesktop.ViewModels

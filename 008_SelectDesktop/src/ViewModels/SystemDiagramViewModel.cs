@@ -1,26 +1,18 @@
 using System;
 using System.Collections.ObjectModel;
 using DevExpress.Mvvm;
-using SelectConfiguration.Interfaces;
 using SelectBusiness.Abstract;
 using SelectBusiness.Concrete;
 using Ninject;
 using SelectBusiness.ViewModels;
-using SelectDesktop.Serializing;
 using SelectDesktop.Tools;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Ribbon;
 using System.Windows;
-using SelectBusiness.Service_Proxies;
-using DevExpress.Xpf.Grid;
-using SelectDesktop.Views;
 using System.Windows.Controls;
-using SelectBusiness.Enum;
-using Tables.BusinessLayer;
 using DevExpress.Xpf.PdfViewer;
 using DataManager;
 using Omu.ValueInjecter;
-using SelectBusiness.Exception_Handling;
 using SelectDesktop.Properties;
 using System.Xml.Serialization;
 

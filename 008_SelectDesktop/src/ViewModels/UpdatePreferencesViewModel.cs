@@ -1,5 +1,4 @@
 using DevExpress.Mvvm;
-using SelectDesktop.Views;
 
 namespace SelectDesktop.ViewModels
 {

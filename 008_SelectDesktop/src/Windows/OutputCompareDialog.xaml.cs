@@ -7,7 +7,6 @@ using SelectBusiness.Concrete;
 using SelectBusiness.ViewModels;
 using System.Windows.Forms;
 using System.Windows.Controls;
-using SelectBusiness.OutputCompareSettings;
 using SelectBusiness.SelectObjects;
 using SelectDesktop.ViewModels;
 
