@@ -74,7 +74,7 @@ namespace SelectDesktop.Tools
 		{
 			// Condensing-unit tables stay as one table even when transcritical; every other
 			// transcritical table is split in two.
-			if (table.IsTranscritical && table.TableType != ProductClass.CondensingUnit)
+			if (table.IsTranscritical && table.TableType != ProductClass.CondUnit)
 			{
 				return GetTranscriticalTableContent(table);
 			}
@@ -226,7 +226,7 @@ namespace SelectDesktop.Tools
 				}
 			}
 
-			resultsGrid.Children.Add(GetTopCornerCell(table.TableType == ProductClass.CondensingUnit, table.IsTranscritical, table.IsNewCoolLT, table.IsEvapOnly));
+			resultsGrid.Children.Add(GetTopCornerCell(table.TableType == ProductClass.CondUnit, table.IsTranscritical, table.IsNewCoolLT, table.IsEvapOnly));
 
 			// One more row than the data, for the header row, which is 26 high; data rows are 22.
 			for (int j = 0; j <= table.RowData.Count; ++j)
@@ -416,7 +416,7 @@ namespace SelectDesktop.Tools
 					}
 
 					// UncalculatingDisplay is checked after the restriction, so its tooltip wins.
-					if (errorContent == ErrorCode.UncalculatingDisplay.ToString())
+					if (errorContent == ErrorCode.NoData.ToString())
 					{
 						resultsBorder.ToolTip = LanguageTranslator.GetTranslatedWord(Properties.Settings.Default.Language, "Error_" + errorContent + "_popup");
 					}

@@ -25,18 +25,18 @@ namespace SelectDesktop.ValueConverters
             bool? val = (bool?)value;
             if (val.HasValue)
             {
-                // Only Average and Peak are handled: false gives the other one of the pair. Null
-                // or any other TrueReqType gives Average.
-                if ((CapacityRequirementType)TrueReqType == CapacityRequirementType.Average)
+                // Only Cooling and Heating are handled: false gives the other one of the pair. Null
+                // or any other TrueReqType gives Cooling.
+                if ((CapacityRequirementType)TrueReqType == CapacityRequirementType.Cooling)
                 {
-                    return val.GetValueOrDefault() ? CapacityRequirementType.Average : CapacityRequirementType.Peak;
+                    return val.GetValueOrDefault() ? CapacityRequirementType.Cooling : CapacityRequirementType.Heating;
                 }
-                else if ((CapacityRequirementType)TrueReqType == CapacityRequirementType.Peak)
+                else if ((CapacityRequirementType)TrueReqType == CapacityRequirementType.Heating)
                 {
-                    return val.GetValueOrDefault() ? CapacityRequirementType.Peak : CapacityRequirementType.Average;
+                    return val.GetValueOrDefault() ? CapacityRequirementType.Heating : CapacityRequirementType.Cooling;
                 }
             }
-            return CapacityRequirementType.Average;
+            return CapacityRequirementType.Cooling;
         }
     }
 }

@@ -29,17 +29,17 @@ namespace SelectDesktop.ValueConverters
                 if (TrueFrequency == 50)
                 {
                     // Unchecking one option selects the other frequency.
-                    return boolValue.Value ? PowerFrequency.Hz50 : PowerFrequency.Hz60;
+                    return boolValue.Value ? PowerFrequency.fiftyHz : PowerFrequency.sixtyHz;
                 }
                 
                 if (TrueFrequency == 60)
                 {
-                    return boolValue.Value ? PowerFrequency.Hz60 : PowerFrequency.Hz50;
+                    return boolValue.Value ? PowerFrequency.sixtyHz : PowerFrequency.fiftyHz;
                 }
             }
 
             // Null, or a TrueFrequency other than 50 or 60, falls back to 50 Hz.
-            return PowerFrequency.Hz50;
+            return PowerFrequency.fiftyHz;
 
         }
     }

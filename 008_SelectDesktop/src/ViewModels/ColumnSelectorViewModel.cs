@@ -158,11 +158,11 @@ namespace SelectDesktop.ViewModels
                         else
                         {
                             SLColumnGroup.ColumnGroupType groupType = getGroupColumnType(changedColumn.SelectedColumn.Name);
-                            if (groupType == SLColumnGroup.ColumnGroupType.SoundType)
+                            if (groupType == SLColumnGroup.ColumnGroupType.SoundData)
                             {
                                 this.ErrorMessageText = this.LanguageTranslator.GetTranslatedText(Settings.Default.Language, "[key.UnableToInjectSoundCondition]");
                             }
-                            else if (groupType == SLColumnGroup.ColumnGroupType.SeprTempType)
+                            else if (groupType == SLColumnGroup.ColumnGroupType.EcoDesigner)
                             {
                                 this.ErrorMessageText = this.LanguageTranslator.GetTranslatedText(Settings.Default.Language, "[key.UnableToInjectSeprCOPTempRef]");
                             }
@@ -237,7 +237,7 @@ namespace SelectDesktop.ViewModels
                     return slColGroup.GroupType;
                 }
             }
-            return SLColumnGroup.ColumnGroupType.Other;
+            return SLColumnGroup.ColumnGroupType.NotSet;
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace SelectDesktop.ViewModels
             // Count of pickers set to the hide value, compared with the allowed number of hidden
             // columns for this view.
             if (ColumnSelectors.ToList().Where(x => x.SelectedColumn.Name.Equals(((int)ColumnValues.HideThisColumn).ToString())).ToList().Count
-                > (View == ProductGroup.CondensingUnit ? (int)SLColumnsColumnsViewerSelector.UnassignedColumnsCondUnit : (int)SLColumnsColumnsViewerSelector.UnassignedColumns))
+                > (View == ProductGroup.CondensingUnits ? (int)SLColumnsColumnsViewerSelector.UnassignedColumnsCondUnit : (int)SLColumnsColumnsViewerSelector.UnassignedColumns))
             {
                 this.ErrorMessageText = this.LanguageTranslator.GetTranslatedText(Settings.Default.Language, "[key.HideColumnMessage]");
                 return false;
@@ -259,11 +259,11 @@ namespace SelectDesktop.ViewModels
             if (viewModel != null)
             {
                 SLColumnGroup.ColumnGroupType groupType = getGroupColumnType(viewModel.SelectedColumn.Name);
-                if (groupType == SLColumnGroup.ColumnGroupType.SoundType)
+                if (groupType == SLColumnGroup.ColumnGroupType.SoundData)
                 {
                     this.ErrorMessageText = this.LanguageTranslator.GetTranslatedText(Settings.Default.Language, "[key.SoundConditionNotSelected]");
                 }
-                else if (groupType == SLColumnGroup.ColumnGroupType.SeprTempType)
+                else if (groupType == SLColumnGroup.ColumnGroupType.EcoDesigner)
                 {
                     this.ErrorMessageText = this.LanguageTranslator.GetTranslatedText(Settings.Default.Language, "[key.SeprCOPTempRefNotSelected]");
                 }

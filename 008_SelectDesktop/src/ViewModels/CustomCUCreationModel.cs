@@ -134,7 +134,7 @@ namespace SelectDesktop.ViewModels
                 Rating = Convert.ToDouble(Rating),
                 RatingPoint = RatingPoint,
                 Name = ModelName,
-                Type = SelectedCompressor?.BaseModel?.Refrigerant?.IsCO2 == true ? CuType.CO2 : CuType.R404a,
+                Type = SelectedCompressor?.BaseModel?.Refrigerant?.IsCO2 == true ? CuType.CO2 : CuType.Normal,
                 UserId = userId,
                 SeprStatus = 0
             };

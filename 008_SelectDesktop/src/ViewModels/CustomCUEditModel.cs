@@ -201,7 +201,7 @@ namespace SelectDesktop.ViewModels
             this.FanPower = decimal.Zero;
             this.LTSEPR = false;
             this.MTSEPR = false;
-            this.RatingPoint = TemperatureRef.Temp_7_7;
+            this.RatingPoint = TemperatureRef.DewPoint;
         }
 
         public CustomCondensingUnitModel ToModel()
@@ -224,7 +224,7 @@ namespace SelectDesktop.ViewModels
                 Rating = Convert.ToDouble(Rating),
                 RatingPoint = RatingPoint,
                 Name = ModelName,
-                Type = IsCO2 ? CuType.CO2 : CuType.R404a,
+                Type = IsCO2 ? CuType.CO2 : CuType.Normal,
                 UserId = userId,
                 SeprStatus = 0
 

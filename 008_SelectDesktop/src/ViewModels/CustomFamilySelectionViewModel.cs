@@ -157,7 +157,7 @@ namespace SelectDesktop.ViewModels
                 selectedPowerSupplyIndex = SelectedPowerSupply.Index;
             }
 
-            var availableModels = ViewModelFactory.GetAvailableBaseModels(selectedRefrigerantIndex, selectedPowerSupplyIndex, ProductGroup.Compressor) ;
+            var availableModels = ViewModelFactory.GetAvailableBaseModels(selectedRefrigerantIndex, selectedPowerSupplyIndex, ProductGroup.Compressors) ;
             PopulateAvailableModels(availableModels);
         }
 

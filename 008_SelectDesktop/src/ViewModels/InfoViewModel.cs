@@ -134,7 +134,7 @@ namespace SelectDesktop.ViewModels
                 var appSubFolderPath = currentVersion ? Config.GetSetting("AppDataPath") : Config.GetSetting("AppDataInstallPath");
                 var localStart = currentVersion ? Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) 
                     : AppDomain.CurrentDomain.BaseDirectory;
-                if (Config.BuildConfiguration != SelectConfiguration.BuildVersion.Production)
+                if (Config.BuildConfiguration != SelectConfiguration.BuildVersion.MVC5Select)
                 {
                     // Builds other than Production add a folder for the build source or
                     // configuration name, ending in a backslash.

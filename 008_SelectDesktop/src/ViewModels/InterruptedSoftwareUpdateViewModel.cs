@@ -37,7 +37,7 @@ namespace SelectDesktop.ViewModels
         public bool ValidSelection {
             get {
                 // False until the user picks one of the two options.
-                return (!(_failedUpdatePref == InterruptedUpdateOption.None));
+                return (!(_failedUpdatePref == InterruptedUpdateOption.NotSet));
             }
         }
 

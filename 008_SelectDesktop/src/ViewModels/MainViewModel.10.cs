@@ -22,22 +22,22 @@ namespace SelectDesktop.ViewModels
                 {
                     if (RegionIsAhri)
                     {
-                        SetToPreset(DefaultOperatingConditions.CU_TN_CO2_AHRI);
+                        SetToPreset(DefaultOperatingConditions.AriR744CuMediumTemp);
                     }
                     else
                     {
-                        SetToPreset(DefaultOperatingConditions.CU_TN_CO2_EN);
+                        SetToPreset(DefaultOperatingConditions.R744CuMediumTemp);
                     }
                 }
                 else
                 {
                     if (RegionIsAhri)
                     {
-                        SetToPreset(DefaultOperatingConditions.CU_TN_HFC_AHRI);
+                        SetToPreset(DefaultOperatingConditions.AriCuMediumTemp);
                     }
                     else
                     {
-                        SetToPreset(DefaultOperatingConditions.CU_TN_HFC_EN);
+                        SetToPreset(DefaultOperatingConditions.CuMediumTemp);
                     }
                 }
             }
@@ -49,22 +49,22 @@ namespace SelectDesktop.ViewModels
                     {
                         if ((SelectedBaseModel.BaseModel.IsTL) || (SelectedBaseModel.BaseModel.IsHeatReclaimTranscrit))
                         {
-                            SetToPreset(DefaultOperatingConditions.TN_CO2_65_AHRI);
+                            SetToPreset(DefaultOperatingConditions.AriR744MedTemp);
                         }
                         else
                         {
-                            SetToPreset(DefaultOperatingConditions.TN_CO2_90_AHRI);
+                            SetToPreset(DefaultOperatingConditions.AriR744MedTempSubcritical);
                         }
                     }
                     else
                     {
                         if ((SelectedBaseModel.BaseModel.IsTL) || (SelectedBaseModel.BaseModel.IsHeatReclaimTranscrit))
                         {
-                            SetToPreset(DefaultOperatingConditions.TN_CO2_65_EN);
+                            SetToPreset(DefaultOperatingConditions.R744MedTemp);
                         }
                         else
                         {
-                            SetToPreset(DefaultOperatingConditions.TN_CO2_90_EN);
+                            SetToPreset(DefaultOperatingConditions.R744MedTempSubcritical);
                         }
                     }
                 }
@@ -72,11 +72,11 @@ namespace SelectDesktop.ViewModels
                 {
                     if (RegionIsAhri)
                     {
-                        SetToPreset(DefaultOperatingConditions.TN_AHRI);
+                        SetToPreset(DefaultOperatingConditions.AriMediumTemp);
                     }
                     else
                     {
-                        SetToPreset(DefaultOperatingConditions.TN_EN);
+                        SetToPreset(DefaultOperatingConditions.EnMediumTemp);
                     }
                 }
             }
@@ -90,22 +90,22 @@ namespace SelectDesktop.ViewModels
                 {
                     if (RegionIsAhri)
                     {
-                        SetToPreset(DefaultOperatingConditions.CU_HT_CO2_AHRI);
+                        SetToPreset(DefaultOperatingConditions.AriR744CuHighTemp);
                     }
                     else
                     {
-                        SetToPreset(DefaultOperatingConditions.CU_HT_CO2_EN);
+                        SetToPreset(DefaultOperatingConditions.R744CuHighTemp);
                     }
                 }
                 else
                 {
                     if (RegionIsAhri)
                     {
-                        SetToPreset(DefaultOperatingConditions.CU_HT_HFC_AHRI);
+                        SetToPreset(DefaultOperatingConditions.AriCuHighTemp);
                     }
                     else
                     {
-                        SetToPreset(DefaultOperatingConditions.CU_HT_HFC_EN);
+                        SetToPreset(DefaultOperatingConditions.CuHighTemp);
                     }
                 }
             }
@@ -117,22 +117,22 @@ namespace SelectDesktop.ViewModels
                     {
                         if ((SelectedBaseModel.BaseModel.IsTL) || (SelectedBaseModel.BaseModel.IsHeatReclaimTranscrit))
                         {
-                            SetToPreset(DefaultOperatingConditions.HT_CO2_65_AHRI);
+                            SetToPreset(DefaultOperatingConditions.AriR744HighTemp);
                         }
                         else
                         {
-                            SetToPreset(DefaultOperatingConditions.HT_CO2_90_AHRI);
+                            SetToPreset(DefaultOperatingConditions.AriR744HighTempSubcritical);
                         }
                     }
                     else
                     {
                         if ((SelectedBaseModel.BaseModel.IsTL) || (SelectedBaseModel.BaseModel.IsHeatReclaimTranscrit))
                         {
-                            SetToPreset(DefaultOperatingConditions.HT_CO2_65_EN);
+                            SetToPreset(DefaultOperatingConditions.R744HighTemp);
                         }
                         else
                         {
-                            SetToPreset(DefaultOperatingConditions.HT_CO2_90_EN);
+                            SetToPreset(DefaultOperatingConditions.R744HighTempSubcritical);
                         }
                     }
                 }
@@ -140,11 +140,11 @@ namespace SelectDesktop.ViewModels
                 {
                     if (RegionIsAhri)
                     {
-                        SetToPreset(DefaultOperatingConditions.HT_AHRI);
+                        SetToPreset(DefaultOperatingConditions.AriHighTemp);
                     }
                     else
                     {
-                        SetToPreset(DefaultOperatingConditions.HT_EN);
+                        SetToPreset(DefaultOperatingConditions.EnHighTemp);
                     }
                 }
             }
@@ -154,27 +154,27 @@ namespace SelectDesktop.ViewModels
         {
             if (SelectedBaseModel != null)
             {        
-                if (View == ProductGroup.Controls)
+                if (View == ProductGroup.CondensingUnits)
                 {
-                    SetToPreset(DefaultOperatingConditions.ASERCOMcomponents);
+                    SetToPreset(DefaultOperatingConditions.AsercomCU);
                 }
-                else if (((BaseModelViewModelBase)SelectedBaseModel).BaseModelFamilyType == CategoryType.CO2_E)
+                else if (((BaseModelViewModelBase)SelectedBaseModel).BaseModelFamilyType == CategoryType.Refrigeration)
                 {
-                    SetToPreset(DefaultOperatingConditions.ASERCOMmodium);
+                    SetToPreset(DefaultOperatingConditions.AsercomRef);
                 }
-                else if (((BaseModelViewModelBase)SelectedBaseModel).BaseModelFamilyType == CategoryType.CO2_T)
+                else if (((BaseModelViewModelBase)SelectedBaseModel).BaseModelFamilyType == CategoryType.AirCon)
                 {
-                    SetToPreset(DefaultOperatingConditions.ASERCOMhigh);
+                    SetToPreset(DefaultOperatingConditions.AsercomAirCon);
                 }
                 else if (SelectedBaseModel.BaseModel.Refrigerant.IsCO2)
                 {
                     if (IsTranscritical)
                     {
-                        SetToPreset(DefaultOperatingConditions.ASERCOMtranshigh);
+                        SetToPreset(DefaultOperatingConditions.AsercomR744Transcritical);
                     }
                     else
                     {
-                        SetToPreset(DefaultOperatingConditions.ASERCOMtransmedium);
+                        SetToPreset(DefaultOperatingConditions.AsercomR744Subcritical);
                     }
                 }
                 else
@@ -190,7 +190,7 @@ namespace SelectDesktop.ViewModels
 
         public void SetToObbemexComponentPreset()
         {
-            SetToPreset(DefaultOperatingConditions.ObbemexComponents);
+            SetToPreset(DefaultOperatingConditions.ObbemexComponent);
         }
 
         protected void SetToPreset(DefaultOperatingConditions preset)
@@ -539,7 +539,7 @@ namespace SelectDesktop.ViewModels
             }
 
 
-            if (CurrentPack.DisplaySpeedType == SpeedType.Constant)
+            if (CurrentPack.DisplaySpeedType == SpeedType.SpeedTypeRpm)
             {
                 PackSelectionSpeedOrLoadColumnTitle = LanguageTranslator.GetTranslatedWord(Properties.Settings.Default.Language, "CompressorSpeed") + ", 1/min";
                 PackSelectionSpeedRangeColumnTitle = LanguageTranslator.GetTranslatedWord(Properties.Settings.Default.Language, "TechDataValidCompressorSpeedRange");
@@ -619,28 +619,28 @@ namespace SelectDesktop.ViewModels
 
         public void ShowPackSelectionListError(PackViewModel.SelectionErrorMessage errorCode)
         {                                              
-            if (errorCode ==  PackViewModel.SelectionErrorMessage.NotStandardFamily)
+            if (errorCode ==  PackViewModel.SelectionErrorMessage.StandardModelUnavailable)
             {
                 MessageBox.Show(TranslateText("[key.PackSelectionNoStandardModelError]"),TranslateText("[key.PackSelectionErrorTitle]"),MessageBoxButton.OK);
             }
-            else if (errorCode == PackViewModel.SelectionErrorMessage.MixedNonStandardModels ||
-                errorCode == PackViewModel.SelectionErrorMessage.MixedNonStdAndNonStdHighTempModels)
+            else if (errorCode == PackViewModel.SelectionErrorMessage.ExcessiveVariableSpeedModel ||
+                errorCode == PackViewModel.SelectionErrorMessage.ExcessiveDigitalModel)
             {
                 MessageBox.Show(TranslateText("[key.PackSelectionSingleNonStandardModelAllowedError]"), TranslateText("[key.PackSelectionErrorTitle]"), MessageBoxButton.OK);                                   
             }            
-            else if (errorCode == PackViewModel.SelectionErrorMessage.ModelWithNoCapacity)
+            else if (errorCode == PackViewModel.SelectionErrorMessage.NoCapacityAvailable)
             {
                 MessageBox.Show(TranslateText("[key.PackSelectionModelNoCapacityError]"), TranslateText("[key.PackSelectionErrorTitle]"), MessageBoxButton.OK);
             }
-            else if (errorCode == PackViewModel.SelectionErrorMessage.MixedFamilyTypes)
+            else if (errorCode == PackViewModel.SelectionErrorMessage.MixedScrollAndSemis)
             {
                 MessageBox.Show(TranslateText("[key.PackSelectionMixedFamilyTypeNotAllowedError]"), TranslateText("[key.PackSelectionErrorTitle]"), MessageBoxButton.OK);
             }
-            else if (errorCode == PackViewModel.SelectionErrorMessage.MixedNonStdTypes)
+            else if (errorCode == PackViewModel.SelectionErrorMessage.MixedVariableSpeedAndDigital)
             {
                 MessageBox.Show(TranslateText("[key.PackSelectionMixedNonStdTypeNotAllowedError]"), TranslateText("[key.PackSelectionErrorTitle]"), MessageBoxButton.OK);
             }
-            else if (errorCode == PackViewModel.SelectionErrorMessage.MixedNewCoolTypes)
+            else if (errorCode == PackViewModel.SelectionErrorMessage.MixedNewCoolLTandMT)
             {
                 MessageBox.Show(TranslateText("[key.PackSelectionMixedNewCoolTypeNotAllowedError]"), TranslateText("[key.PackSelectionErrorTitle]"), MessageBoxButton.OK);
             }                        
@@ -736,7 +736,7 @@ namespace SelectDesktop.ViewModels
 
             String polysString = ((ISpreadsheetGenerator)gen).GenerateCoefficientCsv(polynomialsViewModel,
                 SelectedBaseModel.BaseModel.Refrigerant.IsGlide,
-                polynomialsViewModel.IsCoefficientsAreInDew?TemperatureRef.Pl_Blend_Dew_CalcModel:TemperatureRef.Pl_Blend_Liquid_CalcModel,
+                polynomialsViewModel.IsCoefficientsAreInDew?TemperatureRef.DewPoint:TemperatureRef.MidPoint,
                 disclaimerCode, 
                 VersionManager.GetDatabaseRevisionVersion(), System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
             polysString = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, polysString);

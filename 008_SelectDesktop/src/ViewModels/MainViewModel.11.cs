@@ -78,7 +78,7 @@ namespace SelectDesktop.ViewModels
                     tableHeaderLegend = csvGenerator.GenerateLegendIndicator(tableHeaderLegend.Length + 1);
                 }                                
             }
-            if (selectionList.ValidCompressors.Any(a => a.ErrorCode == ErrorCode.OutsideReleasedLimit.ToString()))
+            if (selectionList.ValidCompressors.Any(a => a.ErrorCode == ErrorCode.Engineering.ToString()))
             {
                 text.AppendLine();
                 text.Append(LanguageTranslator.GetTranslatedText(SelectDesktop.Properties.Settings.Default.Language, string.Format("\"{0}[key.Warning_OpPointOutsideReleasedLimitEng]\"", tableHeaderLegend)));
@@ -561,7 +561,7 @@ namespace SelectDesktop.ViewModels
                 }
                 else
                 {
-                    ProjectDetails = ProjectManager.GetProjectDetails(UserDetails.UserId,false);
+                    ProjectDetails = ProjectManager.GetProjectDetails(UserDetails.UserId);
                     ProjectDetails.IsLoaded = true;
                 }
             }
@@ -596,7 +596,7 @@ namespace SelectDesktop.ViewModels
 
         public CustomTableSelectionViewModel GetCustomTableSelectionViewModel()
         {
-            return new CustomTableSelectionViewModel(ViewModelFactory,CustomDataManager, UserManager, View == ProductGroup.CondensingUnit, UserDetails.UserId, UserDetails.Units, LanguageTranslator.GetTranslatedWord(SelectDesktop.Properties.Settings.Default.Language, "Standard"));
+            return new CustomTableSelectionViewModel(ViewModelFactory,CustomDataManager, UserManager, View == ProductGroup.CondensingUnits, UserDetails.UserId, UserDetails.Units, LanguageTranslator.GetTranslatedWord(SelectDesktop.Properties.Settings.Default.Language, "Standard"));
         }
 
         public OutputCompareSelectionViewModel GetOutputCompareSelectionViewModel()
@@ -634,7 +634,7 @@ namespace SelectDesktop.ViewModels
         {
             if (searchResult != null)
             {                
-                if (View == ProductGroup.SemiHermetic)
+                if (View == ProductGroup.Compressors)
                 {                    
                     foreach (IFamilySection section in this.Families.CompressorSections)
                     {
@@ -644,7 +644,7 @@ namespace SelectDesktop.ViewModels
                         }
                     }
                 }
-                else if (View == ProductGroup.CondensingUnit)
+                else if (View == ProductGroup.CondensingUnits)
                 {                    
                     foreach (IFamilySection section in this.Families.CondensingUnitSections)
                     {
@@ -674,7 +674,7 @@ namespace SelectDesktop.ViewModels
                     }
                 }
 
-                if (this.SelectedPowerFrequency == PowerFrequency.Hz50)
+                if (this.SelectedPowerFrequency == PowerFrequency.fiftyHz)
                 {
                     foreach (PowerSupplyListItem viewModel in PowerSupplyList)
                     {
@@ -692,15 +692,15 @@ namespace SelectDesktop.ViewModels
                     }
                     // The visible list holds only 50 Hz supplies, so the 60 Hz selection from the
                     // result is stored directly through ProjectManager.
-                    ProjectManager.SetSelectedPowerSupplies(UserDetails.UserId, PowerFrequency.Hz60, searchResult.PowerSupplies_60hz.Select(x => x.Index).ToList());
+                    ProjectManager.SetSelectedPowerSupplies(UserDetails.UserId, PowerFrequency.sixtyHz, searchResult.PowerSupplies_60hz.Select(x => x.Index).ToList());
                     // If the result has no supplies for the current frequency but does for the
                     // other, the view switches to the frequency that has matches.
                     if (searchResult.PowerSupplies_50hz.Count == 0 && searchResult.PowerSupplies_60hz.Count > 0)
                     {
-                        this.SelectedPowerFrequency = PowerFrequency.Hz60;
+                        this.SelectedPowerFrequency = PowerFrequency.sixtyHz;
                     }
                 }
-                else if (this.SelectedPowerFrequency == PowerFrequency.Hz60)
+                else if (this.SelectedPowerFrequency == PowerFrequency.sixtyHz)
                 {
                     foreach (PowerSupplyListItem viewModel in PowerSupplyList)
                     {
@@ -717,10 +717,10 @@ namespace SelectDesktop.ViewModels
                         }
                     }                    
                     // Mirror of the 50 Hz branch: the hidden 50 Hz selection is stored directly.
-                    ProjectManager.SetSelectedPowerSupplies(UserDetails.UserId, PowerFrequency.Hz50, searchResult.PowerSupplies_50hz.Select(x => x.Index).ToList());
+                    ProjectManager.SetSelectedPowerSupplies(UserDetails.UserId, PowerFrequency.fiftyHz, searchResult.PowerSupplies_50hz.Select(x => x.Index).ToList());
                     if (searchResult.PowerSupplies_60hz.Count == 0 && searchResult.PowerSupplies_50hz.Count > 0)
                     {
-                        this.SelectedPowerFrequency = PowerFrequency.Hz50;
+                        this.SelectedPowerFrequency = PowerFrequency.fiftyHz;
                     }
                 }
                 // The filter must be assigned before the advanced-mode flag is set on it, because

@@ -57,7 +57,7 @@ namespace SelectDesktop.ViewModels
             if (table != null)
             {
                 
-                if(View == ProductGroup.Chiller)
+                if(View == ProductGroup.CondensingUnits)
                 {
                     if (table.IsNewCoolLT)
                     {
@@ -210,11 +210,11 @@ namespace SelectDesktop.ViewModels
                 this._loadingInProgress = true;
                 // The annual running cost view is switched off when leaving metric units; it is
                 // only left on under metric.
-                if (this.ShowAnnualRunningCost && units != MeasurementUnits.Metric)
+                if (this.ShowAnnualRunningCost && units != MeasurementUnits.SI)
                 {
                     this.ToggleAnnualRunningCost();
                 }
-                this.SetupConditionsAndFamilies(reInitialise: true);
+                this.SetupConditionsAndFamilies(setupFamilies: true);
                 if(wasLowTempPreset)
                 {
                     SetToLowTempPreset();
@@ -612,7 +612,7 @@ namespace SelectDesktop.ViewModels
                 }
             }
 
-            Bitmap envelopeBitmap = this.EnvelopeBitmapGenerator.GetEnvelopeImageForCurrentProjectWithKey(UserDetails.UserId, width, height, color: System.Drawing.Color.White, font: new System.Drawing.Font("Arial", 12, System.Drawing.GraphicsUnit.Pixel), header: null, cropBlank: true, visibleEnvelopes: this.VisibleEnvelopes, keyText: this.EnvelopeKey, isVariableSpeed: this.SelectedBaseModel.BaseModel.IsVariableSpeed, freqRange: this.FreqRange, lt: this.LanguageTranslator, language: this.SelectedLanguage.Code);
+            Bitmap envelopeBitmap = this.EnvelopeBitmapGenerator.GetEnvelopeImageForCurrentProjectWithKey(UserDetails.UserId, width, height, backgroundColour: System.Drawing.Color.White, envelopeFont: new System.Drawing.Font("Arial", 12, System.Drawing.GraphicsUnit.Pixel), refTypeIcon: null, showOpCondsPoint: true, envelopeVisibility: this.VisibleEnvelopes, envelopeKey: this.EnvelopeKey, isForVS: this.SelectedBaseModel.BaseModel.IsVariableSpeed, freqRange: this.FreqRange, languageTranslator: this.LanguageTranslator, language: this.SelectedLanguage.Code);
             BitmapImage img;
             if (envelopeBitmap != null)
             {

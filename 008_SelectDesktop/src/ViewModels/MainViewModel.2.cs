@@ -148,7 +148,7 @@ namespace SelectDesktop.ViewModels
             // value 1 maps to tab 0; None or anything below it falls back to tab 0.
             get
             {
-                if (View > ProductGroup.None)
+                if (View > ProductGroup.NotSet)
                 {
                     return (int)View - 1;
                 }
@@ -159,7 +159,7 @@ namespace SelectDesktop.ViewModels
                 // Reverse of the getter: tab 0 selects group value 1. Going through View runs the
                 // whole view change before the search result is applied to the new list.
                 View = (ProductGroup)(value + 1);
-                ApplySearchResultToSelectionList();
+                ApplySearchResultToSelectionList(null);
             }
         }
 
@@ -893,7 +893,7 @@ namespace SelectDesktop.ViewModels
             {
                 // For a CO2 cascade NewCool LT booster the radio group offers only two choices,
                 // temperature as 0 and pressure as 1, with no bubble option.
-                if (View == ProductGroup.CO2Cascade && IsNewCoolLTBooster)
+                if (View == ProductGroup.CondensingUnits && IsNewCoolLTBooster)
                 {
                     return CondIsTemp ? 0 : 1;
                 }
@@ -1264,7 +1264,7 @@ namespace SelectDesktop.ViewModels
         {
             // Only the CO2 cascade NewCool LT booster derives its flash tank pressure from ambient
             // and condensing values; in every other view this does nothing.
-            if (View == ProductGroup.CO2Cascade && IsNewCoolLTBooster)
+            if (View == ProductGroup.CondensingUnits && IsNewCoolLTBooster)
             {
                 double ftp = ViewModelFactory.GetFlashTankPressureFromAmbientAndCond(UserDetails.UserId, (double)Ambient, CondIsTemp, (double)Cond, UserDetails.Units);
                 // NaN from the calculation marks the pressure as wrong and stores 0; any other
@@ -1449,6 +1449,12 @@ namespace SelectDesktop.ViewModels
                 return (SelectedBaseModel?.BaseModel?.IsBoosterCycleCompatible ?? false) && CycleOptionSelection == 0;
             }
         }
+
+        /// <summary>
+        /// The cycle option (booster or cascade) is offered for models that can run in a booster
+        /// cycle.
+        /// </summary>
+        public bool ShowCycleOption => SelectedBaseModel?.BaseModel?.IsBoosterCycleCompatible ?? false;
 
         /// <summary>
         /// Indicate whether the selected model is a Mussel EVI

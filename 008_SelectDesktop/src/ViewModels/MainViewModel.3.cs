@@ -420,11 +420,11 @@ namespace SelectDesktop.ViewModels
                 // Unknown, has no selection.
                 switch (View)
                 {
-                    case ProductGroup.CondensingUnit:
+                    case ProductGroup.CondensingUnits:
                         return SelectedCondensingUnit;
-                    case ProductGroup.Compressor:
+                    case ProductGroup.Compressors:
                         return SelectedCompressor;
-                    case ProductGroup.Component:
+                    case ProductGroup.Components:
                         return SelectedComponent;
                     default:
                         return null;
@@ -438,7 +438,7 @@ namespace SelectDesktop.ViewModels
                 int prevSelectedIndex = SelectedBaseModel?.BaseModel.Index ?? 0; 
                 switch (View)
                 {
-                    case ProductGroup.CondensingUnit:
+                    case ProductGroup.CondensingUnits:
                         SelectedCondensingUnit = value;
                         if (SelectedCondensingUnit != null)
                         {
@@ -452,11 +452,11 @@ namespace SelectDesktop.ViewModels
                             IsCo2Unit = false;
                         }
                         break;
-                    case ProductGroup.Compressor:
+                    case ProductGroup.Compressors:
                         SelectedCompressor = value;
                         IsCo2Unit = false;
                         break;
-                    case ProductGroup.Component:
+                    case ProductGroup.Components:
                         SelectedComponent = value;
                         IsCo2Unit = false;
                         break;
@@ -595,43 +595,43 @@ namespace SelectDesktop.ViewModels
         /// and speed is shown.
         /// </summary>
         public string DefaultTableExportParamNames => LanguageTranslator.GetTranslatedText(SelectDesktop.Properties.Settings.Default.Language,
-            ((UseRequirement && SelectedCapRequirementType == CapacityRequirementType.HeatingCapacity)
+            ((UseRequirement && SelectedCapRequirementType == CapacityRequirementType.Heating)
                                     ? "[key.HeatingCapacity]"
                                     : "[key.Capacity]") +
                                 ",[key.Power],[key.COP],[key.Current]," +
-                                (View == ProductGroup.CondensingUnit ? "[key.MassFlow]" : "[key.SuctionMassFlow]") +
+                                (View == ProductGroup.CondensingUnits ? "[key.MassFlow]" : "[key.SuctionMassFlow]") +
                                 (UseRequirement && ShowSpeed ? "," + SpeedLabel : ""));
 
         public string DefaultSelectionListExportParamNames => LanguageTranslator.GetTranslatedText(SelectDesktop.Properties.Settings.Default.Language,
             "[key.Capacity],[key.Power],[key.COP],[key.Current]," +
-                    (View == ProductGroup.CondensingUnit ? "[key.MassFlow]" : "[key.SuctionMassFlow]") +
+                    (View == ProductGroup.CondensingUnits ? "[key.MassFlow]" : "[key.SuctionMassFlow]") +
                     ",[key.Displacement]");
         #region Product To Select
         /// <summary>
         /// True if component view is selected
         /// </summary>
-        public bool IsComponentView => View == ProductGroup.Component;
+        public bool IsComponentView => View == ProductGroup.Components;
         /// <summary>
         /// True if condensing unit view is selected
         /// </summary>
-        public bool IsCondensingUnitView => View == ProductGroup.CondensingUnit;
+        public bool IsCondensingUnitView => View == ProductGroup.CondensingUnits;
         /// <summary>
         /// True if compressor view is selected
         /// </summary>
-        public bool IsCompressorView => View == ProductGroup.Compressor;
+        public bool IsCompressorView => View == ProductGroup.Compressors;
         /// <summary>
         /// True is compressor and selected. False if condensing unit is selected and compressor view is selected as the requirement type.
         /// </summary>
-        public bool CompressorIsSelected => View == ProductGroup.Compressor && SelectedBaseModel != null;
+        public bool CompressorIsSelected => View == ProductGroup.Compressors && SelectedBaseModel != null;
         /// <summary>
         /// True if compressor view is selected, or if the selected base model is a Hot liquid recovery
         /// </summary>
         public bool IsCompressorOrHlr =>
-            View == ProductGroup.Compressor || (SelectedBaseModel != null && SelectedBaseModel.BaseModel.IsHLR);
+            View == ProductGroup.Compressors || (SelectedBaseModel != null && SelectedBaseModel.BaseModel.IsHLR);
         /// <summary>
         /// True if condensing unit view is selected, and the selected base model is not a hot liquid recovery
         /// </summary>
-        public bool IsNonHlrCondensingUnit => View == ProductGroup.CondensingUnit 
+        public bool IsNonHlrCondensingUnit => View == ProductGroup.CondensingUnits 
                                            && (SelectedBaseModel == null || !SelectedBaseModel.BaseModel.IsHLR);
         /// <summary>
         /// Each check compares against false, so a null selection or null base model makes the
@@ -671,12 +671,12 @@ namespace SelectDesktop.ViewModels
 
         #region Buttons
         public bool CustomFamiliesAvailable => CustomFamilies.Any() 
-                                               && View != ProductGroup.Component && View != ProductGroup.Unknown;
-        public bool CustomUnitsEditorAvailable => View != ProductGroup.Component && View != ProductGroup.Unknown;
+                                               && View != ProductGroup.Components && View != ProductGroup.NotSet;
+        public bool CustomUnitsEditorAvailable => View != ProductGroup.Components && View != ProductGroup.NotSet;
 
-        public bool CustomTablesEnabled => KeyAuthPassed && View != ProductGroup.Component && View != ProductGroup.Unknown;
+        public bool CustomTablesEnabled => KeyAuthPassed && View != ProductGroup.Components && View != ProductGroup.NotSet;
 
-        public bool CustomFamiliesEnabled => View != ProductGroup.Component && View != ProductGroup.Unknown;
+        public bool CustomFamiliesEnabled => View != ProductGroup.Components && View != ProductGroup.NotSet;
 
         /// <summary>
         /// Null Display or selection counts as false, so the delay applies only when the pressure
@@ -688,7 +688,7 @@ namespace SelectDesktop.ViewModels
         /// <summary>
         /// Uses != true so that a null selection still counts as available in the component view.
         /// </summary>
-        public bool ObbemexPresetAvailable => View == ProductGroup.Component && SelectedBaseModel?.IsTranscritValve != true
+        public bool ObbemexPresetAvailable => View == ProductGroup.Components && SelectedBaseModel?.IsTranscritValve != true
                                             && SelectedBaseModel?.IsHeatReclaimTranscrit != true;
 
         public bool AllowAhriDataSheet => !IsTranscritical;
@@ -697,7 +697,7 @@ namespace SelectDesktop.ViewModels
         /// Results count as visible only while the pack results are hidden;
         /// MultipleModelsAreSelected is true if either list or pack results are showing.
         /// </summary>
-        public bool ResultsAreVisible => SelectionListRows.Count > 0 && View != ProductGroup.Unknown && !PackResultsVisible;
+        public bool ResultsAreVisible => SelectionListRows.Count > 0 && View != ProductGroup.NotSet && !PackResultsVisible;
         public bool DataSheetAvailable => ResultsAreVisible && !IsComponentView;
         public bool TableExportAvailable => ResultsAreVisible && !IsComponentView;
         public bool MultipleModelsAreSelected => ResultsAreVisible || PackResultsVisible;
@@ -707,10 +707,10 @@ namespace SelectDesktop.ViewModels
         {
             get
             {
-                bool allowPolynomialExport = View == ProductGroup.Compressor && SelectionListRows.Count > 0;
+                bool allowPolynomialExport = View == ProductGroup.Compressors && SelectionListRows.Count > 0;
                 // Transcritical polynomial export is blocked in US units; it is otherwise limited
                 // to compressors with visible results and never offered for Mussel compressors.
-                if (IsTranscritical && UserDetails.Units == MeasurementUnits.US)
+                if (IsTranscritical && UserDetails.Units == MeasurementUnits.Imperial)
                 {
                     allowPolynomialExport = false;
                 }
@@ -723,7 +723,7 @@ namespace SelectDesktop.ViewModels
         /// Coefficient export requires a compressor using 20 coefficients; Mussel compressors are
         /// excluded here as for the polynomial export.
         /// </summary>
-        public bool CoefficientExportAvailable => View == ProductGroup.Compressor 
+        public bool CoefficientExportAvailable => View == ProductGroup.Compressors 
                                                   && SelectedBaseModel != null
                                                   && ResultsAreVisible 
                                                   && SelectedBaseModel.BaseModel.IsUsing20Coefficients

@@ -1103,7 +1103,7 @@ namespace SelectDesktop.ViewModels
                 // All four conditions must hold. The units must be SI, the refrigerant must not be
                 // transcritical, results must be shown, and the view must not be the compressor
                 // view.
-                return UnitsAreSI && IsTranscritical == false && ResultsAreVisible && View != ProductGroup.Compressor;
+                return UnitsAreSI && IsTranscritical == false && ResultsAreVisible && View != ProductGroup.Compressors;
             }
         }
 

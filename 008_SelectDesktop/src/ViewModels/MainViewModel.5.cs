@@ -623,17 +623,17 @@ namespace SelectDesktop.ViewModels
             var structure = new FamilyOptionDisplayViewModel(familySettings.Structure);
             switch (view)
             {
-                case ProductGroup.Compressor:
+                case ProductGroup.Compressors:
                     SetupFamilyOptionsForSelectedView(FamilyKind.Compressor, structure.CompressorSections, familyOptions, familySettings);
                     var customFamilies = ViewModelFactory.GetCustomFamiliesForUser(UserDetails.UserId);
                     CustomFamilies = GetCustomFamilyOptions(customFamilies, familySettings.SelectedCustomFamilyIndexes);
                     RaisePropertyChanged("CustomFamilies");
                     RaisePropertyChanged("CustomFamiliesAvailable");
                     break;
-                case ProductGroup.CondensingUnit:
+                case ProductGroup.CondensingUnits:
                     SetupFamilyOptionsForSelectedView(FamilyKind.CondensingUnit, structure.CondensingUnitSections, familyOptions, familySettings);
                     break;
-                case ProductGroup.Component:
+                case ProductGroup.Components:
                     SetupFamilyOptionsForSelectedView(FamilyKind.Component, structure.ComponentSections, familyOptions, familySettings);
                     break;
             }
@@ -705,10 +705,10 @@ namespace SelectDesktop.ViewModels
                 {
                     // Sound groups take every family in the Sound category, whatever the family
                     // kind or section, while other groups are filtered by kind, section and group.
-                    if (group.FamilyGroup == FamilyGroup.Sound)
+                    if (group.FamilyGroup == FamilyGroup.Unknown)
                     {
                         group.Families = GetFamilyOptions(familyOptions.AllFamilies.Where(f => 
-                            f.CategoryType == CategoryType.Sound).ToList(), familySettings.SelectedFamilyIndexes);
+                            f.CategoryType == CategoryType.Unknown).ToList(), familySettings.SelectedFamilyIndexes);
                     }else{
                         group.Families = GetFamilyOptions(familyOptions.AllFamilies.Where(
                             f => f.FamilyKind == familyKind 
@@ -756,13 +756,13 @@ namespace SelectDesktop.ViewModels
             // Families is passed on as a null section list.
             switch (View)
             {
-                case ProductGroup.CondensingUnit:
+                case ProductGroup.CondensingUnits:
                     ToggleUniqueSelectionFamilyGroup(selectedGroup, Families?.CondensingUnitSections);
                     break;
-                case ProductGroup.Compressor:
+                case ProductGroup.Compressors:
                     ToggleUniqueSelectionFamilyGroup(selectedGroup, Families?.CompressorSections);
                     break;                
-                case ProductGroup.Component:
+                case ProductGroup.Components:
                     ToggleUniqueSelectionFamilyGroup(selectedGroup, Families?.ComponentSections);
                     break;                
                 default:

@@ -73,7 +73,7 @@ namespace SelectDesktop.ViewModels
         {
             // A pack can only exist in the compressor view. Any other view drops it before the
             // flags derived from ShowPack are computed.
-            if (View != SB.ProductGroup.Compressor && ShowPack)
+            if (View != SB.ProductGroup.Compressors && ShowPack)
                 ShowPack = false;
             MusselAutoMode = conditionsSettings.MusselAutoMode;
             MusselAutoModeAvailable = conditionsSettings.MusselAutoModeAvailable;
@@ -119,7 +119,7 @@ namespace SelectDesktop.ViewModels
 
             SetupCycleOptions();
             CycleOptionSelection = conditionsSettings.CycleOptionIndex;
-            if (conditionsSettings.View == SB.ProductGroup.Condensingunit)
+            if (conditionsSettings.View == SB.ProductGroup.CondensingUnits)
             {
                 // Condensing units whose base model is booster-cycle compatible are forced to the
                 // first cycle option, whatever index was stored.
@@ -142,14 +142,14 @@ namespace SelectDesktop.ViewModels
             if (SelectionListSortColumn == -1)
             {
                 // The second argument is 4 for pipes and 10 otherwise.
-                var viewModel = ViewModelFactory.GetSelectionListColumnsForCurrentProject(UserDetails.UserId, View == SB.ProductGroup.Pipe ? 4 : 10);
+                var viewModel = ViewModelFactory.GetSelectionListColumnsForCurrentProject(UserDetails.UserId, View == SB.ProductGroup.NotSet ? 4 : 10);
 
                 // Scanning from the end means that when a column appears more than once, its last
                 // occurrence wins.
                 for (int i = viewModel.SelectedColumns.Count - 1; i >= 0; i--)
                 {
-                    if (View != SB.ProductGroup.Pipe)
-                        if (viewModel.SelectedColumns[i] == ((int)SB.Column.CoolingCapacity).ToString())
+                    if (View != SB.ProductGroup.NotSet)
+                        if (viewModel.SelectedColumns[i] == ((int)ColumnValues.CoolingCapacity).ToString())
                         {
                             // Sort column numbers for user columns are offset by 9. For example,
                             // the chosen column at position 2 gives sort column 11. If no matching
@@ -157,8 +157,8 @@ namespace SelectDesktop.ViewModels
                             SelectionListSortColumn = 9 + i;
                             break;
                         }
-                    if (View == SB.ProductGroup.Pipe)
-                        if (viewModel.SelectedColumns[i] == ((int)SB.Column.Refrigerant).ToString())
+                    if (View == SB.ProductGroup.NotSet)
+                        if (viewModel.SelectedColumns[i] == ((int)ColumnValues.Refrigerant).ToString())
                         {
                             SelectionListSortColumn = 9 + i;
                             break;
@@ -432,11 +432,11 @@ namespace SelectDesktop.ViewModels
                 AnnualRunningCostViewModel comparisonViewModel;
                 if (UseCustomLoads)
                 {
-                    comparisonViewModel = ViewModelFactory.GetAnnualRunningCostComparisonForCurrentProject(UserDetails.UserId, CondAboveAmbient, ComparisonMinCond, CustomLoadIntervals.ToArray(), ComparisonEvapTemp, ComparisonSubcooling, ComparisonModel);
+                    comparisonViewModel = ViewModelFactory.GetAnnualRunningCostComparisonForCurrentProject(UserDetails.UserId, (double)CondAboveAmbient, (double)ComparisonMinCond, CustomLoadIntervals.ToArray(), (double)ComparisonEvapTemp, (double)ComparisonSubcooling, ComparisonModel);
                 }
                 else
                 {
-                    comparisonViewModel = ViewModelFactory.GetAnnualRunningCostComparisonForCurrentProject(UserDetails.UserId, CondAboveAmbient, ComparisonMinCond, DayLoad, NightLoad, ComparisonEvapTemp, ComparisonSubcooling, ComparisonModel);
+                    comparisonViewModel = ViewModelFactory.GetAnnualRunningCostComparisonForCurrentProject(UserDetails.UserId, (double)CondAboveAmbient, (double)ComparisonMinCond, (double)DayLoad, (double)NightLoad, (double)ComparisonEvapTemp, (double)ComparisonSubcooling, ComparisonModel);
                 }
                 // The error text is a key and is wrapped into a translated "Error: ..." template.
                 // Per-row errors below are translated as single words.
@@ -455,9 +455,9 @@ namespace SelectDesktop.ViewModels
         {
             AnnualRunningCostViewModel annualRunningCost;
             if (UseCustomLoads)
-                annualRunningCost = ViewModelFactory.GetAnnualRunningCostDetailsForCurrentProject(UserDetails.UserId, CondAboveAmbient, MinCondensing, CustomLoadIntervals.ToArray());
+                annualRunningCost = ViewModelFactory.GetAnnualRunningCostDetailsForCurrentProject(UserDetails.UserId, (double)CondAboveAmbient, (double)MinCondensing, CustomLoadIntervals.ToArray());
             else
-                annualRunningCost = ViewModelFactory.GetAnnualRunningCostDetailsForCurrentProject(UserDetails.UserId, CondAboveAmbient, MinCondensing, DayLoad, NightLoad);
+                annualRunningCost = ViewModelFactory.GetAnnualRunningCostDetailsForCurrentProject(UserDetails.UserId, (double)CondAboveAmbient, (double)MinCondensing, (double)DayLoad, (double)NightLoad);
             if (annualRunningCost.IsError)
                 annualRunningCost.ErrorToolTip = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.Error]: [key." + annualRunningCost.ErrorToolTip + "]");
             foreach (var detail in annualRunningCost.Details.Where(detail => detail.IsError))
@@ -502,11 +502,11 @@ namespace SelectDesktop.ViewModels
                     AnnualRunningCostViewModel comparisonViewModel;
                     if (UseCustomLoads)
                     {
-                        comparisonViewModel = ViewModelFactory.GetPackAnnualRunningCostComparisonForCurrentProject(UserDetails.UserId, CurrentPack, CondAboveAmbient, ComparisonMinCond, CustomLoadIntervals.ToArray(), ComparisonEvapTemp, ComparisonSubcooling, ComparisonModel);
+                        comparisonViewModel = ViewModelFactory.GetPackAnnualRunningCostComparisonForCurrentProject(UserDetails.UserId, CurrentPack, (double)CondAboveAmbient, (double)ComparisonMinCond, CustomLoadIntervals.ToArray(), (double)ComparisonEvapTemp, (double)ComparisonSubcooling, ComparisonModel);
                     }
                     else
                     {
-                        comparisonViewModel = ViewModelFactory.GetPackAnnualRunningCostComparisonForCurrentProject(UserDetails.UserId, CurrentPack, CondAboveAmbient, ComparisonMinCond, DayLoad, NightLoad, ComparisonEvapTemp, ComparisonSubcooling, ComparisonModel);
+                        comparisonViewModel = ViewModelFactory.GetPackAnnualRunningCostComparisonForCurrentProject(UserDetails.UserId, CurrentPack, (double)CondAboveAmbient, (double)ComparisonMinCond, (double)DayLoad, (double)NightLoad, (double)ComparisonEvapTemp, (double)ComparisonSubcooling, ComparisonModel);
                     }
                     if (comparisonViewModel.IsError)
                         comparisonViewModel.ErrorToolTip = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.Error]: [key." + comparisonViewModel.ErrorToolTip + "]");
@@ -526,9 +526,9 @@ namespace SelectDesktop.ViewModels
             {
                 AnnualRunningCostViewModel annualRunningCost;
                 if (UseCustomLoads)
-                    annualRunningCost = ViewModelFactory.GetPackAnnualRunningCostDetailsForCurrentProject(UserDetails.UserId, CurrentPack, CondAboveAmbient, MinCondensing, CustomLoadIntervals.ToArray());
+                    annualRunningCost = ViewModelFactory.GetPackAnnualRunningCostDetailsForCurrentProject(UserDetails.UserId, CurrentPack, (double)CondAboveAmbient, (double)MinCondensing, CustomLoadIntervals.ToArray());
                 else
-                    annualRunningCost = ViewModelFactory.GetPackAnnualRunningCostDetailsForCurrentProject(UserDetails.UserId, CurrentPack, CondAboveAmbient, MinCondensing, DayLoad, NightLoad);
+                    annualRunningCost = ViewModelFactory.GetPackAnnualRunningCostDetailsForCurrentProject(UserDetails.UserId, CurrentPack, (double)CondAboveAmbient, (double)MinCondensing, (double)DayLoad, (double)NightLoad);
                 if (annualRunningCost.IsError)
                     annualRunningCost.ErrorToolTip = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.Error]: [key." + annualRunningCost.ErrorToolTip + "]");
                 foreach (var detail in annualRunningCost.Details.Where(detail => detail.IsError))
@@ -602,10 +602,10 @@ namespace SelectDesktop.ViewModels
                 // other view, DisplayTitle keeps its previous value.
                 switch (View)
                 {
-                    case SB.ProductGroup.Condensingunit:
+                    case SB.ProductGroup.CondensingUnits:
                         DisplayTitle = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.AnnualRunningCostCalculator] - [key.CondensingUnit]");
                         break;
-                    case SB.ProductGroup.Compressor:
+                    case SB.ProductGroup.Compressors:
                         DisplayTitle = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.AnnualRunningCostCalculator] - [key.Compressor]");
                         break;
                 }

@@ -49,7 +49,7 @@ namespace SelectDesktop.ViewModels
         {
             // The Obbemex group uses the condensing-unit hints whatever the refrigerant or standard.
             // isHeating is not used by this method.
-            if (view == ProductGroup.Obbemex)
+            if (view == ProductGroup.Components)
             {
                 LowTempPresetToolTip = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.LowTemperaturePresetCU]");
                 MidTempPresetToolTip = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.MediumTemperaturePresetCU]");

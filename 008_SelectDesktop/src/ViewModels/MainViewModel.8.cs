@@ -43,7 +43,7 @@ namespace SelectDesktop.ViewModels
             if (selectionList.ContainsMusselVS)
             {
                 ShowRequirementOptions = false;
-                SelectedCapRequirementType = CapacityRequirementType.ByModel;
+                SelectedCapRequirementType = CapacityRequirementType.Cooling;
             }
 
             // The current model name is captured before the rows are rebuilt, so the same model
@@ -452,7 +452,7 @@ namespace SelectDesktop.ViewModels
                 // mass flow. "g/s" is passed as the fallback unit.
                 RequirementUnitLabel = UnitConversions.GetUnitForParam(Params.MassFlow, SelectedUnits.Units, "g/s");
             }
-            else if (SelectedCapRequirementType == CapacityRequirementType.HeatCapacity)
+            else if (SelectedCapRequirementType == CapacityRequirementType.Heating)
             {
                 CapacityLabel = LanguageTranslator.GetTranslatedText(Settings.Default.Language, "[key.HeatingCapacity]");
                 RequirementLabel = LanguageTranslator.GetTranslatedText(Settings.Default.Language, "[key.HeatingCapRequirement]");
@@ -527,7 +527,7 @@ namespace SelectDesktop.ViewModels
             if (OverviewPicture == null)
             {
                 // Find proper default image
-                string defaultImg = View == ProductGroup.System
+                string defaultImg = View == ProductGroup.CondensingUnits
                     ? "prod_img_u_default.jpg"
                     : "prod_img_c_default.jpg";
                 OverviewPicture = Images.GetPhotoRealismImage(defaultImg);
@@ -551,7 +551,7 @@ namespace SelectDesktop.ViewModels
 
             // The comparison with false is also false when no model is selected, so the report
             // stays hidden then.
-            ShowSeprReport = View == ProductGroup.System
+            ShowSeprReport = View == ProductGroup.CondensingUnits
                 && (performance.HasLtSepr || performance.HasMtSepr)
                 && SelectedBaseModel?.BaseModel?.IsMusselUnit == false;
             ShowCustomSEPRReport = false;

@@ -96,7 +96,7 @@ namespace SelectDesktop.ViewModels
             UseSubcooling = !settings.UseLiq;
             // Subcooling and liquid temperature are taken after a condensing update, in automatic
             // mode, or when the Subcooling cycle option is selected.
-            if (SubcoolingOrLiqTempIsUpdated || ((MusselAutoMode && MusselAutoModeAvailable) || (CycleOptionSelection == (int)SystemCycleOptions.Subcooling)))
+            if (SubcoolingOrLiqTempIsUpdated || ((MusselAutoMode && MusselAutoModeAvailable) || (CycleOptionSelection == (int)SystemCycleOptions.CascadeSystem)))
             {
                 Subcooling = (decimal)(settings.Subcooling ?? 0);
                 LiquidTemperature = (decimal)(settings.LiquidTemp ?? 0);
@@ -126,7 +126,7 @@ namespace SelectDesktop.ViewModels
             // CO2 units cap ambient at 45 in SI temperature, converted to the user's units; every
             // other unit uses 1000 as an effectively unlimited cap.
             if (settings.BaseModel != null && settings.BaseModel.IsCo2Unit)
-                MaxAmbient = (decimal)UnitConversions.ConvertFromSI(45, Params.t, UserDetails.Units);
+                MaxAmbient = (decimal)UnitConversions.ConvertFromSI(45, Params.Temperature, UserDetails.Units);
             else
                 MaxAmbient = 1000;
             
@@ -149,7 +149,7 @@ namespace SelectDesktop.ViewModels
             CellSelectionNeedsUpdate =
                 EvapIsUpdated || (CondIsUpdated && !_isTranscritical) || AmbIsUpdated || CoolGasIsUpdated || ObbemexSysPdIsUpdated;
 
-            if (View == ProductGroup.CondensingUnit)
+            if (View == ProductGroup.CondensingUnits)
             {
                 // For condensing units, an ambient or condensing edit keeps the adjusted
                 // flash-tank pressure only if it was adjusted and not flagged wrong. Otherwise it
@@ -275,18 +275,18 @@ namespace SelectDesktop.ViewModels
         /// </summary>
         protected void SetupRefrigerantList(List<RefrigerantViewModel> refrigerants, List<int> selectedRefrigerantIndexes, string refrigerantNames)
         {
-            RefrigerantList.Clear();
+            ((ObservableCollection<RefrigerantListItem>)RefrigerantList).Clear();
             PackRefrigerants.Clear();
             var refrigerantDisplay = new RefrigerantDisplayViewModel(refrigerants, selectedRefrigerantIndexes);
             Refrigerants = refrigerantDisplay;
-            foreach (var group in Refrigerants.Groups)
+            foreach (RefrigerantGroupViewModel group in Refrigerants.Groups)
             {
                 // A group starts as select-all only when every refrigerant in it is selected; an
                 // empty group counts as all selected.
                 group.IsSelectAll = group.Refrigerants.All(r => r.IsSelected);
                 group.Updated += refrigerantListItem_SelectAllChanged;
                 // Separators allow only one refrigerant, so select-all is hidden there.
-                group.ShowSelectAllOption = this.View != ProductGroup.Separator;
+                group.ShowSelectAllOption = this.View != ProductGroup.Components;
                 foreach (var refrigerant in group.Refrigerants)
                 {
                     ((RefrigerantListItem)refrigerant).SelectedChanged += refrigerantListItem_SelectedChanged;
@@ -325,7 +325,7 @@ namespace SelectDesktop.ViewModels
         {
             if (!_refrigerantListUpdating)
             {
-                if (this.View == ProductGroup.Separator)
+                if (this.View == ProductGroup.Components)
                 {
                     _refrigerantListUpdating = true;
                     var selectedItem = (IRefrigerantListItem)sender;
@@ -348,7 +348,7 @@ namespace SelectDesktop.ViewModels
         /// </summary>
         protected void refrigerantListItem_SelectAllChanged(object sender, EventArgs e)
         {
-            if (sender is RefrigerantGroupViewModel && this.View != ProductGroup.Separator)
+            if (sender is RefrigerantGroupViewModel && this.View != ProductGroup.Components)
             {
                 var refrigerantGroup = sender as RefrigerantGroupViewModel;
                 if (refrigerantGroup != null)
@@ -448,13 +448,13 @@ namespace SelectDesktop.ViewModels
         {
             switch (this.View)
             {
-                case ProductGroup.CondensingUnit:
+                case ProductGroup.CondensingUnits:
                     this.ToggleUniqueSelectionFamilies(this.Families?.CondensingUnitSections, selectedFamily);
                     break;
-                case ProductGroup.CompressorUnit:
+                case ProductGroup.Compressors:
                     this.ToggleUniqueSelectionFamilies(this.Families?.CompressorSections, selectedFamily);
                     break;
-                case ProductGroup.Separator:
+                case ProductGroup.Components:
                     this.ToggleUniqueSelectionFamilies(this.Families?.ComponentSections, selectedFamily);
                     break;
             }
@@ -531,7 +531,7 @@ namespace SelectDesktop.ViewModels
         /// </summary>
         protected void SetupPowerSupplies(List<PowerSupplyViewModel> powerSupplies, List<int> selectedPowerSupplyIndexes, string powerSupplyNames)
         {
-            var powerSupplyList = this.PowerSupplyList;
+            var powerSupplyList = (ObservableCollection<PowerSupplyListItem>)this.PowerSupplyList;
             powerSupplyList.Clear();
             PackPowerSupplies.Clear();
             foreach (var s in powerSupplies)
@@ -691,8 +691,8 @@ namespace SelectDesktop.ViewModels
             EviSetupFilter.Clear();
             foreach (MusselEviSetupOptions opt in Enum.GetValues(typeof(MusselEviSetupOptions)))
             {
-                // Smart is never offered, so list positions do not match enum values after it.
-                if(opt != MusselEviSetupOptions.Smart)
+                // SystemLess is never offered, so list positions do not match enum values after it.
+                if(opt != MusselEviSetupOptions.SystemLess)
                     EviSetupFilter.Add(LanguageTranslator.GetTranslatedWord(Settings.Default.Language, Enum.GetName(typeof(MusselEviSetupOptions), opt)));
 
             }
@@ -768,7 +768,7 @@ namespace SelectDesktop.ViewModels
                 // set only the recalculation runs and _refreshUIDisplay stays set.
                 if (_recalculateCond)
                 {
-                    SetupConditionsAndFamilies(recalculate: true);
+                    SetupConditionsAndFamilies(setupFamilies: true);
                 }
                 else if (_refreshUIDisplay)
                 {
@@ -790,7 +790,7 @@ namespace SelectDesktop.ViewModels
 
         protected void SetSingleRefrigerantForUpdate()
         {
-            var refrigerantList = this.RefrigerantList;
+            var refrigerantList = (ObservableCollection<RefrigerantListItem>)this.RefrigerantList;
             refrigerantList.Clear();
             if (this.SingleRefrigerantSelection != null)
             {
@@ -800,7 +800,7 @@ namespace SelectDesktop.ViewModels
 
         protected void SetSinglePowerSupplyForUpdate()
         {
-            var powerSupplyList = this.PowerSupplyList;
+            var powerSupplyList = (ObservableCollection<PowerSupplyListItem>)this.PowerSupplyList;
             powerSupplyList.Clear();
             if (this.SinglePowerSupplySelection != null)
             {
@@ -820,16 +820,16 @@ namespace SelectDesktop.ViewModels
                 if (this.SelectedCondensingUnit.BaseModel.IsCo2Unit)
                 {
                     if (this.RegionIsAhri)
-                        this.SetToPreset(DefaultOperatingConditions.LT_CO2_Medium_North_316);
+                        this.SetToPreset(DefaultOperatingConditions.AriR744CuLowTemp);
                     else
-                        this.SetToPreset(DefaultOperatingConditions.LT_CO2_Warm_North_451);
+                        this.SetToPreset(DefaultOperatingConditions.R744CuLowTemp);
                 }
                 else
                 {
                     if (this.RegionIsAhri)
-                        this.SetToPreset(DefaultOperatingConditions.AHRI_LT40);
+                        this.SetToPreset(DefaultOperatingConditions.AriCuLowTemp);
                     else
-                        this.SetToPreset(DefaultOperatingConditions.EN13215_LT50);
+                        this.SetToPreset(DefaultOperatingConditions.CuLowTemp);
                 }
             }
             else
@@ -838,22 +838,22 @@ namespace SelectDesktop.ViewModels
                 {
                     if (this.RegionIsAhri)
                     {
-                        this.SetToPreset(DefaultOperatingConditions.CO2_AHRI_LT40);
+                        this.SetToPreset(DefaultOperatingConditions.AriR744LowTemp);
                     }
                     else
                     {
-                        this.SetToPreset(DefaultOperatingConditions.CO2_EN13215_LT50);
+                        this.SetToPreset(DefaultOperatingConditions.R744LowTemp);
                     }
                 }
                 else
                 {
                     if (this.RegionIsAhri)
                     {
-                        this.SetToPreset(DefaultOperatingConditions.AhriLT);
+                        this.SetToPreset(DefaultOperatingConditions.AriLowTemp);
                     }
                     else
                     {
-                        this.SetToPreset(DefaultOperatingConditions.EN13215LT);
+                        this.SetToPreset(DefaultOperatingConditions.EnLowTemp);
                     }
                 }
             }

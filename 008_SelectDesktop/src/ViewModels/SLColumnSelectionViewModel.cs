@@ -63,12 +63,12 @@ namespace SelectDesktop.ViewModels
         }
 
         /// <summary>
-        /// True when the chosen column's name is the numeric text of
-        /// SelectionListItemField.Unassigned. This throws if no column is selected.
+        /// True when the chosen column's name is the numeric text of the hidden column code. This
+        /// throws if no column is selected.
         /// </summary>
         public bool IsUnassigned
         {
-            get { return SelectedColumn.Name.Equals(((int)SelectBusiness.ViewModels.SelectionListItemField.Unassigned).ToString()); }
+            get { return SelectedColumn.Name.Equals(((int)ColumnValues.HideThisColumn).ToString()); }
         }
     }
 }

@@ -4,11 +4,14 @@ namespace SelectDesktop.ViewModels
 {
     /// <summary>
     /// Column codes the column pickers write: a column's code is its Params value as text.
-    /// ModelName is the list's first column, written for a picker left without a choice.
+    /// ModelName is the list's first column, written for a picker left without a choice;
+    /// Refrigerant is no column code of these lists (they hold Params and TECH columns).
     /// </summary>
     public enum ColumnValues
     {
+        Refrigerant = -1,
         ModelName = 0,
+        CoolingCapacity = (int)Params.Capacity,
         HideThisColumn = (int)Params.HideColumn
     }
 

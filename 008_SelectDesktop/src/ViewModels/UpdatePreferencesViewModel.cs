@@ -39,7 +39,7 @@ namespace SelectDesktop.ViewModels
 
         public bool ValidSelection
         {
-            get { return _updatePreference != Tools.UpdatePreference.None; }
+            get { return _updatePreference != Tools.UpdatePreference.NotSet; }
         }
 
         public bool AllowCancel { get { return _allowCancel; } }
@@ -63,9 +63,9 @@ namespace SelectDesktop.ViewModels
         {
             // Cancel is offered only if a preference was already saved; on the first run the user
             // must confirm one.
-            _allowCancel = Properties.Settings.Default.UpdateOption != (int)Tools.UpdatePreference.None;
+            _allowCancel = Properties.Settings.Default.UpdateOption != (int)Tools.UpdatePreference.NotSet;
 
-            if (Properties.Settings.Default.UpdateOption == (int)Tools.UpdatePreference.None)
+            if (Properties.Settings.Default.UpdateOption == (int)Tools.UpdatePreference.NotSet)
             {
                 // On the first run a default is saved at once, so the dialog opens with a valid
                 // selection.

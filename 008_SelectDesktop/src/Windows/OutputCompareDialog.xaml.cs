@@ -36,26 +36,19 @@ namespace SelectDesktop.Windows
             OutputCompareViewModel.PopulatePowerSuppliesForFrequency(viewModel.SelectedPowerFrequency);
 
             List<CheckBoxListItem> column1list = new List<CheckBoxListItem>();
-            // Model is the only parameter checked by default. Labels come from translation keys of
-            // the form "[key.<Params name>]", e.g. "[key.COP]".
-            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.Model.ToString() + "]"), Value = Params.Model, Checked = true });
-            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.Msg.ToString() + "]"), Value = Params.Msg });
-            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.msg_para.ToString() + "]"), Value = Params.msg_para });
-            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.ErrctrlInfo.ToString() + "]"), Value = Params.ErrctrlInfo });
+            // Capacity is the only parameter checked by default. Labels come from translation keys
+            // of the form "[key.<Params name>]", e.g. "[key.COP]".
+            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.Capacity.ToString() + "]"), Value = Params.Capacity, Checked = true });
+            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.Power.ToString() + "]"), Value = Params.Power });
             column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.COP.ToString() + "]"), Value = Params.COP });
-            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.auxElHeatPwr.ToString() + "]"), Value = Params.auxElHeatPwr });
-            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.EER.ToString() + "]"), Value = Params.EER });
-            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.RPS.ToString() + "]"), Value = Params.RPS });
+            column1list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.Current.ToString() + "]"), Value = Params.Current });
             listParameterColumn1.ItemsSource = column1list;
 
             List<CheckBoxListItem> column2list = new List<CheckBoxListItem>();            
-            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.EH.ToString() + "]"), Value = Params.EH });
-            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.EC.ToString() + "]"), Value = Params.EC });
-            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.EHMethod.ToString() + "]"), Value = Params.EHMethod });
-            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.lineset_info.ToString() + "]"), Value = Params.lineset_info });
-            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.RefMassIG.ToString() + "]"), Value = Params.RefMassIG });
-            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.airflow.ToString() + "]"), Value = Params.airflow });
-            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.TTDReheat.ToString() + "]"), Value = Params.TTDReheat });
+            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.MassFlow.ToString() + "]"), Value = Params.MassFlow });
+            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.HeatingCapacity.ToString() + "]"), Value = Params.HeatingCapacity });
+            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.CondTemp.ToString() + "]"), Value = Params.CondTemp });
+            column2list.Add(new CheckBoxListItem { Text = viewModel.TranslateText("[key." + Params.IsenEfficiency.ToString() + "]"), Value = Params.IsenEfficiency });
             listParameterColumn2.ItemsSource = column2list;
          
             
