@@ -25,7 +25,6 @@ namespace SelectDesktop.Windows
         {
             InitializeComponent();
             _languageTranslator = LanguageProvider.GetInstance(LanguageDataProvider.Instance);
-            DataContext = this;
 
             ViewModel = viewModel;
             CustomUnitsViewModel = ViewModel.GetCustomCUsViewModel();
@@ -38,6 +37,8 @@ namespace SelectDesktop.Windows
             {
                 CustomUnitsViewModel.PopulateAvailableCompressors(ViewModel.SelectionListRows);
             }
+            // Set last: the view model properties raise no change, so bindings read them once.
+            DataContext = this;
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)

@@ -25,7 +25,6 @@ namespace SelectDesktop.Windows
         {
             InitializeComponent();
             _languageTranslator = LanguageProvider.GetInstance(LanguageDataProvider.Instance);
-            DataContext = this;
 
             ViewModel = viewModel;
             // The population calls run in this order, presumably because the model lists depend on
@@ -38,6 +37,8 @@ namespace SelectDesktop.Windows
             SelectionViewModel.PopulateFamilyModels();
 
             SetCustomFamiliesWidth();
+            // Set last: the view model properties raise no change, so bindings read them once.
+            DataContext = this;
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)

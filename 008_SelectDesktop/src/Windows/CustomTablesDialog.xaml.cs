@@ -36,7 +36,6 @@ namespace SelectDesktop.Windows
         {
             InitializeComponent();
             _languageTranslator = LanguageProvider.GetInstance(LanguageDataProvider.Instance);
-            DataContext = this;
 
             ViewModel = viewModel;
             SelectionViewModel = ViewModel.GetCustomTableSelectionViewModel();
@@ -46,6 +45,8 @@ namespace SelectDesktop.Windows
             TableEditor.StatusUpdated += TableEditor_StatusUpdated;
 
             SetCustomTablesWidth();
+            // Set last: the view model properties raise no change, so bindings read them once.
+            DataContext = this;
         }
 
         private void SelectionViewModel_SelectedTableUpdated(object sender, EventArgs e)
