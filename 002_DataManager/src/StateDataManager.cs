@@ -164,7 +164,7 @@ namespace DataManager
                 var project = new Project();
                 project.InjectFrom(projectModel);
                 if(projectModel.LegacyFields != null) project.InjectFrom(projectModel.LegacyFields);
-                project.IsCondensingUnitView = projectModel.View == ProductGroup.CondensingUnit;
+                project.IsCondensingUnitView = projectModel.View == ProductGroup.CondensingUnits;
                 _projectData.Projects.InsertOnSubmit(project);
                 _currentUser.CurrentProjectId = project.Id;
 
@@ -183,7 +183,7 @@ namespace DataManager
 
                 _currentUser.Project.InjectFrom(projectModel);
                 if(projectModel.LegacyFields != null) _currentUser.Project.InjectFrom(projectModel.LegacyFields);
-                _currentUser.Project.IsCondensingUnitView = projectModel.View == ProductGroup.CondensingUnit;
+                _currentUser.Project.IsCondensingUnitView = projectModel.View == ProductGroup.CondensingUnits;
             }
             
             return _currentUser.Project;

@@ -8,6 +8,7 @@ namespace SelectBusiness.SelectObjects
         NotSet = 0,
         Compressors = 1,
         CondensingUnits = 2,
-        Components = 3
+        Components = 3,
+        AllView = 4
     }
 }

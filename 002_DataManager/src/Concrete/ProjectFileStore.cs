@@ -64,9 +64,9 @@ namespace DataManager.Concrete
                 project.InjectFrom(projectFile);
                 project.LegacyFields.InjectFrom(projectFile);
 
-                if (project.View == ProductGroup.Unknown)
+                if (project.View == ProductGroup.NotSet)
                 {
-                    project.View = projectFile.IsCondensingUnitView ? ProductGroup.CondensingUnit : ProductGroup.Mechanical;
+                    project.View = projectFile.IsCondensingUnitView ? ProductGroup.CondensingUnits : ProductGroup.Compressors;
                 }
                 if (project.View == ProductGroup.AllView)
                 {

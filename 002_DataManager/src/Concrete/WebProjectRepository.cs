@@ -32,9 +32,9 @@ namespace DataManager.Concrete
                         project.InjectFrom(dm.User.Project);
                         project.LegacyFields.InjectFrom(dm.User.Project);
                         project.View = (ProductGroup) dm.User.Project.View;
-                        if (project.View == ProductGroup.Unknown)
+                        if (project.View == ProductGroup.NotSet)
                         {
-                            project.View = dm.User.Project.IsCondensingUnitView ? ProductGroup.CondensingUnit : ProductGroup.Mechanical;
+                            project.View = dm.User.Project.IsCondensingUnitView ? ProductGroup.CondensingUnits : ProductGroup.Compressors;
                         }
                         project.Online = true;
                     }
@@ -56,7 +56,7 @@ namespace DataManager.Concrete
                     {
                         dm.User.Project.InjectFrom(project.LegacyFields);
                     }
-                    dm.User.Project.IsCondensingUnitView = project.View == ProductGroup.CondensingUnit;
+                    dm.User.Project.IsCondensingUnitView = project.View == ProductGroup.CondensingUnits;
                     dm.User.Project.View = (Int32) project.View;
                     dm.User.Project.LastUpdate = DateTime.Now;
                     dm.CommitChanges();
