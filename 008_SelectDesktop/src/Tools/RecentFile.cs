@@ -23,7 +23,7 @@ namespace SelectDesktop.Tools
             // two parts.
             int lastIndexOfPathBreak = fullFileName.LastIndexOf("\\");
             Path = fullFileName.Substring(0, lastIndexOfPathBreak + 1);
-            FileName = fullFileName.Replace(Path, string.Empty);
+            FileName = fullFileName.Substring(lastIndexOfPathBreak + 1);
             LastAccessed = accessed;
         }
 
