@@ -2,45 +2,22 @@ using System;
 using System.Collections.Generic;
 using DevExpress.Mvvm;
 using SelectBusiness.Abstract;
-using SelectBusiness.Error;
 using System.Windows.Media.Imaging;
-using SelectBusiness.RefrigerantInterface;
-using SelectDesktop.Generics;
 using System.IO;
 using SelectBusiness.ViewModels;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using SelectDesktop.Properties;
-using SelectBusiness.AnnualCostMethods;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows;
-using Ninject.Activation;
-using SelectBusiness.FlashTankMethods;
-using SelectBusiness.AhriModels;
-using SelectBusiness.ExchangerMethods;
-using SelectBusiness.EVIMethods;
-using WebServices;
-using DevExpress.Data.Extensions;
 using System.Windows.Forms;
-using SelectDesktop.DataTemplateSelectors;
-using SelectDesktop.Views;
-using SelectBusiness.Helpers;
 using System.Windows.Markup;
 using System.Windows.Media.Media3D;
-using SelectDesktop.UserControls;
-using SelectBusiness.Methods;
-using static SelectBusiness.Abstract.ModelSpeedMethods;
-using static SelectBusiness.Helpers.SelectConstants;
-using SelectBusiness.ScrewCalcMethods;
-using SelectBusiness.FanCalcMethods;
 using System.Runtime.ExceptionServices;
 using Ionic.Zip;
 using Omu.ValueInjecter;
-using SelectDesktop.Models;
-using SelectBusiness.VboCalcMethods;
-using SelectBusiness.PrintHelpers;
 
 namespace SelectDesktop.ViewModels
 {
@@ -1126,7 +1103,7 @@ namespace SelectDesktop.ViewModels
                 // All four conditions must hold. The units must be SI, the refrigerant must not be
                 // transcritical, results must be shown, and the view must not be the compressor
                 // view.
-                return UnitsAreSI && IsTranscritical == false && ResultsAreVisible && View != ProductGroup.Compressor;
+                return UnitsAreSI && IsTranscritical == false && ResultsAreVisible && View != ProductGroup.Compressors;
             }
         }
 

@@ -1,17 +1,8 @@
 using DevExpress.Mvvm;
-using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.Native;
-using DevExpress.Xpf.Editors.Filtering;
-using DevExpress.Xpf.Editors.Popups;
-using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Grid;
 using SelectBusiness;
 using SelectBusiness.Abstract;
-using SelectBusiness.CalculateDimensions;
-using SelectBusiness.Extensions;
-using SelectBusiness.PerformanceCalculation;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.Validation;
 using SelectBusiness.ViewModels;
 using SelectConfiguration;
 using SelectDesktop.Tools;
@@ -58,7 +49,7 @@ namespace SelectDesktop.ViewModels
         {
             // The Obbemex group uses the condensing-unit hints whatever the refrigerant or standard.
             // isHeating is not used by this method.
-            if (view == ProductGroup.Obbemex)
+            if (view == ProductGroup.Components)
             {
                 LowTempPresetToolTip = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.LowTemperaturePresetCU]");
                 MidTempPresetToolTip = LanguageTranslator.GetTranslatedText(Properties.Settings.Default.Language, "[key.MediumTemperaturePresetCU]");
