@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DataManager.Concrete;
+using FileReader.Concrete;
+using SelectBusiness.Abstract;
+using SelectBusiness.Concrete;
+using SelectBusiness.SelectObjects;
+using SelectBusiness.ViewModels;
+using Xunit;
+
+namespace Select.Tests.DataManager {
+	/// <summary>
+	/// The desktop repositories wired as 008's MainViewModel wires them. Their files lie under
+	/// ApplicationData (Mono: $XDG_CONFIG_HOME) + the UserDetailsPath / CustomDataPath settings.
+	/// </summary>
+	public class DesktopRepositoryTests : IDisposable {
+		private readonly string _appData = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		private readonly string _previousAppData = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+		private readonly Guid _userId = Guid.NewGuid();
+
+		public DesktopRepositoryTests() {
+			Directory.CreateDirectory(Path.Combine(_appData, "Select8"));
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _appData);
+		}
+
+		public void Dispose() {
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previousAppData);
+			Directory.Delete(_appData, true);
+		}
+
+		private sealed class Desktop {
+			public readonly DesktopProjectRepository ProjectRepo = new DesktopProjectRepository();
+			public readonly SelectDataManager DataManager = new SelectDataManager((ISelectData)SelectData.Instance);
+			public readonly ProjectManager ProjectManager;
+			public readonly UserManager UserManager = new UserManager(new DesktopUserRepository());
+			public readonly ViewModelFactory ViewModelFactory;
+			public readonly ProjectFileStoreManager ProjectFileStoreManager;
+			public readonly CustomDataManager CustomDataManager;
+
+			public Desktop() {
+				var customDataRepo = new CustomDataFileRepository();
+				ProjectManager = new ProjectManager(ProjectRepo, DataManager, customDataRepo);
+				ViewModelFactory = new ViewModelFactory(ProjectRepo, DataManager, new DesktopUserRepository(), ProjectManager, customDataRepo, ".");
+				ProjectFileStoreManager = new ProjectFileStoreManager(new ProjectFileStore(), ProjectRepo, ProjectManager);
+				CustomDataManager = new CustomDataManager(customDataRepo, DataManager);
+			}
+		}
+
+		[Fact]
+		public void ProjectSavedToAFileLoadsBackWithItsConditionsAndSelection() {
+			var desktop = new Desktop();
+			var file = Path.Combine(_appData, "cold store.sd8");
+			desktop.ProjectFileStoreManager.NewProject(_userId);
+			var refrigerant = desktop.ProjectRepo.GetCurrentProject(_userId).Refrigerant;
+			var compressor = desktop.DataManager.Compressors.Last(c => c.refrigerant == refrigerant);
+			desktop.ProjectManager.SetEvapTempAndCondTemp(_userId, -32, 28, MeasurementUnits.SI);
+			desktop.ProjectManager.SetCompressorFamilies(_userId, new List<int> { compressor.family.index });
+			desktop.ProjectManager.SetSelectedBaseModel(_userId, compressor.index);
+			desktop.ProjectManager.SaveProjectDetails(new ProjectDetailsViewModel { Title = "Cold store", Country = "DE" }, _userId);
+			desktop.ProjectFileStoreManager.SaveProject(_userId, file);
+
+			var other = new Desktop();
+			other.ProjectFileStoreManager.NewProject(_userId);
+			other.ProjectFileStoreManager.LoadProject(_userId, file);
+
+			var project = other.ProjectRepo.GetCurrentProject(_userId);
+			Assert.Equal(-32, project.EvaporatingTemp.Value, 6);
+			Assert.Equal(28, project.CondensingTemp.Value, 6);
+			Assert.Equal(ProductGroup.Compressors, project.View);
+			Assert.Equal(compressor.index, other.ProjectManager.BaseModelIndexForCurrentProject(_userId));
+			Assert.Equal("Cold store", other.ProjectManager.GetProjectDetails(_userId).Title);
+		}
+
+		[Fact]
+		public void AFileThatIsNoProjectIsRefusedAndTheCurrentProjectStays() {
+			var desktop = new Desktop();
+			var file = Path.Combine(_appData, "notes.sd8");
+			File.WriteAllText(file, "not a project");
+			desktop.ProjectFileStoreManager.NewProject(_userId);
+			desktop.ProjectManager.SaveProjectDetails(new ProjectDetailsViewModel { Title = "Kept", Country = "DE" }, _userId);
+
+			Assert.ThrowsAny<Exception>(() => desktop.ProjectFileStoreManager.LoadProject(_userId, file));
+			Assert.Equal("Kept", desktop.ProjectManager.GetProjectDetails(_userId).Title);
+		}
+
+		[Fact]
+		public void CustomFamilyTableAndLoadsAreKeptInTheCustomDataFiles() {
+			var desktop = new Desktop();
+			var zo = desktop.DataManager.GetCompressorsByName("ZO-X050").Single();
+			var models = desktop.ViewModelFactory.GetAvailableBaseModels(zo.refrigerant.index, zo.powerSupply.index, ProductGroup.Compressors);
+			var family = new CustomFamilyViewModel { ID = Guid.NewGuid(), Name = "Freezers" };
+			family.AddModel(models[0]);
+			desktop.CustomDataManager.CreateCustomFamilyForUser(_userId, family);
+			var table = new CustomTableViewModel(_userId, MeasurementUnits.SI, false, "Low temp");
+			desktop.CustomDataManager.CreateCustomTableForUser(_userId, table);
+			var loads = new CustomLoadsViewModel { UserId = _userId, Location = "Central Europe" };
+			loads.Intervals.Add(new CustomLoadIntervalViewModel { DayLoad = 4.5m, NightLoadPercentage = 0.5m });
+			loads.Intervals.Add(new CustomLoadIntervalViewModel { DayLoad = 6m, NightLoadPercentage = 0.25m });
+			desktop.CustomDataManager.UpdateCustomLoads(loads);
+			desktop.CustomDataManager.SaveCustomLoadsData();
+
+			var reread = new CustomDataFileRepository();
+			var storedFamily = reread.GetCustomFamiliesForUser(_userId).Single();
+			Assert.Equal("Freezers", storedFamily.Name);
+			Assert.Equal(new[] { models[0].Index }, storedFamily.BaseModelIndexes);
+			var storedTable = reread.GetCustomTablesForUser(_userId, MeasurementUnits.SI, false).Single();
+			Assert.Equal(table.ID, storedTable.ID);
+			Assert.Equal("Low temp", storedTable.Name);
+			Assert.Equal(-25, storedTable.ColumnStart);
+			var storedLoads = reread.GetCustomLoadsForLocation(_userId, "Central Europe");
+			Assert.Equal(new[] { 4.5, 6 }, storedLoads.DayLoads);
+			Assert.Equal(new[] { 0.5, 0.25 }, storedLoads.NightLoadPercentages);
+
+			// rename the family and the table as 008's editors do, add a model, drop the loads
+			var editor = new Desktop();
+			var familyVm = editor.ViewModelFactory.GetCustomFamiliesForUser(_userId).Single();
+			familyVm.Name = "Cabinets";
+			familyVm.AddModel(models[1]);
+			editor.CustomDataManager.UpdateCustomFamily(familyVm);
+			editor.CustomDataManager.SaveCustomFamilyData();
+			var tableVm = editor.ViewModelFactory.GetCustomTablesForUser(_userId, MeasurementUnits.SI, false).CustomTables.Single();
+			tableVm.Name = "Cabinet table";
+			editor.CustomDataManager.UpdateCustomTable(tableVm);
+			editor.CustomDataManager.DeleteCustomLoadsForLocation(_userId, "Central Europe");
+			editor.CustomDataManager.SaveCustomLoadsData();
+
+			reread = new CustomDataFileRepository();
+			storedFamily = reread.GetCustomFamiliesForUser(_userId).Single();
+			Assert.Equal("Cabinets", storedFamily.Name);
+			Assert.Equal(new[] { models[0].Index, models[1].Index }, storedFamily.BaseModelIndexes);
+			Assert.Equal("Cabinet table", reread.GetCustomTablesForUser(_userId).Single().Name);
+			Assert.Null(reread.GetCustomLoadsForLocation(_userId, "Central Europe"));
+
+			editor.CustomDataManager.DeleteCustomFamily(_userId, familyVm.ID);
+			editor.CustomDataManager.DeleteCustomTable(_userId, tableVm.ID);
+			reread = new CustomDataFileRepository();
+			Assert.Empty(reread.GetCustomFamiliesForUser(_userId));
+			Assert.Empty(reread.GetCustomTablesForUser(_userId));
+		}
+
+		[Fact]
+		public void UserDetailsAreSavedAndLoadedBack() {
+			var details = new Desktop().UserManager.GetUserDetails(_userId);
+			details.FirstName = "Ada";
+			details.Company = "Cold Stores Ltd";
+			details.Country = "GB";
+			details.Units = MeasurementUnits.Imperial;
+			new Desktop().UserManager.SaveUserDetails(details, details.UserId);
+
+			var loaded = new Desktop().UserManager.GetUserDetails(details.UserId);
+			Assert.Equal(details.UserId, loaded.UserId);
+			Assert.Equal("Ada", loaded.FirstName);
+			Assert.Equal("Cold Stores Ltd", loaded.Company);
+			Assert.Equal("GB", loaded.Country);
+			Assert.Equal(MeasurementUnits.Imperial, loaded.Units);
+		}
+	}
+}
