@@ -53,7 +53,7 @@ FAMILIES = [
 	(69, "ZO R744 LT scroll", "C", 1),
 	(70, "R744 transcritical scroll", "C", 1),
 	(81, "ZOD R744 LT variable speed scroll", "C", 1),
-	(11, "R134a outdoor condensing units", "U", 11),
+	(11, "R134a indoor condensing units", "U", 1),
 	(1, "R134a thermostatic expansion valves", "V", 1),
 ]
 # envelope types: id, name, control code, gas temperature is SGR, superheat limit K, subcooling
@@ -106,9 +106,9 @@ COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
 TECH_HEADERS = [(1, "C", "M"), (2, "C", "E"), (3, "C", "A")]
 COMP_TECH = [(2, 1, "Oil charge (l)", 1.0), (2, 2, "Locked rotor current (A)", 21.0)]
 COND_TECH = [(1, 1, "Receiver volume (l)", 4.0)]
-ACCESSORIES = [(2, 3, 1, "V", "I")]
+ACCESSORIES = [(2, 3, 1, "R", "I")]
 # bill of materials: product id, class (C/U/V), category, part number, description
-BOM = [(2, "C", 0, "100-0001", "Mounting kit")]
+BOM = [(2, "C", 0, "100-0001", "Mounting kit"), (1, "V", 1, "200-0001", "Valve body")]
 # day/night climate records: name, tag, 12 monthly temperatures, day hours, night hours
 _HOURS = [d * 12 for d in (31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31)]
 DAY_NIGHT = [

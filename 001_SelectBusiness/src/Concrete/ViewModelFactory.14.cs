@@ -443,8 +443,8 @@ namespace SelectBusiness.Concrete
                 viewModel.RpmSpeed = UnitConversions.ConvertHzToRpm(project.SpeedHz.GetValueOrDefault(), poleFrequency, project.NominalSpeed);
                 viewModel.SpeedHz = project.SpeedHz.GetValueOrDefault();
 
-                // if it's not a synchronous compressor, the speed type defaults to rpm
-                viewModel.SpeedTypeIndex = isSync ? project.SpeedTypeIndex : (int)SpeedType.SpeedTypeRpm;
+                // if it's not a synchronous compressor, the speed type defaults to Hz (as SetSpeedConfig and the selection list's speed column have it)
+                viewModel.SpeedTypeIndex = isSync ? project.SpeedTypeIndex : (int)SpeedType.SpeedTypeHz;
                 viewModel.IsSynchronous = isSync;
 
                 // The coerced speed type is written back to the project but not saved here. It

@@ -305,16 +305,9 @@ namespace SelectBusiness.Concrete
                 return model;
             }
             model.Evap = opCons.EvaporatingTemperature;
-            // For CO2 the condensing axis starts as pressure, otherwise as temperature. Condensing
-            // units override it below.
-            if (project.Refrigerant != null && project.Refrigerant.isCO2)
-            {
-                model.Cond = opCons.CondensingPressure;
-            }
-            else
-            {
-                model.Cond = opCons.CondensingTemperature;
-            }
+            // The condensing axis starts as temperature, as in the envelope chart; transcritical CO2
+            // envelopes and condensing units override it below.
+            model.Cond = opCons.CondensingTemperature;
             switch (project.View)
             {
                 case ProductGroup.CondensingUnits:
