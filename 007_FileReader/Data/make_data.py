@@ -98,6 +98,7 @@ MODELS = [
 # drawings: id, file, checksum, extension, kind (c/u/v), sub kind (2D/3D/PR); comp5 links model 2
 DRAWINGS = [(1, "ZO-X050_2D", "0" * 40, "pdf", "c", "2D")]
 # condensing units: id, name, family, compressor id, motor code, rate kW/K, fan kW, max pressure bar g
+# (SEPR status 2: medium temperature ErP unit)
 UNITS = [(1, "UB-X045", 11, 8, 1, 0.5, 0.15, 27.0)]
 # components: id, name, orifice, family, refrigerant, nominal kW, kp factor, kv
 COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
@@ -221,7 +222,7 @@ def draw6():
 def cond5():
 	return [version_row(267, 52)] + [rec("H25sxhH20sffHHHH40sxxBfH35sBcBf100sBHfB",
 		uid, s(name, 25), fam, comp, bytes([motor]) + bytes(19), rate, fan, uid, 0, 0, 0, b"", 0, pmax, 0, b"",
-		0, b"D", 0, 0.0, b"", 1, 0, 0.0, 0) for uid, name, fam, comp, motor, rate, fan, pmax in UNITS]
+		2, b"D", 0, 0.0, b"", 1, 0, 0.0, 0) for uid, name, fam, comp, motor, rate, fan, pmax in UNITS]
 
 
 def obbemex_mod():
