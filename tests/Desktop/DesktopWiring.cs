@@ -11,6 +11,10 @@ using SelectBusiness.ViewModels;
 using SelectBusiness.ViewModels.Families;
 using Xunit;
 
+// The product data (SelectData.Instance), its models' last results and the refrigerant library are
+// process-wide: tests that calculate or load data must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Select.Tests.Desktop {
 	/// <summary>
 	/// The desktop program's business classes, built as 008's MainViewModel constructor builds them,
