@@ -105,8 +105,9 @@ COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
 # technical data: header25 (id, keyed by C = product id, kind M/E/A), compTech5 and condTech5 rows
 # (product id, header, text, value), access5 rows (product id, header, component, type, standard)
 TECH_HEADERS = [(1, "C", "M"), (2, "C", "E"), (3, "C", "A")]
-COMP_TECH = [(2, 1, "Oil charge (l)", 1.0), (2, 2, "Locked rotor current (A)", 21.0)]
-COND_TECH = [(1, 1, "Receiver volume (l)", 4.0)]
+# (the text is the value as shown, e.g. oil charge 1.0 l, locked rotor current 21 A, receiver 4.0 l)
+COMP_TECH = [(2, 1, "1.0", 1.0), (2, 2, "21", 21.0)]
+COND_TECH = [(1, 1, "4.0", 4.0)]
 ACCESSORIES = [(2, 3, 1, "R", "I")]
 # bill of materials: product id, class (C/U/V), category, part number, description
 BOM = [(2, "C", 0, "100-0001", "Mounting kit"), (1, "V", 1, "200-0001", "Valve body")]
