@@ -102,6 +102,10 @@ DRAWINGS = [(1, "ZO-X050_2D", "0" * 40, "pdf", "c", "2D")]
 UNITS = [(1, "UB-X045", 11, 8, 1, 0.5, 0.15, 27.0)]
 # components: id, name, orifice, family, refrigerant, nominal kW, kp factor, kv
 COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
+# expansion valve correction tables (alcokorr5): table id (the component's index), refrigerant,
+# category (T thermal), one row per liquid temperature, lowest evaporating temperature, factors per
+# 5 K of evaporating temperature from there
+CORRECTIONS = [(1, 1, "T", range(10, 65, 5), -40.0, [1.0] * 11)]
 # technical data: header25 (id, keyed by C = product id, kind M/E/A), compTech5 and condTech5 rows
 # (product id, header, text, value), access5 rows (product id, header, component, type, standard)
 TECH_HEADERS = [(1, "C", "M"), (2, "C", "E"), (3, "C", "A")]
@@ -228,8 +232,13 @@ def cond5():
 
 def obbemex_mod():
 	return [version_row(259, 60)] + [rec("HH25s25shhhffhhh40s35s100sBBBBfBB",
-		cid, cid, s(name, 25), s(orifice, 25), fam, ref, 0, nominal, kp, 0, 0, 0, b"", b"", b"", 1, 1, 0, 1, kv, 1, 1)
+		cid, cid, s(name, 25), s(orifice, 25), fam, ref, cid, nominal, kp, 0, 0, 0, b"", b"", b"", 1, 1, 0, 1, kv, 1, 1)
 		for cid, name, orifice, fam, ref, nominal, kp, kv in COMPONENTS]
+
+
+def alcokorr5():
+	return [version_row(261, 5)] + [rec("hhcff31d", i, ref, c.encode(), liq, evap, *(f + [0.0] * (31 - len(f))))
+		for i, ref, c, liqs, evap, f in CORRECTIONS for liq in liqs]
 
 
 def tech(length, text):
@@ -248,7 +257,7 @@ FILES = {
 	"header5.DWM": header5, "envtype5.DWM": envtype5, "motcod5.DWM": motcod5, "Draw6.DWM": draw6,
 	"comp5.DWM": comp5, "crate5.DWM": crate5, "rpmdata.DWM": rpmdata, "envdata5.DWM": envdata5,
 	"condmod.DWM": empty, "ctrlset.DWM": empty, "condSysCh.DWM": empty,
-	"cond5.DWM": cond5, "alcokorr5.DWM": version_only(261, 5), "obbemexMod.DWM": obbemex_mod,
+	"cond5.DWM": cond5, "alcokorr5.DWM": alcokorr5, "obbemexMod.DWM": obbemex_mod,
 	"header25.DWM": lambda: [bytes(4)] + [rec("Hcc", i, t.encode(), k.encode()) for i, t, k in TECH_HEADERS],
 	"compTech5.DWM": lambda: tech(73, 65)(COMP_TECH), "condTech5.DWM": lambda: tech(43, 35)(COND_TECH),
 	"access5.DWM": lambda: [bytes(8)] + [rec("HHHcc", i, h, r, t.encode(), d.encode()) for i, h, r, t, d in ACCESSORIES],

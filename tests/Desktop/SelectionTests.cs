@@ -34,14 +34,25 @@ namespace Select.Tests.Desktop {
 		[Fact]
 		public void EachProductTabListsItsOwnFamiliesAndModels() {
 			var s = _w.NewProject();
-			foreach (var (view, family, names) in new[] {
-				(ProductGroup.CondensingUnits, 1011, _w.DataManager.CondensingUnits.Select(u => u.modelName)),
-				(ProductGroup.Components, 2001, new[] { _w.DataManager.GetComponentByIndex(1).modelName }) }) {
+			foreach (var (view, family, model, preset) in new[] {
+				(ProductGroup.CondensingUnits, 1011, (BaseModel)_w.DataManager.CondensingUnits.Single(), DefaultOperatingConditions.CuMediumTemp),
+				(ProductGroup.Components, 2001, _w.DataManager.GetComponentByIndex(1), DefaultOperatingConditions.ObbemexComponent) }) {
 				s.SetView(view);
 				Assert.Equal(new[] { family }, Families(s).Select(f => f.Index));
 				foreach (var r in s.RefrigerantList) r.IsSelected = r.Name == "R134a";
 				s.SelectFamilies(family);
-				Assert.Equal(names, s.SelectionList.Rows.Select(r => r.BaseModel.Name));
+				Assert.Equal(new[] { model.modelName }, s.SelectionList.Rows.Select(r => r.BaseModel.Name));
+
+				// the model at its tab's preset conditions (SetToPreset)
+				s.Select(model.modelName);
+				_w.ProjectManager.UpdateCurrentProject(s, _w.UserId, _w.UserDetails.Units);
+				_w.ProjectManager.SetOpCondsToPreset(preset, _w.UserId, _w.UserDetails.Units);
+				s.SetupConditionsAndFamilies();
+				model.calculate(_w.ProjectRepository.GetCurrentProject(_w.UserId).OperatingConditions, view == ProductGroup.Components ? ProductClass.Component : ProductClass.CondUnit);
+				var expected = model.getValue(Params.Capacity);
+				var capacity = _w.ViewModelFactory.GetPerformanceForCurrentProject(_w.UserId).PerformanceData.Single(p => p.Name.StartsWith("[key.Capacity]")).Value;
+				Assert.True(expected > 0);
+				Assert.Equal(expected.KRound(Params.Capacity), double.Parse(capacity, CultureInfo.InvariantCulture), 2);
 			}
 			s.SetView(ProductGroup.Compressors);
 			Assert.Equal(_w.DataManager.Compressors.Select(c => c.family.index).Distinct().OrderBy(i => i), Families(s).Select(f => f.Index).OrderBy(i => i));
