@@ -90,10 +90,9 @@ namespace Select.Tests.Desktop {
 			var key = _w.ViewModelFactory.GetEnvelopeKeyForCurrentProject(_w.UserId);
 			Assert.Equal(compressor.EnvelopeList(99).Select(e => e.EnvelopeName), key.EnvelopeKeys.Select(k => k.KeyName));
 			Assert.True(key.ConditionsInsideEnvelope);
-			var visible = new Dictionary<int, bool>();
-			using (var image = _w.EnvelopeBitmapGenerator.GetEnvelopeImageForCurrentProject(_w.UserId, 640, 480, Color.White, new Font("Arial", 12, GraphicsUnit.Pixel), null, true, visible)) {
-				Assert.Equal(new Size(640, 480), image.Size);
-			}
+			// GenerateEnvelopeImage: the key's visibility switches decide which envelopes are drawn
+			var index = key.EnvelopeKeys.Single().EnvelopeIndex;
+			Assert.True(ColouredPixels(EnvelopeImage(index, true)) > ColouredPixels(EnvelopeImage(index, false)) + 100);
 
 			s.EvaporatingTemperature = -55;
 			s.StatusUpdate();
@@ -106,6 +105,23 @@ namespace Select.Tests.Desktop {
 			key = _w.ViewModelFactory.GetEnvelopeKeyForCurrentProject(_w.UserId);
 			Assert.True(key.IsTranscrit && key.ConditionsInsideEnvelope);
 			Assert.Equal(_w.ProjectRepository.GetCurrentProject(_w.UserId).OperatingConditions.CondensingPressure, key.Cond);
+		}
+
+		private Bitmap EnvelopeImage(int envelopeIndex, bool visible) {
+			var image = _w.EnvelopeBitmapGenerator.GetEnvelopeImageForCurrentProject(_w.UserId, 640, 480, Color.White, new Font("Arial", 12, GraphicsUnit.Pixel), null, true, new Dictionary<int, bool> { { envelopeIndex, visible } });
+			Assert.Equal(new Size(640, 480), image.Size);
+			return image;
+		}
+
+		private static int ColouredPixels(Bitmap image) {
+			int count = 0;
+			for (int x = 0; x < image.Width; x += 2)
+				for (int y = 0; y < image.Height; y += 2) {
+					var c = image.GetPixel(x, y);
+					if (c.R != c.G || c.G != c.B) count++;
+				}
+			image.Dispose();
+			return count;
 		}
 
 		[Fact]
