@@ -81,6 +81,15 @@ namespace Select.Tests.Desktop {
 					Assert.Equal(Calculated("ZO-X050", conditions).getValue(Params.Capacity).KRound(Params.Capacity), Number(capacity.RowData[row].RowValues[column]), 2);
 				}
 			}
+
+			// SetOperatingConditionsFromTable: a click on a cell makes it the operating point
+			_w.ProjectManager.SetEvapTempAndCondTemp(_w.UserId, capacity.ColumnHeaderValues[1], capacity.RowHeaderValues[2], _w.UserDetails.Units);
+			s.SetupConditionsAndFamilies();
+			Assert.Equal((decimal)capacity.ColumnHeaderValues[1], s.EvaporatingTemperature);
+			Assert.Equal((decimal)capacity.RowHeaderValues[2], s.CondensingTemperature);
+			Assert.Equal(capacity.RowData[2].RowValues[1], s.SelectedBaseModel.DataItem1.DisplayValue);
+			var clicked = _w.ViewModelFactory.GetTablesWithNewlySelectedCellForCurrentProject(_w.UserId, tables).Tables.Single(t => t.DisplayName == "Capacity");
+			Assert.Equal((2, 1), (clicked.OpCondsRow, clicked.OpCondsColumn));
 		}
 
 		[Fact]
