@@ -34,14 +34,15 @@ namespace Select.Tests.Desktop {
 		[Fact]
 		public void EachProductTabListsItsOwnFamiliesAndModels() {
 			var s = _w.NewProject();
-			foreach (var (view, family, model, preset) in new[] {
-				(ProductGroup.CondensingUnits, 1011, (BaseModel)_w.DataManager.CondensingUnits.Single(), DefaultOperatingConditions.CuMediumTemp),
-				(ProductGroup.Components, 2001, _w.DataManager.GetComponentByIndex(1), DefaultOperatingConditions.ObbemexComponent) }) {
+			foreach (var (view, family, models, preset) in new[] {
+				(ProductGroup.CondensingUnits, 1011, _w.DataManager.CondensingUnits.Where(u => u.family.index == 1011).Cast<BaseModel>(), DefaultOperatingConditions.CuMediumTemp),
+				(ProductGroup.Components, 2001, new BaseModel[] { _w.DataManager.GetComponentByIndex(1) }, DefaultOperatingConditions.ObbemexComponent) }) {
 				s.SetView(view);
 				Assert.Equal(new[] { family }, Families(s).Select(f => f.Index));
 				foreach (var r in s.RefrigerantList) r.IsSelected = r.Name == "R134a";
 				s.SelectFamilies(family);
-				Assert.Equal(new[] { model.modelName }, s.SelectionList.Rows.Select(r => r.BaseModel.Name));
+				Assert.Equal(models.Select(m => m.modelName).OrderBy(n => n), s.SelectionList.Rows.Select(r => r.BaseModel.Name).OrderBy(n => n));
+				var model = models.First();
 
 				// the model at its tab's preset conditions (SetToPreset)
 				s.Select(model.modelName);

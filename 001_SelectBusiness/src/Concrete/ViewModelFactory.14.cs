@@ -443,7 +443,7 @@ namespace SelectBusiness.Concrete
                 viewModel.RpmSpeed = UnitConversions.ConvertHzToRpm(project.SpeedHz.GetValueOrDefault(), poleFrequency, project.NominalSpeed);
                 viewModel.SpeedHz = project.SpeedHz.GetValueOrDefault();
 
-                // if it's not a synchronous compressor, the speed type defaults to Hz (as SetSpeedConfig and the selection list's speed column have it)
+                // if it's not a synchronous compressor, the speed type defaults to Hz (as in SetSpeedConfig)
                 viewModel.SpeedTypeIndex = isSync ? project.SpeedTypeIndex : (int)SpeedType.SpeedTypeHz;
                 viewModel.IsSynchronous = isSync;
 
