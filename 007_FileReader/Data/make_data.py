@@ -53,7 +53,7 @@ FAMILIES = [
 	(69, "ZO R744 LT scroll", "C", 1),
 	(70, "R744 transcritical scroll", "C", 1),
 	(81, "ZOD R744 LT variable speed scroll", "C", 1),
-	(11, "R134a outdoor condensing units", "U", 11),
+	(11, "R134a indoor condensing units", "U", 1),
 	(1, "R134a thermostatic expansion valves", "V", 1),
 ]
 # envelope types: id, name, control code, gas temperature is SGR, superheat limit K, subcooling
@@ -98,17 +98,23 @@ MODELS = [
 # drawings: id, file, checksum, extension, kind (c/u/v), sub kind (2D/3D/PR); comp5 links model 2
 DRAWINGS = [(1, "ZO-X050_2D", "0" * 40, "pdf", "c", "2D")]
 # condensing units: id, name, family, compressor id, motor code, rate kW/K, fan kW, max pressure bar g
+# (SEPR status 2: medium temperature ErP unit)
 UNITS = [(1, "UB-X045", 11, 8, 1, 0.5, 0.15, 27.0)]
 # components: id, name, orifice, family, refrigerant, nominal kW, kp factor, kv
 COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
+# expansion valve correction tables (alcokorr5): table id (the component's index), refrigerant,
+# category (T thermal), one row per liquid temperature, lowest evaporating temperature, factors per
+# 5 K of evaporating temperature from there
+CORRECTIONS = [(1, 1, "T", range(10, 65, 5), -40.0, [1.0] * 11)]
 # technical data: header25 (id, keyed by C = product id, kind M/E/A), compTech5 and condTech5 rows
 # (product id, header, text, value), access5 rows (product id, header, component, type, standard)
 TECH_HEADERS = [(1, "C", "M"), (2, "C", "E"), (3, "C", "A")]
-COMP_TECH = [(2, 1, "Oil charge (l)", 1.0), (2, 2, "Locked rotor current (A)", 21.0)]
-COND_TECH = [(1, 1, "Receiver volume (l)", 4.0)]
-ACCESSORIES = [(2, 3, 1, "V", "I")]
+# (the text is the value as shown, e.g. oil charge 1.0 l, locked rotor current 21 A, receiver 4.0 l)
+COMP_TECH = [(2, 1, "1.0", 1.0), (2, 2, "21", 21.0)]
+COND_TECH = [(1, 1, "4.0", 4.0)]
+ACCESSORIES = [(2, 3, 1, "R", "I")]
 # bill of materials: product id, class (C/U/V), category, part number, description
-BOM = [(2, "C", 0, "100-0001", "Mounting kit")]
+BOM = [(2, "C", 0, "100-0001", "Mounting kit"), (1, "V", 1, "200-0001", "Valve body")]
 # day/night climate records: name, tag, 12 monthly temperatures, day hours, night hours
 _HOURS = [d * 12 for d in (31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31)]
 DAY_NIGHT = [
@@ -221,13 +227,18 @@ def draw6():
 def cond5():
 	return [version_row(267, 52)] + [rec("H25sxhH20sffHHHH40sxxBfH35sBcBf100sBHfB",
 		uid, s(name, 25), fam, comp, bytes([motor]) + bytes(19), rate, fan, uid, 0, 0, 0, b"", 0, pmax, 0, b"",
-		0, b"D", 0, 0.0, b"", 1, 0, 0.0, 0) for uid, name, fam, comp, motor, rate, fan, pmax in UNITS]
+		2, b"D", 0, 0.0, b"", 1, 0, 0.0, 0) for uid, name, fam, comp, motor, rate, fan, pmax in UNITS]
 
 
 def obbemex_mod():
 	return [version_row(259, 60)] + [rec("HH25s25shhhffhhh40s35s100sBBBBfBB",
-		cid, cid, s(name, 25), s(orifice, 25), fam, ref, 0, nominal, kp, 0, 0, 0, b"", b"", b"", 1, 1, 0, 1, kv, 1, 1)
+		cid, cid, s(name, 25), s(orifice, 25), fam, ref, cid, nominal, kp, 0, 0, 0, b"", b"", b"", 1, 1, 0, 1, kv, 1, 1)
 		for cid, name, orifice, fam, ref, nominal, kp, kv in COMPONENTS]
+
+
+def alcokorr5():
+	return [version_row(261, 5)] + [rec("hhcff31d", i, ref, c.encode(), liq, evap, *(f + [0.0] * (31 - len(f))))
+		for i, ref, c, liqs, evap, f in CORRECTIONS for liq in liqs]
 
 
 def tech(length, text):
@@ -246,7 +257,7 @@ FILES = {
 	"header5.DWM": header5, "envtype5.DWM": envtype5, "motcod5.DWM": motcod5, "Draw6.DWM": draw6,
 	"comp5.DWM": comp5, "crate5.DWM": crate5, "rpmdata.DWM": rpmdata, "envdata5.DWM": envdata5,
 	"condmod.DWM": empty, "ctrlset.DWM": empty, "condSysCh.DWM": empty,
-	"cond5.DWM": cond5, "alcokorr5.DWM": version_only(261, 5), "obbemexMod.DWM": obbemex_mod,
+	"cond5.DWM": cond5, "alcokorr5.DWM": alcokorr5, "obbemexMod.DWM": obbemex_mod,
 	"header25.DWM": lambda: [bytes(4)] + [rec("Hcc", i, t.encode(), k.encode()) for i, t, k in TECH_HEADERS],
 	"compTech5.DWM": lambda: tech(73, 65)(COMP_TECH), "condTech5.DWM": lambda: tech(43, 35)(COND_TECH),
 	"access5.DWM": lambda: [bytes(8)] + [rec("HHHcc", i, h, r, t.encode(), d.encode()) for i, h, r, t, d in ACCESSORIES],
