@@ -242,11 +242,7 @@ namespace FileReader
                     reader = new BinaryReader(memoryStream);
                     long max = content.Length;
                     long offset2 = 0;
-                    // These flags and the "OK" status are set as soon as the file opens. This step
-                    // runs last in LoadData, so it resets IsInvalidKey and IsInvalidVersion set by
-                    // earlier files, and LoadData's key-file overrides run after it.
-                    data.VersionInfo.IsInvalidKey = false;
-                    data.VersionInfo.IsInvalidVersion = false;
+                    // The "OK" status is set as soon as the file opens.
                     data.VersionInfo.DataFileKeyStatus["alcoadafit.DWM"] = "OK";
                     while (offset2 + recordLength <= max)
                     {

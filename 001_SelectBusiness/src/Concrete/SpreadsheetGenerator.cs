@@ -1955,8 +1955,7 @@ namespace SelectBusiness.Concrete
                 }
                 sb.Append(CsvDelimiter);
             }
-            // The capacity hours total shows DayInputKWH, the same value as the input row below.
-            sb.AppendLine(annualRunningCost.TotalColumn.DayInputKWH.ToRoundedString(0));
+            sb.AppendLine(annualRunningCost.TotalColumn.DayCapacityHours.ToRoundedString(0));
 
             sb.AppendFormat("\"[key.Input], kWh\"{0}", CsvDelimiter);
             foreach (AnnualRunningCostDetailViewModel cost in annualRunningCost.Details)
@@ -2035,9 +2034,7 @@ namespace SelectBusiness.Concrete
                 }
                 sb.Append(CsvDelimiter);
             }
-            // The night capacity hours total shows NightInputKWH, the same value as the night
-            // input row below.
-            sb.AppendLine(annualRunningCost.TotalColumn.NightInputKWH.ToRoundedString(0));
+            sb.AppendLine(annualRunningCost.TotalColumn.NightCapacityHours.ToRoundedString(0));
 
             sb.AppendFormat("\"[key.Input], kWh\"{0}", CsvDelimiter);
             foreach (AnnualRunningCostDetailViewModel cost in annualRunningCost.Details)

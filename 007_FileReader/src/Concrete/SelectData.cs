@@ -844,12 +844,32 @@ namespace FileReader.Concrete
             }
         }
 
+        /// <summary>
+        /// Makes a user's custom unit from its compressor, a plain fan and the condenser rating,
+        /// and adds it to the condensing units under the unit's own id.
+        /// </summary>
         public void AddNewCondensingUnit(CustomCondensingUnitModel customUnit)
         {
+            var compressor = GetCompressorByIndex(customUnit.CompressorId);
+            if (compressor == null)
+            {
+                return;
+            }
+            var unit = new CondensingUnit(customUnit.Name, customUnit.Id, compressor, customUnit.Rating, new Fan(customUnit.FanPower),
+                0, compressor.idDraw2d, compressor.idDraw3d, compressor.idDrawPr, compressor.idIntroText, compressor.stdCond, 0.0, 0,
+                compressor.SparePartsKey, customUnit.SeprStatus, customUnit.RatingPoint == TemperatureRef.DewPoint ? 'D' : 'M',
+                customUnit.Type, compressor.DocumentationKey, compressor.isOfficialModel() ? 1 : 0);
+            unit.IsCustom = true;
+            unit.family = GetFamilyByIndex(customUnit.FamilyId);
+            unit.appRange = compressor.appRange;
+            unit.Drawing2d = compressor.Drawing2d;
+            RawData.CondensingUnits[unit.index] = unit;
         }
 
         public void UpdateCondensingUnit(CustomCondensingUnitModel customUnit)
         {
+            DeleteCondensingUnit(customUnit.Id);
+            AddNewCondensingUnit(customUnit);
         }
 
         public void DeleteCondensingUnit(int id)
