@@ -99,6 +99,8 @@ MODELS = [
 DRAWINGS = [(1, "ZO-X050_2D", "0" * 40, "pdf", "c", "2D")]
 # condensing units: id, name, family, compressor id, motor code, rate kW/K, fan kW, max pressure bar g
 UNITS = [(1, "UB-X045", 11, 8, 1, 0.5, 0.15, 27.0)]
+# condensing units with a SEPR status (1 LT, 2 MT, 3 both): the fields above + status
+SEPR_UNITS = [(2, "UB-X090", 11, 9, 1, 1.0, 0.3, 27.0, 2)]
 # components: id, name, orifice, family, refrigerant, nominal kW, kp factor, kv
 COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
 # technical data: header25 (id, keyed by C = product id, kind M/E/A), compTech5 and condTech5 rows
@@ -221,7 +223,8 @@ def draw6():
 def cond5():
 	return [version_row(267, 52)] + [rec("H25sxhH20sffHHHH40sxxBfH35sBcBf100sBHfB",
 		uid, s(name, 25), fam, comp, bytes([motor]) + bytes(19), rate, fan, uid, 0, 0, 0, b"", 0, pmax, 0, b"",
-		0, b"D", 0, 0.0, b"", 1, 0, 0.0, 0) for uid, name, fam, comp, motor, rate, fan, pmax in UNITS]
+		sepr, b"D", 0, 0.0, b"", 1, 0, 0.0, 0)
+		for uid, name, fam, comp, motor, rate, fan, pmax, sepr in [u + (0,) for u in UNITS] + SEPR_UNITS]
 
 
 def obbemex_mod():

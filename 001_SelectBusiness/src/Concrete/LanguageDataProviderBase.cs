@@ -122,9 +122,8 @@ namespace SelectBusiness.Concrete
                     try
                     {
                         var language = new LanguageViewModel();
-                        // Removes LanguagePath from the path to get the bare code, which only
-                        // works when LanguagePath matches the directory prefix exactly.
-                        language.Code = file.Substring(0, file.Length - 4).Replace(LanguagePath, string.Empty);
+                        // The file name without ".csv" is the bare code.
+                        language.Code = Path.GetFileNameWithoutExtension(file);
                         if (language.Code.Length == 2)
                         {
                             var culture = new CultureInfo(language.Code);
