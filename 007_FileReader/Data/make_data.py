@@ -53,7 +53,7 @@ FAMILIES = [
 	(69, "ZO R744 LT scroll", "C", 1),
 	(70, "R744 transcritical scroll", "C", 1),
 	(81, "ZOD R744 LT variable speed scroll", "C", 1),
-	(11, "R134a outdoor condensing units", "U", 11),
+	(11, "R134a indoor condensing units", "U", 1),
 	(1, "R134a thermostatic expansion valves", "V", 1),
 ]
 # envelope types: id, name, control code, gas temperature is SGR, superheat limit K, subcooling
@@ -98,6 +98,7 @@ MODELS = [
 # drawings: id, file, checksum, extension, kind (c/u/v), sub kind (2D/3D/PR); comp5 links model 2
 DRAWINGS = [(1, "ZO-X050_2D", "0" * 40, "pdf", "c", "2D")]
 # condensing units: id, name, family, compressor id, motor code, rate kW/K, fan kW, max pressure bar g
+# (SEPR status 2: medium temperature ErP unit)
 UNITS = [(1, "UB-X045", 11, 8, 1, 0.5, 0.15, 27.0)]
 # condensing units with a SEPR status (1 LT, 2 MT, 3 both): the fields above + status
 SEPR_UNITS = [(2, "UB-X090", 11, 9, 1, 1.0, 0.3, 27.0, 2)]
@@ -108,9 +109,9 @@ COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
 TECH_HEADERS = [(1, "C", "M"), (2, "C", "E"), (3, "C", "A")]
 COMP_TECH = [(2, 1, "Oil charge (l)", 1.0), (2, 2, "Locked rotor current (A)", 21.0)]
 COND_TECH = [(1, 1, "Receiver volume (l)", 4.0)]
-ACCESSORIES = [(2, 3, 1, "V", "I")]
+ACCESSORIES = [(2, 3, 1, "R", "I")]
 # bill of materials: product id, class (C/U/V), category, part number, description
-BOM = [(2, "C", 0, "100-0001", "Mounting kit")]
+BOM = [(2, "C", 0, "100-0001", "Mounting kit"), (1, "V", 1, "200-0001", "Valve body")]
 # day/night climate records: name, tag, 12 monthly temperatures, day hours, night hours
 _HOURS = [d * 12 for d in (31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31)]
 DAY_NIGHT = [
@@ -224,7 +225,7 @@ def cond5():
 	return [version_row(267, 52)] + [rec("H25sxhH20sffHHHH40sxxBfH35sBcBf100sBHfB",
 		uid, s(name, 25), fam, comp, bytes([motor]) + bytes(19), rate, fan, uid, 0, 0, 0, b"", 0, pmax, 0, b"",
 		sepr, b"D", 0, 0.0, b"", 1, 0, 0.0, 0)
-		for uid, name, fam, comp, motor, rate, fan, pmax, sepr in [u + (0,) for u in UNITS] + SEPR_UNITS]
+		for uid, name, fam, comp, motor, rate, fan, pmax, sepr in [u + (2,) for u in UNITS] + SEPR_UNITS]
 
 
 def obbemex_mod():
