@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Xunit;
+
+namespace Select.Tests.Desktop {
+	/// <summary>
+	/// The CSV exports of MainViewModel (ExportSelectionList, ExportDefaultTables, ExportPolynomials,
+	/// ExportDataFrame) on the R134a compressors at the EN 12900 medium temperature preset; each
+	/// export must carry the values the selection list shows for ZB-X045.
+	/// </summary>
+	[Collection("Desktop")]
+	public class CsvExportJobTests {
+		private readonly DesktopWiring _w;
+		private readonly DesktopSettings _s;
+		private readonly string _capacity;
+		public CsvExportJobTests(DesktopWiring w) {
+			_w = w;
+			_s = R134aProject.Compressor(w, "ZB-X045");
+			_capacity = _s.SelectedBaseModel.DataItem1.DisplayValue;
+		}
+
+		private static string[] Lines(string csv) { return csv.Replace("\r", "").Split('\n'); }
+		private static string[] Cells(string line) { return line.Split(',').Select(c => c.Trim('"')).ToArray(); }
+		private static string Number(double value) { return value.ToString("0.0", CultureInfo.InvariantCulture); }
+
+		[Fact]
+		public void SelectionListExportListsTheModelsWithTheirValues() {
+			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
+			var list = _w.ViewModelFactory.GetSelectionListForCurrentProject(_w.UserId, 0, false);
+
+			var csv = _w.SpreadsheetGenerator(conditions.CSVFormat).GenerateSelectionListReportCsv(list, conditions, _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+
+			var rows = Lines(csv).Where(l => l.StartsWith("ZB-")).Select(Cells).ToList();
+			Assert.Equal(_s.SelectionList.Rows.Select(r => r.BaseModel.Name), rows.Select(r => r[0]));
+			Assert.Equal(_capacity, rows.Single(r => r[0] == "ZB-X045")[2]);
+		}
+
+		[Fact]
+		public void TablesExportHoldsTheCapacityAtTheConditionsCell() {
+			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
+			var tables = _w.ViewModelFactory.GetTablesForCurrentProject(_w.UserId, _w.ViewModelFactory.GetDefaultExportParamsForCurrentProject(_w.UserId));
+			var model = _w.ViewModelFactory.GetBaseModel(conditions.BaseModelIndex.GetValueOrDefault(), conditions.View);
+
+			var csv = _w.SpreadsheetGenerator(conditions.CSVFormat).GenerateTablesReportCsv(tables, conditions, model, _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+
+			// blocks: a header ",,evap..." then rows "label,cond,values..." up to an empty line
+			var lines = Lines(csv);
+			int start = Array.FindIndex(lines, l => l.StartsWith(",,"));
+			var header = Cells(lines[start]);
+			var block = lines.Skip(start + 1).TakeWhile(l => l.Length > 0).Select(Cells).ToList();
+			Assert.Contains(block, r => r[0].StartsWith("[key.Capacity]"));
+			var row = block.Single(r => r[1] == Number((double)_s.CondensingTemperature));
+			Assert.Equal(_capacity, row[Array.IndexOf(header, Number((double)_s.EvaporatingTemperature))]);
+		}
+
+		[Fact]
+		public void PolynomialExportReproducesTheCapacity() {
+			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
+			var polynomials = _w.ViewModelFactory.GetPolynomialsForCurrentProject(_w.UserId, false, false);
+			Assert.False(polynomials.IsTablesEmpty);
+
+			var csv = _w.SpreadsheetGenerator(conditions.CSVFormat).GeneratePolynomialsCsv(polynomials, false, "", _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+
+			var c = Cells(Lines(csv).Single(l => l.StartsWith("\"[key.Capacity]"))).Skip(2).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			double s = (double)_s.EvaporatingTemperature, d = (double)_s.CondensingTemperature;
+			double x = c[0] + c[1] * s + c[2] * d + c[3] * s * s + c[4] * s * d + c[5] * d * d + c[6] * s * s * s + c[7] * d * s * s + c[8] * s * d * d + c[9] * d * d * d;
+			Assert.Equal(double.Parse(_capacity, CultureInfo.InvariantCulture), x, 0.05);
+		}
+
+		[Fact]
+		public void DataFrameExportRunsEveryModelOverTheGrid() {
+			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
+			var models = _w.ViewModelFactory.GetRawBaseModelsForCurrentProject(_w.UserId);
+			var table = _w.ViewModelFactory.GetDataFrameTableForCurrentProject(_w.UserId, models, _w.UserDetails.Units);
+			int line = 1;
+
+			var csv = string.Join("\n", _w.SpreadsheetGenerator(conditions.CSVFormat).GenerateDataFrameTableReport(table, conditions, _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0", true, ref line));
+
+			var rows = Lines(csv).Where(l => l.Length > 0 && char.IsDigit(l[0])).Select(Cells).ToList();
+
+			Assert.Equal(_s.SelectionList.Rows.Select(r => r.BaseModel.Name), rows.Select(r => r[2]).Distinct());
+			var point = rows.Single(r => r[2] == "ZB-X045" && r[10] == ((double)_s.EvaporatingTemperature).ToString("0.00", CultureInfo.InvariantCulture)
+				&& r[11] == ((double)_s.CondensingTemperature).ToString("0.00", CultureInfo.InvariantCulture));
+			Assert.Equal(_capacity, point[14]);
+		}
+	}
+}
