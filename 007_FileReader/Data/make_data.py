@@ -95,6 +95,9 @@ MODELS = [
 	(8, "ZB-X045", 10, 1, 2, "MT", 14.5, 4500, 2000, 4.0, 1, None),
 	(9, "ZB-X090", 10, 1, 2, "MT", 29.0, 9000, 3900, 7.5, 1, None),
 ]
+# standard rating condition (comp5 stdCond) of the R134a models: 2 = EN 12900 at 10 K superheat,
+# no subcooling, their rated point; the others carry none (0)
+STD_COND = {8: 2, 9: 2}
 # drawings: id, file, checksum, extension, kind (c/u/v), sub kind (2D/3D/PR); comp5 links model 2
 DRAWINGS = [(1, "ZO-X050_2D", "0" * 40, "pdf", "c", "2D")]
 # condensing units: id, name, family, compressor id, motor code, rate kW/K, fan kW, max pressure bar g
@@ -152,7 +155,7 @@ def comp5():
 		motors = bytes([motor]) + bytes(19)
 		rows.append(rec("HH30sxhhh20sHHHfffHHHHH40sHB35s100sBB",
 			mid, mid, s(name, 30), fam, ref, POWER_SUPPLIES[0][0], motors,
-			mid, 0, 0, 1.0, 1.0, 1.0, 0, 0, 1 if mid == 2 else 0, 0, 0, b"", app, 0, b"", b"", 1, 0))
+			mid, 0, 0, 1.0, 1.0, 1.0, 0, 0, 1 if mid == 2 else 0, 0, 0, b"", app, STD_COND.get(mid, 0), b"", b"", 1, 0))
 	return rows
 
 

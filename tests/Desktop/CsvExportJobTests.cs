@@ -56,7 +56,7 @@ namespace Select.Tests.Desktop {
 		}
 
 		[Fact]
-		public void PolynomialExportReproducesTheCapacity() {
+		public void PolynomialExportReproducesTheRatedCapacity() {
 			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
 			var polynomials = _w.ViewModelFactory.GetPolynomialsForCurrentProject(_w.UserId, false, false);
 			Assert.False(polynomials.IsTablesEmpty);
@@ -66,7 +66,8 @@ namespace Select.Tests.Desktop {
 			var c = Cells(Lines(csv).Single(l => l.StartsWith("\"[key.Capacity]"))).Skip(2).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
 			double s = (double)_s.EvaporatingTemperature, d = (double)_s.CondensingTemperature;
 			double x = c[0] + c[1] * s + c[2] * d + c[3] * s * s + c[4] * s * d + c[5] * d * d + c[6] * s * s * s + c[7] * d * s * s + c[8] * s * d * d + c[9] * d * d * d;
-			Assert.Equal(double.Parse(_capacity, CultureInfo.InvariantCulture), x, 0.05);
+			// the export is at the model's standard rating
+			Assert.Equal(R134aProject.RatedCapacity(_w, "ZB-X045", s, d), x, 0.05);
 		}
 
 		[Fact]

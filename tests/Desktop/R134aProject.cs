@@ -29,6 +29,18 @@ namespace Select.Tests.Desktop {
 			return Open(w, ProductGroup.CondensingUnits, 1011, DefaultOperatingConditions.CuMediumTemp, model);
 		}
 
+		/// <summary>The compressor's capacity at its EN 12900 rating (10 K superheat, no subcooling; stdCond 2 in the data).</summary>
+		public static double RatedCapacity(DesktopWiring w, string model, double evaporating, double condensing) {
+			var compressor = w.DataManager.GetCompressorsByName(model).Single();
+			var conditions = new OpConditions {
+				useEvapTemp = true, useCondTemp = true, EvaporatingTemperature = evaporating, CondensingTemperature = condensing,
+				Superheat = 10, Subcooling = 0, useSGR = false, useLiq = false, percentLoaded = 100
+			};
+			conditions.calculateCycle(compressor.refrigerant);
+			compressor.calculate(conditions, ProductClass.Compressor);
+			return compressor.getValue(Params.Capacity);
+		}
+
 		public static DesktopSettings Compressor(DesktopWiring w, string model) {
 			return Open(w, ProductGroup.Compressors, 10, DefaultOperatingConditions.EnMediumTemp, model);
 		}
