@@ -135,13 +135,14 @@ namespace SelectBusiness.Concrete
         }
 
         /// <summary>
-        /// The table ID is not copied, so the repository is relied on to assign one. The user ID
-        /// comes from the view model, not from the userId parameter.
+        /// The table keeps the view model's ID. The user ID comes from the view model, not from
+        /// the userId parameter.
         /// </summary>
         public void CreateCustomTableForUser(Guid userId, CustomTableViewModel customTable)
         {
             var newTable = new CustomTableModel
             {
+                ID = customTable.ID,
                 UserId = customTable.UserId,
                 ColumnHeaders = customTable.ColumnHeaders, 
                 RowEnd = customTable.RowEnd, 

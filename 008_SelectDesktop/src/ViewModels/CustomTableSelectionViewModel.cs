@@ -285,9 +285,8 @@ namespace SelectDesktop.ViewModels
         public void AddNewCustomTable(Guid userId, string name)
         {
             var id = Guid.NewGuid();
-            // The table ID is made by the CustomTableViewModel constructor, not taken from the id
-            // above.
             var customTable = new CustomTableViewModel(userId, SelectedUnits.Units, IsCondensingUnitView, name);
+            customTable.ID = id;
             CustomDataManager.CreateCustomTableForUser(userId, customTable);
 
             PopulateCustomTables(ViewModelFactory.GetCustomTablesForUser(userId, SelectedUnits.Units, IsCondensingUnitView));
