@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using SelectBusiness.SelectObjects;
+using SelectBusiness.ViewModels;
+using Xunit;
+
+namespace Select.Tests.Desktop {
+	/// <summary>
+	/// The output compare dialog (008 OutputCompareSelectionViewModel, then
+	/// MainViewModel.ExportMultipleTables) comparing ZB-X045 with ZB-X090.
+	/// </summary>
+	[Collection("Desktop")]
+	public class OutputCompareJobTests {
+		private readonly DesktopWiring _w;
+		public OutputCompareJobTests(DesktopWiring w) { _w = w; }
+
+		private static double Cell(TablesViewModel tables, double evaporating, double condensing) {
+			var table = tables.Tables.Single();
+			var row = table.RowData.Single(r => r.Header == condensing.ToString("0.0", CultureInfo.InvariantCulture));
+			return double.Parse(row.RowValues[table.ColumnHeaders.IndexOf(evaporating.ToString("0.0", CultureInfo.InvariantCulture))], CultureInfo.InvariantCulture);
+		}
+
+		[Fact]
+		public void ComparisonTableIsThePercentageDifferenceOfTheTwoModels() {
+			var s = R134aProject.Compressor(_w, "ZB-X045");
+			var vmf = _w.ViewModelFactory;
+			// the reference side: the project's model; the compare side: the list for the chosen
+			// refrigerant and power supply
+			var selected = vmf.GetSelectedBaseModelForCurrentProject(_w.UserId);
+			var supply = vmf.GetAvailablePowerSupplies().Find(p => p.Index == selected.PowerSupplyIndex);
+			var list = vmf.GetSelectionListForCustomCondition(_w.UserId, 0, false, selected.Refrigerant, supply);
+			Assert.Equal(s.SelectionList.Rows.Select(r => r.BaseModel.Name), list.AllCompressors.OrderBy(c => c.BaseModelName).Select(c => c.BaseModelName));
+			var reference = new BaseModelViewModel { Index = selected.Index, Name = selected.Name, Refrigerant = selected.Refrigerant, PowerSupplyIndex = supply.Index, PowerSupplyName = supply.Name };
+			var other = list.AllCompressors.Single(c => c.BaseModelName == "ZB-X090");
+			var compareTo = new BaseModelViewModel { Index = other.BaseModelIndex, Name = other.BaseModelName, Refrigerant = selected.Refrigerant, PowerSupplyIndex = supply.Index, PowerSupplyName = supply.Name };
+
+			var tables = vmf.GetTablesViewForOutputComparison(_w.UserId, reference, compareTo, new List<Params> { Params.Capacity });
+
+			double evaporating = (double)s.EvaporatingTemperature, condensing = (double)s.CondensingTemperature;
+			double first = Cell(tables[0], evaporating, condensing), second = Cell(tables[1], evaporating, condensing);
+			Assert.Equal(double.Parse(s.SelectionList.Rows.Single(r => r.BaseModel.Name == "ZB-X045").DataItem1.DisplayValue, CultureInfo.InvariantCulture), first);
+			Assert.Equal(double.Parse(s.SelectionList.Rows.Single(r => r.BaseModel.Name == "ZB-X090").DataItem1.DisplayValue, CultureInfo.InvariantCulture), second);
+			Assert.Equal((first - second) / first * 100, Cell(tables[2], evaporating, condensing), 0.5);
+
+			var csv = _w.SpreadsheetGenerator(s.Conditions.CSVFormat).GenerateMultiTablesReportCsv(tables, vmf.GetConditionsSettingsForCurrentProject(_w.UserId), new List<BaseModelViewModel> { reference, compareTo },
+				_w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+			Assert.Contains("ZB-X045", csv);
+			Assert.Contains("ZB-X090", csv);
+		}
+	}
+}
