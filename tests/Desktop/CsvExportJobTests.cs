@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using SelectBusiness.SelectObjects;
 using Xunit;
 
 namespace Select.Tests.Desktop {
@@ -85,6 +86,39 @@ namespace Select.Tests.Desktop {
 			var point = rows.Single(r => r[2] == "ZB-X045" && r[10] == ((double)_s.EvaporatingTemperature).ToString("0.00", CultureInfo.InvariantCulture)
 				&& r[11] == ((double)_s.CondensingTemperature).ToString("0.00", CultureInfo.InvariantCulture));
 			Assert.Equal(_capacity, point[14]);
+		}
+
+		[Fact]
+		public void ClipboardCopyIsTheSelectionListTabSeparated() {
+			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
+			var list = _w.ViewModelFactory.GetSelectionListForCurrentProject(_w.UserId, 0, true);
+
+			var tsv = _w.SpreadsheetGenerator(conditions.CSVFormat).GenerateSelectionListTsvForClipboard(list, conditions, -1, _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+
+			var rows = Lines(tsv).Where(l => l.StartsWith("ZB-")).Select(l => l.Split('\t').Select(c => c.Trim('"')).ToArray()).ToList();
+			Assert.Equal(_s.SelectionList.Rows.Select(r => r.BaseModel.Name), rows.Select(r => r[0]));
+			Assert.Contains(_capacity, rows.Single(r => r[0] == "ZB-X045"));
+		}
+
+		[Fact]
+		public void CoefficientExportOfAVariableSpeedModelGivesItsCapacityAtEachSpeed() {
+			// the R744 low temperature project of a new project, variable speed ZOD-X060
+			var s = _w.NewProject();
+			s.SelectFamilies(69, 81);
+			s.Select("ZOD-X060");
+			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
+			var coefficients = _w.ViewModelFactory.GetCoefficientsForCurrentProject(_w.UserId);
+
+			var csv = _w.SpreadsheetGenerator(conditions.CSVFormat).GenerateCoefficientCsv(coefficients, false, TemperatureRef.DewPoint, "", _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+
+			var c = Cells(Lines(csv).Single(l => l.StartsWith("\"[key.Capacity]"))).Skip(2).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			double S = (double)s.EvaporatingTemperature, D = (double)s.CondensingTemperature;
+			Func<double, double> capacity = R => c[0] + c[1] * S + c[2] * D + c[3] * R + c[4] * S * D + c[5] * S * R + c[6] * D * R + c[7] * S * S + c[8] * D * D + c[9] * R * R
+				+ c[10] * S * D * R + c[11] * S * S * D + c[12] * S * S * R + c[13] * S * S * S + c[14] * S * D * D + c[15] * D * D * R + c[16] * D * D * D + c[17] * S * R * R + c[18] * D * R * R + c[19] * R * R * R;
+			double at50 = double.Parse(s.SelectedBaseModel.DataItem1.DisplayValue, CultureInfo.InvariantCulture);
+			Assert.Equal(at50, capacity(50), 0.01);
+			// the data's speed terms scale the model in proportion to its speed
+			Assert.Equal(at50 * 70 / 50, capacity(70), 0.01);
 		}
 	}
 }
