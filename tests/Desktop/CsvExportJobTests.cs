@@ -120,5 +120,23 @@ namespace Select.Tests.Desktop {
 			// the data's speed terms scale the model in proportion to its speed
 			Assert.Equal(at50 * 70 / 50, capacity(70), 0.01);
 		}
+
+		[Fact]
+		public void PackExportListsThePacksModelsAndTotal() {
+			// MainViewModel.CalculatePack: 15 kW from at most 3 compressors of one model
+			var pack = _w.ViewModelFactory.GetPackForCurrentProject(_w.UserId, 15, 0, 3, 1);
+			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
+
+			var csv = _w.SpreadsheetGenerator(conditions.CSVFormat).GeneratePackSelectionResult(pack, conditions, _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+
+			var rows = Lines(csv).Where(l => l.StartsWith("ZB-")).Select(Cells).ToList();
+			Assert.Equal(pack.ModelsInPack.Select(m => m.Name), rows.Select(r => r[0]));
+			foreach (var row in rows) {
+				var capacity = _s.SelectionList.Rows.Single(r => r.BaseModel.Name == row[0]).DataItem1.DisplayValue;
+				Assert.Equal(capacity, row[2]);
+				Assert.Equal(int.Parse(row[1]) * double.Parse(capacity, CultureInfo.InvariantCulture), double.Parse(row[3], CultureInfo.InvariantCulture), 0.01);
+			}
+			Assert.EndsWith("," + rows.Sum(r => double.Parse(r[3], CultureInfo.InvariantCulture)).ToString("0.00", CultureInfo.InvariantCulture), Lines(csv).Single(l => l.Contains("[key.TotalPackageCapacity]")));
+		}
 	}
 }

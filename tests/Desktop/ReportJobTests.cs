@@ -35,6 +35,19 @@ namespace Select.Tests.Desktop {
 		}
 
 		[Fact]
+		public void PackReportShowsTheModelsOfThePack() {
+			var s = R134aProject.Compressor(_w, "ZB-X045");
+			var pack = _w.ViewModelFactory.GetPackForCurrentProject(_w.UserId, 15, 0, 3, 1);
+			var model = pack.ModelsInPack.Single();
+
+			var text = Text(_w.ReportHtmlGenerator().GeneratePackReportHtml(_w.UserId, pack, 15, true));
+
+			Assert.Contains(model.NumberInPack + " x " + model.Name, text);
+			Assert.Contains("[key.Capacity], kW " + s.SelectionList.Rows.Single(r => r.BaseModel.Name == model.Name).DataItem1.DisplayValue, text);
+			Assert.Contains("[key.RefrigerationCapacity] " + pack.TotalPackageCapacity.ToString("0.00", CultureInfo.InvariantCulture), text);
+		}
+
+		[Fact]
 		public void DataSheetIsAtTheModelsStandardRatingWhateverTheProjectsConditions() {
 			var s = R134aProject.Compressor(_w, "ZB-X045");
 			s.SuctionGasReturn = 10;
