@@ -782,13 +782,15 @@ namespace DataManager
 	}
 	
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.ChangeLog")]
-	public partial class ChangeLog : INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class ChangeLog
 	{
-		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
-		
 		private int _ChangeScript;
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ChangeScript", DbType="Int NOT NULL", IsPrimaryKey=true)]
+		public ChangeLog()
+		{
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ChangeScript", DbType="Int NOT NULL")]
 		public int ChangeScript
 		{
 			get
@@ -799,30 +801,8 @@ namespace DataManager
 			{
 				if ((this._ChangeScript != value))
 				{
-					this.SendPropertyChanging();
 					this._ChangeScript = value;
-					this.SendPropertyChanged("ChangeScript");
 				}
-			}
-		}
-		
-		public event PropertyChangingEventHandler PropertyChanging;
-		
-		public event PropertyChangedEventHandler PropertyChanged;
-		
-		protected virtual void SendPropertyChanging()
-		{
-			if ((this.PropertyChanging != null))
-			{
-				this.PropertyChanging(this, emptyChangingEventArgs);
-			}
-		}
-		
-		protected virtual void SendPropertyChanged(String propertyName)
-		{
-			if ((this.PropertyChanged != null))
-			{
-				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 	}
