@@ -135,8 +135,7 @@ namespace SelectBusiness.Concrete
         }
 
         /// <summary>
-        /// The table keeps the view model's ID. The user ID comes from the view model, not from
-        /// the userId parameter.
+        /// The user ID comes from the view model, not from the userId parameter.
         /// </summary>
         public void CreateCustomTableForUser(Guid userId, CustomTableViewModel customTable)
         {
