@@ -107,11 +107,16 @@ UNITS = [(1, "UB-X045", 11, 8, 1, 0.5, 0.15, 27.0)]
 SEPR_UNITS = [(2, "UB-X090", 11, 9, 1, 1.0, 0.3, 27.0, 2)]
 # components: id, name, orifice, family, refrigerant, nominal kW, kp factor, kv
 COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
+# expansion valve correction tables (alcokorr5): table id (the component's index), refrigerant,
+# category (T thermal), one row per liquid temperature, lowest evaporating temperature, factors per
+# 5 K of evaporating temperature from there
+CORRECTIONS = [(1, 1, "T", range(10, 65, 5), -40.0, [1.0] * 11)]
 # technical data: header25 (id, keyed by C = product id, kind M/E/A), compTech5 and condTech5 rows
 # (product id, header, text, value), access5 rows (product id, header, component, type, standard)
 TECH_HEADERS = [(1, "C", "M"), (2, "C", "E"), (3, "C", "A")]
-COMP_TECH = [(2, 1, "Oil charge (l)", 1.0), (2, 2, "Locked rotor current (A)", 21.0)]
-COND_TECH = [(1, 1, "Receiver volume (l)", 4.0)]
+# (the text is the value as shown, e.g. oil charge 1.0 l, locked rotor current 21 A, receiver 4.0 l)
+COMP_TECH = [(2, 1, "1.0", 1.0), (2, 2, "21", 21.0)]
+COND_TECH = [(1, 1, "4.0", 4.0)]
 ACCESSORIES = [(2, 3, 1, "R", "I")]
 # bill of materials: product id, class (C/U/V), category, part number, description
 BOM = [(2, "C", 0, "100-0001", "Mounting kit"), (1, "V", 1, "200-0001", "Valve body")]
@@ -233,8 +238,13 @@ def cond5():
 
 def obbemex_mod():
 	return [version_row(259, 60)] + [rec("HH25s25shhhffhhh40s35s100sBBBBfBB",
-		cid, cid, s(name, 25), s(orifice, 25), fam, ref, 0, nominal, kp, 0, 0, 0, b"", b"", b"", 1, 1, 0, 1, kv, 1, 1)
+		cid, cid, s(name, 25), s(orifice, 25), fam, ref, cid, nominal, kp, 0, 0, 0, b"", b"", b"", 1, 1, 0, 1, kv, 1, 1)
 		for cid, name, orifice, fam, ref, nominal, kp, kv in COMPONENTS]
+
+
+def alcokorr5():
+	return [version_row(261, 5)] + [rec("hhcff31d", i, ref, c.encode(), liq, evap, *(f + [0.0] * (31 - len(f))))
+		for i, ref, c, liqs, evap, f in CORRECTIONS for liq in liqs]
 
 
 def tech(length, text):
@@ -253,7 +263,7 @@ FILES = {
 	"header5.DWM": header5, "envtype5.DWM": envtype5, "motcod5.DWM": motcod5, "Draw6.DWM": draw6,
 	"comp5.DWM": comp5, "crate5.DWM": crate5, "rpmdata.DWM": rpmdata, "envdata5.DWM": envdata5,
 	"condmod.DWM": empty, "ctrlset.DWM": empty, "condSysCh.DWM": empty,
-	"cond5.DWM": cond5, "alcokorr5.DWM": version_only(261, 5), "obbemexMod.DWM": obbemex_mod,
+	"cond5.DWM": cond5, "alcokorr5.DWM": alcokorr5, "obbemexMod.DWM": obbemex_mod,
 	"header25.DWM": lambda: [bytes(4)] + [rec("Hcc", i, t.encode(), k.encode()) for i, t, k in TECH_HEADERS],
 	"compTech5.DWM": lambda: tech(73, 65)(COMP_TECH), "condTech5.DWM": lambda: tech(43, 35)(COND_TECH),
 	"access5.DWM": lambda: [bytes(8)] + [rec("HHHcc", i, h, r, t.encode(), d.encode()) for i, h, r, t, d in ACCESSORIES],
