@@ -95,11 +95,16 @@ MODELS = [
 	(8, "ZB-X045", 10, 1, 2, "MT", 14.5, 4500, 2000, 4.0, 1, None),
 	(9, "ZB-X090", 10, 1, 2, "MT", 29.0, 9000, 3900, 7.5, 1, None),
 ]
+# standard rating condition (comp5 stdCond) of the R134a models: 2 = EN 12900 at 10 K superheat,
+# no subcooling, their rated point; the others carry none (0)
+STD_COND = {8: 2, 9: 2}
 # drawings: id, file, checksum, extension, kind (c/u/v), sub kind (2D/3D/PR); comp5 links model 2
 DRAWINGS = [(1, "ZO-X050_2D", "0" * 40, "pdf", "c", "2D")]
 # condensing units: id, name, family, compressor id, motor code, rate kW/K, fan kW, max pressure bar g
 # (SEPR status 2: medium temperature ErP unit)
 UNITS = [(1, "UB-X045", 11, 8, 1, 0.5, 0.15, 27.0)]
+# condensing units with a SEPR status (1 LT, 2 MT, 3 both): the fields above + status
+SEPR_UNITS = [(2, "UB-X090", 11, 9, 1, 1.0, 0.3, 27.0, 2)]
 # components: id, name, orifice, family, refrigerant, nominal kW, kp factor, kv
 COMPONENTS = [(1, "TX-X1", "01", 1, 1, 3.5, 1.0, 0.1)]
 # expansion valve correction tables (alcokorr5): table id (the component's index), refrigerant,
@@ -155,7 +160,7 @@ def comp5():
 		motors = bytes([motor]) + bytes(19)
 		rows.append(rec("HH30sxhhh20sHHHfffHHHHH40sHB35s100sBB",
 			mid, mid, s(name, 30), fam, ref, POWER_SUPPLIES[0][0], motors,
-			mid, 0, 0, 1.0, 1.0, 1.0, 0, 0, 1 if mid == 2 else 0, 0, 0, b"", app, 0, b"", b"", 1, 0))
+			mid, 0, 0, 1.0, 1.0, 1.0, 0, 0, 1 if mid == 2 else 0, 0, 0, b"", app, STD_COND.get(mid, 0), b"", b"", 1, 0))
 	return rows
 
 
@@ -227,7 +232,8 @@ def draw6():
 def cond5():
 	return [version_row(267, 52)] + [rec("H25sxhH20sffHHHH40sxxBfH35sBcBf100sBHfB",
 		uid, s(name, 25), fam, comp, bytes([motor]) + bytes(19), rate, fan, uid, 0, 0, 0, b"", 0, pmax, 0, b"",
-		2, b"D", 0, 0.0, b"", 1, 0, 0.0, 0) for uid, name, fam, comp, motor, rate, fan, pmax in UNITS]
+		sepr, b"D", 0, 0.0, b"", 1, 0, 0.0, 0)
+		for uid, name, fam, comp, motor, rate, fan, pmax, sepr in [u + (2,) for u in UNITS] + SEPR_UNITS]
 
 
 def obbemex_mod():
