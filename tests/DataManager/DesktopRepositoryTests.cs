@@ -8,6 +8,7 @@ using SelectBusiness.Abstract;
 using SelectBusiness.Concrete;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
+using Select.Tests.Desktop;
 using Xunit;
 
 namespace Select.Tests.DataManager {
@@ -50,27 +51,26 @@ namespace Select.Tests.DataManager {
 
 		[Fact]
 		public void ProjectSavedToAFileLoadsBackWithItsConditionsAndSelection() {
-			var desktop = new Desktop();
+			var desktop = new DesktopWiring();
 			var file = Path.Combine(_appData, "cold store.sd8");
-			desktop.ProjectFileStoreManager.NewProject(_userId);
-			var refrigerant = desktop.ProjectRepo.GetCurrentProject(_userId).Refrigerant;
-			var compressor = desktop.DataManager.Compressors.Last(c => c.refrigerant == refrigerant);
-			desktop.ProjectManager.SetEvapTempAndCondTemp(_userId, -32, 28, MeasurementUnits.SI);
-			desktop.ProjectManager.SetCompressorFamilies(_userId, new List<int> { compressor.family.index });
-			desktop.ProjectManager.SetSelectedBaseModel(_userId, compressor.index);
-			desktop.ProjectManager.SaveProjectDetails(new ProjectDetailsViewModel { Title = "Cold store", Country = "DE" }, _userId);
-			desktop.ProjectFileStoreManager.SaveProject(_userId, file);
+			var settings = desktop.NewProject();
+			settings.SelectFamilies(69);
+			settings.Select("ZO-X050");
+			var compressor = desktop.DataManager.GetCompressorsByName("ZO-X050").Single();
+			desktop.ProjectManager.SetEvapTempAndCondTemp(desktop.UserId, -32, -8, MeasurementUnits.SI);
+			desktop.ProjectManager.SaveProjectDetails(new ProjectDetailsViewModel { Title = "Cold store", Country = "DE" }, desktop.UserId);
+			desktop.ProjectFileStoreManager.SaveProject(desktop.UserId, file);
 
-			var other = new Desktop();
-			other.ProjectFileStoreManager.NewProject(_userId);
-			other.ProjectFileStoreManager.LoadProject(_userId, file);
+			var other = new DesktopWiring();
+			other.NewProject();
+			other.ProjectFileStoreManager.LoadProject(other.UserId, file);
 
-			var project = other.ProjectRepo.GetCurrentProject(_userId);
+			var project = other.ProjectRepository.GetCurrentProject(other.UserId);
 			Assert.Equal(-32, project.EvaporatingTemp.Value, 6);
-			Assert.Equal(28, project.CondensingTemp.Value, 6);
+			Assert.Equal(-8, project.CondensingTemp.Value, 6);
 			Assert.Equal(ProductGroup.Compressors, project.View);
-			Assert.Equal(compressor.index, other.ProjectManager.BaseModelIndexForCurrentProject(_userId));
-			Assert.Equal("Cold store", other.ProjectManager.GetProjectDetails(_userId).Title);
+			Assert.Equal(compressor.index, other.ProjectManager.BaseModelIndexForCurrentProject(other.UserId));
+			Assert.Equal("Cold store", other.ProjectManager.GetProjectDetails(other.UserId).Title);
 		}
 
 		[Fact]
