@@ -12,9 +12,18 @@ using Xunit;
 
 namespace Select.Tests.DataManager {
 	/// <summary>
+	/// Run apart from the other tests: these set XDG_CONFIG_HOME for the process, and the wiring
+	/// must see one SelectData.Instance (its lazy creation is not guarded against parallel first use).
+	/// </summary>
+	[CollectionDefinition("Desktop files", DisableParallelization = true)]
+	public class DesktopFilesCollection {
+	}
+
+	/// <summary>
 	/// The desktop repositories wired as 008's MainViewModel wires them. Their files lie under
 	/// ApplicationData (Mono: $XDG_CONFIG_HOME) + the UserDetailsPath / CustomDataPath settings.
 	/// </summary>
+	[Collection("Desktop files")]
 	public class DesktopRepositoryTests : IDisposable {
 		private readonly string _appData = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 		private readonly string _previousAppData = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
