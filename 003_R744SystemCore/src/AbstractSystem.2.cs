@@ -44,13 +44,13 @@ namespace R744SystemCore
         /// <summary>
         /// Fills capacity, speed range, mass flow, discharge temperature, heat rejection and power
         /// for each pack item on the given side. Null items are skipped, an empty list returns
-        /// NONE, and items whose packType is Unknown are left unchanged. Only the error of the last
+        /// NoError, and items whose packType is Unknown are left unchanged. Only the error of the last
         /// failing item is returned; earlier failures can be seen only on each item's own
         /// ErrorCode.
         /// </summary>
         public ErrorCode calculatePackItemData(List<PackItem> packList, OpConditions cond, Side side)
         {
-            var retVal = ErrorCode.NONE;
+            var retVal = ErrorCode.NoError;
             if (side == Side.LowTemp)
             {
                 foreach (var packItem in packList)
@@ -75,9 +75,9 @@ namespace R744SystemCore
                                 packItem.ErrorCode = packItem.comp.getEndSpeed(cond, default(ProductClass), -1);
                             }
 
-                            // Codes below SMALL_SIDEFLOW count as usable results; this relies on
+                            // Codes below FirstFatalError count as usable results; this relies on
                             // the declared order of ErrorCode values.
-                            if (packItem.ErrorCode < ErrorCode.SMALL_SIDEFLOW)
+                            if (packItem.ErrorCode < ErrorCode.FirstFatalError)
                             {
                                 if (packItem.compType == CompressorFam.Scroll)
                                 {
@@ -91,7 +91,7 @@ namespace R744SystemCore
                                 }
                                 else
                                 {
-                                    packItem.minCapacity = packItem.comp.getValue(Params.CAPACITY);
+                                    packItem.minCapacity = packItem.comp.getValue(Params.Capacity);
                                     packItem.minSpeed = packItem.comp.RequiredHzSpeed;
                                     // The return code of this call is not checked; the maximum
                                     // values below come from whatever state the compressor is left
@@ -102,13 +102,13 @@ namespace R744SystemCore
                                 }
                                 // These reads must follow the end-speed or full-load calculation,
                                 // since getValue returns the compressor's latest computed point.
-                                packItem.maxCapacity = packItem.comp.getValue(Params.CAPACITY);
-                                packItem.maxPower = packItem.comp.getValue(Params.POWER);
+                                packItem.maxCapacity = packItem.comp.getValue(Params.Capacity);
+                                packItem.maxPower = packItem.comp.getValue(Params.Power);
                                 // Mass flow is divided by 1000, so 500 from the compressor is
                                 // stored as 0.5.
-                                packItem.maxMassflow = packItem.comp.getValue(Params.MASSFLOW) / 1000;
-                                packItem.maxDischTemp = packItem.comp.getValue(Params.DISCHTEMP);
-                                packItem.maxHeatRejection = packItem.comp.getValue(Params.HEATREJECT);
+                                packItem.maxMassflow = packItem.comp.getValue(Params.MassFlow) / 1000;
+                                packItem.maxDischTemp = packItem.comp.getValue(Params.DischargeTemp);
+                                packItem.maxHeatRejection = packItem.comp.getValue(Params.HeatRejection);
 
                                 // Current working values start at the maximum point;
                                 // AdjustPackItemToRequirement can lower them later.
@@ -130,13 +130,13 @@ namespace R744SystemCore
                         else if (packItem.packType == PackType.Fixed)
                         {
                             packItem.ErrorCode = packItem.comp.calculate(cond, default(ProductClass), false);
-                            if (packItem.ErrorCode < ErrorCode.SMALL_SIDEFLOW)
+                            if (packItem.ErrorCode < ErrorCode.FirstFatalError)
                             {
-                                packItem.capacity = packItem.comp.getValue(Params.CAPACITY);
-                                packItem.massFlow = packItem.comp.getValue(Params.MASSFLOW) / 1000;
-                                packItem.dischargeTemp = packItem.comp.getValue(Params.DISCHTEMP);
-                                packItem.heatRejection = packItem.comp.getValue(Params.HEATREJECT);
-                                packItem.power = packItem.comp.getValue(Params.POWER);
+                                packItem.capacity = packItem.comp.getValue(Params.Capacity);
+                                packItem.massFlow = packItem.comp.getValue(Params.MassFlow) / 1000;
+                                packItem.dischargeTemp = packItem.comp.getValue(Params.DischargeTemp);
+                                packItem.heatRejection = packItem.comp.getValue(Params.HeatRejection);
+                                packItem.power = packItem.comp.getValue(Params.Power);
                             }
                             else
                             {
@@ -165,22 +165,22 @@ namespace R744SystemCore
                             packItem.comp.RequiredHzSpeed = 70;
                             packItem.comp.requiredLoading = 100;
                             packItem.ErrorCode = packItem.comp.getEndSpeed(cond, default(ProductClass), -1);
-                            if (packItem.ErrorCode < ErrorCode.SMALL_SIDEFLOW)
+                            if (packItem.ErrorCode < ErrorCode.FirstFatalError)
                             {
-                                packItem.minCapacity = packItem.comp.getValue(Params.CAPACITY);
+                                packItem.minCapacity = packItem.comp.getValue(Params.Capacity);
                                 packItem.minSpeed = packItem.comp.RequiredHzSpeed;
                                 packItem.comp.getEndSpeed(cond, default(ProductClass), 1);
-                                packItem.maxCapacity = packItem.comp.getValue(Params.CAPACITY);
+                                packItem.maxCapacity = packItem.comp.getValue(Params.Capacity);
                                 packItem.maxSpeed = packItem.comp.RequiredHzSpeed;
-                                packItem.maxDischTemp = packItem.comp.getValue(Params.DISCHTEMP);
-                                packItem.maxMassflow = packItem.comp.getValue(Params.MASSFLOW) / 1000;
-                                packItem.maxHeatRejection = packItem.comp.getValue(Params.HEATREJECT);
+                                packItem.maxDischTemp = packItem.comp.getValue(Params.DischargeTemp);
+                                packItem.maxMassflow = packItem.comp.getValue(Params.MassFlow) / 1000;
+                                packItem.maxHeatRejection = packItem.comp.getValue(Params.HeatRejection);
 
                                 packItem.heatRejection = packItem.maxHeatRejection;
                                 packItem.capacity = packItem.maxCapacity;
                                 packItem.speedload = packItem.comp.RequiredHzSpeed;
                                 packItem.massFlow = packItem.maxMassflow;
-                                packItem.power = packItem.comp.getValue(Params.POWER);
+                                packItem.power = packItem.comp.getValue(Params.Power);
                                 // The maximum power is taken from the high-speed point computed
                                 // just above.
                                 packItem.maxPower = packItem.power;
@@ -204,13 +204,13 @@ namespace R744SystemCore
                         else if (packItem.packType == PackType.Fixed)
                         {
                             packItem.ErrorCode = packItem.comp.calculate(cond, default(ProductClass), false);
-                            if (packItem.ErrorCode < ErrorCode.SMALL_SIDEFLOW)
+                            if (packItem.ErrorCode < ErrorCode.FirstFatalError)
                             {
-                                packItem.capacity = packItem.comp.getValue(Params.CAPACITY);
-                                packItem.massFlow = packItem.comp.getValue(Params.MASSFLOW) / 1000;
-                                packItem.dischargeTemp = packItem.comp.getValue(Params.DISCHTEMP);
-                                packItem.heatRejection = packItem.comp.getValue(Params.HEATREJECT);
-                                packItem.power = packItem.comp.getValue(Params.POWER);
+                                packItem.capacity = packItem.comp.getValue(Params.Capacity);
+                                packItem.massFlow = packItem.comp.getValue(Params.MassFlow) / 1000;
+                                packItem.dischargeTemp = packItem.comp.getValue(Params.DischargeTemp);
+                                packItem.heatRejection = packItem.comp.getValue(Params.HeatRejection);
+                                packItem.power = packItem.comp.getValue(Params.Power);
                             }
                             else
                             {

@@ -54,7 +54,7 @@ namespace R744SystemCore
       ltConditions.matchRequirement = true;
       ltConditions.percentLoaded = 100;
       ltConditions.SpeedHz = 50d;
-      ltConditions.reqCap = 10d;
+      ltConditions.RequiredCapacity = 10d;
       // The MT defaults copy the LT defaults and then switch to gas-cooler outlet temperature and
       // liquid temperature input.
       mtConditions = new OpConditions(ltConditions);
@@ -901,11 +901,11 @@ namespace R744SystemCore
                   {
                     if (pack.comp.isVariableSpeed())
                     {
-                      cond.reqCap = requirements;
-                      pack.comp.adjustToRequirement(cond, ProductClass.Liquid);
+                      cond.RequiredCapacity = requirements;
+                      pack.comp.adjustToRequirement(cond, ProductClass.Compressor);
                       pack.capacity = pack.comp.getValue(Params.Capacity);
                       pack.speedload = pack.comp.RequiredHzSpeed;
-                      pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemperature);
+                      pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemp);
                       pack.heatRejection = pack.comp.getValue(Params.HeatRejection);
                       // The compressor library reports mass flow in units 1000 times the pack's,
                       // so it is divided here and multiplied by 1000 when sent to calculateSpeed.
@@ -937,10 +937,10 @@ namespace R744SystemCore
                 {
                   if (requirements < pack.maxCapacity)
                   {
-                    pack.comp.calculateSpeed(cond, ProductClass.Liquid, requirements, 1.0);
+                    pack.comp.calculateSpeed(cond, ProductClass.Compressor, requirements, 1.0);
                     pack.capacity = pack.comp.getValue(Params.Capacity);
                     pack.speedload = pack.comp.RequiredHzSpeed;
-                    pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemperature);
+                    pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemp);
                     pack.heatRejection = pack.comp.getValue(Params.HeatRejection);
                     pack.massFlow = pack.comp.getValue(Params.MassFlow) / 1000.0;
                     pack.power = pack.comp.getValue(Params.Power);
@@ -986,10 +986,10 @@ namespace R744SystemCore
                 {
                   if (requirements < pack.maxMassflow)
                   {
-                    pack.comp.calculateSpeed(cond, ProductClass.Liquid, requirements * 1000.0, 1.0, Params.MassFlow);
+                    pack.comp.calculateSpeed(cond, ProductClass.Compressor, requirements * 1000.0, 1.0, Params.MassFlow);
                     pack.capacity = pack.comp.getValue(Params.Capacity);
                     pack.speedload = pack.comp.RequiredHzSpeed;
-                    pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemperature);
+                    pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemp);
                     pack.heatRejection = pack.comp.getValue(Params.HeatRejection);
                     pack.massFlow = pack.comp.getValue(Params.MassFlow) / 1000.0;
                     pack.power = pack.comp.getValue(Params.Power);

@@ -484,11 +484,11 @@ namespace R744SystemCore
                 req = requirement - fixedPack.chosenNumber * fixedPack.capacity;
                 if (variablePack.maxCapacity > 0 && req > 0 && req < variablePack.maxCapacity)
                 {
-                    // The remainder is passed in through cond.reqCap, so the shared conditions
+                    // The remainder is passed in through cond.RequiredCapacity, so the shared conditions
                     // object keeps this value after the call.
-                    cond.reqCap = req;
+                    cond.RequiredCapacity = req;
 
-                    if (variablePack.comp.capacityControl() == CapControlMethod.DIG)
+                    if (variablePack.comp.capacityControl() == CapControlMethod.method101)
                     {
                         PackItem ltSideVariablePack = getLTVariablePack();
                         // For a digital MT variable pack, a small remainder is raised to 10% of
@@ -786,12 +786,12 @@ namespace R744SystemCore
                             {
                                 if (pack.comp.isVariableSpeed())
                                 {
-                                    cond.reqCap = requirements;
-                                    pack.comp.adjustToRequirement(cond);
+                                    cond.RequiredCapacity = requirements;
+                                    pack.comp.adjustToRequirement(cond, ProductClass.Compressor);
 
                                     pack.capacity = pack.comp.getValue(Params.Capacity);
                                     pack.speedload = pack.comp.RequiredHzSpeed;
-                                    pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemperature);
+                                    pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemp);
                                     pack.heatRejection = pack.comp.getValue(Params.HeatRejection);
                                     pack.massFlow = pack.comp.getValue(Params.MassFlow) / 1000;
                                     pack.power = pack.comp.getValue(Params.Power);
@@ -832,7 +832,7 @@ namespace R744SystemCore
                             {
                                 // Digital MT packs scale linearly with no 10% floor; the floor is
                                 // applied by the caller in balanceMTPackItems.
-                                if (pack.comp.capacityControl() == CapControlMethod.DIG)
+                                if (pack.comp.capacityControl() == CapControlMethod.method101)
                                 {
                                     double cyclingFactor = requirements / pack.maxCapacity;
                                     pack.capacity = requirements;
@@ -842,8 +842,8 @@ namespace R744SystemCore
                                 }
                                 else
                                 {
-                                    cond.reqCap = requirements;
-                                    pack.comp.adjustToRequirement(cond);
+                                    cond.RequiredCapacity = requirements;
+                                    pack.comp.adjustToRequirement(cond, ProductClass.Compressor);
 
                                     if (pack.comp.isVariableSpeed())
                                     {
@@ -854,11 +854,11 @@ namespace R744SystemCore
                                         pack.speedload = pack.comp.requiredLoading;
                                         // A digital compressor is recalculated after the loading
                                         // is set, so the values read below match that loading.
-                                        pack.comp.calculate(cond);
+                                        pack.comp.calculate(cond, ProductClass.Compressor, false);
                                     }
 
                                     pack.capacity = pack.comp.getValue(Params.Capacity);
-                                    pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemperature);
+                                    pack.dischargeTemp = pack.comp.getValue(Params.DischargeTemp);
                                     // The compressor mass flow is divided by 1000 to match the
                                     // pack's mass-flow units; both variable paths do this.
                                     pack.massFlow = pack.comp.getValue(Params.MassFlow) / 1000;
@@ -1034,7 +1034,7 @@ namespace R744SystemCore
             ltConditions.matchRequirement = true;
             ltConditions.percentLoaded = 100;
             ltConditions.SpeedHz = 50;
-            ltConditions.reqCap = 10;
+            ltConditions.RequiredCapacity = 10;
 
             // mtConditions is built from ltConditions after the defaults are set, so both start
             // with the same values.

@@ -46,4 +46,12 @@ namespace R744SystemCore
         LowTemp, MediumTemp, ParallelComp
     }
 
+    /// <summary>
+    /// Thresholds on pack item error codes: codes at or above PC_STEP_FOUND hold no usable result.
+    /// </summary>
+    public static class PackError
+    {
+        public const SelectBusiness.SelectObjects.ErrorCode PC_STEP_FOUND = SelectBusiness.SelectObjects.ErrorCode.FirstFatalError;
+    }
+
 }

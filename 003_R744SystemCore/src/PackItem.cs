@@ -265,7 +265,7 @@ namespace R744SystemCore
             // clear keeps speedload, power limits and discharge values; only capacity, power,
             // flow, counts, max capacity and error state are reset.
             maxCapacity = 0;
-            ErrorCode = ErrorCode.NO_ERROR;
+            ErrorCode = ErrorCode.NoError;
             chosenNumbermf = 0;
         }
 

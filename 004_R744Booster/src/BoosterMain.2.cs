@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using SelectBusiness;
 using R744SystemCore;
-using R744Booster.Language;
 
 using SpreadsheetLight;
 using iTextSharp.text.pdf;
@@ -29,11 +28,11 @@ namespace R744Booster
             double rpress;
             double gPress;
             #region Low Temperature portion
-            if (!boosterSystem.isSideIgnored(Side.LT))
+            if (!boosterSystem.isSideIgnored(Side.LowTemp))
             {
                 // Capacity control part
-                PackItem ltVSpeed = ltSideManager.getModel(PackType.VARIABLE);
-                PackItem ltFixed = ltSideManager.getModel(PackType.FIXED);
+                PackItem ltVSpeed = ltSideManager.getModel(PackType.Variable);
+                PackItem ltFixed = ltSideManager.getModel(PackType.Fixed);
 
                 // Defaults are set before the model checks. When no variable or fixed model
                 // exists, the placeholder texts remain and the max-load description stays empty.
@@ -57,17 +56,17 @@ namespace R744Booster
                         summary.LtMaxLoadDescription = string.Format("{0} {1} {2}", Properties.Resources.ResourceManager.GetString("LtMaxLoadDescription"), formatNumber(ltVSpeed.maxSpeed, 2, 0), variableSpeedSuffixLT);
                     }
                 }
-                summary.LtCapacity = boosterSystem.Value(OutputParameters.LT_Capacity, Side.LT);
-                summary.LtPowerInput = boosterSystem.Value(OutputParameters.Power_input, Side.LT);
-                summary.LtAvailableCapacity = boosterSystem.Value(OutputParameters.LT_AvailArea, Side.LT);
+                summary.LtCapacity = boosterSystem.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.LowTemp);
+                summary.LtPowerInput = boosterSystem.Value(OutputParameters.PowerInput, Side.LowTemp);
+                summary.LtAvailableCapacity = boosterSystem.Value(OutputParameters.AvailableEvaporatorCapacity, Side.LowTemp);
                 if (ltFixed != null)
                 {
                     summary.LtFixedSpeedCompressors = string.Format("{0} x {1}", ltFixed.chosenNumber, ltFixed.comp.modelName);
                 }
-                summary.LtMassFlow = boosterSystem.Value(OutputParameters.MassFlowMfmt, Side.LT);
-                summary.LtTotalAvailbleMassFlow = boosterSystem.Value(OutputParameters.TotalAvailbleMassFlow, Side.LT);
-                summary.LtSubcoolerLoad = boosterSystem.Value(OutputParameters.SubcoolingLoad, Side.LT);
-                summary.LtPercentRequiredLoad = boosterSystem.Value(OutputParameters.PercentRequiredLoad, Side.LT);
+                summary.LtMassFlow = boosterSystem.Value(OutputParameters.MassFlow, Side.LowTemp);
+                summary.LtTotalAvailbleMassFlow = boosterSystem.Value(OutputParameters.AvailableMassFlow, Side.LowTemp);
+                summary.LtSubcoolerLoad = boosterSystem.Value(OutputParameters.SubcoolerLoad, Side.LowTemp);
+                summary.LtPercentRequiredLoad = boosterSystem.Value(OutputParameters.Relative2Required, Side.LowTemp);
             }
             else
             {
@@ -86,26 +85,26 @@ namespace R744Booster
 
             #region Medium Temperature portion
 
-            if (!boosterSystem.isSideIgnored(Side.MT))
+            if (!boosterSystem.isSideIgnored(Side.MediumTemp))
             {
                 // Capacity control part
-                PackItem mtVSpeed = mtSideManager.getModel(PackType.VARIABLE);
-                PackItem mtFixed = mtSideManager.getModel(PackType.FIXED);
+                PackItem mtVSpeed = mtSideManager.getModel(PackType.Variable);
+                PackItem mtFixed = mtSideManager.getModel(PackType.Fixed);
                 // The required MT capacity comes from the MT demand value, while the delivered
                 // figures below come from the capacity outputs.
-                summary.MtRequiredCapacity = boosterSystem.Value(OutputParameters.MTDemandQ, Side.MT);
-                summary.MtPowerInput = boosterSystem.Value(OutputParameters.Power_input, Side.MT);
-                summary.CondensingTemp = boosterSystem.Value(OutputParameters.prcreceivertemp, Side.MT);
-                summary.GasCooler = boosterSystem.Value(OutputParameters.GasCoolerOutTemp, Side.MT);
-                summary.MtDeSuperheatingLoad = boosterSystem.Value(OutputParameters.DeSuperheatingLoad, Side.MT);
-                summary.MtPercentRequiredLoad = boosterSystem.Value(OutputParameters.PercentRequiredLoad, Side.MT);
-                summary.HeatRecoveryLoad = boosterSystem.Value(OutputParameters.HeatRecoveryLoad, Side.MT);
+                summary.MtRequiredCapacity = boosterSystem.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp);
+                summary.MtPowerInput = boosterSystem.Value(OutputParameters.PowerInput, Side.MediumTemp);
+                summary.CondensingTemp = boosterSystem.Value(OutputParameters.CondensingTemperature, Side.MediumTemp);
+                summary.GasCooler = boosterSystem.Value(OutputParameters.GasCoolerOrCondensorCapacity, Side.MediumTemp);
+                summary.MtDeSuperheatingLoad = boosterSystem.Value(OutputParameters.DesuperheatingLoad, Side.MediumTemp);
+                summary.MtPercentRequiredLoad = boosterSystem.Value(OutputParameters.Relative2Required, Side.MediumTemp);
+                summary.HeatRecoveryLoad = boosterSystem.Value(OutputParameters.HeatRecoveryLoad, Side.MediumTemp);
                 // These are reset on every run, so a previous selection never stays on screen when
                 // the current models do not qualify.
                 summary.MtMaxLoadDescription = "";
                 summary.MtVariableSpeedCompressor = Properties.Resources.ResourceManager.GetString("NoCapCtrl");
                 summary.MtFixedSpeedCompressors = Properties.Resources.ResourceManager.GetString("NoFixSpeed");
-                summary.MtTotalAvailbleMassFlow = boosterSystem.Value(OutputParameters.TotalAvailbleMassFlow, Side.MT);
+                summary.MtTotalAvailbleMassFlow = boosterSystem.Value(OutputParameters.AvailableMassFlow, Side.MediumTemp);
 
                 if (mtVSpeed != null)
                 {
@@ -138,15 +137,15 @@ namespace R744Booster
                         summary.MtFixedSpeedCompressors = string.Format("{0} x {1}", mtFixed.chosenNumber, mtFixed.comp.modelName);
                     }
                 }
-                summary.MtCapacity = boosterSystem.Value(OutputParameters.MT_Capacity, Side.MT);
+                summary.MtCapacity = boosterSystem.Value(OutputParameters.DeliveredPackCapacity, Side.MediumTemp);
                 // The delivered MT evaporator load reads the LT_Capacity parameter queried on the
                 // MT side, not on the LT side.
-                summary.MTDelivEvapQ = boosterSystem.Value(OutputParameters.LT_Capacity, Side.MT);
-                summary.MtAvailableCapacity = boosterSystem.Value(OutputParameters.MT_AvailArea, Side.MT);
-                summary.MassFlowMfmt = boosterSystem.Value(OutputParameters.MassFlowMfmt, Side.MT); //mass flow for total flow
-                summary.MassFlowMfl = boosterSystem.Value(OutputParameters.MassflowMfl, Side.MT);//mass flow for left line
-                summary.MassFlowMfv = boosterSystem.Value(OutputParameters.MassflowMfv, Side.MT);//mass flow for right line
-                summary.MassFlowMfsum = boosterSystem.Value(OutputParameters.MassflowMfsum, Side.MT);//sum of mass flow
+                summary.MTDelivEvapQ = boosterSystem.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.MediumTemp);
+                summary.MtAvailableCapacity = boosterSystem.Value(OutputParameters.AvailablePackCapacity, Side.MediumTemp);
+                summary.MassFlowMfmt = boosterSystem.Value(OutputParameters.MassFlow, Side.MediumTemp); //mass flow for total flow
+                summary.MassFlowMfl = boosterSystem.Value(OutputParameters.MFL, Side.MediumTemp);//mass flow for left line
+                summary.MassFlowMfv = boosterSystem.Value(OutputParameters.MFV, Side.MediumTemp);//mass flow for right line
+                summary.MassFlowMfsum = boosterSystem.Value(OutputParameters.MFSUM, Side.MediumTemp);//sum of mass flow
 
             }
             #endregion
@@ -156,8 +155,8 @@ namespace R744Booster
             // compression is selected.
             if (isPCChecked)
             {
-                PackItem pc_vSpeed = pcSideManager.getModel(PackType.VARIABLE);
-                PackItem pc_fixed = pcSideManager.getModel(PackType.FIXED);
+                PackItem pc_vSpeed = pcSideManager.getModel(PackType.Variable);
+                PackItem pc_fixed = pcSideManager.getModel(PackType.Fixed);
 
                 summary.pcVariableSpeedCompressor = Properties.Resources.ResourceManager.GetString("NoCapCtrl");
                 summary.pcFixedSpeedCompressors = Properties.Resources.ResourceManager.GetString("NoFixSpeed");
@@ -194,11 +193,11 @@ namespace R744Booster
                 }
                 // MassFlowMfmt queried on the PC side gives the parallel compressor's own flow,
                 // whereas the same parameter on MT gives the total flow.
-                summary.pMassFlowRatemfpc = boosterSystem.Value(OutputParameters.MassFlowMfmt, Side.PC); //mass flow for parallel compressor
-                summary.pMassFlowRatemfx = boosterSystem.Value(OutputParameters.MassFlowMf, Side.PC); //mass flow for mass flow passed to HS
-                summary.pMassFlowRatemfv = boosterSystem.Value(OutputParameters.MassflowMfv, Side.PC);//mass flow for right line
-                summary.pMassFlowRatemfsum = boosterSystem.Value(OutputParameters.MassflowMfsum, Side.PC);//sum of mass flow
-                summary.pMassFlowRatemfsumr = boosterSystem.Value(OutputParameters.MassflowMfsumr, Side.PC); //sum of massflow seen from the High Stage Compressor
+                summary.pMassFlowRatemfpc = boosterSystem.Value(OutputParameters.MassFlow, Side.ParallelComp); //mass flow for parallel compressor
+                summary.pMassFlowRatemfx = boosterSystem.Value(OutputParameters.MFX, Side.ParallelComp); //mass flow for mass flow passed to HS
+                summary.pMassFlowRatemfv = boosterSystem.Value(OutputParameters.MFV, Side.ParallelComp);//mass flow for right line
+                summary.pMassFlowRatemfsum = boosterSystem.Value(OutputParameters.MFSUM, Side.ParallelComp);//sum of mass flow
+                summary.pMassFlowRatemfsumr = boosterSystem.Value(OutputParameters.MFSUMR, Side.ParallelComp); //sum of massflow seen from the High Stage Compressor
 
                 // The PC compressor labels are set directly here, not through summary Display
                 // properties.
@@ -217,11 +216,11 @@ namespace R744Booster
                 lblMFRmfsumr.Visible = true;
                 lblMFRmfsumrVal.Visible = true;
                 // Power is shown with 2 decimals and kW, for example 12.3456 becomes "12.35 kW".
-                lblPCPowerInputVal.Text = string.Format("{0:0.00} kW", boosterSystem.Value(OutputParameters.Power_input, Side.PC));
-                lblSystemCopPC.Text = string.Format("{0:0.00}", boosterSystem.Value(OutputParameters.SystemCopPC, Side.PC));
+                lblPCPowerInputVal.Text = string.Format("{0:0.00} kW", boosterSystem.Value(OutputParameters.PowerInput, Side.ParallelComp));
+                lblSystemCopPC.Text = string.Format("{0:0.00}", boosterSystem.Value(OutputParameters.OverallCOPwPC, Side.ParallelComp));
                 // Improvement uses 1 decimal and a percent sign, for example 7.25 becomes "7.3 %"
                 // under the current culture's rounding.
-                lblImprovementVal.Text = string.Format("{0:0.0} %", boosterSystem.Value(OutputParameters.Improvement, Side.PC));
+                lblImprovementVal.Text = string.Format("{0:0.0} %", boosterSystem.Value(OutputParameters.ImprovementAgainstwoPC, Side.ParallelComp));
             }
             else
             {
@@ -241,10 +240,10 @@ namespace R744Booster
 
             #region Summary portion
             // The COP values are stored on summary before the Display properties below read them.
-            summary.LtCop = boosterSystem.Value(OutputParameters.COP, Side.LT);
-            summary.MtCop = boosterSystem.Value(OutputParameters.COP, Side.MT);
-            // The overall system COP is requested with Side.LT as the side argument.
-            summary.OverallSystemCop = boosterSystem.Value(OutputParameters.Overall_System_COP, Side.LT);
+            summary.LtCop = boosterSystem.Value(OutputParameters.SystemCOP, Side.LowTemp);
+            summary.MtCop = boosterSystem.Value(OutputParameters.SystemCOP, Side.MediumTemp);
+            // The overall system COP is requested with Side.LowTemp as the side argument.
+            summary.OverallSystemCop = boosterSystem.Value(OutputParameters.OverallCOPwoPC, Side.LowTemp);
 
             lbTotalCapacity.Text = summary.DisplayTotalCapacity;
             lb_mtCondensingTemperature.Text = summary.DisplayCondensingTemp;

@@ -69,7 +69,7 @@ namespace R744Booster
             outputGroup.Visible = false;
 
             // We assumes that the PC-side will calculated if needed
-            boosterSystem.ignoreSide(Side.Parallel, true);
+            boosterSystem.ignoreSide(Side.ParallelComp, true);
 
             // This calculates the values in the "free" fields
             //---------------------
@@ -84,10 +84,10 @@ namespace R744Booster
                 ltSideManager.ClearError();
 
                 // Calculate the default values for each packItem and its operating conditions
-                setDefaultPackItemData(listLTvariable, ltSideManager.OpCond, Side.LT);
+                setDefaultPackItemData(listLTvariable, ltSideManager.OpCond, Side.LowTemp);
                 // Both lists share one operating condition. The second call can clear an error set
                 // by the first, because setDefaultPackItemData clears the error when it succeeds.
-                setDefaultPackItemData(listLTfixed, ltSideManager.OpCond, Side.LT);
+                setDefaultPackItemData(listLTfixed, ltSideManager.OpCond, Side.LowTemp);
 
                 // Check model speed and show error if
                 ltSideManager.setErrorFromModels();
@@ -106,7 +106,7 @@ namespace R744Booster
                     }
                     foreach (PackItem lt in listLTfixed)
                     {
-                        boosterSystem.AdjustPackItemToRequirement(lt, ltSideManager.OpCond, remainingCapacity, ComputationBasis.fromCapacity, R744SystemCore.Side.LT);
+                        boosterSystem.AdjustPackItemToRequirement(lt, ltSideManager.OpCond, remainingCapacity, ComputationBasis.Capacity, R744SystemCore.Side.LowTemp);
                     }
                 }
             }
@@ -116,19 +116,19 @@ namespace R744Booster
             // First compute the LTside with that "default" PP temperature, then re-compute the MT-side
 
             // Only allow the MTSide calculations if there is an successfull selection LT side
-            if (ltSideManager.hasCompleteSelection() || boosterSystem.isSideIgnored(Side.LT))
+            if (ltSideManager.hasCompleteSelection() || boosterSystem.isSideIgnored(Side.LowTemp))
             {
                 // When the LT side is ignored, its calculation still runs with an empty pack, so
                 // the MT side receives LT results that contribute nothing.
-                if (!boosterSystem.isSideIgnored(Side.LT))
+                if (!boosterSystem.isSideIgnored(Side.LowTemp))
                 {
-                    boosterSystem.AssignSidePack(Side.LT, ltSideManager.getModels());
-                    boosterSystem.calculateSide(Side.LT, ltSideManager.OpCond);
+                    boosterSystem.AssignSidePack(Side.LowTemp, ltSideManager.getModels());
+                    boosterSystem.calculateSide(Side.LowTemp, ltSideManager.OpCond);
                 }
                 else
                 {
-                    boosterSystem.AssignSidePack(Side.LT, new List<PackItem>());
-                    boosterSystem.calculateSide(Side.LT, ltSideManager.OpCond);
+                    boosterSystem.AssignSidePack(Side.LowTemp, new List<PackItem>());
+                    boosterSystem.calculateSide(Side.LowTemp, ltSideManager.OpCond);
                 }
 
                 // MT items are cleared before the new MT conditions are read, so nothing from the
@@ -138,8 +138,8 @@ namespace R744Booster
                 mtSideManager.ClearError();
 
                 // Calculate the default values for each packItem and its operating conditions
-                this.setDefaultPackItemData(listMTvariable, mtSideManager.OpCond, Side.MT);
-                this.setDefaultPackItemData(listMTfixed, mtSideManager.OpCond, Side.MT);
+                this.setDefaultPackItemData(listMTvariable, mtSideManager.OpCond, Side.MediumTemp);
+                this.setDefaultPackItemData(listMTfixed, mtSideManager.OpCond, Side.MediumTemp);
 
                 // Check model speed and show error if
                 mtSideManager.setErrorFromModels();
@@ -150,7 +150,7 @@ namespace R744Booster
                     // Unlike the LT side, the MT target comes from the calculated MT actual
                     // capacity, so it only holds once the LT side has been calculated and the MT
                     // conditions reloaded above.
-                    double remainingCapacity = boosterSystem.Value(OutputParameters.MT_ActualCapacity, Side.MT);
+                    double remainingCapacity = boosterSystem.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp);
                     if (mtSideManager.getModel(PackType.Variable) != null)
                     {
                         remainingCapacity -= mtSideManager.getModel(PackType.Variable).maxCapacity;
@@ -158,7 +158,7 @@ namespace R744Booster
 
                     foreach (PackItem mt in listMTfixed)
                     {
-                        boosterSystem.AdjustPackItemToRequirement(mt, mtSideManager.OpCond, remainingCapacity, ComputationBasis.fromCapacity, R744SystemCore.Side.MT);
+                        boosterSystem.AdjustPackItemToRequirement(mt, mtSideManager.OpCond, remainingCapacity, ComputationBasis.Capacity, R744SystemCore.Side.MediumTemp);
                     }
                 }
 
@@ -178,8 +178,8 @@ namespace R744Booster
                         pcSideManager.ClearError();
 
                         // Calculate the default values for each packItem and its operating conditions
-                        setDefaultPackItemData(listPCVariable, pcSideManager.OpCond, Side.Parallel);
-                        setDefaultPackItemData(listPCFixed, pcSideManager.OpCond, Side.Parallel);
+                        setDefaultPackItemData(listPCVariable, pcSideManager.OpCond, Side.ParallelComp);
+                        setDefaultPackItemData(listPCFixed, pcSideManager.OpCond, Side.ParallelComp);
 
                         // Check model speed and show error if
                         pcSideManager.setErrorFromModels();
@@ -193,9 +193,9 @@ namespace R744Booster
                         //--------------------------------                    
                         // Calculate the PC side again 
                         //--------------------------------
-                        boosterSystem.ignoreSide(Side.Parallel, false);
-                        boosterSystem.AssignSidePack(Side.Parallel, pcSideManager.getModels());
-                        boosterSystem.calculateSide(Side.Parallel, pcSideManager.OpCond);
+                        boosterSystem.ignoreSide(Side.ParallelComp, false);
+                        boosterSystem.AssignSidePack(Side.ParallelComp, pcSideManager.getModels());
+                        boosterSystem.calculateSide(Side.ParallelComp, pcSideManager.OpCond);
 
                         // The MT conditions are read again because calculating the PC side can
                         // change them, and the merged MT calculation below has to use the updated
@@ -206,10 +206,10 @@ namespace R744Booster
                     //--------------------------------
                     // Calculate the MT side again as merged MT-PC side
                     //--------------------------------
-                    boosterSystem.AssignSidePack(Side.MT, mtSideManager.getModels());
+                    boosterSystem.AssignSidePack(Side.MediumTemp, mtSideManager.getModels());
                     // This MT calculation covers the merged MT and PC side, so it has to run after
                     // the PC side has been calculated above.
-                    boosterSystem.calculateSide(Side.MT, mtSideManager.OpCond);
+                    boosterSystem.calculateSide(Side.MediumTemp, mtSideManager.OpCond);
 
                     // Adjust the selected variable for the needed capacity
                     if (isPCChecked)
@@ -218,14 +218,14 @@ namespace R744Booster
                         // MT side already calculated
                         //--------------------------------
 
-                        double remainingmf = boosterSystem.Value(OutputParameters.PC_MassflowInPack, Side.Parallel);
+                        double remainingmf = boosterSystem.Value(OutputParameters.MFSUMR, Side.ParallelComp);
                         if (mtSideManager.getModel(PackType.Variable) != null)
                         {
                             remainingmf -= mtSideManager.getModel(PackType.Variable).maxMassflow;
                         }
                         foreach (PackItem mt in listMTfixed)
                         {
-                            boosterSystem.AdjustPackItemToRequirement(mt, mtSideManager.OpCond, remainingmf, ComputationBasis.fromMassflow);
+                            boosterSystem.AdjustPackItemToRequirement(mt, mtSideManager.OpCond, remainingmf, ComputationBasis.MassFlow);
                         }
 
                         //--------------------------------
@@ -233,10 +233,10 @@ namespace R744Booster
                         //--------------------------------
 
                         // So the PC show the whole MT capacity
-                        double remainingCapacity = boosterSystem.Value(OutputParameters.MT_ActualCapacity, Side.MT);
+                        double remainingCapacity = boosterSystem.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp);
 
                         // But take away the variable, as it will cause it to exeed the 100% speed load.
-                        double remainingMassflow = boosterSystem.Value(OutputParameters.PC_MassflowAtEjector, Side.Parallel);
+                        double remainingMassflow = boosterSystem.Value(OutputParameters.MassFlow, Side.ParallelComp);
                         if (pcSideManager.getModel(PackType.Variable) != null)
                         {
                             remainingMassflow -= pcSideManager.getModel(PackType.Variable).maxMassflow;
@@ -248,8 +248,8 @@ namespace R744Booster
                             // and then on the ejector mass flow minus the variable's maximum. The
                             // mass-flow pass runs last, so if the two disagree, its result is the
                             // one that remains.
-                            boosterSystem.AdjustPackItemToRequirement(pc, pcSideManager.OpCond, remainingCapacity, ComputationBasis.fromCapacity);
-                            boosterSystem.AdjustPackItemToRequirement(pc, pcSideManager.OpCond, remainingMassflow, ComputationBasis.fromMassflow);
+                            boosterSystem.AdjustPackItemToRequirement(pc, pcSideManager.OpCond, remainingCapacity, ComputationBasis.Capacity);
+                            boosterSystem.AdjustPackItemToRequirement(pc, pcSideManager.OpCond, remainingMassflow, ComputationBasis.MassFlow);
                         }
                     }
 
@@ -257,16 +257,16 @@ namespace R744Booster
                     boosterSystem.calculateOverAllSystem();
 
                     // Extra check - LT overcapacity
-                    if (!boosterSystem.isSideIgnored(Side.LT) && ((boosterSystem.Value(OutputParameters.LT_ActualCapacity, Side.LT) / inputParams.LT_RequiredEvapCapacity - 1) * 100 >= 30))
-                        ltSideManager.ErrorCode = ErrorCode.NoSuitableModelFoundForCondition;
+                    if (!boosterSystem.isSideIgnored(Side.LowTemp) && ((boosterSystem.Value(OutputParameters.AvailableEvaporatorCapacity, Side.LowTemp) / inputParams.LT_RequiredEvapCapacity - 1) * 100 >= 30))
+                        ltSideManager.ErrorCode = ErrorCode.ExtraErrorCodeOversized;
                     // Extra check - To check MT side double compressor overcapacity
-                    if (((boosterSystem.Value(OutputParameters.MT_MaximumCapacity, Side.MT) / boosterSystem.Value(OutputParameters.MT_RequiredCapacity, Side.MT)) - 1) * 100 >= 30)
+                    if (((boosterSystem.Value(OutputParameters.AvailablePackCapacity, Side.MediumTemp) / boosterSystem.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp)) - 1) * 100 >= 30)
                     {
-                        mtSideManager.ErrorCode = ErrorCode.NoSuitableModelFoundForCondition;
+                        mtSideManager.ErrorCode = ErrorCode.ExtraErrorCodeOversized;
                     }
                     // Extra check - To report "Low AVGsuperheat",if enough capacity and the  model is variable(ignores PC)
                     if (boosterSystem.hasReachedAvgSuperheatLowerLimit()) {
-                        mtSideManager.ErrorCode = MTSideTooLowAVGSuperheat;
+                        mtSideManager.ErrorCode = LowSuperheat;
                         MessageBox.Show(Properties.Resources.ResourceManager.GetString("MTLowAvgSuperheat1") + "\r\n" +
                                         Properties.Resources.ResourceManager.GetString("MTLowAvgSuperheat2") + "\r\n" +
                                         Properties.Resources.ResourceManager.GetString("MTLowAvgSuperheat3") + "\r\n" +
@@ -365,7 +365,7 @@ namespace R744Booster
             ErrorCode returnCode = ErrorCode.NoError;
             returnCode = boosterSystem.calculatePackItemData(packList, cond, side);
 
-            if (side == Side.LT)
+            if (side == Side.LowTemp)
             {
                 if (returnCode == ErrorCode.NoError)
                     ltSideManager.ClearError();
@@ -374,26 +374,26 @@ namespace R744Booster
             }
             else
             {
-                if (side == Side.MT || side == Side.Parallel)
+                if (side == Side.MediumTemp || side == Side.ParallelComp)
                 {
                     if (returnCode == ErrorCode.NoError)
                     {
-                        if (side == Side.MT)
+                        if (side == Side.MediumTemp)
                         {
                             mtSideManager.ClearError();
                         }
-                        else if (side == Side.Parallel)
+                        else if (side == Side.ParallelComp)
                         {
                             pcSideManager.ClearError();
                         }
                     }
                     else
                     {
-                        if (side == Side.MT)
+                        if (side == Side.MediumTemp)
                         {
                             mtSideManager.ErrorCode = returnCode;
                         }
-                        else if (side == Side.Parallel)
+                        else if (side == Side.ParallelComp)
                         {
                             pcSideManager.ErrorCode = returnCode;
                         }
@@ -416,9 +416,9 @@ namespace R744Booster
             updateInputParameters();
             // A required LT capacity of zero or less switches the whole LT side off. The grids are
             // greyed and disabled, and computeBooster then skips the LT selection check.
-            boosterSystem.ignoreSide(Side.LT, (inputParams.LT_RequiredEvapCapacity <= 0));
-            lb_NoLT.Visible = boosterSystem.isSideIgnored(Side.LT);
-            if (boosterSystem.isSideIgnored(Side.LT))
+            boosterSystem.ignoreSide(Side.LowTemp, (inputParams.LT_RequiredEvapCapacity <= 0));
+            lb_NoLT.Visible = boosterSystem.isSideIgnored(Side.LowTemp);
+            if (boosterSystem.isSideIgnored(Side.LowTemp))
             {
                 boxLTvariable.ForeColor = Color.Gray;
                 boxLTvariable.ColumnHeadersDefaultCellStyle.ForeColor = Color.Gray;
@@ -533,16 +533,16 @@ namespace R744Booster
                 }
 
                 // update the color scheme if the LT-side should be "greyed"
-                if (boosterSystem.isSideIgnored(Side.LT))
+                if (boosterSystem.isSideIgnored(Side.LowTemp))
                 {
                     brushForeColor = Brushes.Gray;
                     brushBackColor = Brushes.Gainsboro;
                 }
 
                 // This relies on error codes being ordered, so every code from
-                // LTSideTooSmallCapacity upward shows in red. Red is applied after the grey step,
+                // FirstFatalError upward shows in red. Red is applied after the grey step,
                 // so it wins even when the side is ignored.
-                if (lt.ErrorCode >= LTSideTooSmallCapacity)
+                if (lt.ErrorCode >= FirstFatalError)
                 {
                     brushForeColor = Brushes.Red;
                 }
@@ -640,7 +640,7 @@ namespace R744Booster
                 }
 
                 // update the color scheme if the LT-side should be "greyed"
-                if (boosterSystem.isSideIgnored(Side.LT))
+                if (boosterSystem.isSideIgnored(Side.LowTemp))
                 {
                     brushForeColor = Brushes.Gray;
                     brushBackColor = Brushes.Gainsboro;
@@ -676,13 +676,13 @@ namespace R744Booster
                 }
 
                 // update the color scheme if the LT-side should be "greyed"
-                if (boosterSystem.isSideIgnored(Side.LT))
+                if (boosterSystem.isSideIgnored(Side.LowTemp))
                 {
                     brushForeColor = Brushes.Gray;
                     brushBackColor = Brushes.Gainsboro;
                 }
 
-                if (lt.ErrorCode >= LTSideTooSmallCapacity)
+                if (lt.ErrorCode >= FirstFatalError)
                 {
                     brushForeColor = Brushes.Red;
                 }
@@ -748,7 +748,7 @@ namespace R744Booster
                 }
 
                 // update the color scheme if the LT-side should be "greyed"
-                if (boosterSystem.isSideIgnored(Side.LT))
+                if (boosterSystem.isSideIgnored(Side.LowTemp))
                 {
                     brushForeColor = Brushes.Gray;
                     brushBackColor = Brushes.Gainsboro;
@@ -788,7 +788,7 @@ namespace R744Booster
                     brushBackColor = Brushes.DarkBlue;
                 }
 
-                if (mt.ErrorCode >= LTSideTooSmallCapacity)
+                if (mt.ErrorCode >= FirstFatalError)
                 {
                     brushForeColor = Brushes.Red;
                 }

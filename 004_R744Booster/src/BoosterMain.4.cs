@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using R744SystemCore;
 using R744Booster.Properties;
-using R744SystemCore.Util;
 
 namespace R744Booster
 {
@@ -29,7 +28,7 @@ namespace R744Booster
                 var current = listMTfixed[e.RowIndex];
                 // This is a reference comparison: the highlighted row is the same object the MT
                 // manager holds as its fixed model.
-                var isCurrent = (current == mtSideManager.getModel(R744SystemCore.PackType.FIXED));
+                var isCurrent = (current == mtSideManager.getModel(R744SystemCore.PackType.Fixed));
 
                 var forecolor = Brushes.Black;
                 var backgroundcolor = Brushes.White;
@@ -141,7 +140,7 @@ namespace R744Booster
                 {
                     var crect = e.CellBounds;
 
-                    var isCurrent = (mtSideManager.getModel(R744SystemCore.PackType.FIXED) == null);
+                    var isCurrent = (mtSideManager.getModel(R744SystemCore.PackType.Fixed) == null);
 
                     var forecolor = Brushes.Black;
                     var backgroundcolor = Brushes.White;
@@ -183,19 +182,19 @@ namespace R744Booster
             if (e.RowIndex < listLTvariable.Count && e.RowIndex >= 0)
             {
                 var newitem = listLTvariable[e.RowIndex];
-                var chosenItem = ltSideManager.getModel(R744SystemCore.PackType.VARIABLE);
+                var chosenItem = ltSideManager.getModel(R744SystemCore.PackType.Variable);
                 // An unchanged selection skips the setModel call and the repaint, but
                 // computeBooster still runs below.
                 if (newitem != chosenItem)
                 {
-                    ltSideManager.setModel(R744SystemCore.PackType.VARIABLE, newitem);
+                    ltSideManager.setModel(R744SystemCore.PackType.Variable, newitem);
                     boxLTvariable.Refresh();
                     boxLTfixed.Refresh();
                 }
             }
             else
             {
-                ltSideManager.setModel(R744SystemCore.PackType.VARIABLE, null);
+                ltSideManager.setModel(R744SystemCore.PackType.Variable, null);
                 // If both LT grids now hold nothing, the result depends on the fixed grid. If it
                 // was never touched, the models are cleared. If it was, the LT side is ignored.
                 if (ltSideManager.hasCompleteSelection() && ltSideManager.hasNoModelSelected() == true)
@@ -204,11 +203,11 @@ namespace R744Booster
                     {
                         ltSideManager.removeModels();
                         // The variable model is reset again after removeModels.
-                        ltSideManager.setModel(R744SystemCore.PackType.VARIABLE, null);
+                        ltSideManager.setModel(R744SystemCore.PackType.Variable, null);
                     }
                     else
                     {
-                        forceIgnoreSide(R744SystemCore.Side.LT);
+                        forceIgnoreSide(R744SystemCore.Side.LowTemp);
                     }
                 }
 
@@ -232,10 +231,10 @@ namespace R744Booster
             if (e.RowIndex < listLTfixed.Count && e.RowIndex >= 0)
             {
                 var newitem = listLTfixed[e.RowIndex];
-                var chosenItem = ltSideManager.getModel(R744SystemCore.PackType.FIXED);
+                var chosenItem = ltSideManager.getModel(R744SystemCore.PackType.Fixed);
                 if (newitem != chosenItem)
                 {
-                    ltSideManager.setModel(R744SystemCore.PackType.FIXED, newitem);
+                    ltSideManager.setModel(R744SystemCore.PackType.Fixed, newitem);
                     boxLTfixed.Refresh();
                     boxLTvariable.Refresh();
 
@@ -244,7 +243,7 @@ namespace R744Booster
             else
                 if (e.RowIndex == listLTfixed.Count)
                 {
-                    ltSideManager.setModel(R744SystemCore.PackType.FIXED, null);
+                    ltSideManager.setModel(R744SystemCore.PackType.Fixed, null);
 
                     // The LT side is ignored only when both grids were clicked and both ended on
                     // "none".
@@ -252,7 +251,7 @@ namespace R744Booster
                         ltSideManager.hasCompleteSelection() &&
                         ltSideManager.hasNoModelSelected() == true)
                     {
-                        forceIgnoreSide(R744SystemCore.Side.LT);
+                        forceIgnoreSide(R744SystemCore.Side.LowTemp);
                     }
                     boxLTvariable.Refresh();
                     boxLTfixed.Refresh();
@@ -272,10 +271,10 @@ namespace R744Booster
             if (e.RowIndex < listMTvariable.Count && e.RowIndex >= 0)
             {
                 var newitem = listMTvariable[e.RowIndex];
-                var chosenItem = mtSideManager.getModel(R744SystemCore.PackType.VARIABLE);
+                var chosenItem = mtSideManager.getModel(R744SystemCore.PackType.Variable);
                 if (newitem != chosenItem)
                 {
-                    mtSideManager.setModel(R744SystemCore.PackType.VARIABLE, newitem);
+                    mtSideManager.setModel(R744SystemCore.PackType.Variable, newitem);
                     boxMTvariable.Refresh();
                     boxMTfixed.Refresh();
                 }
@@ -283,7 +282,7 @@ namespace R744Booster
             else
                 if (e.RowIndex == listMTvariable.Count)
                 {
-                    mtSideManager.setModel(R744SystemCore.PackType.VARIABLE, null);
+                    mtSideManager.setModel(R744SystemCore.PackType.Variable, null);
 
                     // Models are cleared only outside parallel mode. In parallel mode an empty MT
                     // side disables the PC option after computing.
@@ -292,7 +291,7 @@ namespace R744Booster
                          mtSideManager.hasNoModelSelected() == true)
                     {
                         mtSideManager.removeModels();
-                        mtSideManager.setModel(R744SystemCore.PackType.VARIABLE, null);
+                        mtSideManager.setModel(R744SystemCore.PackType.Variable, null);
                     }
 
                     boxMTvariable.Refresh();
@@ -327,10 +326,10 @@ namespace R744Booster
             if (e.RowIndex < listMTfixed.Count && e.RowIndex >= 0)
             {
                 var newitem = listMTfixed[e.RowIndex];
-                var chosenItem = mtSideManager.getModel(R744SystemCore.PackType.FIXED);
+                var chosenItem = mtSideManager.getModel(R744SystemCore.PackType.Fixed);
                 if (newitem != chosenItem)
                 {
-                    mtSideManager.setModel(R744SystemCore.PackType.FIXED, newitem);
+                    mtSideManager.setModel(R744SystemCore.PackType.Fixed, newitem);
                     boxMTfixed.Refresh();
                     boxMTvariable.Refresh();
                 }
@@ -340,7 +339,7 @@ namespace R744Booster
                 {
                     // Unlike the other grids, nothing is repainted here. computeBooster and later
                     // paints update the view.
-                    mtSideManager.setModel(R744SystemCore.PackType.FIXED, null);
+                    mtSideManager.setModel(R744SystemCore.PackType.Fixed, null);
                 }
 
             computeBooster();
@@ -421,10 +420,10 @@ namespace R744Booster
             if (e.RowIndex < listPCVariable.Count && e.RowIndex >= 0)
             {
                 var newitem = listPCVariable[e.RowIndex];
-                var chosenItem = pcSideManager.getModel(R744SystemCore.PackType.VARIABLE);
+                var chosenItem = pcSideManager.getModel(R744SystemCore.PackType.Variable);
                 if (newitem != chosenItem)
                 {
-                    pcSideManager.setModel(R744SystemCore.PackType.VARIABLE, newitem);
+                    pcSideManager.setModel(R744SystemCore.PackType.Variable, newitem);
                     boxPCVar.Refresh();
                     boxPCFixed.Refresh();
                     
@@ -433,7 +432,7 @@ namespace R744Booster
             else
                 if (e.RowIndex == listPCVariable.Count)
                 {
-                    pcSideManager.setModel(R744SystemCore.PackType.VARIABLE, null);
+                    pcSideManager.setModel(R744SystemCore.PackType.Variable, null);
                     boxPCVar.Refresh();
                     boxPCFixed.Refresh();
                 }
@@ -456,7 +455,7 @@ namespace R744Booster
                 var crect = e.CellBounds;
 
                 var current = listPCVariable[e.RowIndex];
-                var isCurrent = (current == pcSideManager.getModel(R744SystemCore.PackType.VARIABLE));
+                var isCurrent = (current == pcSideManager.getModel(R744SystemCore.PackType.Variable));
 
                 var forecolor = Brushes.Black;
                 var backgroundcolor = Brushes.White;
@@ -531,7 +530,7 @@ namespace R744Booster
                 {
                     var crect = e.CellBounds;
 
-                    var isCurrent = (pcSideManager.getModel(R744SystemCore.PackType.VARIABLE) == null);
+                    var isCurrent = (pcSideManager.getModel(R744SystemCore.PackType.Variable) == null);
 
                     var forecolor = Brushes.Black;
                     var backgroundcolor = Brushes.White;
@@ -561,7 +560,7 @@ namespace R744Booster
                 var crect = e.CellBounds;
 
                 var current = listPCFixed[e.RowIndex];
-                var isCurrent = (current == pcSideManager.getModel(R744SystemCore.PackType.FIXED));
+                var isCurrent = (current == pcSideManager.getModel(R744SystemCore.PackType.Fixed));
 
                 var forecolor = Brushes.Black;
                 var backgroundcolor = Brushes.White;
@@ -579,7 +578,7 @@ namespace R744Booster
 
                 // The fixed row turns red when it has no units chosen but a variable model is
                 // selected. With no variable model, a zero count is not an error.
-                if (current.chosenNumbermf < 1 && pcSideManager.getModel(R744SystemCore.PackType.VARIABLE) != null)
+                if (current.chosenNumbermf < 1 && pcSideManager.getModel(R744SystemCore.PackType.Variable) != null)
                 {
                     forecolor = Brushes.Red;
                 }
@@ -625,7 +624,7 @@ namespace R744Booster
                 {
                     var crect = e.CellBounds;
 
-                    var isCurrent = (pcSideManager.getModel(R744SystemCore.PackType.FIXED) == null);
+                    var isCurrent = (pcSideManager.getModel(R744SystemCore.PackType.Fixed) == null);
 
                     var forecolor = Brushes.Black;
                     var backgroundcolor = Brushes.White;
@@ -658,10 +657,10 @@ namespace R744Booster
             if (e.RowIndex < listPCFixed.Count && e.RowIndex >= 0)
             {
                 var newitem = listPCFixed[e.RowIndex];
-                var chosenItem = pcSideManager.getModel(R744SystemCore.PackType.FIXED);
+                var chosenItem = pcSideManager.getModel(R744SystemCore.PackType.Fixed);
                 if (newitem != chosenItem)
                 {
-                    pcSideManager.setModel(R744SystemCore.PackType.FIXED, newitem);
+                    pcSideManager.setModel(R744SystemCore.PackType.Fixed, newitem);
                     boxPCVar.Refresh();
                     boxPCFixed.Refresh();
                 }
@@ -669,7 +668,7 @@ namespace R744Booster
             else
                 if (e.RowIndex == listPCFixed.Count)
                 {
-                    pcSideManager.setModel(R744SystemCore.PackType.FIXED, null);
+                    pcSideManager.setModel(R744SystemCore.PackType.Fixed, null);
                     boxPCVar.Refresh();
                     boxPCFixed.Refresh();
                 }
@@ -688,7 +687,7 @@ namespace R744Booster
                 outputGroup.Visible = false; //hide until user lets methods sort it again
                 _cursorManager.Set(this, Cursors.WaitCursor);
                 ltSideManager.removeModels();
-                ltSideManager.setModel(R744SystemCore.PackType.VARIABLE, null);
+                ltSideManager.setModel(R744SystemCore.PackType.Variable, null);
                 setLTbox();
                 // The suffix for speed values: percent for this type and Hz for the other.
                 variableSpeedSuffixLT = "%";
@@ -704,7 +703,7 @@ namespace R744Booster
                 outputGroup.Visible = false; //hide until user lets methods sort it again
                 _cursorManager.Set(this, Cursors.WaitCursor);
                 ltSideManager.removeModels();
-                ltSideManager.setModel(R744SystemCore.PackType.VARIABLE, null);
+                ltSideManager.setModel(R744SystemCore.PackType.Variable, null);
                 setLTbox();
                 variableSpeedSuffixLT = "Hz";
                 _cursorManager.Set(this, Cursors.Default);
@@ -874,7 +873,7 @@ namespace R744Booster
             {
                 // The PC error label is updated only in parallel mode, so it may hold stale text
                 // otherwise.
-                lb_pcError.Text = Resources.ResourceManager.GetString(OutputSummary.GetErrorMessage(pcSideManager.ErrorCode));
+                lb_pcError.Text = Resources.ResourceManager.GetString(R744Booster.OutputSummary.GetErrorMessage(pcSideManager.ErrorCode));
             }
 
             // If the resource is missing, an empty format string is used so String.Format doesn't
@@ -882,7 +881,7 @@ namespace R744Booster
             lb_mtError.Text = String.Format(Resources.ResourceManager.GetString(R744Booster.OutputSummary.GetErrorMessage(mtSideManager.ErrorCode)) ?? string.Empty, 
                 30);
             
-            lb_error.Text = String.Format(Resources.ResourceManager.GetString(OutputSummary.GetErrorMessage(ltSideManager.ErrorCode)) ?? string.Empty, 
+            lb_error.Text = String.Format(Resources.ResourceManager.GetString(R744Booster.OutputSummary.GetErrorMessage(ltSideManager.ErrorCode)) ?? string.Empty, 
                 30);
         }
 

@@ -4,17 +4,9 @@ using System.Windows.Forms;
 using SpreadsheetLight;
 using System.Xml.Serialization;
 using System.Collections;
-using R744SystemCore.Exceptions;
-using R744SystemCore.Messaging;
-using R744SystemCore.Messaging.Printing;
 using System.Reflection;
-using TreeDiagram.Compatibility;
-using R744SystemCore.Compatibility;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using TreeDiagram;
-using Msn.Hwinfo.Displays;
-using Msn.Hwinfo;
 using SelectBusiness.SelectObjects;
 
 namespace R744Booster
@@ -443,7 +435,7 @@ namespace R744Booster
         /// </summary>
         private void forceIgnoreSide(R744SystemCore.Side side)
         {
-            if (side == R744SystemCore.Side.Low_Pressure)
+            if (side == R744SystemCore.Side.LowTemp)
             {
                 // Setting duty to 0 marks the LT side as ignored. The change handler is called
                 // directly so the widget manager picks it up at once.
@@ -934,7 +926,7 @@ namespace R744Booster
             // either both LT selections were saved or the low-pressure side is ignored.
             chkIncludePC.Enabled = inputParamsList.selMTFix != null && inputParamsList.selMTVar != null &&
                 ((inputParamsList.selLTVar != null && inputParamsList.selLTFix != null) ||
-                boosterSystem.isSideIgnored(R744SystemCore.Side.Low_Pressure));
+                boosterSystem.isSideIgnored(R744SystemCore.Side.LowTemp));
 
             // This is set after the PC inputs and grids are restored, so any handler on the check
             // box sees the loaded state.

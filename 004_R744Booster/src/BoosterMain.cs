@@ -86,268 +86,6 @@ namespace R744Booster
 
         #region Controls
         private System.ComponentModel.IContainer components;
-        private Label lblMFMT;
-        private Label lblMFV;
-        private Label lblMFsum;
-        private Label lblMFL;
-        private Label label15;
-        private Label label16;
-        private Label label17;
-        private Label label23;
-        private Label lblMTLoad;
-        private Label lblDes;
-        private Label lblDesuper;
-        private Label label14;
-        private Label lblHeatRecover;
-        private Label lblT18;
-        private Label lblCondTemp;
-        private Label label24;
-        private Label label27;
-        private Label label28;
-        private Label label33;
-        private Label lbTotalCapacity;
-        private Label label34;
-        private ToolTip tt_Point1;
-        private GroupBox groupBox2;
-        private MenuStrip menuStrip2;
-        private ToolStripMenuItem fIleToolStripMenuItem;
-        private ToolStripMenuItem toolsToolStripMenuItem;
-        private ToolStripMenuItem settingsToolStripMenuItem;
-        private ToolStripMenuItem helpToolStripMenuItem;
-        private ToolStripMenuItem openDataToolStripMenuItem;
-        private ToolStripMenuItem saveDataToolStripMenuItem1;
-        private SaveFileDialog saveFileDialog1;
-        private OpenFileDialog openFileDialog1;
-        private ToolStripMenuItem savedataToolStripMenu;
-        private ToolStripMenuItem printPDFReportToolStripMenuItem;
-        private ToolStripMenuItem exportDataInExcelToolStripMenuItem;
-        private ToolStripMenuItem currentProjectDetailsToolStripMenuItem;
-        private ToolStripMenuItem userDetailsToolStripMenuItem;
-        private ToolStripMenuItem helpToolStripMenuItem1;
-        private ToolStripMenuItem exitToolStripMenuItem;
-        private Panel panel1;
-        private GroupBox outputGroup;
-        private Label lb_MTEvapQ;
-        private Label label18;
-        private Label label32;
-        private Label lb_SystemCop;
-        private Label label22;
-        private Label lb_MtCop;
-        private Label label21;
-        private Label lb_LtCop;
-        private Label lb_CondTempLabel;
-        private Label lb_mtCondensingTemperature;
-        private Label label25;
-        private Label lb_MtGasCooler;
-        private Label label61;
-        private Label lb_MtHeatRecovery;
-        private Label label59;
-        private Label lb_MtMassFlowMfSum;
-        private Label lblMFRmfl;
-        private Label lb_MtMassFlowMfl;
-        private Label label53;
-        private Label lb_MtMassFlowMfv;
-        private Label label56;
-        private Label lb_MtRequiredCapacity;
-        private Label label40;
-        private Label label41;
-        private Label lb_MtMaxLoadDescription;
-        private Label lb_MtPercentRequiredLoad;
-        private Label lb_MtAvailableCapactity;
-        private Label label45;
-        private Label lblMFRmfmt;
-        private Label label47;
-        private Label label48;
-        private Label lb_MtDeSuperheatingLoad;
-        private Label lb_MtMassFlowMfMt;
-        private Label lb_MtPowerInput;
-        private Label lb_MtCapacity;
-        private Label lb_MtFixedSpeedCompressors;
-        private Label lb_MtVariableSpeedCompressor;
-        private Label label55;
-        private Label label39;
-        private Label lb13;
-        private Label lb_MaxLoadDesctiption;
-        private Label lb_LtPercentRequiredLoad;
-        private Label lb_LtAvailableCapactity;
-        private Label label35;
-        private Label label36;
-        private Label label37;
-        private Label label38;
-        private Label lb_LtSubcoolerLoad;
-        private Label lb_LtMassFlow;
-        private Label lb_LtPowerInput;
-        private Label lb_LtCapacity;
-        private Label lb_LtFixedSpeedCompressors;
-        private Label lb_LtVariableSpeedCompressor;
-        private Label label31;
-        private PictureBox picPH;
-        private Label lblTitle;
-        private GroupBox groupBox4;
-        private GroupBox grpLT;
-        private Panel pnl_TLControls;
-        private Label lb_NoLT;
-        private Label label9;
-        private GroupBox groupBox1;
-        private RadioButton radStreamLT;
-        private RadioButton radScrollLT;
-        private NumericUpDown edReceiverPress;
-        private DataGridView boxLTfixed;
-        private DataGridView boxLTvariable;
-        private NumericUpDown edMTevap;
-        private NumericUpDown edLTevap;
-        private Label label2;
-        private NumericUpDown edSubcool;
-        private NumericUpDown edLTduty;
-        private Label label30;
-        private NumericUpDown edLTsuperheat;
-        private Label label3;
-        private Label lbl12;
-        private NumericUpDown edMTdesuper;
-        private Label label4;
-        private Label lbl13;
-        private Label lbl14;
-        private NumericUpDown edLTgain;
-        private Label label7;
-        private Label label10;
-        private Label label8;
-        private Label lblLTPackPercent;
-        private Label lblPackLoad;
-        private Label lblPackCappy;
-        private GroupBox grpMT;
-        private DataGridView boxMTfixed;
-        private DataGridView boxMTvariable;
-        private NumericUpDown edMTsuperheat;
-        private Label lb_mtError;
-        private NumericUpDown edHeatRecovery;
-        private Label label13;
-        private Label lblT8;
-        private Label label1;
-        private Label label5;
-        private Label label6;
-        private Label label11;
-        private Label label12;
-        private Label label29;
-        private NumericUpDown edMTduty;
-        private NumericUpDown edMTgain;
-        private NumericUpDown edHighPress;
-        private NumericUpDown edCoolgas;
-        private CheckBox chkIncludePC;
-        private Panel panel2;
-        private GroupBox grpPCCalcData;
-        private Label lblPCPowerInput;
-        private Label lblPCPowerInputVal;
-        private Label lblImprovement;
-        private Label lblImprovementVal;
-        private Panel panel3;
-        private GroupBox grpPCInputdata;
-        private DataGridView boxPCFixed;
-        private DataGridView boxPCVar;
-        private NumericUpDown edPCPercentMassFlowRate;
-        private Label lblPCSuperheat;
-        private Label lblPCPercentMFR;
-        private NumericUpDown edPCSuperheat;
-        private Panel panel4;
-        private Panel pnlPC;
-        private Panel pctip13;
-        private Panel pctip12;
-        private Panel pctip11;
-        private Panel pctip14;
-        private Panel pctip15;
-        private Panel pctip16;
-        private Panel pctip17;
-        private Panel pctip10;
-        private Panel pctip9;
-        private Panel pctip8;
-        private Panel pctip7;
-        private Panel pctip5;
-        private Panel pctip1;
-        private Panel pctip6;
-        private Panel pctip1p;
-        private Panel pctip2p;
-        private Panel pctip2;
-        private Panel pctip2m;
-        private Panel pctip3;
-        private Panel pctip4;
-        private Button btnShowTempPC;
-        private Panel tempPanelPC;
-        private ListBox listTempPC;
-        private Panel panel5;
-        private Label lblPCmfx;
-        private Label lblPCmfxVal;
-        private Label lblPCmfpc;
-        private Label lblPCmfpcVal;
-        private Label label26;
-        private Label lblSystemCopPC;
-        private Label lblMFRmfsumr;
-        private Label lblMFRmfsumrVal;
-        private Label lblPCFixedSpeedCompressors;
-        private Label lblPCVariableSpeedCompressor;
-        private Panel pnl_Circuit;
-        private Button btnShowTemp;
-        private Panel tempPanel;
-        private ListBox lsTemp;
-        private Panel tip13;
-        private Panel tip17;
-        private Panel tip16;
-        private Panel tip15;
-        private Panel tip14;
-        private Panel tip12;
-        private Panel tip11;
-        private Panel tip10;
-        private Panel tip9;
-        private Panel tip8;
-        private Panel tip7;
-        private Panel tip6;
-        private Panel tip5;
-        private Panel tip4;
-        private Panel tip3;
-        private Panel tip2;
-        private Panel tip1;
-        private ToolStripMenuItem languageToolStripMenuItem;
-        private ToolStripMenuItem englishToolStripMenuItem;
-        private ToolStripMenuItem frenchToolStripMenuItem;
-        private ToolStripMenuItem germanToolStripMenuItem;
-        private Label lb_error;
-        private Label lb_pcError;
-        private Label lblAvailableLTMassflowValue;
-        private Label lblAvailableLTMassflowDescr;
-        private StatusStrip statusStripVersion;
-        private ToolStripStatusLabel lblVersion;
-        private Label label42;
-        private Label label43;
-        private DataGridViewTextBoxColumn colLTVmodel;
-        private DataGridViewTextBoxColumn colLTspeed;
-        private DataGridViewTextBoxColumn colLTVcappy;
-        private DataGridViewTextBoxColumn colLTVpow;
-        private DataGridViewTextBoxColumn colLTmaxcap;
-        private DataGridViewTextBoxColumn colLTFmodel;
-        private DataGridViewTextBoxColumn colLTFcappy;
-        private DataGridViewTextBoxColumn colLTFpow;
-        private DataGridViewTextBoxColumn colLTqty;
-        private DataGridViewTextBoxColumn colLTtotcap;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn5;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn6;
-        private DataGridViewTextBoxColumn colPCFpow;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn7;
-        private DataGridViewTextBoxColumn Column1;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
-        private DataGridViewTextBoxColumn colMTFpow;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn3;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn4;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn9;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn10;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn11;
-        private DataGridViewTextBoxColumn colPCVpow;
-        private DataGridViewTextBoxColumn colMTmodel;
-        private DataGridViewTextBoxColumn colMTspeed;
-        private DataGridViewTextBoxColumn colMTcappy;
-        private DataGridViewTextBoxColumn colMTcap;
-        private DataGridViewTextBoxColumn colMTmax;
-        private Label lblAvailableMTMassflowDescr;
-        private Label lblAvailableMTMassflowValue;
-        private ToolStripMenuItem saveDataAsToolStripMenuItem;
         #endregion
 
         /// <summary>
@@ -574,22 +312,22 @@ namespace R744Booster
                         // models in the fixed list.
                         if (c.modelName.StartsWith("ZOD"))
                         {
-                            listLTvariable.Add(new PackItem(c, PackType.VariableSpeed, CompressorFam.ZO));
+                            listLTvariable.Add(new PackItem(c, PackType.Variable, CompressorFam.Scroll));
                         }
                         else if (c.modelName.StartsWith("ZO"))
                         {
-                            listLTfixed.Add(new PackItem(c, PackType.FixedSpeed, CompressorFam.ZO));
+                            listLTfixed.Add(new PackItem(c, PackType.Fixed, CompressorFam.Scroll));
                         }
                     }
                     else
                     {
                         if (c.family.index == 81)
                         {
-                            listLTvariable.Add(new PackItem(c, PackType.VariableSpeed, CompressorFam.ZS));
+                            listLTvariable.Add(new PackItem(c, PackType.Variable, CompressorFam.Stream));
                         }
                         else if (c.family.index == 69)
                         {
-                            listLTfixed.Add(new PackItem(c, PackType.FixedSpeed, CompressorFam.ZS));
+                            listLTfixed.Add(new PackItem(c, PackType.Fixed, CompressorFam.Stream));
                         }
                     }
                 }
@@ -600,8 +338,8 @@ namespace R744Booster
             boosterSystem.ProgramInput = inputParams;
             ltSideManager.OpCond = boosterSystem.getLTConditions();
 
-            setDefaultPackItemData(listLTvariable, ltSideManager.OpCond, Side.LT);
-            setDefaultPackItemData(listLTfixed, ltSideManager.OpCond, Side.LT);
+            setDefaultPackItemData(listLTvariable, ltSideManager.OpCond, Side.LowTemp);
+            setDefaultPackItemData(listLTfixed, ltSideManager.OpCond, Side.LowTemp);
 
             // The extra row is added on top of the list count. With 4 variable-speed units the
             // grid gets 5 rows, and with an empty list it still has 1.
@@ -628,15 +366,15 @@ namespace R744Booster
                 // and PC grids always have the same row counts.
                 if (c.refrigerant == refrigerant && c.powerSupply.frequency == 50 && c.isTL())
                 {
-                    if (c.capacityControl() == CapControlMethod.vfd)
+                    if (c.capacityControl() == CapControlMethod.method2)
                     {
-                        listMTvariable.Add(new PackItem(c, PackType.VariableSpeed, CompressorFam.ZS));
-                        listPCVariable.Add(new PackItem(c, PackType.VariableSpeed, CompressorFam.ZS));
+                        listMTvariable.Add(new PackItem(c, PackType.Variable, CompressorFam.Stream));
+                        listPCVariable.Add(new PackItem(c, PackType.Variable, CompressorFam.Stream));
                     }
                     else
                     {
-                        listMTfixed.Add(new PackItem(c, PackType.FixedSpeed, CompressorFam.ZS));
-                        listPCFixed.Add(new PackItem(c, PackType.FixedSpeed, CompressorFam.ZS));
+                        listMTfixed.Add(new PackItem(c, PackType.Fixed, CompressorFam.Stream));
+                        listPCFixed.Add(new PackItem(c, PackType.Fixed, CompressorFam.Stream));
                     }
                 }
             }

@@ -184,52 +184,52 @@ namespace R744Booster
             sl.SetCellValue(24, 3, "°C");
 
             sl.SetCellValue(25, 1, Properties.Resources.LTDeliveredEvaporatorQ);
-            sl.SetCellValue(25, 2, bsys.Value(OutputParameters.QerDelivered, Side.LT));
+            sl.SetCellValue(25, 2, bsys.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.LowTemp));
             sl.SetCellValue(25, 3, "kW");
 
             sl.SetCellValue(26, 1, Properties.Resources.PowerInput);
-            sl.SetCellValue(26, 2, bsys.Value(OutputParameters.PowerInput, Side.LT));
+            sl.SetCellValue(26, 2, bsys.Value(OutputParameters.PowerInput, Side.LowTemp));
             sl.SetCellValue(26, 3, "kW");
 
             sl.SetCellValue(27, 1, Properties.Resources.MassFlowRate + ", mflt");
-            sl.SetCellValue(27, 2, bsys.Value(OutputParameters.LTMassFlowRate, Side.LT));
+            sl.SetCellValue(27, 2, bsys.Value(OutputParameters.MassFlow, Side.LowTemp));
             sl.SetCellValue(27, 3, "kg/s");
 
             sl.SetCellValue(28, 1, Properties.Resources.SubcoolerLoad);
-            sl.SetCellValue(28, 2, bsys.Value(OutputParameters.HXCoolingLoad, Side.LT));
+            sl.SetCellValue(28, 2, bsys.Value(OutputParameters.SubcoolerLoad, Side.LowTemp));
             sl.SetCellValue(28, 3, "kW");
 
             sl.SetCellValue(29, 1, Properties.Resources.DesuperheatingLoad);
-            sl.SetCellValue(29, 2, bsys.Value(OutputParameters.GascoolCoolingLoad, Side.MT));
+            sl.SetCellValue(29, 2, bsys.Value(OutputParameters.DesuperheatingLoad, Side.MediumTemp));
             sl.SetCellValue(29, 3, "kW");
 
             sl.SetCellValue(30, 1, summary.DisplayLtMaxLoadDescription);
             sl.SetCellValue(31, 1, Properties.Resources.AvailableEvaporatorQ);
-            sl.SetCellValue(31, 2, bsys.Value(OutputParameters.AvailableCoolingCapacity, Side.LT));
+            sl.SetCellValue(31, 2, bsys.Value(OutputParameters.AvailableEvaporatorCapacity, Side.LowTemp));
             sl.SetCellValue(31, 3, "kW");
 
             sl.SetCellValue(32, 1, Properties.Resources.AvailableMassFlowRate);
-            sl.SetCellValue(32, 2, bsys.Value(OutputParameters.AvailableMassFlowRate, Side.LT));
+            sl.SetCellValue(32, 2, bsys.Value(OutputParameters.AvailableMassFlow, Side.LowTemp));
             sl.SetCellValue(32, 3, "kg/s");
 
             sl.SetCellValue(33, 1, Properties.Resources.Relative2Required);
-            sl.SetCellValue(33, 2, bsys.Value(OutputParameters.Relative2Required, Side.LT));
+            sl.SetCellValue(33, 2, bsys.Value(OutputParameters.Relative2Required, Side.LowTemp));
             sl.SetCellValue(33, 3, "%");
 
             sl.SetCellValue(24, 5, Properties.Resources.RequiredPackQ);
-            sl.SetCellValue(24, 6, bsys.Value(OutputParameters.QerRequired, Side.MT));
+            sl.SetCellValue(24, 6, bsys.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp));
             sl.SetCellValue(24, 7, "kW");
 
             sl.SetCellValue(25, 5, Properties.Resources.DeliveredPackQ);
-            sl.SetCellValue(25, 6, bsys.Value(OutputParameters.QerPackDelivered, Side.MT));
+            sl.SetCellValue(25, 6, bsys.Value(OutputParameters.DeliveredPackCapacity, Side.MediumTemp));
             sl.SetCellValue(25, 7, "kW");
 
             sl.SetCellValue(26, 5, Properties.Resources.MTDeliveredEvaporatorQ);
-            sl.SetCellValue(26, 6, bsys.Value(OutputParameters.QerDelivered, Side.MT));
+            sl.SetCellValue(26, 6, bsys.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.MediumTemp));
             sl.SetCellValue(26, 7, "kW");
 
             sl.SetCellValue(27, 5, Properties.Resources.PowerInput);
-            sl.SetCellValue(27, 6, bsys.Value(OutputParameters.PowerInput, Side.MT));
+            sl.SetCellValue(27, 6, bsys.Value(OutputParameters.PowerInput, Side.MediumTemp));
             sl.SetCellValue(27, 7, "kW");
 
             // This row is a sub-heading for the mass flow rows below it. Its value and unit cells
@@ -239,19 +239,19 @@ namespace R744Booster
             sl.SetCellValue(28, 7, "");
 
             sl.SetCellValue(29, 5, Properties.Resources.MassFlowRate + ", mfmt");
-            sl.SetCellValue(29, 6, bsys.Value(OutputParameters.LTMassFlowRate, Side.MT));
+            sl.SetCellValue(29, 6, bsys.Value(OutputParameters.MassFlow, Side.MediumTemp));
             sl.SetCellValue(29, 7, "kg/s");
 
             sl.SetCellValue(30, 5, Properties.Resources.MassFlowRate + ", mfv");
-            sl.SetCellValue(30, 6, bsys.Value(OutputParameters.VMassFlowRate, Side.MT));
+            sl.SetCellValue(30, 6, bsys.Value(OutputParameters.MFV, Side.MediumTemp));
             sl.SetCellValue(30, 7, "kg/s");
 
             sl.SetCellValue(31, 5, Properties.Resources.MassFlowRate + ", mfl");
-            sl.SetCellValue(31, 6, bsys.Value(OutputParameters.LMassFlowRate, Side.MT));
+            sl.SetCellValue(31, 6, bsys.Value(OutputParameters.MFL, Side.MediumTemp));
             sl.SetCellValue(31, 7, "kg/s");
 
             sl.SetCellValue(32, 5, Properties.Resources.MassFlowRate + ", mfsum");
-            sl.SetCellValue(32, 6, bsys.Value(OutputParameters.TotalMassFlowRate, Side.MT));
+            sl.SetCellValue(32, 6, bsys.Value(OutputParameters.MFSUM, Side.MediumTemp));
             sl.SetCellValue(32, 7, "kg/s");
 
             // Offset is the last row of the MT mass flow block, and every later row is placed
@@ -265,32 +265,32 @@ namespace R744Booster
 
             // A non-ignored MT2 side means parallel compression is active. It adds the refrigerant
             // mass flow row at 33 and the parallel section at the end of the sheet.
-            if (!bsys.isSideIgnored(Side.MT2))
+            if (!bsys.isSideIgnored(Side.ParallelComp))
             {
                 sl.SetCellValue(33, 5, Properties.Resources.MassFlowRate + ", mfsumr");
-                sl.SetCellValue(33, 6, bsys.Value(OutputParameters.TotalRefrigerantMF, Side.MT2));
+                sl.SetCellValue(33, 6, bsys.Value(OutputParameters.MFSUMR, Side.ParallelComp));
                 sl.SetCellValue(33, 7, "kg/s");
                 exceptPc = Properties.Resources.WithoutParallelComp;
                 offset = 33;
             }
 
             sl.SetCellValue(offset + 1, 5, Properties.Resources.HeatRecoveryLoad);
-            sl.SetCellValue(offset + 1, 6, bsys.Value(OutputParameters.HRTotalHeatingLoad, Side.MT));
+            sl.SetCellValue(offset + 1, 6, bsys.Value(OutputParameters.HeatRecoveryLoad, Side.MediumTemp));
             sl.SetCellValue(offset + 1, 7, "kW");
 
             sl.SetCellValue(offset + 2, 5, Properties.Resources.GasCoolerOrCondenserQ);
-            sl.SetCellValue(offset + 2, 6, bsys.Value(OutputParameters.GCTotalHeatingLoad, Side.MT));
+            sl.SetCellValue(offset + 2, 6, bsys.Value(OutputParameters.GasCoolerOrCondensorCapacity, Side.MediumTemp));
             sl.SetCellValue(offset + 2, 7, "kW");
 
             // Rows offset + 3 and offset + 7 are left blank as spacers between the load,
             // availability and COP groups.
             sl.SetCellValue(offset + 4, 5, summary.DisplayMtMaxLoadDescription);
             sl.SetCellValue(offset + 5, 5, Properties.Resources.AvailablePackCapacity);
-            sl.SetCellValue(offset + 5, 6, bsys.Value(OutputParameters.QerPackMT, Side.MT));
+            sl.SetCellValue(offset + 5, 6, bsys.Value(OutputParameters.AvailablePackCapacity, Side.MediumTemp));
             sl.SetCellValue(offset + 5, 7, "kW");
 
             sl.SetCellValue(offset + 6, 5, Properties.Resources.Relative2Required);
-            sl.SetCellValue(offset + 6, 6, bsys.Value(OutputParameters.Relative2Required, Side.MT));
+            sl.SetCellValue(offset + 6, 6, bsys.Value(OutputParameters.Relative2Required, Side.MediumTemp));
             sl.SetCellStyle(offset + 6, 6, styleValues0_0);
             sl.SetCellValue(offset + 6, 7, "%");
 
@@ -300,17 +300,17 @@ namespace R744Booster
             sl.SetCellStyle(offset + 8, 1, offset + 8, 1, style);
 
             sl.SetCellValue(offset + 9, 1, Properties.Resources.LTCOP);
-            sl.SetCellValue(offset + 9, 6, bsys.Value(OutputParameters.COP_System, Side.LT));
+            sl.SetCellValue(offset + 9, 6, bsys.Value(OutputParameters.SystemCOP, Side.LowTemp));
             sl.SetCellStyle(offset + 9, 6, styleValues0_00);
 
             sl.SetCellValue(offset + 10, 1, Properties.Resources.MTCOP);
-            sl.SetCellValue(offset + 10, 6, bsys.Value(OutputParameters.COP_System, Side.MT));
+            sl.SetCellValue(offset + 10, 6, bsys.Value(OutputParameters.SystemCOP, Side.MediumTemp));
             sl.SetCellStyle(offset + 10, 6, styleValues0_00);
 
             // With parallel compression, the localized "without parallel compression" text is
             // appended so that this COP can be told apart from the COP with PC shown further down.
             sl.SetCellValue(offset + 11, 1, Properties.Resources.COPwoPC + " " + exceptPc);
-            sl.SetCellValue(offset + 11, 6, bsys.Value(OutputParameters.COPwoPC, Side.MT));
+            sl.SetCellValue(offset + 11, 6, bsys.Value(OutputParameters.OverallCOPwoPC, Side.MediumTemp));
             sl.SetCellStyle(offset + 11, 6, styleValues0_00);
             
             sl.SetCellStyle(22, 1, 22, 5, styleValues);
@@ -350,7 +350,7 @@ namespace R744Booster
 
             // The parallel compression section starts right below the results box, at offset + 12,
             // which is row 45 when this branch runs.
-            if (!bsys.isSideIgnored(Side.MT2))
+            if (!bsys.isSideIgnored(Side.ParallelComp))
             {
                 sl.SetCellValue(offset + 12, 1, Properties.Resources.ReportInputPC);
                 sl.SetCellValue(offset + 12, 5, Properties.Resources.ReportParallelCalculatedData);
@@ -371,22 +371,22 @@ namespace R744Booster
                 sl.SetCellValue(offset + 15, 5, Properties.Resources.MassFlowRate + ", mfpc");
                 // The PC mass flow is read through the LTMassFlowRate parameter on the MT2 side.
                 // The MT section reads mfmt through the same parameter on the MT side.
-                sl.SetCellValue(offset + 15, 6, bsys.Value(OutputParameters.LTMassFlowRate, Side.MT2));
+                sl.SetCellValue(offset + 15, 6, bsys.Value(OutputParameters.MassFlow, Side.ParallelComp));
                 sl.SetCellValue(offset + 15, 7, "kg/s");
                 sl.SetCellStyle(offset + 15, 6, styleValues0_000);
 
                 sl.SetCellValue(offset + 16, 5, Properties.Resources.MassFlowRate + ", mfx");
-                sl.SetCellValue(offset + 16, 6, bsys.Value(OutputParameters.MMTMassFlowRate, Side.MT2));
+                sl.SetCellValue(offset + 16, 6, bsys.Value(OutputParameters.MFX, Side.ParallelComp));
                 sl.SetCellValue(offset + 16, 7, "kg/s");
                 sl.SetCellStyle(offset + 16, 6, styleValues0_000);
 
                 sl.SetCellValue(offset + 17, 5, Properties.Resources.PowerInput);
-                sl.SetCellValue(offset + 17, 6, bsys.Value(OutputParameters.PowerInput, Side.MT2));
+                sl.SetCellValue(offset + 17, 6, bsys.Value(OutputParameters.PowerInput, Side.ParallelComp));
                 sl.SetCellValue(offset + 17, 7, "kW");
                 sl.SetCellStyle(offset + 17, 6, styleValues0_00);
 
                 sl.SetCellValue(offset + 18, 5, Properties.Resources.COPwPC);
-                sl.SetCellValue(offset + 18, 6, bsys.Value(OutputParameters.COPwPC, Side.MT2));
+                sl.SetCellValue(offset + 18, 6, bsys.Value(OutputParameters.OverallCOPwPC, Side.ParallelComp));
                 // The bold style is applied to the whole COP-with-PC row first. The two-decimal
                 // format for the value cell is applied afterwards.
                 sl.SetCellStyle(offset + 18, 5, offset + 18, 7, style);
@@ -394,7 +394,7 @@ namespace R744Booster
 
                 // Row offset + 19 is a blank spacer before the improvement row.
                 sl.SetCellValue(offset + 20, 5, Properties.Resources.ImprovementWithPC);
-                sl.SetCellValue(offset + 20, 6, bsys.Value(OutputParameters.PCImprovement, Side.MT2));
+                sl.SetCellValue(offset + 20, 6, bsys.Value(OutputParameters.ImprovementAgainstwoPC, Side.ParallelComp));
                 sl.SetCellValue(offset + 20, 7, "%");
                 sl.SetCellStyle(offset + 20, 6, styleValues0_0);
                 

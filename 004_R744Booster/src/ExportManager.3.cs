@@ -292,7 +292,7 @@ namespace R744Booster
             MTsubTable.AddCell("\n");
 
             //Add LT/MT Input to Input Table
-                if(!bsys.isSideIgnored(Side.HIGH))
+                if(!bsys.isSideIgnored(Side.ParallelComp))
                 {
                     cellInputTitle = new PdfPCell(setCellValue(new Phrase(Properties.Resources.ReportInputPC + ":", bftitlefont), 0, 1, 0.0f));
                     cellInputTitle.Colspan = 3;
@@ -332,7 +332,7 @@ namespace R744Booster
 
             // The system diagram and the graph variant are picked together. A parallel system uses
             // the parallel pair, and anything else uses the booster pair.
-            if(!bsys.isSideIgnored(Side.HIGH) )
+            if(!bsys.isSideIgnored(Side.ParallelComp) )
             {
                 graphimg = iTextSharp.text.Image.GetInstance(executingFolder + @"\Resources\R744ParallelCompressionDiagram3.jpg");
 
@@ -416,7 +416,7 @@ namespace R744Booster
             // 3; then 4 to 9; then 10 to 15; then 16, 17 and the LP/MP/RP/HP pressure levels. The
             // booster branch has no 1p, 2p or 2m points. Each point pairs a temperature with the
             // pressure level of its part of the cycle.
-            if (!bsys.isSideIgnored(Side.HIGH))
+            if (!bsys.isSideIgnored(Side.ParallelComp))
 
             {
                 //add content
@@ -912,7 +912,7 @@ namespace R744Booster
             headingTable.WriteSelectedRows(0, -1, 72, 34, cb);
 
             //Compressor labels on the system diagram
-            if (!bsys.isSideIgnored(Side.HIGH))
+            if (!bsys.isSideIgnored(Side.ParallelComp))
             {
                 //Parallel compression system
                 headingTable = new PdfPTable(1);
@@ -945,7 +945,7 @@ namespace R744Booster
                 // The LT label checks whether the low side is ignored before it looks at the
                 // packs, so a system with no LT circuit gets the fixed resource text whatever the
                 // LT pack getters return.
-                if (bsys.isSideIgnored(Side.LOW))
+                if (bsys.isSideIgnored(Side.LowTemp))
                 {
                     headingTable.AddCell(setCellValue(new Phrase(Resources.ReportNoLTCircuit, noncomptext), 1, 1));
                 }
@@ -1015,7 +1015,7 @@ namespace R744Booster
                 headingTable = new PdfPTable(1);
                 headingTable.TotalWidth = 200;
 
-                if (bsys.isSideIgnored(Side.LOW))
+                if (bsys.isSideIgnored(Side.LowTemp))
                 {
                     headingTable.AddCell(setCellValue(new Phrase(Resources.ReportNoLTCircuit, noncomptext), 1, 1));
                 }
@@ -1062,7 +1062,7 @@ namespace R744Booster
             headingTable.AddCell(new Phrase(Properties.Resources.ReportLowTempPack, bftitlefont));
             headingTable.AddCell("\n");
 
-            if (bsys.isSideIgnored(Side.LOW))
+            if (bsys.isSideIgnored(Side.LowTemp))
             {
                 ltDisplay = Properties.Resources.ReportNoLTCircuit;
             }
@@ -1088,23 +1088,23 @@ namespace R744Booster
             ltPackTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             
             ltPackTable.AddCell(new Phrase(Properties.Resources.LTDeliveredEvaporatorQ + ":", textfont));
-            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_Benfit, Side.LOW).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.LowTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             ltPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             ltPackTable.AddCell(new Phrase(Properties.Resources.PowerInput + ":", textfont));
-            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_PowerInput, Side.LOW).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.PowerInput, Side.LowTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             ltPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             ltPackTable.AddCell(new Phrase(Properties.Resources.MassFlowRate + ", mflt:", textfont));
-            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_MassFlowRate, Side.LOW).ToString("0.000"), textfont10), 2, 2, 0.0f));
+            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MassFlow, Side.LowTemp).ToString("0.000"), textfont10), 2, 2, 0.0f));
             ltPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
             ltPackTable.AddCell(new Phrase(Properties.Resources.SubcoolerLoad + ":", textfont));
-            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_SubcoolerLoad, Side.LOW).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.SubcoolerLoad, Side.LowTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             ltPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             ltPackTable.AddCell(new Phrase(Properties.Resources.DesuperheatingLoad + ":", textfont));
-            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_DesuperheatingLoad, Side.LOW).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.DesuperheatingLoad, Side.LowTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             ltPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             // The max-load description spans the full row so that it does not break the three-cell
@@ -1115,15 +1115,15 @@ namespace R744Booster
             ltPackTable.AddCell(cell);
 
             ltPackTable.AddCell(new Phrase(Properties.Resources.AvailableEvaporatorQ + ":", textfont));
-            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_AvailableEvaporatorCapacity, Side.LOW).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.AvailableEvaporatorCapacity, Side.LowTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             ltPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             ltPackTable.AddCell(new Phrase(Properties.Resources.AvailableMassFlowRate + ":", textfont));
-            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_AvailableMassFlowRate, Side.LOW).ToString("0.000"), textfont10), 2, 2, 0.0f));
+            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.AvailableMassFlow, Side.LowTemp).ToString("0.000"), textfont10), 2, 2, 0.0f));
             ltPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
             ltPackTable.AddCell(new Phrase(Properties.Resources.Relative2Required + ":", textfont));
-            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_Relative2Required, Side.LOW).ToString("0.0"), textfont10), 2, 2, 0.0f));
+            ltPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.Relative2Required, Side.LowTemp).ToString("0.0"), textfont10), 2, 2, 0.0f));
             ltPackTable.AddCell(setCellValueAlignment(new Phrase("%", textfont10), 0, 2, 0.0f));
 
             headingTable.AddCell(ltPackTable);
@@ -1160,11 +1160,11 @@ namespace R744Booster
             mtPackTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.DeliveredPackQ + ":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_Benefit, Side.MEDIUM).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.DeliveredPackCapacity, Side.MediumTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.PowerInput + ":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_PowerInput, Side.MEDIUM).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.PowerInput, Side.MediumTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             // Colspan is set on the default cell, so it applies to every cell added by text until
@@ -1175,19 +1175,19 @@ namespace R744Booster
             mtPackTable.DefaultCell.Colspan = 1;
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.MassFlowRate + ", mfmt:", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_MassFlowRate, Side.MEDIUM).ToString("0.000"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MassFlow, Side.MediumTemp).ToString("0.000"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.MassFlowRate + ", mfv:", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_MassFlowRate_Subcritical, Side.MEDIUM).ToString("0.000"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MFV, Side.MediumTemp).ToString("0.000"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.MassFlowRate + ", mfl:", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_MassFlowRate_Overheat, Side.MEDIUM).ToString("0.000"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MFL, Side.MediumTemp).ToString("0.000"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.MassFlowRate + ", mfsum:", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_MassFlowRate_Total, Side.MEDIUM).ToString("0.000"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MFSUM, Side.MediumTemp).ToString("0.000"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
             // subType stays empty for a booster system, so the COP label below then reads without
@@ -1195,21 +1195,21 @@ namespace R744Booster
             string subType = "";
             // The receiver mass flow row is added only for parallel compression, so the booster
             // table has one row fewer.
-            if (!bsys.isSideIgnored(Side.HIGH))
+            if (!bsys.isSideIgnored(Side.ParallelComp))
             {
                 mtPackTable.AddCell(new Phrase(Properties.Resources.MassFlowRate + ", mfsumr:", textfont));
-                mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_MassFlowRate_Receiver, Side.HIGH).ToString("0.000"), textfont10), 2, 2, 0.0f));
+                mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MFSUMR, Side.ParallelComp).ToString("0.000"), textfont10), 2, 2, 0.0f));
                 mtPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
                 subType = Properties.Resources.WithoutParallelComp;
             }
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.HeatRecoveryLoad + ":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_HeatRecoveryLoad, Side.MEDIUM).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.HeatRecoveryLoad, Side.MediumTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.GasCoolerOrCondenserQ + ":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_GasCoolerOrCondenserLoad, Side.MEDIUM).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.GasCoolerOrCondensorCapacity, Side.MediumTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             // Three line breaks make one complete blank row in the three-column pack table.
@@ -1224,11 +1224,11 @@ namespace R744Booster
             mtPackTable.AddCell(cell);
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.AvailablePackCapacity + ":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_AvailablePackCapacity, Side.MEDIUM).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.AvailablePackCapacity, Side.MediumTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.Relative2Required + ":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_Relative2Required, Side.MEDIUM).ToString("0.0"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.Relative2Required, Side.MediumTemp).ToString("0.0"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("%", textfont10), 0, 2, 0.0f));
 
             mtPackTable.AddCell("\n");
@@ -1245,17 +1245,17 @@ namespace R744Booster
             mtPackTable.AddCell("\n");
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.LTCOP + ":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_COP, Side.LOW).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.SystemCOP, Side.LowTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("", textfont10), 0, 2, 0.0f));
 
             mtPackTable.AddCell(new Phrase(Properties.Resources.MTCOP + ":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_COP, Side.MEDIUM).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.SystemCOP, Side.MediumTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("", textfont10), 0, 2, 0.0f));
 
             // The label ends with subType. For a parallel system this appends the resource text
             // set above, and for a booster it adds nothing before the colon.
             mtPackTable.AddCell(new Phrase(Properties.Resources.COPwoPC + " " + subType +":", textfont));
-            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_COP_Total, Side.MEDIUM).ToString("0.00"), textfont10), 2, 2, 0.0f));
+            mtPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.OverallCOPwoPC, Side.MediumTemp).ToString("0.00"), textfont10), 2, 2, 0.0f));
             mtPackTable.AddCell(setCellValueAlignment(new Phrase("", textfont10), 0, 2, 0.0f));
 
             headingTable.AddCell(mtPackTable);
@@ -1292,7 +1292,7 @@ namespace R744Booster
 
             // The PC results block appears only for parallel compression. A booster report's page
             // 4 starts directly with the COP definition.
-            if (!bsys.isSideIgnored(Side.HIGH))
+            if (!bsys.isSideIgnored(Side.ParallelComp))
             {
                 // Relative widths give the label, value and unit 8 : 5 : 3 of the 360 pt table,
                 // about 180, 112.5 and 67.5 pt.
@@ -1337,15 +1337,15 @@ namespace R744Booster
                 pcPackTable.AddCell("\n");
 
                 pcPackTable.AddCell(new Phrase(Properties.Resources.MassFlowRate + ", mfpc:", textfont));
-                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_MassFlowRate, Side.HIGH).ToString("0.000"), textfont10), 2, 2, 0.0f));
+                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MassFlow, Side.ParallelComp).ToString("0.000"), textfont10), 2, 2, 0.0f));
                 pcPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
                 pcPackTable.AddCell(new Phrase(Properties.Resources.MassFlowRate + ", mfx:", textfont));
-                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.HP_Valve_Flowrate, Side.HIGH).ToString("0.000"), textfont10), 2, 2, 0.0f));
+                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MFX, Side.ParallelComp).ToString("0.000"), textfont10), 2, 2, 0.0f));
                 pcPackTable.AddCell(setCellValueAlignment(new Phrase("kg/s", textfont10), 0, 2, 0.0f));
 
                 pcPackTable.AddCell(new Phrase(Properties.Resources.PowerInput + ":", textfont));
-                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.LT_PowerInput, Side.HIGH).ToString("0.00"), textfont), 2, 2, 0.0f));
+                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.PowerInput, Side.ParallelComp).ToString("0.00"), textfont), 2, 2, 0.0f));
                 pcPackTable.AddCell(setCellValueAlignment(new Phrase("kW", textfont10), 0, 2, 0.0f));
 
                 pcPackTable.AddCell("\n");
@@ -1355,11 +1355,11 @@ namespace R744Booster
                 pcPackTable.AddCell(new Phrase(Properties.Resources.COPwPC + ":", bftitlefont));
                 // This Phrase has no font argument, so the value is drawn in the iText default
                 // font rather than Calibri.
-                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_COP_withoutPC, Side.HIGH).ToString("0.00")), 2, 2, 0.0f));
+                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.OverallCOPwPC, Side.ParallelComp).ToString("0.00")), 2, 2, 0.0f));
                 pcPackTable.AddCell(setCellValueAlignment(new Phrase("", textfont10), 0, 2, 0.0f));
 
                 pcPackTable.AddCell(new Phrase(Properties.Resources.ImprovementWithPC + ":", textfont));
-                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.MT_COP_Improvement, Side.HIGH).ToString("0.0"), textfont), 2, 2, 0.0f));
+                pcPackTable.AddCell(setCellValueAlignment(new Phrase(bsys.Value(OutputParameters.ImprovementAgainstwoPC, Side.ParallelComp).ToString("0.0"), textfont), 2, 2, 0.0f));
                 pcPackTable.AddCell(setCellValueAlignment(new Phrase("%", textfont10), 0, 2, 0.0f));
 
                 headingTable.AddCell(pcPackTable);

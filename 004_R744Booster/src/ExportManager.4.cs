@@ -327,10 +327,10 @@ namespace R744Booster
             // level. Points 1 to 8 lie on the MT levels, 9, 10, 15 and 16 on the LT discharge
             // level, and 11 to 14 on the LT suction level. The legend assigns these levels by
             // point number, so a renumbered point must also move to the matching pressure.
-            double ltSuctionPressure = csys.getOpCondition(Side.LT).pressSuc;
-            double ltDischargePressure = csys.getOpCondition(Side.LT).pressDis;
-            double mtSuctionPressure = csys.getOpCondition(Side.MT).pressSuc;
-            double mtDischargePressure = csys.getOpCondition(Side.MT).pressDis;
+            double ltSuctionPressure = csys.getOpCondition(Side.LowTemp).pressSuc;
+            double ltDischargePressure = csys.getOpCondition(Side.LowTemp).pressDis;
+            double mtSuctionPressure = csys.getOpCondition(Side.MediumTemp).pressSuc;
+            double mtDischargePressure = csys.getOpCondition(Side.MediumTemp).pressDis;
 
             // The legend is four equal columns, each a one-cell table wrapping a five-column point
             // table. The first three columns draw only a right border as a divider. The last
@@ -453,7 +453,7 @@ namespace R744Booster
             // present. If LT is not ignored and has no fixed-only configuration, the combined text
             // is printed, which includes the variable-only case. The same three-way check is
             // repeated for page 3 below.
-            if (csys.isSideIgnored(Side.LT))
+            if (csys.isSideIgnored(Side.LowTemp))
                 mainTable.AddCell(setCellValue(new Phrase(R744Booster.Properties.Resources.ReportNoLTCircuit, paragraphFont5), 1, 1, 0f));
             else if (csys.getLTVariablePack() == null && csys.getLTFixedPack() != null)
                 mainTable.AddCell(setCellValue(new Phrase(summary.DisplayLtFixedSpeedCompressors, paragraphFont5), 1, 1, 0f));
@@ -504,7 +504,7 @@ namespace R744Booster
             // The LT configuration text follows the same rule as the label drawn in the page 2
             // diagram: an ignored side first, then fixed-only, otherwise the combined
             // variable-and-fixed text.
-            if (csys.isSideIgnored(Side.LT))
+            if (csys.isSideIgnored(Side.LowTemp))
                 strPage4sys = R744Booster.Properties.Resources.ReportNoLTCircuit;
             else if (csys.getLTVariablePack() == null && csys.getLTFixedPack() != null)
                 strPage4sys = summary.DisplayLtFixedSpeedCompressors;
@@ -519,24 +519,24 @@ namespace R744Booster
             ltInputTable.DefaultCell.BorderWidth = 0f;
             ltInputTable.DefaultCell.HorizontalAlignment = Element.ALIGN_LEFT;
             ltInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.LTDeliveredEvaporatorQ+":", paragraphFont10));
-            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.EvaporatorQ, Side.LT).ToString("0.00"), paragraphFont10R),2,2,0));
+            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.LowTemp).ToString("0.00"), paragraphFont10R),2,2,0));
             ltInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             ltInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.PowerInput + ":", paragraphFont10));
-            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.CompressorPower, Side.LT).ToString("0.00"), paragraphFont10R), 2, 2, 0));
+            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.PowerInput, Side.LowTemp).ToString("0.00"), paragraphFont10R), 2, 2, 0));
             ltInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             ltInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.MassFlowRate+ ", mflt:", paragraphFont10));
             // Mass flows are shown with three decimals and other values with two. The unit columns
             // say kW, kg/s and %, and these must match what each OutputParameters value returns.
-            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MassFlow, Side.LT).ToString("0.000"), paragraphFont10R), 2, 2, 0));
+            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MassFlow, Side.LowTemp).ToString("0.000"), paragraphFont10R), 2, 2, 0));
             ltInputTable.AddCell(setCellValueAlignment(new Phrase("kg/s", paragraphFont10R), 0, 2, 0));
             ltInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.SubcoolerLoad+":", paragraphFont10));
-            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.SubcoolerQ, Side.LT).ToString("0.00"), paragraphFont10R), 2, 2, 0));
+            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.SubcoolerLoad, Side.LowTemp).ToString("0.00"), paragraphFont10R), 2, 2, 0));
             ltInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             ltInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.Desuperheating+":", paragraphFont10));
-            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.DesuperheaterQ, Side.LT).ToString("0.00"), paragraphFont10R), 2, 2, 0));
+            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.DesuperheatingLoad, Side.LowTemp).ToString("0.00"), paragraphFont10R), 2, 2, 0));
             ltInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));            
             ltInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.LTCOP+":", paragraphFont10));
-            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.cop, Side.LT).ToString("0.00"), paragraphFont10R), 2, 2, 0));
+            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.SystemCOP, Side.LowTemp).ToString("0.00"), paragraphFont10R), 2, 2, 0));
             // COP has no unit. An empty unit cell still has to be added, or the row would stay one
             // cell short and the following rows would shift.
             ltInputTable.AddCell(setCellValueAlignment(new Phrase("", paragraphFont10R), 0, 2, 0));
@@ -547,12 +547,12 @@ namespace R744Booster
             cell.BorderWidth = 0f;
             ltInputTable.AddCell(cell);
             ltInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.AvailableEvaporatorQ+":", paragraphFont10));
-            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MaxEvaporatorQ, Side.LT).ToString("0.00"), paragraphFont10R), 2, 2, 0));            
+            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.AvailableEvaporatorCapacity, Side.LowTemp).ToString("0.00"), paragraphFont10R), 2, 2, 0));            
             ltInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             ltInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.Relative2Required+":", paragraphFont10));
             // The relative load is printed as given with a "%" suffix, so the value is expected to
             // be a percentage already, not a fraction.
-            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.RelativeLoad2Avail, Side.LT).ToString("0.00"), paragraphFont10R), 2, 2, 0));
+            ltInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.Relative2Required, Side.LowTemp).ToString("0.00"), paragraphFont10R), 2, 2, 0));
             ltInputTable.AddCell(setCellValueAlignment(new Phrase("%", paragraphFont10R), 0, 2, 0));
             mainTable.AddCell(ltInputTable);
             mainTable.AddCell('\n'.ToString());
@@ -583,31 +583,31 @@ namespace R744Booster
             // A plain empty cell completes the refrigerant row in place of a unit.
             mtInputTable.AddCell("");
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.DeliveredPackQ+":", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.PackQ, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.DeliveredPackCapacity, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.PowerInput+":", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.CompressorPower, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.PowerInput, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.MassFlowRate + ", mfmt:", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MassFlow, Side.MT).ToString("0.000"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MassFlow, Side.MediumTemp).ToString("0.000"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("kg/s", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.MassFlowRate + ", mfhx:", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MassFlow_hx, Side.MT).ToString("0.000"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MFHX, Side.MediumTemp).ToString("0.000"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("kg/s", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.MassFlowRate + ", mfsum:", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MassFlow_sum, Side.MT).ToString("0.000"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MFSUM, Side.MediumTemp).ToString("0.000"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("kg/s", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.HeatRecoveryLoad+":", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.HeatRecovery, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.HeatRecoveryLoad, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.CondenserCapacity+":", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.CondenserQ, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.GasCoolerOrCondensorCapacity, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.CondensingTemperature+":", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.CondensingTemperature, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.CondensingTemperature, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("°C", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.MTCOP+":", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.cop, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.SystemCOP, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("", paragraphFont10R), 0, 2, 0));
             // Three blank cells make one full empty row that separates the operating values from
             // the max-load section.
@@ -619,10 +619,10 @@ namespace R744Booster
             cell.Colspan = 3;
             mtInputTable.AddCell(cell);
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.AvailablePackCapacity+":", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.MaxPackQ, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.AvailablePackCapacity, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("kW", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.Relative2Required+":", paragraphFont10));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.RelativeLoad2Avail, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.Relative2Required, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("%", paragraphFont10R), 0, 2, 0));
             mtInputTable.AddCell('\n'.ToString());
             mtInputTable.AddCell('\n'.ToString());
@@ -630,7 +630,7 @@ namespace R744Booster
             // COP without the value for "pc" appears only for the MT side. It is set in the bold
             // 11-point font, unlike the other values.
             mtInputTable.AddCell(new Phrase(R744Booster.Properties.Resources.COPwoPC + ":", paragraphFont11B));
-            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.cop_wo_pc, Side.MT).ToString("0.00"), paragraphFont10R), 2, 1, 0));
+            mtInputTable.AddCell(setCellValueAlignment(new Phrase(csys.Value(OutputParameters.OverallCOPwoPC, Side.MediumTemp).ToString("0.00"), paragraphFont10R), 2, 1, 0));
             mtInputTable.AddCell(setCellValueAlignment(new Phrase("", paragraphFont10R), 0, 2, 0));
             mainTable.AddCell(mtInputTable);
             #endregion

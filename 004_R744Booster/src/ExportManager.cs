@@ -9,7 +9,7 @@ namespace R744Booster
     /// Fills a spreadsheet report from a calculated booster or cascade system and its output
     /// summary. Only the cascade export is provided, so a booster source yields no report.
     /// </summary>
-    class ExportManager
+    partial class ExportManager
     {
         private BoosterSystem bsys;
         private CascadeSystem csys;
@@ -232,50 +232,50 @@ namespace R744Booster
             }
 
             sourceDoc.SetCellValue(24,1, Properties.Resources.LTDeliveredEvaporatorQ);
-            sourceDoc.SetCellValue(24,2, csys.Value(OutputParameters.deliveredEvaporatorCapacity,Side.LT));
+            sourceDoc.SetCellValue(24,2, csys.Value(OutputParameters.DeliveredEvaporatorCapacity,Side.LowTemp));
             sourceDoc.SetCellValue(24,3, "kW");
 
             sourceDoc.SetCellValue(25,1, Properties.Resources.PowerInput);
-            sourceDoc.SetCellValue(25,2, csys.Value(OutputParameters.ccInPower,Side.LT));
+            sourceDoc.SetCellValue(25,2, csys.Value(OutputParameters.PowerInput,Side.LowTemp));
             sourceDoc.SetCellValue(25,3, "kW");
 
             sourceDoc.SetCellValue(26,1, Properties.Resources.MassFlowRate + ", mflt");
-            sourceDoc.SetCellValue(26,2, csys.Value(OutputParameters.mfLTCompressors,Side.LT));
+            sourceDoc.SetCellValue(26,2, csys.Value(OutputParameters.MassFlow,Side.LowTemp));
             sourceDoc.SetCellValue(26,3, "kg/s");
 
             sourceDoc.SetCellValue(27,1, Properties.Resources.SubcoolerLoad);
-            sourceDoc.SetCellValue(27,2, csys.Value(OutputParameters.subCoolerLoad,Side.LT));
+            sourceDoc.SetCellValue(27,2, csys.Value(OutputParameters.SubcoolerLoad,Side.LowTemp));
             sourceDoc.SetCellValue(27,3, "kW");
 
             sourceDoc.SetCellValue(28,1, Properties.Resources.Desuperheating);
-            sourceDoc.SetCellValue(28,2, csys.Value(OutputParameters.desuperHeaterLoad,Side.MT));
+            sourceDoc.SetCellValue(28,2, csys.Value(OutputParameters.DesuperheatingLoad,Side.MediumTemp));
             sourceDoc.SetCellValue(28,3, "kW");
 
             sourceDoc.SetCellValue(29,1, Properties.Resources.LTCOP);
-            sourceDoc.SetCellValue(29,2, csys.Value(OutputParameters.COP, Side.LT));
+            sourceDoc.SetCellValue(29,2, csys.Value(OutputParameters.SystemCOP, Side.LowTemp));
 
             // The max-load description text comes from the summary and sits above the available
             // capacity row it explains.
             sourceDoc.SetCellValue(31,1, summary.DisplayLtMaxLoadDescription);
             sourceDoc.SetCellValue(32,1, Properties.Resources.AvailableEvaporatorQ);
 
-            sourceDoc.SetCellValue(32, 2, csys.Value(OutputParameters.availableEvaporatorCapacity, Side.LT));
+            sourceDoc.SetCellValue(32, 2, csys.Value(OutputParameters.AvailableEvaporatorCapacity, Side.LowTemp));
             sourceDoc.SetCellValue(32, 3, "kW");
 
 
             sourceDoc.SetCellValue(33, 1, Properties.Resources.Relative2Required);
-            sourceDoc.SetCellValue(33, 2, csys.Value(OutputParameters.load2Cap_Compressor, Side.LT));
+            sourceDoc.SetCellValue(33, 2, csys.Value(OutputParameters.Relative2Required, Side.LowTemp));
             sourceDoc.SetCellValue(33, 3, "%");
 
             // Part II Mid temp data
 
             sourceDoc.SetCellValue(24, 5, Properties.Resources.MTRequiredPackCapacity);
-            sourceDoc.SetCellValue(24, 6, csys.Value(OutputParameters.requiredPackCapacity, Side.MT));
+            sourceDoc.SetCellValue(24, 6, csys.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp));
             sourceDoc.SetCellValue(24, 7, "kW");
 
 
             sourceDoc.SetCellValue(25, 5, Properties.Resources.DeliveredPackQ);
-            sourceDoc.SetCellValue(25, 6, csys.Value(OutputParameters.deliveredPackCapacity, Side.MT));
+            sourceDoc.SetCellValue(25, 6, csys.Value(OutputParameters.DeliveredPackCapacity, Side.MediumTemp));
             sourceDoc.SetCellValue(25, 7, "kW");
 
             sourceDoc.SetCellValue(26, 5, Properties.Resources.MTDeliveredEvaporatorQ);
@@ -283,53 +283,53 @@ namespace R744Booster
             // pack surplus, which is delivered pack capacity minus required pack capacity. For
             // example, 50 + (80 - 75) gives 55 kW. A pack shortfall reduces the result the same
             // way.
-            sourceDoc.SetCellValue(26, 6, csys.ProgramInput.MT_RequiredEvapCapacity + (csys.Value(OutputParameters.deliveredPackCapacity, Side.MT) - csys.Value(OutputParameters.requiredPackCapacity, Side.MT)));
+            sourceDoc.SetCellValue(26, 6, csys.ProgramInput.MT_RequiredEvapCapacity + (csys.Value(OutputParameters.DeliveredPackCapacity, Side.MediumTemp) - csys.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp)));
             sourceDoc.SetCellValue(26, 7, "kW");
 
             sourceDoc.SetCellValue(27, 5, Properties.Resources.PowerInput);
-            sourceDoc.SetCellValue(27, 6, csys.Value(OutputParameters.ccInPower, Side.MT));
+            sourceDoc.SetCellValue(27, 6, csys.Value(OutputParameters.PowerInput, Side.MediumTemp));
             sourceDoc.SetCellValue(27, 7, "kW");
 
             sourceDoc.SetCellValue(28, 5, Properties.Resources.MassFlowRate + ", mfmt");
-            sourceDoc.SetCellValue(28, 6, csys.Value(OutputParameters.mfLTCompressors, Side.MT));
+            sourceDoc.SetCellValue(28, 6, csys.Value(OutputParameters.MassFlow, Side.MediumTemp));
             sourceDoc.SetCellValue(28, 7, "kg/s");
 
             sourceDoc.SetCellValue(29, 5, Properties.Resources.MassFlowRate + ", mfhx");
-            sourceDoc.SetCellValue(29, 6, csys.Value(OutputParameters.mfdesuperheater, Side.MT));
+            sourceDoc.SetCellValue(29, 6, csys.Value(OutputParameters.MFHX, Side.MediumTemp));
             sourceDoc.SetCellValue(29, 7, "kg/s");
 
             sourceDoc.SetCellValue(30, 5, Properties.Resources.MassFlowRate + ", mfsum");
-            sourceDoc.SetCellValue(30, 6, csys.Value(OutputParameters.totalMassflow, Side.MT));
+            sourceDoc.SetCellValue(30, 6, csys.Value(OutputParameters.MFSUM, Side.MediumTemp));
             sourceDoc.SetCellValue(30, 7, "kg/s");
 
             sourceDoc.SetCellValue(31, 5, Properties.Resources.HeatRecoveryLoad + ", mfsum");
-            sourceDoc.SetCellValue(31, 6, csys.Value(OutputParameters.liquidrecoverer, Side.MT));
+            sourceDoc.SetCellValue(31, 6, csys.Value(OutputParameters.HeatRecoveryLoad, Side.MediumTemp));
             sourceDoc.SetCellValue(31, 7, "kW");
 
             sourceDoc.SetCellValue(32, 5, Properties.Resources.CondenserCapacity);
-            sourceDoc.SetCellValue(32, 6, csys.Value(OutputParameters.condenserCapacity, Side.MT));
+            sourceDoc.SetCellValue(32, 6, csys.Value(OutputParameters.GasCoolerOrCondensorCapacity, Side.MediumTemp));
             sourceDoc.SetCellValue(32, 7, "kW");
 
             sourceDoc.SetCellValue(33, 5, Properties.Resources.CondensingTemperature);
-            sourceDoc.SetCellValue(33, 6, csys.Value(OutputParameters.CondensingTemperature, Side.MT));
+            sourceDoc.SetCellValue(33, 6, csys.Value(OutputParameters.CondensingTemperature, Side.MediumTemp));
             sourceDoc.SetCellValue(33, 7, "°C");
 
             sourceDoc.SetCellValue(34, 5, Properties.Resources.MTCOP);
-            sourceDoc.SetCellValue(34, 6, csys.Value(OutputParameters.COP, Side.MT));
+            sourceDoc.SetCellValue(34, 6, csys.Value(OutputParameters.SystemCOP, Side.MediumTemp));
 
             sourceDoc.SetCellValue(36, 5, summary.DisplayMtMaxLoadDescription);
             sourceDoc.SetCellValue(37, 5, Properties.Resources.AvailablePackCapacity);
-            sourceDoc.SetCellValue(37, 6, csys.Value(OutputParameters.availablePackCapacity,Side.MT));
+            sourceDoc.SetCellValue(37, 6, csys.Value(OutputParameters.AvailablePackCapacity,Side.MediumTemp));
             sourceDoc.SetCellValue(37, 7, "kW");
 
             sourceDoc.SetCellValue(38, 5, Properties.Resources.Relative2Required);
-            sourceDoc.SetCellValue(38, 6, csys.Value(OutputParameters.load2Cap_Compressor,Side.MT));
+            sourceDoc.SetCellValue(38, 6, csys.Value(OutputParameters.Relative2Required,Side.MediumTemp));
             sourceDoc.SetCellValue(38, 7, "%");
 
             // This system-wide COP is not tied to either side. Its label is in column 1 and its
             // value in column 7, so the row spans the whole framed block.
             sourceDoc.SetCellValue(39, 1, Properties.Resources.COPwoPC);
-            sourceDoc.SetCellValue(39, 7, csys.Value(OutputParameters.COP_WithoutPC));
+            sourceDoc.SetCellValue(39, 7, csys.Value(OutputParameters.OverallCOPwoPC));
             // Bold here also applies the two-decimal format to the value in column 7.
             sourceDoc.SetCellStyle(39, 1, 39, 7, boldStyle);
 
@@ -361,6 +361,46 @@ namespace R744Booster
             sourceDoc.SetColumnWidth(5, 37.0);
 
             return sourceDoc;
+        }
+
+        /// <summary>
+        /// A PDF table cell holding the content, with the given horizontal alignment (0 left, 1
+        /// centre, 2 right), border sides (1 top, 2 bottom, 4 left, 8 right, added up) and border
+        /// width (0 draws none).
+        /// </summary>
+        private static iTextSharp.text.pdf.PdfPCell setCellValueAlignment(iTextSharp.text.Phrase content, int alignment, int border, float borderWidth = 0f)
+        {
+            return formatCell(new iTextSharp.text.pdf.PdfPCell(content), alignment, border, borderWidth);
+        }
+
+        private static iTextSharp.text.pdf.PdfPCell setCellValue(iTextSharp.text.Phrase content, int alignment, int border, float borderWidth = 0f)
+        {
+            return formatCell(new iTextSharp.text.pdf.PdfPCell(content), alignment, border, borderWidth);
+        }
+
+        private static iTextSharp.text.pdf.PdfPCell setCellValue(iTextSharp.text.pdf.PdfPTable content, int alignment, int border, float borderWidth = 0f)
+        {
+            return formatCell(new iTextSharp.text.pdf.PdfPCell(content), alignment, border, borderWidth);
+        }
+
+        private static iTextSharp.text.pdf.PdfPCell formatCell(iTextSharp.text.pdf.PdfPCell cell, int alignment, int border, float borderWidth)
+        {
+            cell.HorizontalAlignment = alignment;
+            cell.Border = border;
+            cell.BorderWidth = borderWidth;
+            return cell;
+        }
+
+        /// <summary>
+        /// The number with dps decimals (at least one integer digit), padded on the left to pad
+        /// characters.
+        /// </summary>
+        private static string formatNumber(double z, int dps = 2, int pad = 0)
+        {
+            string fmt = "{0:####0.";
+            for (int i = 0; i < dps; i++) fmt += "0";
+            fmt += "}";
+            return string.Format(fmt, z).PadLeft(pad);
         }
     }
 }

@@ -224,14 +224,14 @@ namespace R744Booster
                             // fixed 10 to 100 range. minCapacity is a tenth of the full-load
                             // capacity, so 20 kW gives 2 kW.
                             item.comp.requiredLoading = 100;
-                            item.ErrorCode = item.comp.calculate(cond, ProductClass.Commercial, false);
+                            item.ErrorCode = item.comp.calculate(cond, ProductClass.Compressor, false);
                         }
                         else
                         {
                             // Non-scroll models are evaluated at two speed ends. The first call's
                             // result is stored as the minimum and the call with 1 as the maximum.
                             // Only the first call's code is kept in ErrorCode.
-                            item.ErrorCode = item.comp.getEndSpeed(cond, ProductClass.Commercial);
+                            item.ErrorCode = item.comp.getEndSpeed(cond, ProductClass.Compressor, -1);
                         }
 
                         if (item.ErrorCode < SelectBusiness.Constant.ErrorModelTooSmall)
@@ -248,7 +248,7 @@ namespace R744Booster
                                 item.minCapacity = item.comp.getValue(Params.Capacity);
                                 item.minSpeed = item.comp.RequiredHzSpeed;
 
-                                item.comp.getEndSpeed(cond, ProductClass.Commercial, 1);
+                                item.comp.getEndSpeed(cond, ProductClass.Compressor, 1);
                                 item.maxSpeed = item.comp.RequiredHzSpeed;
                                 item.speedload = item.maxSpeed;
                             }
@@ -258,7 +258,7 @@ namespace R744Booster
                             item.maxCapacity = item.comp.getValue(Params.Capacity);
                             item.maxPower = item.comp.getValue(Params.Power);
                             item.maxMassflow = item.comp.getValue(Params.MassFlow) / 1000;
-                            item.maxDischTemp = item.comp.getValue(Params.DischTemp);
+                            item.maxDischTemp = item.comp.getValue(Params.DischargeTemp);
                             item.capacity = item.maxCapacity;
                             item.dischargeTemp = item.maxDischTemp;
                             item.heatRejection = item.maxHeatRejection;
@@ -276,14 +276,14 @@ namespace R744Booster
                         // Fixed models get a single full-load calculation. On error, their
                         // capacity, mass flow, discharge temperature and heat rejection are
                         // zeroed, so their grid totals show 0.
-                        item.ErrorCode = item.comp.calculate(cond, ProductClass.Commercial, false);
+                        item.ErrorCode = item.comp.calculate(cond, ProductClass.Compressor, false);
 
                         if (item.ErrorCode < SelectBusiness.Constant.ErrorModelTooSmall)
                         {
                             item.capacity = item.comp.getValue(Params.Capacity);
                             item.massFlow = item.comp.getValue(Params.MassFlow) / 1000;
-                            item.dischargeTemp = item.comp.getValue(Params.DischTemp);
-                            item.heatRejection = item.comp.getValue(Params.HeatOutput);
+                            item.dischargeTemp = item.comp.getValue(Params.DischargeTemp);
+                            item.heatRejection = item.comp.getValue(Params.HeatRejection);
                             item.power = item.comp.getValue(Params.Power);
                         }
                         else
@@ -311,16 +311,16 @@ namespace R744Booster
 
                         if (item.comp.isVariableSpeed())
                         {
-                            item.ErrorCode = item.comp.getEndSpeed(cond, ProductClass.Commercial);
+                            item.ErrorCode = item.comp.getEndSpeed(cond, ProductClass.Compressor, -1);
                             if (item.ErrorCode < SelectBusiness.Constant.ErrorModelTooSmall)
                             {
                                 item.minCapacity = item.comp.getValue(Params.Capacity);
                                 item.minSpeed = item.comp.RequiredHzSpeed;
 
-                                item.comp.getEndSpeed(cond, ProductClass.Commercial, 1);
+                                item.comp.getEndSpeed(cond, ProductClass.Compressor, 1);
                                 item.maxCapacity = item.comp.getValue(Params.Capacity);
                                 item.maxSpeed = item.comp.RequiredHzSpeed;
-                                item.maxDischTemp = item.comp.getValue(Params.DischTemp);
+                                item.maxDischTemp = item.comp.getValue(Params.DischargeTemp);
                                 item.maxMassflow = item.comp.getValue(Params.MassFlow) / 1000;
 
                                 item.capacity = item.maxCapacity;
@@ -353,7 +353,7 @@ namespace R744Booster
                             }
 
                             item.comp.requiredLoading = (int)item.minSpeed;
-                            if (item.comp.calculate(cond, ProductClass.Commercial, false) < SelectBusiness.Constant.ErrorModelTooSmall)
+                            if (item.comp.calculate(cond, ProductClass.Compressor, false) < SelectBusiness.Constant.ErrorModelTooSmall)
                             {
                                 item.minCapacity = item.comp.getValue(Params.Capacity);
                             }
@@ -362,11 +362,11 @@ namespace R744Booster
                             // here, which is why the grids show " %" for models that are not
                             // variable speed.
                             item.comp.requiredLoading = 100;
-                            if (item.comp.calculate(cond, ProductClass.Commercial, false) < SelectBusiness.Constant.ErrorModelTooSmall)
+                            if (item.comp.calculate(cond, ProductClass.Compressor, false) < SelectBusiness.Constant.ErrorModelTooSmall)
                             {
                                 item.maxCapacity = item.comp.getValue(Params.Capacity);
                                 item.maxSpeed = 100;
-                                item.maxDischTemp = item.comp.getValue(Params.DischTemp);
+                                item.maxDischTemp = item.comp.getValue(Params.DischargeTemp);
                                 item.maxMassflow = item.comp.getValue(Params.MassFlow) / 1000;
 
                                 item.capacity = item.maxCapacity;
@@ -380,7 +380,7 @@ namespace R744Booster
                         else if (radScrollMT.Checked)
                         {
                             item.comp.requiredLoading = 100;
-                            item.ErrorCode = item.comp.calculate(cond, ProductClass.Commercial, false);
+                            item.ErrorCode = item.comp.calculate(cond, ProductClass.Compressor, false);
                             if (item.ErrorCode < SelectBusiness.Constant.ErrorModelTooSmall)
                             {
                                 item.maxCapacity = item.comp.getValue(Params.Capacity);
@@ -389,7 +389,7 @@ namespace R744Booster
                                 item.power = item.maxPower;
                                 item.maxMassflow = (double)item.comp.getValue(Params.MassFlow) / 1000;
                                 item.massFlow = item.maxMassflow;
-                                item.maxDischTemp = item.comp.getValue(Params.DischTemp);
+                                item.maxDischTemp = item.comp.getValue(Params.DischargeTemp);
                                 item.dischargeTemp = item.maxDischTemp;
 
                                 item.speedload = 100;
@@ -415,14 +415,14 @@ namespace R744Booster
                     }
                     else if (item.packType == PackType.Fixed)
                     {
-                        item.ErrorCode = item.comp.calculate(cond, ProductClass.Commercial, false);
+                        item.ErrorCode = item.comp.calculate(cond, ProductClass.Compressor, false);
 
                         if (item.ErrorCode < SelectBusiness.Constant.ErrorModelTooSmall)
                         {
                             item.capacity = item.comp.getValue(Params.Capacity);
                             item.massFlow = item.comp.getValue(Params.MassFlow) / 1000;
-                            item.dischargeTemp = item.comp.getValue(Params.DischTemp);
-                            item.heatRejection = item.comp.getValue(Params.HeatOutput);
+                            item.dischargeTemp = item.comp.getValue(Params.DischargeTemp);
+                            item.heatRejection = item.comp.getValue(Params.HeatRejection);
                             item.power = item.comp.getValue(Params.Power);
                         }
                         else
@@ -526,7 +526,7 @@ namespace R744Booster
 
                         // A stream model counts as fixed only when it has no capacity-control
                         // method; any control puts it in the variable list.
-                        isFixed = compressor.capacityControl() == CapControlMethod.None;
+                        isFixed = compressor.capacityControl() == CapControlMethod.noCapControl;
                     }
                     else
                     {
@@ -659,33 +659,33 @@ namespace R744Booster
                 summary.MtFixedSpeedCompressors = string.Format("{0} x {1}", pi4.chosenNumber, pi4.comp.modelName);
             }
 
-            summary.LtCapacity = cascadeSystem.Value(OutputParameters.CoolingCapacity, Side.LowTemp);
+            summary.LtCapacity = cascadeSystem.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.LowTemp);
             summary.LtPowerInput = cascadeSystem.Value(OutputParameters.PowerInput, Side.LowTemp);
-            summary.LtAvailableCapacity = cascadeSystem.Value(OutputParameters.LtAvailableCapacity, Side.LowTemp);
+            summary.LtAvailableCapacity = cascadeSystem.Value(OutputParameters.AvailableEvaporatorCapacity, Side.LowTemp);
             summary.LtMassFlow = cascadeSystem.Value(OutputParameters.MassFlow, Side.LowTemp);
-            summary.LtSubcoolerLoad = cascadeSystem.Value(OutputParameters.SubCoolerLoad, Side.LowTemp);
-            summary.LtPercentRequiredLoad = cascadeSystem.Value(OutputParameters.PercentRequiredLoad, Side.LowTemp);
-            summary.LtCop = cascadeSystem.Value(OutputParameters.COP, Side.LowTemp);
+            summary.LtSubcoolerLoad = cascadeSystem.Value(OutputParameters.SubcoolerLoad, Side.LowTemp);
+            summary.LtPercentRequiredLoad = cascadeSystem.Value(OutputParameters.Relative2Required, Side.LowTemp);
+            summary.LtCop = cascadeSystem.Value(OutputParameters.SystemCOP, Side.LowTemp);
 
-            summary.MtRequiredCapacity = cascadeSystem.Value(OutputParameters.RequiredEvapCapacity, Side.MediumTemp);
-            summary.MTDelivEvapQ = cascadeSystem.Value(OutputParameters.CoolingCapacity, Side.MediumTemp);
+            summary.MtRequiredCapacity = cascadeSystem.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp);
+            summary.MTDelivEvapQ = cascadeSystem.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.MediumTemp);
 
-            summary.MtCapacity = cascadeSystem.Value(OutputParameters.CapacityDelivered, Side.MediumTemp);
-            summary.MtAvailableCapacity = cascadeSystem.Value(OutputParameters.MtAvailableCapacity, Side.MediumTemp);
+            summary.MtCapacity = cascadeSystem.Value(OutputParameters.DeliveredPackCapacity, Side.MediumTemp);
+            summary.MtAvailableCapacity = cascadeSystem.Value(OutputParameters.AvailablePackCapacity, Side.MediumTemp);
             summary.MtPowerInput = cascadeSystem.Value(OutputParameters.PowerInput, Side.MediumTemp);
-            summary.MtDeSuperheatingLoad = cascadeSystem.Value(OutputParameters.DeSuperHeatingLoad, Side.MediumTemp);
-            summary.HeatRecoveryLoad = cascadeSystem.Value(OutputParameters.HeatRecoveryCapacity, Side.LowTemp);
+            summary.MtDeSuperheatingLoad = cascadeSystem.Value(OutputParameters.DesuperheatingLoad, Side.MediumTemp);
+            summary.HeatRecoveryLoad = cascadeSystem.Value(OutputParameters.HeatRecoveryLoad, Side.LowTemp);
 
             summary.MassFlowMfmt = cascadeSystem.Value(OutputParameters.MassFlow, Side.MediumTemp);
-            summary.MassFlowMfl = cascadeSystem.Value(OutputParameters.MassFlowLiquid, Side.MediumTemp);
-            summary.MassFlowMfv = cascadeSystem.Value(OutputParameters.MassFlowVapour, Side.MediumTemp);
-            summary.MassFlowMfsum = cascadeSystem.Value(OutputParameters.MassFlowOverall, Side.MediumTemp);
-            summary.GasCooler = cascadeSystem.Value(OutputParameters.GasCoolerLoad);
+            summary.MassFlowMfl = cascadeSystem.Value(OutputParameters.MFL, Side.MediumTemp);
+            summary.MassFlowMfv = cascadeSystem.Value(OutputParameters.MFHX, Side.MediumTemp);
+            summary.MassFlowMfsum = cascadeSystem.Value(OutputParameters.MFSUM, Side.MediumTemp);
+            summary.GasCooler = cascadeSystem.Value(OutputParameters.GasCoolerOrCondensorCapacity);
             summary.CondensingTemp = cascadeSystem.Value(OutputParameters.CondensingTemperature);
-            summary.MtPercentRequiredLoad = cascadeSystem.Value(OutputParameters.PercentRequiredLoad, Side.MediumTemp);
-            summary.MtCop = cascadeSystem.Value(OutputParameters.COP, Side.MediumTemp);
+            summary.MtPercentRequiredLoad = cascadeSystem.Value(OutputParameters.Relative2Required, Side.MediumTemp);
+            summary.MtCop = cascadeSystem.Value(OutputParameters.SystemCOP, Side.MediumTemp);
 
-            summary.OverallSystemCop = cascadeSystem.Value(OutputParameters.OverallCOP, Side.MediumTemp);
+            summary.OverallSystemCop = cascadeSystem.Value(OutputParameters.OverallCOPwoPC, Side.MediumTemp);
 
             lb_LtCapacity.Text = summary.DisplayLtCapacity;
             lb_LtMassFlow.Text = summary.DisplayLtMassFlow;
@@ -912,7 +912,7 @@ namespace R744Booster
                 {
                     // The MT requirement is read from the cascade, not from edMTduty, and only
                     // after the LT side has been calculated.
-                    double power = this.cascadeSystem.Value(OutputParameters.RequiredEvapCapacity, Side.MediumTemp);
+                    double power = this.cascadeSystem.Value(OutputParameters.RequiredPackCapacity, Side.MediumTemp);
 
                     if (null != mtSideManager.getModel(PackType.Variable))
                     {

@@ -35,82 +35,82 @@ namespace R744Booster
                 case SelectBusiness.SelectObjects.ErrorCode.NoError:
                     errorMessage = "NoError";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.AdditionalCoolingRequired:
+                case SelectBusiness.SelectObjects.ErrorCode.NeedsFan:
                     errorMessage = "AdditionalCoolingRequired";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.None:
+                case SelectBusiness.SelectObjects.ErrorCode.NeedsMaxSup:
                     errorMessage = "None";
                     break;
                 case SelectBusiness.SelectObjects.ErrorCode.LowSuperheatRiskZone:
                     errorMessage = "LowSuperheatRiskZone";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.SuctionGasSuperheatIsTooHigh:
+                case SelectBusiness.SelectObjects.ErrorCode.HighSuperheat:
                     errorMessage = "SuctionGasSuperheatIsTooHigh";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.SuctionGasSuperheatIsTooLow:
+                case SelectBusiness.SelectObjects.ErrorCode.LowSuperheat:
                     errorMessage = "SuctionGasSuperheatIsTooLow";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.CondensingPressureTooHigh:
+                case SelectBusiness.SelectObjects.ErrorCode.HighCond:
                     errorMessage = "CondensingPressureTooHigh";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.CondensingPressureTooLow:
+                case SelectBusiness.SelectObjects.ErrorCode.LowCond:
                     errorMessage = "CondensingPressureTooLow";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.EvapPressureOutOfRange:
+                case SelectBusiness.SelectObjects.ErrorCode.HighEvap:
                     errorMessage = "EvapPressureOutOfRange";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.EvapPressureOutOfRangeLow:
+                case SelectBusiness.SelectObjects.ErrorCode.LowEvap:
                     errorMessage = "EvapPressureOutOfRangeLow";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.LiquidSubcoolingIsTooHigh:
+                case SelectBusiness.SelectObjects.ErrorCode.HighSubcooling:
                     errorMessage = "LiquidSubcoolingIsTooHigh";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.LiquidTempSubIsTooLow:
+                case SelectBusiness.SelectObjects.ErrorCode.LowLiquidTemp:
                     errorMessage = "LiquidTempSubIsTooLow";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.LiquidTemperatureIsTooHigh:
+                case SelectBusiness.SelectObjects.ErrorCode.HighLiquidTemp:
                     errorMessage = "LiquidTemperatureIsTooHigh";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.DischargeTemperatureTooHigh:
+                case SelectBusiness.SelectObjects.ErrorCode.HighDischargeTemp:
                     errorMessage = "DischargeTemperatureTooHigh";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.DischargePressureTooLowDataNotAvailable:
+                case SelectBusiness.SelectObjects.ErrorCode.LowDischargePressure:
                     errorMessage = "DischargePressureTooLowDataNotAvailable";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.PowerTooHigh:
+                case SelectBusiness.SelectObjects.ErrorCode.HighPower:
                     errorMessage = "PowerTooHigh";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.CondenserRatingTooLow:
+                case SelectBusiness.SelectObjects.ErrorCode.LowCondRating:
                     errorMessage = "CondenserRatingTooLow";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.PressureRatioDiffOutOfRange:
+                case SelectBusiness.SelectObjects.ErrorCode.LowPressureDiff:
                     errorMessage = "PressureRatioDiffOutOfRange";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.UsefulSuperheatTooHigh:
+                case SelectBusiness.SelectObjects.ErrorCode.HighUsefulSht:
                     errorMessage = "UsefulSuperheatTooHigh";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.LoadTooLow:
+                case SelectBusiness.SelectObjects.ErrorCode.LowLoading:
                     errorMessage = "LoadTooLow";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.SpeedTooLow:
+                case SelectBusiness.SelectObjects.ErrorCode.LowSpeed:
                     errorMessage = "SpeedTooLow";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.SpeedTooHigh:
+                case SelectBusiness.SelectObjects.ErrorCode.HighSpeed:
                     errorMessage = "SpeedTooHigh";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.OutOfApplicationRange:
+                case SelectBusiness.SelectObjects.ErrorCode.NoApplication:
                     errorMessage = "OutOfApplicationRange";
                     break;
                 case SelectBusiness.SelectObjects.ErrorCode.NoEnvelope:
                     errorMessage = "NoEnvelope";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.TooManyIterations:
+                case SelectBusiness.SelectObjects.ErrorCode.HighIterations:
                     errorMessage = "TooManyIterations";
                     break;
                 case SelectBusiness.SelectObjects.ErrorCode.WetInjection:
                     errorMessage = "WetInjection";
                     break;
-                case SelectBusiness.SelectObjects.ErrorCode.CouldNotOpenDatabase:
+                case SelectBusiness.SelectObjects.ErrorCode.NoData:
                     errorMessage = "CouldNotOpenDatabase";
                     break;
                 case SelectBusiness.SelectObjects.ErrorCode.HighAmbient:
@@ -130,10 +130,10 @@ namespace R744Booster
         public bool IsErrorCondition
         {
             // Relies on the numeric order of the ErrorCode enum. Only codes declared after
-            // SuctionGasSuperheatIsTooHigh count as errors; NoError, None,
-            // AdditionalCoolingRequired, LowSuperheatRiskZone and that code itself count as
+            // HighSuperheat count as errors; NoError, NeedsFan, NeedsMaxSup,
+            // LowSuperheatRiskZone and that code itself count as
             // warnings or as fine. Reordering the enum changes this result.
-            get { return ErrorCode > ErrorCode.SuctionGasSuperheatIsTooHigh; }
+            get { return ErrorCode > ErrorCode.HighSuperheat; }
         }
 
         public String LtVariableSpeedCompressor { get; set; }

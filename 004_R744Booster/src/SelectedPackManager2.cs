@@ -1,15 +1,14 @@
-using R744Booster.Selection;
 using R744SystemCore;
 using SelectBusiness;
 using SelectBusiness.SelectObjects;
 using System.CodeDom;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using static R744Booster.Selection.OutputSummary;
+using static R744Booster.OutputSummary;
 
 namespace R744Booster
 {
-    class SelectedPackManager2
+    class SelectedPackManager
     {
         private ErrorCode errorCode;
         private Label errorLabel;
@@ -77,12 +76,12 @@ namespace R744Booster
             {
                 // A variable unit resets to full capacity and power; a fixed unit resets to full
                 // capacity with no units chosen.
-                if (selectedModel.packType == PackType.variable)
+                if (selectedModel.packType == PackType.Variable)
                 {
                     selectedModel.capacity = selectedModel.maxCapacity;
                     selectedModel.power    = selectedModel.maxPower;
                 }
-                else if (selectedModel.packType == PackType.fixedValue)
+                else if (selectedModel.packType == PackType.Fixed)
                 {
                     selectedModel.capacity = selectedModel.maxCapacity;
                     selectedModel.chosenNumber = 0;
@@ -95,8 +94,8 @@ namespace R744Booster
         {
             switch(type)
             {
-                case PackType.variable: return this.varModel;
-                case PackType.fixedValue: return this.fixedModel;
+                case PackType.Variable: return this.varModel;
+                case PackType.Fixed: return this.fixedModel;
                 default: return null;
             }
         }
@@ -114,11 +113,11 @@ namespace R744Booster
             // unit is recorded.
             switch (type)
             {
-                case PackType.variable:
+                case PackType.Variable:
                     varModel = pack;
                     varModelSelected = true;
                     break;
-                case PackType.fixedValue:
+                case PackType.Fixed:
                     fixedModel = pack;
                     fixModelSelected = true;
                     break;
@@ -143,6 +142,11 @@ namespace R744Booster
         public bool isVariableModelOnly()
         {
             return hasCompleteSelection() && varModel != null && fixedModel == null;
+        }
+
+        public bool hasAtleastOneSelected()
+        {
+            return varModel != null || fixedModel != null;
         }
 
         public bool hasNoModelSelected()

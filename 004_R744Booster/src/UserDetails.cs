@@ -1,4 +1,3 @@
-using R744Booster.Selection;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -8,7 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using static R744Booster.Selection.OutputSummary;
+using static R744Booster.OutputSummary;
 
 namespace R744Booster
 {

@@ -991,6 +991,27 @@ namespace SelectBusiness.SelectObjects
                 return this.calculate(opConditions, mode, false, true);
         }
 
+        /// <summary>
+        /// Calculates at one end of the speed range: a negative direction takes the minimum speed,
+        /// any other the maximum.
+        /// </summary>
+        public ErrorCode getEndSpeed(OpConditions opConditions, ProductClass mode, int direction)
+        {
+            if (direction >= 0)
+                return getEndSpeed(opConditions, mode);
+
+            double fMinFinal;
+            double fMaxFinal;
+            this.getSpeedRange(opConditions.EvaporatingTemperature, opConditions.CondensingTemperature, opConditions.pressDis,
+                opConditions.SuctionGasReturnTemperature, opConditions.Superheat, out fMinFinal, out fMaxFinal);
+            if (this.IsSynchronous()) {
+                this.RequiredRpmSpeed = (int) fMinFinal;
+            } else {
+                this.RequiredHzSpeed = fMinFinal;
+            }
+            return this.calculate(opConditions, mode, false, true);
+        }
+
         public virtual bool isCert()
         {
             return false;

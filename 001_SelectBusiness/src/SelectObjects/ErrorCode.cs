@@ -1,7 +1,7 @@
 namespace SelectBusiness.SelectObjects
 {
     /// <summary>
-    /// Codes run without gaps from 0 to 41.
+    /// Codes run without gaps from 0 to 41; ExtraErrorCodeOversized (50) stands apart.
     /// </summary>
     public enum ErrorCode
     {
@@ -51,6 +51,11 @@ namespace SelectBusiness.SelectObjects
         IntermediatePressValueNotAllowedInjMf = 38,
         IntermediatePressSupCrit = 39,
         LowPressureDiffOverValve = 40,
-        HighPressureDiffOverValve = 41
+        HighPressureDiffOverValve = 41,
+        /// <summary>
+        /// The R744 calculators' warning that a selection exceeds its requirement by more than the
+        /// oversize limit; at 50 it lies above the codes that block their results.
+        /// </summary>
+        ExtraErrorCodeOversized = 50
     }
 }
