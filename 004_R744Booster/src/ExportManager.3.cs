@@ -36,7 +36,7 @@ namespace R744Booster
             Font bftitlefont = FontFactory.GetFont("Calibri", 11f, Font.BOLD);
             Font textfont10 = FontFactory.GetFont("Calibri", 10f);
             Font textfont9 = FontFactory.GetFont("Calibri", 9f);
-            Font noncomptext = FontFactory.GetFont("Calibri", 4f, Font.BOLD, BaseColor.RED);
+            Font noncomptext = FontFactory.GetFont("Calibri", 4f, Font.BOLD, BaseColor.Red);
             Font textfont6 = FontFactory.GetFont("Calibri", 6f);
             Font textfont10Reg = FontFactory.GetFont("Calibri", 10f);
             Font makeofffont = FontFactory.GetFont("Calibri", 7f);
@@ -47,7 +47,7 @@ namespace R744Booster
             // change made through either name shows up in both.
             Font underlinefont = titlefont;
             underlinefont.IsUnderlined();
-            LineSeparator underlineBreak = new LineSeparator(0f, 100f, BaseColor.BLACK, Element.ALIGN_LEFT, 1);
+            LineSeparator underlineBreak = new LineSeparator(0f, 100f, BaseColor.Black, Element.ALIGN_LEFT, 1);
 
             // The stamper copies the template into outputTemplate and draws over its pages, so the
             // template must have at least four pages. Nothing reaches the output stream until

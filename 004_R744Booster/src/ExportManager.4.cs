@@ -29,13 +29,13 @@ namespace R744Booster
             iTextSharp.text.Font paragraphFont11B = FontFactory.GetFont("Calibri", 11, iTextSharp.text.Font.BOLD);
             iTextSharp.text.Font paragraphFont10R = FontFactory.GetFont("Calibri", 10);
             iTextSharp.text.Font paragraphFont9 = FontFactory.GetFont("Calibri", 9);
-            iTextSharp.text.Font paragraphFont5 = FontFactory.GetFont("Calibri", 5, iTextSharp.text.Font.BOLD, BaseColor.RED);
+            iTextSharp.text.Font paragraphFont5 = FontFactory.GetFont("Calibri", 5, iTextSharp.text.Font.BOLD, BaseColor.Red);
             iTextSharp.text.Font paragraphFont6 = FontFactory.GetFont("Calibri", 6);
             iTextSharp.text.Font footerAboveFont = FontFactory.GetFont("Calibri", 10);
             iTextSharp.text.Font footerFont = FontFactory.GetFont("Calibri", 7);
             iTextSharp.text.Font pointSummaryFont = FontFactory.GetFont("Calibri", 10, iTextSharp.text.Font.BOLD);
             iTextSharp.text.Font valuesSummaryFont = FontFactory.GetFont("Calibri", 11, iTextSharp.text.Font.BOLD);
-            LineSeparator line1 = new LineSeparator(0.0F, 100.0F, BaseColor.BLACK, Element.ALIGN_LEFT, 1);
+            LineSeparator line1 = new LineSeparator(0.0F, 100.0F, BaseColor.Black, Element.ALIGN_LEFT, 1);
             paragraphFont15.IsUnderlined();
 
             #region open the template and stamp onto the output stream

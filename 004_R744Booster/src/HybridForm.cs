@@ -892,7 +892,7 @@ namespace R744Booster
                
                 foreach (PackItem pi in listLTfixed)
                 {
-                    this.cascadeSystem.AdjustPackItemToRequirement(pi, ltSideManager.OpCond, power);
+                    this.cascadeSystem.AdjustPackItemToRequirement(pi, ltSideManager.OpCond, power, ComputationBasis.Capacity);
                 }
             }
 
@@ -921,7 +921,7 @@ namespace R744Booster
                     
                     foreach (PackItem pi in listMTfixed)
                     {
-                        this.cascadeSystem.AdjustPackItemToRequirement(pi, mtSideManager.OpCond, power);
+                        this.cascadeSystem.AdjustPackItemToRequirement(pi, mtSideManager.OpCond, power, ComputationBasis.Capacity);
                     }
                 }
 
