@@ -67,6 +67,7 @@ namespace Select.Tests.R744SystemCore {
 			double power = booster.Value(OutputParameters.PowerInput, Side.LowTemp) + booster.Value(OutputParameters.PowerInput, Side.MediumTemp);
 			Assert.Equal((10 + booster.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.MediumTemp)) / power, booster.Value(OutputParameters.OverallCOPwoPC, Side.LowTemp), 6);
 		}
+
 		[Fact]
 		public void CascadeResultsAgreeWithTheCompressors() {
 			// HybridForm's defaults: LT 20 kW at -35 °C condensing at 0 °C, HX 5 K; R134a high stage 100 kW, 50 °C
