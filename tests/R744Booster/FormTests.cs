@@ -31,8 +31,10 @@ namespace Select.Tests.R744Booster {
 			var items = Field<List<PackItem>>(form, list);
 			int row = model == null ? items.Count : items.FindIndex(p => p.comp.modelName == model);
 			Assert.True(row >= 0, model);
+			var view = Field<DataGridView>(form, grid);
+			view.CurrentCell = view.Rows[row].Cells[0];
 			typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(Field<DataGridView>(form, grid), new object[] { new DataGridViewCellEventArgs(0, row) });
+				.Invoke(view, new object[] { new DataGridViewCellEventArgs(0, row) });
 			Application.DoEvents();
 		}
 
@@ -126,6 +128,24 @@ namespace Select.Tests.R744Booster {
 			Assert.True(Field<Control>(form, "lb_error").Visible);
 			Assert.Equal(string.Format(resources.GetString("EvapPressureOutOfRange"), 30), Text(form, "lb_error"));
 			Assert.False(Field<Control>(form, "outputGroup").Visible);
+			form.Close();
+		}
+
+		[Fact]
+		public void BoosterWarnsOfAnOversizedPackAndStillShowsTheResults() {
+			var form = Open(new BoosterMain(false));
+			Set(form, "edLTduty", 10);
+			Pick(form, "boxLTvariable", "listLTvariable", null);
+			// three units of 4.7 kW are more than 30 % above the 10 kW asked for
+			Pick(form, "boxLTfixed", "listLTfixed", "ZO-X050");
+			Pick(form, "boxMTvariable", "listMTvariable", "MTCD-X200");
+			Pick(form, "boxMTfixed", "listMTfixed", null);
+
+			var resources = new ResourceManager("R744Booster.Properties.Resources", typeof(BoosterMain).Assembly);
+			Assert.Equal("3 x ZO-X050", Text(form, "lb_LtFixedSpeedCompressors"));
+			Assert.True(Field<Control>(form, "lb_error").Visible);
+			Assert.Equal(string.Format(resources.GetString("ExtraErrorCodeOversized"), 30), Text(form, "lb_error"));
+			Assert.True(Field<Control>(form, "outputGroup").Visible);
 			form.Close();
 		}
 
