@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
@@ -113,6 +114,45 @@ namespace Select.Tests.R744Booster {
 			double withPC = Number(form, "lblSystemCopPC"), withoutPC = Number(form, "lb_SystemCop");
 			Assert.True(withPC > withoutPC);
 			Assert.InRange(Number(form, "lblImprovementVal") - (withPC / withoutPC - 1) * 100, -1, 1);
+			form.Close();
+		}
+
+		[Fact]
+		public void BoosterReportsHoldTheShownResults() {
+			var form = Open(new BoosterMain(false));
+			Set(form, "edLTduty", 10);
+			Set(form, "edMTduty", 30);
+			Pick(form, "boxLTvariable", "listLTvariable", null);
+			Pick(form, "boxLTfixed", "listLTfixed", "ZO-X068");
+			Pick(form, "boxMTvariable", "listMTvariable", "MTCD-X200");
+			Pick(form, "boxMTfixed", "listMTfixed", "MTC-X200");
+			var tool = Field<object>(form, "exportTool");
+			string file = Path.GetTempFileName();
+			try {
+				// the Excel export: the sheet holds what the form shows
+				var sheet = tool.GetType().GetMethod("exportBooster2Excel").Invoke(tool, new object[] { form.Text, "" });
+				sheet.GetType().GetMethod("SaveAs", new[] { typeof(string) }).Invoke(sheet, new object[] { file + ".xlsx" });
+				using (var book = new ClosedXML.Excel.XLWorkbook(file + ".xlsx")) {
+					var cells = book.Worksheet(1);
+					Assert.Equal(10, cells.Cell(25, 2).GetDouble(), 6);
+					Assert.Equal(Number(form, "lb_LtPowerInput"), cells.Cell(26, 2).GetDouble(), 2);
+					Assert.Equal(30, cells.Cell(26, 6).GetDouble(), 6);
+					Assert.Equal(Number(form, "lb_MtPowerInput"), cells.Cell(27, 6).GetDouble(), 2);
+					Assert.Equal(Number(form, "lb_SystemCop"), cells.Cell(43, 6).GetDouble(), 2);
+				}
+				// the PDF report, filled into the template beside the program
+				string dir = Path.GetDirectoryName(typeof(BoosterMain).Assembly.Location);
+				using (var template = new FileStream(Path.Combine(dir, "Resources", "en_reporttemplate.pdf"), FileMode.Open, FileAccess.Read))
+				using (var report = new FileStream(file + ".pdf", FileMode.Create)) {
+					tool.GetType().GetMethod("exportBooster2PDF").Invoke(tool, new object[] {
+						Field<CurrentUserDetails>(form, "cud"), Field<CurrentProjectDetails>(form, "cpd"), template, report, dir });
+				}
+				Assert.Equal(4, new iTextSharp.text.pdf.PdfReader(file + ".pdf").NumberOfPages);
+			} finally {
+				File.Delete(file);
+				File.Delete(file + ".xlsx");
+				File.Delete(file + ".pdf");
+			}
 			form.Close();
 		}
 
