@@ -862,6 +862,9 @@ namespace R744Booster
             // lblT8 is rewritten after localization because ApplyResourceToControl may overwrite
             // it with its resource text.
             lblT8.Text = edMTevap.Value.ToString("0.00");
+            // the show/hide captions follow their panels, as set at run time
+            updateLabelShowTempButton();
+            btnShowTempPC.Text = tempPanelPC.Visible ? Resources.HideTemperatureLbl : Resources.ShowTemperatureLbl;
 
             refreshErrorMsg();
             refreshOutput();

@@ -523,9 +523,14 @@ namespace R744Booster
 
             if (ltFixedHasBeenClicked)
             {
-                // Unlike the other grids, this one has no "None" check, so it indexes the list
-                // directly.
-                items.selLTFix = (listLTfixed[boxLTfixed.CurrentRow.Index].comp as BaseModel).modelName;
+                if (boxLTfixed.CurrentRow.Index >= listLTfixed.Count)
+                {
+                    items.selLTFix = "None";
+                }
+                else
+                {
+                    items.selLTFix = (listLTfixed[boxLTfixed.CurrentRow.Index].comp as BaseModel).modelName;
+                }
             }
 
             items.selScrollStreamLT = radScrollLT.Checked ? "Scroll" : "Stream";

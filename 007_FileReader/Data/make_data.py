@@ -69,10 +69,11 @@ MOTOR_CODES = [
 	(1, "T4A", "380-420V/3/50Hz", "400", "460", 1.0, 1, 0),
 	(2, "V4A", "380-420V/3 inverter", "400", "460", 1.0, 1, 0),
 ]
-# envelopes (min line, max line), points (cond or pressure, evap) by rising first value
+# envelopes (min line, max line), points (cond or pressure, evap) by rising first value; the
+# transcritical ones reach +10 °C evaporating, where a parallel compressor runs (receiver saturation)
 ENVELOPES = {
 	"LT": ([(-20, -50), (15, -50)], [(-20, -20), (15, -20)]),
-	"TL": ([(40, -20), (120, -20)], [(40, 0), (120, 5)]),
+	"TL": ([(40, -20), (120, -20)], [(40, 10), (120, 10)]),
 	"MT": ([(20, -25), (65, -25)], [(20, 12.5), (50, 12.5), (65, 5)]),
 }
 # slopes per 1 K (t0) and per 1 K or 1 bar (tc): capacity or mass flow, power

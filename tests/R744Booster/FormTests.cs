@@ -58,6 +58,194 @@ namespace Select.Tests.R744Booster {
 			return form;
 		}
 
+		private static object Call(Form form, string method, params object[] args) {
+			return form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(form, args);
+		}
+
+		// Runs the action, closing each message box (or other dialog) it opens; returns their titles.
+		private static List<string> Dismiss(Action action) {
+			var shown = new List<string>();
+			var timer = new Timer { Interval = 100 };
+			timer.Tick += (s, e) => {
+				foreach (Form f in Application.OpenForms) {
+					if (f.Modal) {
+						shown.Add(f.Text);
+						f.Close();
+						break;
+					}
+				}
+			};
+			timer.Start();
+			try {
+				action();
+			} finally {
+				timer.Stop();
+			}
+			return shown;
+		}
+
+		// The texts of every control under the parent, by name (the results a form shows).
+		private static string ControlTexts(Control parent) {
+			var texts = new List<string>();
+			foreach (Control c in parent.Controls) {
+				texts.Add(c.Name + "=" + c.Text);
+				texts.Add(ControlTexts(c));
+			}
+			return string.Join("\n", texts);
+		}
+
+		// Saves the form's project through the Save dialog's handler and opens it into a new form.
+		private static T SaveAndReopen<T>(T form, T copy, string file) where T : Form {
+			Field<CurrentProjectDetails>(form, "cpd").currentProjectName = "Store 12";
+			Field<SaveFileDialog>(form, "saveFileDialog1").FileName = file;
+			Dismiss(() => Call(form, "saveFileDialog1_FileOk", null, new System.ComponentModel.CancelEventArgs()));
+			Open(copy);
+			Field<OpenFileDialog>(copy, "openFileDialog1").FileName = file;
+			Assert.Empty(Dismiss(() => Call(copy, "openAndLoadProjectFile")));
+			Application.DoEvents();
+			Assert.Equal("Store 12", Field<CurrentProjectDetails>(copy, "cpd").currentProjectName);
+			return copy;
+		}
+
+		[Fact]
+		public void BoosterProjectFileReopensWithTheSameInputsSelectionsAndResults() {
+			var form = Open(new BoosterMain(false));
+			Set(form, "edLTduty", 5);
+			Set(form, "edMTduty", 30);
+			Set(form, "edMTgain", 3);
+			Pick(form, "boxLTvariable", "listLTvariable", "ZOD-X060");
+			Pick(form, "boxLTfixed", "listLTfixed", null);
+			Pick(form, "boxMTvariable", "listMTvariable", "MTCD-X200");
+			Pick(form, "boxMTfixed", "listMTfixed", "MTC-X200");
+			Field<CheckBox>(form, "chkIncludePC").Checked = true;
+			Application.DoEvents();
+			Set(form, "edPCSuperheat", 8);
+			Pick(form, "boxPCVar", "listPCVariable", "MTCD-X200");
+			Pick(form, "boxPCFixed", "listPCFixed", null);
+			string file = Path.GetTempFileName();
+			try {
+				var copy = SaveAndReopen(form, new BoosterMain(false), file);
+				Assert.True(Field<CheckBox>(copy, "chkIncludePC").Checked);
+				Assert.Equal(ControlTexts(form), ControlTexts(copy));
+				copy.Close();
+			} finally {
+				File.Delete(file);
+			}
+			form.Close();
+		}
+
+		[Fact]
+		public void HybridProjectFileReopensWithTheSameInputsSelectionsAndResults() {
+			var form = Open(new HybridForm());
+			Set(form, "edLTduty", 15);
+			Set(form, "edHXtd", 6);
+			Set(form, "edMTsubcool", 4);
+			Pick(form, "boxLTvariable", "listLTvariable", null);
+			Pick(form, "boxLTfixed", "listLTfixed", "ZO-X068");
+			Pick(form, "boxMTvariable", "listMTvariable", null);
+			Pick(form, "boxMTfixed", "listMTfixed", "ZB-X090");
+			string file = Path.GetTempFileName();
+			try {
+				var copy = SaveAndReopen(form, new HybridForm(), file);
+				Assert.Equal(ControlTexts(form), ControlTexts(copy));
+				copy.Close();
+			} finally {
+				File.Delete(file);
+			}
+			form.Close();
+		}
+
+		// The strings the PDF's pages show (the operands of their text operators), a line per operator.
+		private static List<string> PdfText(string file) {
+			var pdf = new iTextSharp.text.pdf.PdfReader(file);
+			var text = new List<string>();
+			for (int page = 1; page <= pdf.NumberOfPages; page++) {
+				var parser = new iTextSharp.text.pdf.PdfContentParser(new iTextSharp.text.pdf.PrTokeniser(pdf.GetPageContent(page)));
+				var operands = new List<iTextSharp.text.pdf.PdfObject>();
+				while (parser.Parse(operands).Count > 0) {
+					string op = operands[operands.Count - 1].ToString();
+					if (op == "Tj" || op == "'")
+						text.Add(((iTextSharp.text.pdf.PdfString)operands[0]).ToUnicodeString());
+					else if (op == "TJ")
+						text.Add(string.Concat(System.Linq.Enumerable.Select(System.Linq.Enumerable.OfType<iTextSharp.text.pdf.PdfString>(((iTextSharp.text.pdf.PdfArray)operands[0]).ArrayList), t => t.ToUnicodeString())));
+				}
+			}
+			return text;
+		}
+
+		[Fact]
+		public void HybridReportsHoldTheInputsAndResults() {
+			var form = Open(new HybridForm());
+			Set(form, "edLTduty", 15);
+			Pick(form, "boxLTvariable", "listLTvariable", null);
+			Pick(form, "boxLTfixed", "listLTfixed", "ZO-X068");
+			Pick(form, "boxMTvariable", "listMTvariable", null);
+			Pick(form, "boxMTfixed", "listMTfixed", "ZB-X090");
+			Field<CurrentProjectDetails>(form, "cpd").currentProjectName = "Store 12";
+			var tool = Field<object>(form, "exportTool");
+			string file = Path.GetTempFileName();
+			try {
+				var sheet = tool.GetType().GetMethod("exportCascade2Excel").Invoke(tool, new object[] { form.Text, "" });
+				sheet.GetType().GetMethod("SaveAs", new[] { typeof(string) }).Invoke(sheet, new object[] { file + ".xlsx" });
+				using (var book = new ClosedXML.Excel.XLWorkbook(file + ".xlsx")) {
+					var cells = book.Worksheet(1);
+					Assert.Equal(15, cells.Cell(9, 2).GetDouble(), 6);
+					Assert.Equal("R134a", cells.Cell(16, 6).GetString());
+					Assert.Equal(Text(form, "lb_LtFixedSpeedCompressors"), cells.Cell(22, 1).GetString());
+					Assert.Equal(Text(form, "lb_MtFixedSpeedCompressors"), cells.Cell(22, 5).GetString());
+					Assert.Equal(Number(form, "lb_MtCapacity"), cells.Cell(25, 6).GetDouble(), 2);
+					Assert.Equal(Number(form, "lb_SystemCop"), cells.Cell(39, 7).GetDouble(), 2);
+				}
+				string dir = Path.GetDirectoryName(typeof(HybridForm).Assembly.Location);
+				using (var template = new FileStream(Path.Combine(dir, "Resources", "en_reporttemplate.pdf"), FileMode.Open, FileAccess.Read))
+				using (var report = new FileStream(file + ".pdf", FileMode.Create)) {
+					tool.GetType().GetMethod("exportCascade2PDF").Invoke(tool, new object[] {
+						Field<CurrentUserDetails>(form, "cud"), Field<CurrentProjectDetails>(form, "cpd"), template, report, dir });
+				}
+				// page 1 the project, page 2 the inputs, page 3 the results
+				var text = PdfText(file + ".pdf");
+				Assert.Contains("Store 12", text);
+				Assert.Equal("15.00", text[text.IndexOf("LT required evaporator capacity") + 1]);
+				Assert.Contains(Text(form, "lb_MtFixedSpeedCompressors"), text);
+				Assert.Equal(Text(form, "lb_SystemCop"), text[text.IndexOf("System COP:") + 1]);
+			} finally {
+				File.Delete(file);
+				File.Delete(file + ".xlsx");
+				File.Delete(file + ".pdf");
+			}
+			form.Close();
+		}
+
+		[Fact]
+		public void LanguageMenusTranslateTheFormsAndTheTextsSetAtRunTime() {
+			var booster = Open(new BoosterMain(false));
+			Pick(booster, "boxLTvariable", "listLTvariable", null);
+			Pick(booster, "boxLTfixed", "listLTfixed", "ZO-X068");
+			Pick(booster, "boxMTvariable", "listMTvariable", "MTCD-X200");
+			Pick(booster, "boxMTfixed", "listMTfixed", "MTC-X200");
+			Field<CheckBox>(booster, "chkIncludePC").Checked = true;
+			Application.DoEvents();
+			Pick(booster, "boxPCVar", "listPCVariable", "MTCD-X200");
+			Pick(booster, "boxPCFixed", "listPCFixed", null);
+			var hybrid = Open(new HybridForm());
+			Pick(hybrid, "boxLTvariable", "listLTvariable", null);
+			Pick(hybrid, "boxLTfixed", "listLTfixed", "ZO-X068");
+			Pick(hybrid, "boxMTvariable", "listMTvariable", null);
+			Pick(hybrid, "boxMTfixed", "listMTfixed", "ZB-X090");
+			var strings = new ResourceManager("R744Booster.Properties.Resources", typeof(BoosterMain).Assembly);
+			foreach (var (form, menu, culture) in new[] { ((Form)booster, "germanToolStripMenuItem", "de-DE"), (hybrid, "frenchToolStripMenuItem", "fr-FR") }) {
+				string english = ControlTexts(form);
+				Field<ToolStripMenuItem>(form, menu).PerformClick();
+				var language = new CultureInfo(culture);
+				Assert.Equal(new System.ComponentModel.ComponentResourceManager(form.GetType()).GetString("$this.Text", language), form.Text);
+				Assert.Equal(strings.GetString("NoCapCtrl", language), Text(form, "lb_LtVariableSpeedCompressor"));
+				Assert.Equal(strings.GetString("HideTemperatureLbl", language), Text(form, "btnShowTemp" + (form == booster ? "PC" : "")));
+				Field<ToolStripMenuItem>(form, "englishToolStripMenuItem").PerformClick();
+				Assert.Equal(english, ControlTexts(form));
+				form.Close();
+			}
+		}
+
 		[Fact]
 		public void IntroFormShowsTheDataVersionAndOpensBothCalculators() {
 			var intro = new IntroForm();
@@ -88,7 +276,6 @@ namespace Select.Tests.R744Booster {
 			var form = Open(new BoosterMain(false));
 			Set(form, "edLTduty", 10);
 			Set(form, "edMTduty", 30);
-			Set(form, "edReceiverPress", 35);
 			Pick(form, "boxLTvariable", "listLTvariable", null);
 			Pick(form, "boxLTfixed", "listLTfixed", "ZO-X068");
 			Pick(form, "boxMTvariable", "listMTvariable", "MTCD-X200");
@@ -101,7 +288,7 @@ namespace Select.Tests.R744Booster {
 			Assert.StartsWith("MTCD-X200, ", Text(form, "lb_MtVariableSpeedCompressor"));
 			Assert.EndsWith(" x MTC-X200", Text(form, "lb_MtFixedSpeedCompressors"));
 			double power = Number(form, "lb_LtPowerInput") + Number(form, "lb_MtPowerInput");
-			Assert.Equal(40 / power, Number(form, "lb_SystemCop"), 1);
+			Assert.Equal(40 / power, Number(form, "lb_SystemCop"), 0.01);
 
 			// parallel compression: a variable compressor takes the flash gas from the receiver
 			Field<CheckBox>(form, "chkIncludePC").Checked = true;
