@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DataManager.Concrete;
-using FileReader.Concrete;
-using SelectBusiness.Abstract;
 using SelectBusiness.Concrete;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
@@ -13,18 +11,9 @@ using Xunit;
 
 namespace Select.Tests.DataManager {
 	/// <summary>
-	/// Run apart from the other tests: these set XDG_CONFIG_HOME for the process, and the wiring
-	/// must see one SelectData.Instance (its lazy creation is not guarded against parallel first use).
-	/// </summary>
-	[CollectionDefinition("Desktop files", DisableParallelization = true)]
-	public class DesktopFilesCollection {
-	}
-
-	/// <summary>
 	/// The desktop repositories wired as 008's MainViewModel wires them. Their files lie under
 	/// ApplicationData (Mono: $XDG_CONFIG_HOME) + the UserDetailsPath / CustomDataPath settings.
 	/// </summary>
-	[Collection("Desktop files")]
 	public class DesktopRepositoryTests : IDisposable {
 		private readonly string _appData = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 		private readonly string _previousAppData = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
@@ -38,24 +27,6 @@ namespace Select.Tests.DataManager {
 		public void Dispose() {
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previousAppData);
 			Directory.Delete(_appData, true);
-		}
-
-		private sealed class Desktop {
-			public readonly DesktopProjectRepository ProjectRepo = new DesktopProjectRepository();
-			public readonly SelectDataManager DataManager = new SelectDataManager((ISelectData)SelectData.Instance);
-			public readonly ProjectManager ProjectManager;
-			public readonly UserManager UserManager = new UserManager(new DesktopUserRepository());
-			public readonly ViewModelFactory ViewModelFactory;
-			public readonly ProjectFileStoreManager ProjectFileStoreManager;
-			public readonly CustomDataManager CustomDataManager;
-
-			public Desktop() {
-				var customDataRepo = new CustomDataFileRepository();
-				ProjectManager = new ProjectManager(ProjectRepo, DataManager, customDataRepo);
-				ViewModelFactory = new ViewModelFactory(ProjectRepo, DataManager, new DesktopUserRepository(), ProjectManager, customDataRepo, ".");
-				ProjectFileStoreManager = new ProjectFileStoreManager(new ProjectFileStore(), ProjectRepo, ProjectManager);
-				CustomDataManager = new CustomDataManager(customDataRepo, DataManager);
-			}
 		}
 
 		[Fact]
@@ -84,7 +55,7 @@ namespace Select.Tests.DataManager {
 
 		[Fact]
 		public void AFileThatIsNoProjectIsRefusedAndTheCurrentProjectStays() {
-			var desktop = new Desktop();
+			var desktop = new DesktopWiring();
 			var file = Path.Combine(_appData, "notes.sd8");
 			File.WriteAllText(file, "not a project");
 			desktop.ProjectFileStoreManager.NewProject(_userId);
@@ -96,7 +67,7 @@ namespace Select.Tests.DataManager {
 
 		[Fact]
 		public void CustomFamilyTableAndLoadsAreKeptInTheCustomDataFiles() {
-			var desktop = new Desktop();
+			var desktop = new DesktopWiring();
 			var zo = desktop.DataManager.GetCompressorsByName("ZO-X050").Single();
 			var models = desktop.ViewModelFactory.GetAvailableBaseModels(zo.refrigerant.index, zo.powerSupply.index, ProductGroup.Compressors);
 			var family = new CustomFamilyViewModel { ID = Guid.NewGuid(), Name = "Freezers" };
@@ -123,7 +94,7 @@ namespace Select.Tests.DataManager {
 			Assert.Equal(new[] { 0.5, 0.25 }, storedLoads.NightLoadPercentages);
 
 			// rename the family and the table as 008's editors do, add a model, drop the loads
-			var editor = new Desktop();
+			var editor = new DesktopWiring();
 			var familyVm = editor.ViewModelFactory.GetCustomFamiliesForUser(_userId).Single();
 			familyVm.Name = "Cabinets";
 			familyVm.AddModel(models[1]);
@@ -151,14 +122,14 @@ namespace Select.Tests.DataManager {
 
 		[Fact]
 		public void UserDetailsAreSavedAndLoadedBack() {
-			var details = new Desktop().UserManager.GetUserDetails(_userId);
+			var details = new DesktopWiring().UserManager.GetUserDetails(_userId);
 			details.FirstName = "Ada";
 			details.Company = "Cold Stores Ltd";
 			details.Country = "GB";
 			details.Units = MeasurementUnits.Imperial;
-			new Desktop().UserManager.SaveUserDetails(details, details.UserId);
+			new DesktopWiring().UserManager.SaveUserDetails(details, details.UserId);
 
-			var loaded = new Desktop().UserManager.GetUserDetails(details.UserId);
+			var loaded = new DesktopWiring().UserManager.GetUserDetails(details.UserId);
 			Assert.Equal(details.UserId, loaded.UserId);
 			Assert.Equal("Ada", loaded.FirstName);
 			Assert.Equal("Cold Stores Ltd", loaded.Company);
