@@ -370,7 +370,7 @@ namespace R744Booster
         /// </summary>
         private static iTextSharp.text.pdf.PdfPCell setCellValueAlignment(iTextSharp.text.Phrase content, int alignment, int border, float borderWidth = 0f)
         {
-            return formatCell(new iTextSharp.text.pdf.PdfPCell(content), alignment, border, borderWidth);
+            return setCellValue(content, alignment, border, borderWidth);
         }
 
         private static iTextSharp.text.pdf.PdfPCell setCellValue(iTextSharp.text.Phrase content, int alignment, int border, float borderWidth = 0f)
