@@ -59,13 +59,13 @@ namespace R744Booster
         {
             if (varModel != null)
             {
-                errorCode = varModel.ErrorCode;
+                ErrorCode = varModel.ErrorCode;
             }
 
             if (fixedModel != null)
             {
                 ErrorCode errorFixed = fixedModel.ErrorCode;
-                errorCode = errorFixed > errorCode ? errorFixed : errorCode;
+                ErrorCode = errorFixed > errorCode ? errorFixed : errorCode;
             }
         }
 

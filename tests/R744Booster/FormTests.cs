@@ -359,6 +359,20 @@ namespace Select.Tests.R744Booster {
 		}
 
 		[Fact]
+		public void HybridShowsTheErrorOfAConditionNoModelMeets() {
+			var form = Open(new HybridForm());
+			Pick(form, "boxLTvariable", "listLTvariable", null);
+			Pick(form, "boxLTfixed", "listLTfixed", "ZO-X068");
+			// below the -50 °C the LT models evaporate at
+			Set(form, "edLTevap", -60);
+
+			var resources = new ResourceManager("R744Booster.Properties.Resources", typeof(BoosterMain).Assembly);
+			Assert.True(Field<Control>(form, "lb_error").Visible);
+			Assert.Equal(resources.GetString("EvapPressureOutOfRangeLow"), Text(form, "lb_error"));
+			form.Close();
+		}
+
+		[Fact]
 		public void BoosterWarnsOfAnOversizedPackAndStillShowsTheResults() {
 			var form = Open(new BoosterMain(false));
 			Set(form, "edLTduty", 10);
