@@ -5,6 +5,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using iTextSharp.text.html.simpleparser;
 using iTextSharp.text.pdf;
 using IText = iTextSharp.text;
@@ -93,7 +94,8 @@ namespace EvoPdf
 
 		private static IEnumerable<IText.IElement> ParseHtml(string html)
 		{
-			using (var reader = new StringReader(html ?? string.Empty))
+			// a style sheet is left out rather than drawn as text
+			using (var reader = new StringReader(Regex.Replace(html ?? string.Empty, "<style.*?</style>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase)))
 				return HtmlWorker.ParseToList(reader, new StyleSheet()).Cast<IText.IElement>().ToList();
 		}
 

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using SelectBusiness.SelectObjects;
@@ -65,6 +66,21 @@ namespace Select.Tests.Desktop {
 			var cells = Regex.Matches(row, "TableCell[^>]*>([^<]*)<").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
 			Assert.Equal(rated, cells[columns.IndexOf(s.EvaporatingTemperature.ToString("0.0", CultureInfo.InvariantCulture))]);
 			Assert.Contains("ZB-X045", report.GenerateDataSheetPageHeader(_w.UserId, StandardCondition.EN12900, s.SelectedBaseModel.BaseModel.Brand));
+		}
+
+		[Fact]
+		public void DataSheetPdfShowsTheModelInItsHeader() {
+			var s = R134aProject.Compressor(_w, "ZB-X045");
+			var report = _w.ReportHtmlGenerator();
+			string header = report.GenerateDataSheetPageHeader(_w.UserId, StandardCondition.EN12900, s.SelectedBaseModel.BaseModel.Brand);
+			string contents = report.ReplaceKeysFromLanguageFile(_w.UserId, report.GenerateDataSheetHtml(_w.UserId, StandardCondition.EN12900), StandardCondition.EN12900);
+			string file = Path.GetTempFileName();
+			try {
+				File.WriteAllBytes(file, new SelectDesktop.Tools.Reporting().PdfReport(contents, 80, header, 80, report.GenerateDataSheetPageFooter(""), null, null));
+				Assert.Contains("ZB-X045", string.Join("\n", R744Booster.FormTests.PdfText(file)));
+			} finally {
+				File.Delete(file);
+			}
 		}
 
 		[Fact]

@@ -156,7 +156,7 @@ namespace Select.Tests.R744Booster {
 		}
 
 		// The strings the PDF's pages show (the operands of their text operators), a line per operator.
-		private static List<string> PdfText(string file) {
+		internal static List<string> PdfText(string file) {
 			var pdf = new iTextSharp.text.pdf.PdfReader(file);
 			var text = new List<string>();
 			for (int page = 1; page <= pdf.NumberOfPages; page++) {
