@@ -48,6 +48,7 @@ namespace SelectBusiness.SelectObjects
         HotGasBypassRegulator,
         EvapBypassRegulator,
         CO2,
-        Unknown = 1000
+        Unknown = 1000,
+        Sound
     }
 }

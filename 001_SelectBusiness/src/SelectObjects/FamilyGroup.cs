@@ -43,6 +43,7 @@ namespace SelectBusiness.SelectObjects
         EvapBypassRegulator = 37,
         ObbemexMisc = 900,
 
-        Unknown = 1000
+        Unknown = 1000,
+        Sound = 1001
     }
 }

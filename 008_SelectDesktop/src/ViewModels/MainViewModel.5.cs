@@ -705,10 +705,10 @@ namespace SelectDesktop.ViewModels
                 {
                     // Sound groups take every family in the Sound category, whatever the family
                     // kind or section, while other groups are filtered by kind, section and group.
-                    if (group.FamilyGroup == FamilyGroup.Unknown)
+                    if (group.FamilyGroup == FamilyGroup.Sound)
                     {
                         group.Families = GetFamilyOptions(familyOptions.AllFamilies.Where(f => 
-                            f.CategoryType == CategoryType.Unknown).ToList(), familySettings.SelectedFamilyIndexes);
+                            f.CategoryType == CategoryType.Sound).ToList(), familySettings.SelectedFamilyIndexes);
                     }else{
                         group.Families = GetFamilyOptions(familyOptions.AllFamilies.Where(
                             f => f.FamilyKind == familyKind 
