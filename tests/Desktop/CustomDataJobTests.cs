@@ -38,7 +38,7 @@ namespace Select.Tests.Desktop {
 				// back on the main window: the custom family instead of the standard ones
 				s.SetupConditionsAndFamilies();
 				foreach (var option in s.ViewSections.SelectMany(x => x.Groups).SelectMany(g => g.Families)) option.IsSelected = false;
-				((DesktopSettings.Item)s.CustomFamilies.Single(f => f.ID == family.ID)).IsSelected = true;
+				s.CustomFamilies.Single(f => f.ID == family.ID).IsSelected = true;
 				s.StatusUpdate();
 
 				Assert.Equal(new[] { "ZB-X090" }, s.SelectionList.Rows.Select(r => r.BaseModel.Name));

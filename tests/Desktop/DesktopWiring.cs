@@ -2,13 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DataManager.Concrete;
+using Omu.ValueInjecter;
 using SelectBusiness.Abstract;
 using SelectBusiness.Abstract.Families;
 using SelectBusiness.Abstract.Refrigerants;
 using SelectBusiness.Concrete;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
-using SelectBusiness.ViewModels.Families;
+using SelectDesktop.ViewModels;
+using SelectDesktop.ViewModels.Families;
 using Xunit;
 
 // The product data (SelectData.Instance), its models' last results and the refrigerant library are
@@ -129,8 +131,14 @@ namespace Select.Tests.Desktop {
 			View = cs.View;
 			var familySettings = vmf.GetFamilySettingsForCurrentProject(_w.UserId);
 			var all = vmf.GetFamilyOptions().AllFamilies;
-			Families = new FamilyDisplay(familySettings.Structure, all, familySettings.SelectedFamilyIndexes);
-			CustomFamilies = vmf.GetCustomFamiliesForUser(_w.UserId).Select(f => (ICustomFamilyViewModel)new Item { ID = f.ID, Name = f.Name, IsSelected = familySettings.SelectedCustomFamilyIndexes.Contains(f.ID) }).ToList();
+			// SetupFamilyStructure: the view's groups take their families (a sound group every sound family)
+			Families = new FamilyOptionDisplayViewModel(familySettings.Structure);
+			var kind = View == ProductGroup.CondensingUnits ? FamilyKind.CondensingUnit : View == ProductGroup.Components ? FamilyKind.Component : FamilyKind.Compressor;
+			foreach (var section in ViewSections)
+				foreach (var group in section.Groups)
+					group.Families = all.Where(f => group.FamilyGroup == FamilyGroup.Unknown ? f.CategoryType == CategoryType.Unknown : f.FamilyKind == kind && f.FamilySection == section.Section && f.Group == group.FamilyGroup)
+						.Select(f => { var option = new FamilyOptionViewModel(); option.InjectFrom(f); option.IsSelected = familySettings.SelectedFamilyIndexes.Contains(f.Index); return (IFamilyViewModel)option; }).ToList();
+			CustomFamilies = vmf.GetCustomFamiliesForUser(_w.UserId).Select(f => new CustomFamilyOptionViewModel { ID = f.ID, Name = f.Name, IsSelected = familySettings.SelectedCustomFamilyIndexes.Contains(f.ID) }).ToList();
 			ShowCustomFamilies = familySettings.ShowCustomFamilies;
 			SetupConditions(cs);
 		}
@@ -151,9 +159,10 @@ namespace Select.Tests.Desktop {
 			SystemView = cs.SystemView;
 			UseRequirement = !cs.IsManualSelection; Requirement = (decimal)cs.Requirement.GetValueOrDefault(); RequiredPressureDiff = (decimal)cs.RequiredPressureDiff.GetValueOrDefault();
 			SelectedCapRequirementType = (CapacityRequirementType)cs.CapRequirementType;
-			RefrigerantList = vmf.GetAvailableRefrigerants().Select(r => (IRefrigerantListItem)new Item { Name = r.Name, RefrigerantIndex = r.Index, IsSelected = cs.SelectedRefrigerantIndexes.Contains(r.Index) }).ToList();
+			var refrigerants = new RefrigerantDisplayViewModel(vmf.GetAvailableRefrigerants(), cs.SelectedRefrigerantIndexes);
+			Refrigerants = refrigerants; RefrigerantList = refrigerants.ExtractRefrigerantList();
 			SelectedPowerFrequency = (PowerFrequency)cs.PowerFrequency;
-			PowerSupplyList = vmf.GetAvailablePowerSuppliesForFrequency(SelectedPowerFrequency).Select(p => (IPowerSupplyListItem)new Item { Name = p.Name, PowerSupplyIndex = p.Index, IsSelected = cs.SelectedPowerSupplyIndexes.Contains(p.Index) }).ToList();
+			PowerSupplyList = vmf.GetAvailablePowerSuppliesForFrequency(SelectedPowerFrequency).Select(p => new PowerSupplyListItem(p, cs.SelectedPowerSupplyIndexes.Contains(p.Index))).ToList();
 			UseMidPoint = cs.UseMidPoint; ModelsFilterSelection = cs.ModelFilterIndex; CycleOptionSelection = cs.CycleOptionIndex;
 			ErpFilterIndex = cs.ErpFilterIndex; EviSetupFilterIndex = cs.EviSetupFilterIndex;
 			IsLowTempPreset = cs.MatchesLowTempPresets; IsMediumTempPreset = cs.MatchesMedTempPresets; IsHighTempPreset = cs.MatchesHighTempPresets;
@@ -201,67 +210,5 @@ namespace Select.Tests.Desktop {
 		public string SelectedComponentCompressorModel { get; set; } public decimal LiquidLineDiameter { get; set; }
 		public decimal LiquidLineLength { get; set; } public decimal SuctionLineDiameter { get; set; } public decimal SuctionLineLength { get; set; }
 		public decimal EvaporatorInnerVol { get; set; } public decimal EvaporatorFillingLevel { get; set; }
-
-		/// <summary>The family tree as MainViewModel.SetupFamilyStructure fills it (FamilyOptionDisplayViewModel and kin).</summary>
-		public class FamilyDisplay : IFamilyDisplay {
-			public IEnumerable<IFamilySection> CompressorSections { get; set; }
-			public IEnumerable<IFamilySection> CondensingUnitSections { get; set; }
-			public IEnumerable<IFamilySection> ComponentSections { get; set; }
-			public FamilyDisplay(FamilyDisplayViewModel structure, List<FamilyViewModel> all, List<int> selected) {
-				CompressorSections = Sections(structure.CompressorSections, FamilyKind.Compressor, all, selected);
-				CondensingUnitSections = Sections(structure.CondensingUnitSections, FamilyKind.CondensingUnit, all, selected);
-				ComponentSections = Sections(structure.ComponentSections, FamilyKind.Component, all, selected);
-			}
-			private static List<IFamilySection> Sections(List<FamilySectionViewModel> sections, FamilyKind kind, List<FamilyViewModel> all, List<int> selected) {
-				return sections.Select(s => (IFamilySection)new SectionItem { Section = s.Section, IsShown = s.IsShown, Groups = s.Groups.Select(g => (IFamilyGroup)new GroupItem {
-					FamilyGroup = g.Group, IsShown = g.IsShown,
-					Families = all.Where(f => f.FamilyKind == kind && f.FamilySection == s.Section && f.Group == g.Group)
-						.Select(f => (IFamilyViewModel)new FamilyItem { Index = f.Index, Name = f.Name, CategoryType = f.CategoryType, FamilyKind = f.FamilyKind, FamilySection = f.FamilySection,
-							SetIndex = f.SetIndex, IsUniqueSelection = f.IsUniqueSelection, AllowSelectionWithinGroup = f.AllowSelectionWithinGroup, IsSelected = selected.Contains(f.Index) }).ToList()
-				}).ToList() }).ToList();
-			}
-			private string Visibility(IEnumerable<IFamilySection> sections) {
-				return string.Concat(sections.Select(s => "{" + (int)s.Section + ":" + s.IsShown + "[" + string.Concat(s.Groups.Select(g => (int)g.FamilyGroup + ":" + g.IsShown + "|")) + "]}"));
-			}
-			public string GetCompressorVisibility() { return Visibility(CompressorSections); }
-			public string GetCondensingUnitVisibility() { return Visibility(CondensingUnitSections); }
-			public string GetComponentVisibility() { return Visibility(ComponentSections); }
-		}
-		public class SectionItem : IFamilySection {
-			public FamilySection Section { get; set; }
-			public string DisplayName { get; set; }
-			public IEnumerable<IFamilyGroup> Groups { get; set; }
-			public bool IsShown { get; set; }
-			public bool ModifyForAsiaVersion { get; set; }
-			public string ImagePath { get { return ""; } }
-		}
-		public class GroupItem : IFamilyGroup {
-			public FamilyGroup FamilyGroup { get; set; }
-			public string DisplayName { get; set; }
-			public bool IsShown { get; set; }
-			public bool IsSelectAll { get; set; }
-			public bool DisplaySelectAllOption { get; set; }
-			public IEnumerable<IFamilyViewModel> Families { get; set; }
-		}
-		public class FamilyItem : IFamilyViewModel {
-			public int Index { get; set; }
-			public string Name { get; set; }
-			public CategoryType CategoryType { get; set; }
-			public FamilyKind FamilyKind { get; set; }
-			public FamilySection FamilySection { get; set; }
-			public int SetIndex { get; set; }
-			public bool IsSelected { get; set; }
-			public bool IsUniqueSelection { get; set; }
-			public bool AllowSelectionWithinGroup { get; set; }
-			public void UpdateIsSelected(bool isSelected) { IsSelected = isSelected; }
-		}
-		/// <summary>A refrigerant, power supply or custom family list item.</summary>
-		public class Item : IRefrigerantListItem, IPowerSupplyListItem, ICustomFamilyViewModel {
-			public string Name { get; set; }
-			public int RefrigerantIndex { get; set; }
-			public int PowerSupplyIndex { get; set; }
-			public Guid ID { get; set; }
-			public bool IsSelected { get; set; }
-		}
 	}
 }

@@ -14,7 +14,7 @@ namespace Select.Tests.Desktop {
 			// CustomDataFileRepository writes under CustomDataPath but does not make the folder
 			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + SelectConfiguration.Config.GetSetting("CustomDataPath"));
 			var s = w.NewProject();
-			foreach (DesktopSettings.Item refrigerant in s.RefrigerantList) refrigerant.IsSelected = refrigerant.Name == "R134a";
+			foreach (var refrigerant in s.RefrigerantList) refrigerant.IsSelected = refrigerant.Name == "R134a";
 			s.StatusUpdate();
 			s.SetView(view);
 			s.SelectFamilies(family);
