@@ -45,11 +45,12 @@ namespace SelectDesktop.Windows
         public AdvanceSearchDialog(MainViewModel _viewModel)
         {
             this.InitializeComponent();
-            this.DataContext = this;            
             this.ViewModel = _viewModel.GetAdvanceSearchViewModel();
             this.ViewModel.IndoorOutdoorSelectionError += FilterIndoorOutdoorErrorTrigger;
             ViewModel.View = _viewModel.View;
             this.ViewModel.Initialize();
+            // Set after the view model and its lists (plain properties): bindings read them then.
+            this.DataContext = this;
         }
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
