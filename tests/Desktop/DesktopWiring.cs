@@ -136,7 +136,7 @@ namespace Select.Tests.Desktop {
 			var kind = View == ProductGroup.CondensingUnits ? FamilyKind.CondensingUnit : View == ProductGroup.Components ? FamilyKind.Component : FamilyKind.Compressor;
 			foreach (var section in ViewSections)
 				foreach (var group in section.Groups)
-					group.Families = all.Where(f => group.FamilyGroup == FamilyGroup.Unknown ? f.CategoryType == CategoryType.Unknown : f.FamilyKind == kind && f.FamilySection == section.Section && f.Group == group.FamilyGroup)
+					group.Families = all.Where(f => group.FamilyGroup == FamilyGroup.Sound ? f.CategoryType == CategoryType.Sound : f.FamilyKind == kind && f.FamilySection == section.Section && f.Group == group.FamilyGroup)
 						.Select(f => { var option = new FamilyOptionViewModel(); option.InjectFrom(f); option.IsSelected = familySettings.SelectedFamilyIndexes.Contains(f.Index); return (IFamilyViewModel)option; }).ToList();
 			CustomFamilies = vmf.GetCustomFamiliesForUser(_w.UserId).Select(f => new CustomFamilyOptionViewModel { ID = f.ID, Name = f.Name, IsSelected = familySettings.SelectedCustomFamilyIndexes.Contains(f.ID) }).ToList();
 			ShowCustomFamilies = familySettings.ShowCustomFamilies;

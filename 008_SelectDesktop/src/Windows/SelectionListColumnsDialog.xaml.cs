@@ -49,8 +49,8 @@ namespace SelectDesktop.Windows
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
-            // An invalid selection leaves the dialog open with IsOkay still false; nothing else
-            // signals why.
+            // An invalid selection leaves the dialog open with IsOkay still false; ErrorMessageText
+            // says why.
             if (!this.ViewModel.HasValidSelection())
             {
                 return;
