@@ -58,7 +58,7 @@ namespace SelectDesktop.Windows
 
             if (ViewModel.InvalidDataVersion)
             {
-                var dialog = new InvalidDataDialog(ViewModel.GetVersionInfo()) { Owner = this };
+                var dialog = new InvalidDataDialog(ViewModel.GetVersionInfo()) { Owner = this, ViewModel = ViewModel.VersionStatus };
                 dialog.ShowDialog();
             }
 
@@ -131,6 +131,7 @@ namespace SelectDesktop.Windows
         private void New_Click(object sender, RoutedEventArgs e)
         {
             ViewModel.NewProject(ViewModel.UserDetails.UserId);
+            ViewModel.Reload();
             ShowProjectDetails(true);
         }
 
@@ -140,6 +141,7 @@ namespace SelectDesktop.Windows
             if (dialog.ShowDialog() == true)
             {
                 ViewModel.OpenProject(dialog.FileName);
+                ViewModel.Reload();
             }
         }
 
@@ -149,6 +151,7 @@ namespace SelectDesktop.Windows
             if (recentFile != null)
             {
                 ViewModel.OpenRecentFile(recentFile);
+                ViewModel.Reload();
             }
         }
 
@@ -368,6 +371,7 @@ namespace SelectDesktop.Windows
         private void CustomTables_Click(object sender, RoutedEventArgs e)
         {
             new CustomTablesDialog(ViewModel) { Owner = this }.ShowDialog();
+            ViewModel.TableNeedsReCalc = true;
             ViewModel.StatusUpdated(true);
         }
 
