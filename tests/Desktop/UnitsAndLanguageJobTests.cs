@@ -6,7 +6,7 @@ using Xunit;
 namespace Select.Tests.Desktop {
 	/// <summary>
 	/// The units and language choices (MainViewModel.SetupMeasurementUnits / SetMeasurementUnits,
-	/// SetupLanguages / SelectedLanguage); the language files are tests/Languages/CUSTOMER/*.csv.
+	/// SetupLanguages / SelectedLanguage); the language files are 008's Languages/CUSTOMER/*.csv.
 	/// </summary>
 	[Collection("Desktop")]
 	public class UnitsAndLanguageJobTests {
@@ -55,11 +55,11 @@ namespace Select.Tests.Desktop {
 			try {
 				// a regional code takes its language's file, an unknown language the English one
 				Assert.Equal("Kälteleistung", translator.GetTranslatedWord("de-AT", "Capacity"));
-				Assert.Equal("Power input", translator.GetTranslatedWord("fr", "Power"));
+				Assert.Equal("Power input", translator.GetTranslatedWord("fr", "PowerInput"));
 				// a key the file lacks stays the key
 				Assert.Equal("NoSuchKey", translator.GetTranslatedText("en", "[key.NoSuchKey]"));
-				Assert.Equal("\"Condensing unit, outdoor\",UB-X045", translator.GetTranslatedText("en", "[key.CondensingUnit],UB-X045", true));
-				Assert.Equal("Condensing unit, outdoor,UB-X045", translator.GetTranslatedText("en", "[key.CondensingUnit],UB-X045"));
+				Assert.Equal("\"Verflüssigungssatz, außen\",UB-X045", translator.GetTranslatedText("de", "[key.CondensingUnit],UB-X045", true));
+				Assert.Equal("Verflüssigungssatz, außen,UB-X045", translator.GetTranslatedText("de", "[key.CondensingUnit],UB-X045"));
 			} finally {
 				translator.CurrentLanguage = "en";
 			}
