@@ -56,9 +56,6 @@ namespace SelectDesktop.Windows
                 this.Title = LanguageTranslator.GetTranslatedWord(Settings.Default.Language, "ProjectDetails");
                 this.btnCancel.Content = LanguageTranslator.GetTranslatedWord(Settings.Default.Language, "Cancel");
             }
-
-            // Set last so bindings see the final Countries and ProjectDetails.
-            this.DataContext = this;
         }
 
         /// <summary>
@@ -78,10 +75,11 @@ namespace SelectDesktop.Windows
             // SelectedCountry null.
             if (this.ProjectDetails.Country != null)
             {
-                // Runs after the constructor set DataContext, so the combo box only follows if
-                // SelectedCountry change is noticed by the binding.
                 this.SelectedCountry = this.Countries.FirstOrDefault(c => c.ISOTwoLetterCode == this.ProjectDetails.Country);
             }
+
+            // Set last: the details and SelectedCountry raise no change, so bindings read them once.
+            this.DataContext = this;
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)

@@ -28,8 +28,6 @@ namespace SelectDesktop.Windows
             this.Countries = countries;
 
             this.UserDetails = new UserDetailsViewModel();
-
-            this.DataContext = this;
         }
 
         public void SetupUserDetails(UserDetailsViewModel userDetails)
@@ -50,6 +48,9 @@ namespace SelectDesktop.Windows
                 // unchanged.
                 this.SelectedCountry = this.Countries.FirstOrDefault(c => c.ISOTwoLetterCode == this.UserDetails.Country);
             }
+
+            // Set last: the details and SelectedCountry raise no change, so bindings read them once.
+            this.DataContext = this;
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
