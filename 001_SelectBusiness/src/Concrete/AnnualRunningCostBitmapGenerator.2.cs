@@ -102,11 +102,11 @@ namespace SelectBusiness.Concrete
          // Steps the axis start by 5 from zero until it is the multiple of 5 within 5 below the
          // minimum. Example: MinTemp -12 gives -15, MinTemp 7 gives 5.
          _yStart = 0;
-         while (_yStart >= (int)dayNightData.MinTemp + 5)
+         while (_yStart > dayNightData.MinTemp)
          {
             _yStart -= 5;
          }
-         while (_yStart <= ((int)dayNightData.MinTemp - 5))
+         while (_yStart <= (dayNightData.MinTemp - 5))
          {
             _yStart += 5;
          }
