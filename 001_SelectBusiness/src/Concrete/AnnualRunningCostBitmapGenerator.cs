@@ -85,14 +85,14 @@ namespace SelectBusiness.Concrete
             graphics.FillRectangle(brush, 0, 0, _imageWidth, _imageHeight);
             brush.Dispose();
             
-            // Steps from 0 in 5s until _yStart is within 5 of the truncated minimum. For MinTemp
-            // -12 this gives -10, so the start can lie above the minimum.
+            // Steps from 0 in 5s until _yStart is at or below the minimum. For MinTemp
+            // -12 this gives -15.
             _yStart = 0;
-            while (_yStart >= ((Int32)dayNightData.MinTemp + 5))
+            while (_yStart > dayNightData.MinTemp)
             {
                 _yStart -= 5;
             }
-            while (_yStart <= ((Int32)dayNightData.MinTemp - 5))
+            while (_yStart <= (dayNightData.MinTemp - 5))
             {
                 _yStart += 5;
             }
