@@ -334,11 +334,11 @@ namespace SelectBusiness.Concrete
         /// <param name="model">Condensing unit model</param>
         public void UpdateCustomCondensingUnit(CustomCondensingUnitModel model)
         {
-            // Does nothing at all without a positive ID and a select data manager, not even the
-            // custom repository update.
+            // The custom repository update always runs. The select data is only updated with a
+            // positive ID and a select data manager.
+            _customData.UpdateCustomCondensingUnit(model);
             if (model.Id > 0 && _selectData != null)
             {
-                _customData.UpdateCustomCondensingUnit(model);
                 _selectData.UpdateCondensingUnit(model);
             }
         }
