@@ -1414,7 +1414,7 @@ namespace SelectBusiness.Concrete
         }
 
         /// <summary>
-        /// Loads one compressor and its conditions from an external query. A condensing-unit view
+        /// Loads one compressor and its conditions from an external query. Any other view
         /// switches to compressors. The flag values use negative infinity to mean "not given", in
         /// which case the pressure is used instead of the temperature. The result is stored as a
         /// manual selection with no family filter and without validation. An unknown compressor
@@ -1425,7 +1425,7 @@ namespace SelectBusiness.Concrete
             ProjectModel project = GetCurrentProject(userId);
             if (project != null)
             {
-                if (project.View == ProductGroup.CondensingUnits)
+                if (project.View != ProductGroup.Compressors)
                 {
                     project.View = ProductGroup.Compressors;
                 }
