@@ -210,7 +210,7 @@ namespace SelectBusiness.Concrete
                 project.SelectedManufacturerFilter = settings.SelectedManufacturer;
                 project.SelectedGroupFilter = settings.SelectedGroup;
                 project.SelectedCompModelFilter = settings.SelectedCompModel;
-                project.CondIsTempBubble = settings.OpConds.UseCondTempBubble ?? false;
+                project.CondIsTempBubble = settings.OpConds?.UseCondTempBubble ?? false;
             }
 
             project.ManualSelection = !settings.UseRequirement;
@@ -1511,7 +1511,7 @@ namespace SelectBusiness.Concrete
         {
             ProjectModel project = this.GetCurrentProject(userId);
             if(project.View == ProductGroup.Components && project.Families.Any(f => f.CategoryType == CategoryType.LiquidLineSolenoid || f.CategoryType == CategoryType.SuctionLineSolenoid || f.CategoryType == CategoryType.HotGasSolenoid)) {
-                project.RequiredPressureDiff = UnitConversions.ConvertToSI(requirement, Params.Capacity, units);
+                project.RequiredPressureDiff = UnitConversions.ConvertToSI(requirement, Params.PressureDiff, units);
             }
             else {
                 project.Requirement = UnitConversions.ConvertToSI(requirement, Params.Capacity, units);
@@ -1587,7 +1587,7 @@ namespace SelectBusiness.Concrete
             var project = this.GetCurrentProject(userId);
             if (project != null)
             {
-                if (project.View == ProductGroup.CondensingUnits) {
+                if (project.View != ProductGroup.Compressors) {
                     //Set to compressors view since we dont support setting this externally
                     project.View = ProductGroup.Compressors;
                 }
