@@ -364,12 +364,12 @@ namespace SelectBusiness.Concrete
                 }
 
                 // In the transcritical case the liquid temperature is not derived from subcooling;
-                // a fixed 35 is returned in whatever units were requested.
+                // a fixed 35 in SI is returned, converted to the requested units.
                 if (!IsTranscrit(refrigerant, temp, press))
 		        {
                     return UnitConversions.ConvertFromSI(condTemp - subcooling, Params.Temperature, units);
                 }
-                return 35;
+                return UnitConversions.ConvertFromSI(35, Params.Temperature, units);
             }
             // When no refrigerant is found, the input subcooling is returned as if it were a
             // liquid temperature.
