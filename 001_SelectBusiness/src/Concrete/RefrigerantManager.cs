@@ -340,9 +340,9 @@ namespace SelectBusiness.Concrete {
                         return UnitConversions.ConvertFromSI(condensingTempToCompare - subcooling, Params.Temperature, units);
                     }
                     else {
-                        // For transcritical CO2 a fixed liquid temperature is returned as it
-                        // stands, in every unit system.
-                        return 35;
+                        // For transcritical CO2 a fixed liquid temperature is returned,
+                        // converted to the caller's units.
+                        return UnitConversions.ConvertFromSI(35, Params.Temperature, units);
                     }
                 }
                 else {
