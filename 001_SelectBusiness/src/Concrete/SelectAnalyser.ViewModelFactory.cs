@@ -98,10 +98,10 @@ namespace SelectBusiness.Concrete
                             DataFrameTableDataRow.EvapTemp = table.columnHeads[col];
 
                             // Without SGR, suction gas return is the column head plus superheat,
-                            // e.g. −10 + 10 = 0 before conversion.
+                            // e.g. −10 + 10 = 0, with superheat converted as a difference.
                             if (!cond.useSGR)
                             {
-                                DataFrameTableDataRow.SuctionGasReturn = Rounding.KRound(UnitConversions.ConvertFromSI(DataFrameTableDataRow.EvapTemp.Value + cond.Superheat, Params.Temperature, units), Params.Temperature).ToRoundedDouble(2);
+                                DataFrameTableDataRow.SuctionGasReturn = Rounding.KRound(DataFrameTableDataRow.EvapTemp.Value + UnitConversions.ConvertFromSI(cond.Superheat, Params.TempDiff, units), Params.Temperature).ToRoundedDouble(2);
                             }
                             else
                             {
