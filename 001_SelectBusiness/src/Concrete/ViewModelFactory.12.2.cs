@@ -53,7 +53,7 @@ namespace SelectBusiness.Concrete
                     // branch below and any earlier transcritical mode is cleared.
                     if (project.BaseModelIndex.HasValue && condIsTranscrit)
                     {
-                        condIsTranscrit = _selectData.GetBaseModelByIndex(project.BaseModelIndex, project.View).isTL();
+                        condIsTranscrit = _selectData.GetBaseModelByIndex(project.BaseModelIndex, project.View)?.isTL() ?? condIsTranscrit;
                     }
                     if (condIsTranscrit)
                     {
@@ -454,13 +454,13 @@ namespace SelectBusiness.Concrete
                 viewModel.SelectedValveSystemOfUnits = project.SelectedValveSystemOfUnits;
                 viewModel.SelectedValveValveType = viewModel.ShowValveTypeFilter ? project.SelectedValveValveType : 0;
                 viewModel.ComponentFilter = GetComponentFilter(project.SelectedManufacturerFilter, project.SelectedGroupFilter, project.SelectedCompModelFilter);
-            }
 
-            // This runs outside the null check, so a null project throws here.
-            viewModel.ShowComponentManufacturerFilter = project.View == ProductGroup.Components && project.Families.Any(f => f.CategoryType == CategoryType.OilManagement && f.SubCategoryType != SubCategoryType.LevelWater);
-            viewModel.ShowReqForSelectedFamily = project.View == ProductGroup.Components ? project.Families.Any(f => f.CategoryType != CategoryType.OilManagement) : true;
-            viewModel.IsAdvanceSearchMode = project.IsAdvanceSearchMode;
-            viewModel.SelectedFamilyType = GetFamilyTypeSelectionViewModel(project);
+                // These read the project, so they run inside the null check.
+                viewModel.ShowComponentManufacturerFilter = project.View == ProductGroup.Components && project.Families.Any(f => f.CategoryType == CategoryType.OilManagement && f.SubCategoryType != SubCategoryType.LevelWater);
+                viewModel.ShowReqForSelectedFamily = project.View == ProductGroup.Components ? project.Families.Any(f => f.CategoryType != CategoryType.OilManagement) : true;
+                viewModel.IsAdvanceSearchMode = project.IsAdvanceSearchMode;
+                viewModel.SelectedFamilyType = GetFamilyTypeSelectionViewModel(project);
+            }
             return viewModel;
         }
 
