@@ -330,8 +330,9 @@ namespace SelectBusiness.Concrete
                     {
                         CustomFamilyModel cf = _customData.GetCustomFamily(userId, index);
                         // Custom families are read as Guids. Entries that do not parse, are not
-                        // found, or arrive while custom families are hidden are skipped.
-                        if (cf != null && visibleFamilies.ShowCustomFamilies)
+                        // found, or arrive while custom families are hidden are skipped. Custom
+                        // families hold compressors, so they add models only in that view.
+                        if (cf != null && visibleFamilies.ShowCustomFamilies && view == ProductGroup.Compressors)
                         {
                             customFamilies.Add(cf);
                         }
