@@ -66,7 +66,7 @@ namespace SelectBusiness.Concrete
                     IsSynchronous = model.IsSynchronous(),
                     Refrigerant = GetViewModelForRefrigerant(model.refrigerant),
                     VoltageAndPhase = string.Format("{0} V / {1}~", model.getVNom(), (model.powerSupply != null ? model.powerSupply.phases : 0)),
-                    PowerSupplyIndex = model.powerSupply.index,
+                    PowerSupplyIndex = model.powerSupply != null ? model.powerSupply.index : 0,
                 };
 
                 viewModel.Models.Add(newModel);
@@ -74,9 +74,9 @@ namespace SelectBusiness.Concrete
 
             viewModel.RequiredCapacity = requiredCapacity;
             viewModel.MinimumCapacity = minCapacity;
-            // With more than one model, the maximum comes from the SI helper. Otherwise it is the
-            // fixed 5000. Neither value is converted into the caller's units.
-            viewModel.MinimumCapacityMax = viewModel.TotalNumberOfModels > 1 ? UnitConversions.PackMinimumCapacityMax(MeasurementUnits.SI) : 5000;
+            // With more than one model, the maximum comes from the helper in the caller's units.
+            // Otherwise it is the fixed 5000, which is not converted.
+            viewModel.MinimumCapacityMax = viewModel.TotalNumberOfModels > 1 ? UnitConversions.PackMinimumCapacityMax(units) : 5000;
 
             return viewModel;
         }
@@ -714,8 +714,14 @@ namespace SelectBusiness.Concrete
             ProjectModel project = GetCurrentProject(userId);
 
             ProjectDetailsViewModel projectDetails = new ProjectDetailsViewModel();
-            // Copies matching properties from the project. GetCurrentProject returning null is not
-            // handled here.
+
+            if (project == null)
+            {
+                return projectDetails;
+            }
+
+            // Copies matching properties from the project. A null project gives an empty details
+            // model above.
             projectDetails.InjectFrom(project);
 
             // Country names longer than two characters are treated as English names and replaced
@@ -939,9 +945,9 @@ namespace SelectBusiness.Concrete
 
             if (userDetailsVM != null)
             {
-                // The Components view never has a selected table. project is dereferenced here, so
-                // a null project throws once user details exist.
-                if (project.View != ProductGroup.Components)
+                // The Components view never has a selected table. With no current project the
+                // stored selection is still used.
+                if (project == null || project.View != ProductGroup.Components)
                 {
                     //
                     // Get the correct table ID for the project's world size                    
@@ -1002,7 +1008,7 @@ namespace SelectBusiness.Concrete
 
             if (userDetailsVM != null)
             {
-                if (project.View != ProductGroup.Components)
+                if (project == null || project.View != ProductGroup.Components)
                 {
                     //
                     // Get the correct table ID for the project's world size                    
