@@ -66,7 +66,7 @@ namespace SelectBusiness.Concrete
                     if (project.BaseModelIndex != null && isTranscrit)
                     {
                         baseModel = _selectData.GetBaseModelByIndex(project.BaseModelIndex, project.View);
-                        isTranscrit = baseModel.isTL();
+                        isTranscrit = baseModel != null ? baseModel.isTL() : isTranscrit;
                         baseModel = null;
                     }
                     if (isTranscrit)
@@ -251,7 +251,7 @@ namespace SelectBusiness.Concrete
                                             // and its bubble temperature. It also widens the
                                             // allowed pressure range to ±1000 SI units.
                                             viewModel.InputFlashTankPressure = (double)UnitConversions.ConvertFromSI(oc.FlashTankAbsPressure, Params.EvapPressure, units);
-                                            viewModel.DiagramFlashTankTemp = (decimal)Rounding.KRound(UnitConversions.ConvertFromSI(project.Refrigerant.p1_t_B(viewModel.InputFlashTankPressure), Params.Temperature, units), Params.Temperature);
+                                            viewModel.DiagramFlashTankTemp = (decimal)Rounding.KRound(UnitConversions.ConvertFromSI(project.Refrigerant.p1_t_B(oc.FlashTankAbsPressure), Params.Temperature, units), Params.Temperature);
                                             viewModel.DiagramFlashTankPressure = (decimal)Rounding.KRound(viewModel.InputFlashTankPressure, Params.EvapPressure);
                                             viewModel.MinFlashTankPress = UnitConversions.ConvertFromSI(-1000, Params.EvapPressure, units);
                                             viewModel.MaxFlashTankPress = UnitConversions.ConvertFromSI(1000, Params.EvapPressure, units);
