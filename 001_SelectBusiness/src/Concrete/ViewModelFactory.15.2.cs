@@ -380,8 +380,8 @@ namespace SelectBusiness.Concrete
             vm.MinCondensing = minCond;
             vm.EvapTemp = project.EvaporatingTemp ?? 0;
             vm.SuctionSuperheat = project.Superheat ?? 0;
-            // This line reads Refrigerant without a null check, unlike the fixed load overload.
-            vm.RefrigerantName = project.Refrigerant.name;
+            // This line reads Refrigerant with a null check, like the fixed load overload.
+            vm.RefrigerantName = project.Refrigerant != null ? project.Refrigerant.name : string.Empty;
 
             DayNightRecord tempData = this._selectData.GetDayNightRecordByLocationName(project.Location);
             if (tempData == null && this._selectData.DayNightRecords.Count > 0)
