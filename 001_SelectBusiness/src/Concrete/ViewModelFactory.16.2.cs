@@ -300,9 +300,9 @@ namespace SelectBusiness.Concrete
             opConditions.useLiq = false;
             opConditions.Subcooling = subcooling;
             opConditions.matchRequirement = true;
-            // Unlike the default column, any condensing unit here takes the condensing unit path,
-            // including isHlr units. Compressors always use the Compressors group.
-            if (baseModel is CondensingUnit)
+            // As in the default column, units marked isHlr go down the compressor path with the
+            // HermeticCondensers group.
+            if ((baseModel is CondensingUnit) && !baseModel.isHlr)
             {
                 CondensingUnit condUnit = (CondensingUnit)baseModel;
                 opConditions.ambient = ambient;
@@ -312,7 +312,7 @@ namespace SelectBusiness.Concrete
             }
             else
             {
-                Compressor comp = _selectData.BaseModelCompressor(baseModel, ProductGroup.Compressors);
+                Compressor comp = _selectData.BaseModelCompressor(baseModel, baseModel.isHlr ? ProductGroup.HermeticCondensers : ProductGroup.Compressors);
                 if (comp != null)
                 {
                     opConditions.useCondTemp = true;
