@@ -93,7 +93,7 @@ namespace SelectBusiness.Concrete
                 Compressor c = null;
                 OpConditions oc = new OpConditions(project.OperatingConditions);
                 //calc required capacity per variable model
-                oc.RequiredCapacity = requiredCapacity - pack.ModelsInPack.Where(m => !m.IsVariableSpeed && !m.IsDigital).ToList().Sum(m => m.NumberInPack * m.Capacity);
+                oc.RequiredCapacity = UnitConversions.ConvertToSI(requiredCapacity - pack.ModelsInPack.Where(m => !m.IsVariableSpeed && !m.IsDigital).ToList().Sum(m => m.NumberInPack * m.Capacity), Params.Capacity, user.Units);
                 // Each variable-speed or digital unit gets an equal share of what the fixed models
                 // leave uncovered. Example: required 100, fixed models 2 × 30 = 60, two variable
                 // or digital units, so each targets (100 − 60) / 2 = 20. With no such units the
