@@ -24,8 +24,8 @@ namespace SelectBusiness.Concrete
 
             if (baseModel != null && baseModel is CondensingUnit cu)
             {
-                bool mpLt = false;
-                bool mpMt = false;
+                bool mpLt = cu.SeprLt != null && cu.SeprLt.UseMidPointForGlide;
+                bool mpMt = cu.SeprMt != null && cu.SeprMt.UseMidPointForGlide;
 
                 if (GetViewModelForRefrigerant(cu.refrigerant).IsGlide)
                 {
