@@ -94,10 +94,10 @@ namespace SelectBusiness.Concrete
                 double dewOrMid;
                 if (project.UseMidPointForGlide)
                 {
-                    // The mid-point value is passed back as getMidFromPress gives it, with no
-                    // ConvertFromSI step, while the dew branch below converts to the caller's
-                    // units.
+                    // The mid-point value from getMidFromPress is converted to the caller's
+                    // units, as in the dew branch below.
                     prototype.refrigerant.getMidFromPress(pressure, out dewOrMid);
+                    dewOrMid = UnitConversions.ConvertFromSI(dewOrMid, Params.Temperature, units);
                 }
                 else
                 {
@@ -234,7 +234,7 @@ namespace SelectBusiness.Concrete
                             tableRow.EvapTemp = tableData.columnHeads[col];
                             if (!setup.useSGR)
                             {
-                                tableRow.SuctionGasReturn = Rounding.KRound(UnitConversions.ConvertFromSI(tableRow.EvapTemp.Value + setup.Superheat, Params.Temperature, units), Params.Temperature).ToRoundedDouble(2);
+                                tableRow.SuctionGasReturn = Rounding.KRound(tableRow.EvapTemp.Value + UnitConversions.ConvertFromSI(setup.Superheat, Params.TempDiff, units), Params.Temperature).ToRoundedDouble(2);
                             }
                             else
                             {
