@@ -27,7 +27,7 @@ namespace SelectBusiness.Concrete
             model.MinCondensing = minCond;
             model.EvapTemp = project.EvaporatingTemp ?? 0.0;
             model.SuctionSuperheat = project.Superheat ?? 0.0;
-            model.RefrigerantName = project.Refrigerant.name;
+            model.RefrigerantName = project.Refrigerant != null ? project.Refrigerant.name : string.Empty;
 
             DayNightRecord record = _selectData.GetDayNightRecordByLocationName(project.Location);
 
@@ -242,9 +242,9 @@ namespace SelectBusiness.Concrete
             opConditions.Subcooling = subcooling;
             opConditions.matchRequirement = true;
 
-            // Unlike the default column, this has no isHlr check. Every condensing unit is
-            // calculated here, and compressors are always looked up in the Compressors group.
-            if (baseModel is CondensingUnit)
+            // As in the default column, HLR condensing units are priced as compressors from the
+            // CondensingUnits group, using a condensing temperature in place of ambient.
+            if (baseModel is CondensingUnit && !baseModel.isHlr)
             {
                 CondensingUnit cu = (CondensingUnit)baseModel;
                 opConditions.ambient = ambient;
@@ -254,7 +254,7 @@ namespace SelectBusiness.Concrete
             }
             else
             {
-                Compressor compressor = _selectData.BaseModelCompressor(baseModel, ProductGroup.Compressors);
+                Compressor compressor = _selectData.BaseModelCompressor(baseModel, baseModel.isHlr ? ProductGroup.CondensingUnits : ProductGroup.Compressors);
                 if (compressor != null)
                 {
                     //Compressor units use condensing temperature instead
@@ -380,8 +380,8 @@ namespace SelectBusiness.Concrete
             if (baseModel != null && baseModel is CondensingUnit)
             {
                 CondensingUnit cu = (CondensingUnit)baseModel;
-                bool ltVal = false;
-                bool mtVal = false;
+                bool ltVal = cu.SeprLt != null && cu.SeprLt.UseMidPointForGlide;
+                bool mtVal = cu.SeprMt != null && cu.SeprMt.UseMidPointForGlide;
                 // For glide refrigerants in custom mode, the project's mid-point choice replaces
                 // each side's setting for this calculation only.
                 if (GetViewModelForRefrigerant(cu.refrigerant).IsGlide)
