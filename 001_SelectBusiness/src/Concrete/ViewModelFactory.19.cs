@@ -369,6 +369,7 @@ namespace SelectBusiness.Concrete
                 if (currProj.UseMidPointForGlide)
                 {
                     model.refrigerant.getMidFromPress(bubblePress, out ambient);
+                    ambient = UnitConversions.ConvertFromSI(ambient, Params.Temperature, units);
                 }
                 else
                 {
