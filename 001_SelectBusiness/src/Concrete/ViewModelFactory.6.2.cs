@@ -187,7 +187,7 @@ namespace SelectBusiness.Concrete
 		    {
 				// CO2 projects take the R744 preset under EN12900, because the general EN preset
 				// does not apply to that refrigerant.
-				if(model.Refrigerant.isCO2)
+				if(model.Refrigerant?.isCO2 ?? false)
 					_projectManager.SetOpCondsToPreset(ref opCons, OpCondsPresetManager.R744MedTempPresets, MeasurementUnits.SI);
 				else
 					_projectManager.SetOpCondsToPreset(ref opCons, OpCondsPresetManager.EnMedTempPresets, MeasurementUnits.SI);
@@ -470,6 +470,8 @@ namespace SelectBusiness.Concrete
 		public SelectionHeaderViewModel GetSelectionHeaderForCurrentProject(Guid userId, int selectionListSortColumn)
 		{
 			var model = GetCurrentProject(userId);
+
+			if (model == null) return new SelectionHeaderViewModel();
 
 			List<CustomFamilyModel> customFamilies;
 			// Custom families are only loaded when the project shows them; otherwise an empty list
