@@ -87,7 +87,7 @@ namespace SelectBusiness.Concrete
                 // compressor to have an envelope at the current loading. Other models need both
                 // the model and the compressor certified. In both cases the refrigerant must have
                 // no glide ("N"), or the project must not use the mid point for glide.
-                result.AsercomPresetAvailable =
+                result.AsercomPresetAvailable = baseModelCompressor != null &&
                     (baseModel is CondensingUnit
                         ? (baseModel.isCert() &&
                            baseModelCompressor.GetAsercomEnvelope(opConditions.percentLoaded) != null)
@@ -342,11 +342,13 @@ namespace SelectBusiness.Concrete
                                                                .ToRoundedDecimal(2));
                 // suction pressure
                 diagramSettingsViewModel.SuctionPressure =
-                    (double)(operationConditions.pressSuc.KRound(Params.EvapPressure).ToRoundedDecimal(2));
+                    (double)(UnitConversions.ConvertFromSI(operationConditions.pressSuc, Params.EvapPressure,
+                        userDetails.Units).KRound(Params.EvapPressure).ToRoundedDecimal(2));
 
                 //Discharge pressure
                 diagramSettingsViewModel.DischargePressure =
-                    (double)(operationConditions.pressDis.KRound(Params.EvapPressure).ToRoundedDecimal(2));
+                    (double)(UnitConversions.ConvertFromSI(operationConditions.pressDis, Params.EvapPressure,
+                        userDetails.Units).KRound(Params.EvapPressure).ToRoundedDecimal(2));
 
 
             }
