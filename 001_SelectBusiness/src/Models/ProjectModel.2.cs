@@ -411,10 +411,10 @@ namespace SelectBusiness.Models
             CapRequirementType = 1;
             PowerFrequency = 50;
             PowerSupply = _data.GetPowerSupplyByIndex(1);
-            // Assumes the configured default refrigerant exists; a null result throws on the next
-            // line before the fallback lookup further down is reached.
+            // When the configured default refrigerant is missing, the fallback lookup further down
+            // is still reached.
             Refrigerant = _data.GetRefrigerantByDisplayName(Config.GetSetting("DefaultRefrigerant"));
-            SelectedRefrigerantIndexes = Refrigerant.index.ToString();
+            SelectedRefrigerantIndexes = Refrigerant?.index.ToString();
             CompressorFamilies = new Family[0];
             CondensingUnitFamilies = new Family[0];
             ComponentFamilies = new Family[0];
@@ -464,18 +464,16 @@ namespace SelectBusiness.Models
         {
             PowerFrequency = powerSupply.frequency;
             PowerSupply = powerSupply;
-            // The chosen supply's index is always written to the 50 Hz list, even when its
-            // frequency is 60.
-            SelectedPowerSupply50Indexes = powerSupply.index.ToString();
+            // The chosen supply's index is written to the list that matches its frequency.
+            SelectedPowerSupply50Indexes = "";
             SelectedPowerSupply60Indexes = "";
+            SelectedPowerSupplyIndexes = powerSupply.index.ToString();
         }
         BaseModel baseModel = _data.GetBaseModelByName(global::SelectConfiguration.Config.GetSetting("DefaultManualSelection"), refrigerant, powerSupply);
 
         if (baseModel != null)
         {
-            // BaseModelIndex writes to the slot for the current View, which is still Compressors
-            // at this point; View is switched only afterwards.
-            BaseModelIndex = baseModel.index;
+            // BaseModelIndex writes to the slot for the current View, so View is switched first.
             ManualSelection = true;
             if (baseModel is CondensingUnit)
             {
@@ -489,6 +487,7 @@ namespace SelectBusiness.Models
             {
                 View = ProductGroup.Components;
             }
+            BaseModelIndex = baseModel.index;
         }
         bool value2;
 
