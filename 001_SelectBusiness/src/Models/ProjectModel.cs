@@ -225,6 +225,7 @@ namespace SelectBusiness.Models
             // ValueInjecter copies properties whose name and type match. Legacy values are then
             // copied separately from the template's LegacyFields when it has them.
             this.InjectFrom(template);
+            LegacyFields = new ProjectLegacyFields();
             if (template.LegacyFields != null)
             {
                 LegacyFields.InjectFrom(template.LegacyFields);
@@ -316,8 +317,9 @@ namespace SelectBusiness.Models
             {
                 PowerFrequency = powerSupply.frequency;
                 PowerSupply = powerSupply;
-                SelectedPowerSupply50Indexes = powerSupply.index.ToString();
+                SelectedPowerSupply50Indexes = "";
                 SelectedPowerSupply60Indexes = "";
+                SelectedPowerSupplyIndexes = powerSupply.index.ToString();
             }
 
             // Looks up the model with the local refrigerant and power supply, either of which may
@@ -325,9 +327,6 @@ namespace SelectBusiness.Models
             BaseModel baseModel = _data.GetBaseModelByName(Config.GetSetting("DefaultManualSelection"), refrigerant, powerSupply);
             if (baseModel != null)
             {
-                // Set before View changes, so BaseModelIndex writes to the index of the view that
-                // is current at this point.
-                BaseModelIndex = baseModel.index;
                 ManualSelection = true;
                 // The view follows the model's type, so the default families below go into that
                 // view's list.
@@ -337,6 +336,8 @@ namespace SelectBusiness.Models
                     View = ProductGroup.Compressors;
                 else if (baseModel is Component)
                     View = ProductGroup.Components;
+                // Set after View changes, so BaseModelIndex writes to the index of the model's view.
+                BaseModelIndex = baseModel.index;
             }
 
             bool defaultRequirement;
@@ -1376,7 +1377,9 @@ namespace SelectBusiness.Models
         {
             // LegacyFields must not be null on this instance, because both branches below write
             // into it.
+            var legacyFields = LegacyFields;
             this.InjectFrom(template);
+            LegacyFields = legacyFields;
             // this project may not have legacy values at this stage. we still need to copy over the oldest fields to be sure it's all copied.
             if (template.LegacyFields != null)
             {
