@@ -163,9 +163,9 @@ namespace SelectBusiness.Models
 			// Now add in the tech items
 			foreach (var mechanicalDataItem in baseModel.MechanicalData)
 			{
-				// Mechanical items use the item index as TechParameter, while electrical and
-				// liquid injection items use the header index.
-				var techItem = new SelectionListDataItem { IsTechItem = true, Name = mechanicalDataItem.Header.Index.ToString(), TechParameter = mechanicalDataItem.Index.ToString(), TechValue = mechanicalDataItem.Name, TechSortValue = mechanicalDataItem.SortValue };
+				// Mechanical items use the header index as TechParameter, as electrical and
+				// liquid injection items do.
+				var techItem = new SelectionListDataItem { IsTechItem = true, Name = mechanicalDataItem.Header.Index.ToString(), TechParameter = mechanicalDataItem.Header.Index.ToString(), TechValue = mechanicalDataItem.Name, TechSortValue = mechanicalDataItem.SortValue };
 				DataItems.Add(techItem);
 			}
 			foreach (var electricalDataItem in baseModel.ElectricalData)
