@@ -258,8 +258,8 @@ namespace SelectBusiness.Models
                 }
                 else if (baseModel.Type != BaseModelType.Component)
                 {
-                    // The result is not kept, so ErrorCode keeps its default for these components.
-                    baseModel.calculate(operatingConditions, ProductClass.Component);
+                    // The result is kept as ErrorCode for these components.
+                    ErrorCode = baseModel.calculate(operatingConditions, ProductClass.Component);
                 }
             }
 
