@@ -403,7 +403,7 @@ namespace SelectBusiness {
 			get {
 				return new OpCondsPreset() {
 					UseEvapTemp = true,
-					EvapTemp = 5.0,
+					EvapTemp = 7.22,
 					UseSGR = false,
 					SuctSuperheat = 11.11,
 					UseCondTemp = false,
