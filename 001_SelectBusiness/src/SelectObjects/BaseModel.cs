@@ -44,7 +44,7 @@ namespace SelectBusiness.SelectObjects
         public List<BoMItem> BoMItems { get; set; }
         /// <summary>
         /// The first motor code is the native one. With no motor codes this is null, which
-        /// IsSynchronous and PolePairs handle but baseName does not.
+        /// IsSynchronous, PolePairs and baseName handle.
         /// </summary>
         public MotorCode NativeMotorCode { 
             get {
@@ -251,6 +251,8 @@ namespace SelectBusiness.SelectObjects
         {
             // Cuts the name at the first "-" followed by the native motor code name. For example,
             // "X-AB" with motor code "AB" gives "X". A name without that suffix is returned whole.
+            if (this.NativeMotorCode == null)
+                return this.modelName;
             var index = this.modelName.IndexOf(string.Format("-{0}", this.NativeMotorCode.name));
             if (index > -1)
             {
