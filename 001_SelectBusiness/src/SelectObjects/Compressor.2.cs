@@ -1052,7 +1052,7 @@ namespace SelectBusiness.SelectObjects
                 tCondBubble = refrigerant.p1_t_B(pCond);
                 if (isEVI())
                 {
-                    refrigerant.getMidFromPress(pEvap, pCond, (tCondDew + tEvapDew) * 0.6, out tEvapMid, out tCondMid);
+                    refrigerant.getMidFromPress(pEvap, pCond, (tCondDew - tEvapDew) * 0.6, out tEvapMid, out tCondMid);
                 }
                 else
                 {
@@ -1481,7 +1481,7 @@ namespace SelectBusiness.SelectObjects
 
                     if (this.capacityControl() == CapControlMethod.method3 || this.capacityControl() == CapControlMethod.method4)
                     {
-                        theData.CapControlData.getCurrentFromPower(pel);
+                        ai = theData.CapControlData.getCurrentFromPower(pel);
                     }
 
                     if ((theData.coeffStatus[1] & 3) != 0)
@@ -1657,7 +1657,7 @@ namespace SelectBusiness.SelectObjects
 
                     if (this.capacityControl() == CapControlMethod.method3 || this.capacityControl() == CapControlMethod.method4)
                     {
-                        theData.CapControlData.getCurrentFromPower(pel);
+                        ai = theData.CapControlData.getCurrentFromPower(pel);
                     }
 
                     if ((theData.coeffStatus[1] & 3) != 0)
@@ -1775,7 +1775,7 @@ namespace SelectBusiness.SelectObjects
 
                     if (this.capacityControl() == CapControlMethod.method3 || this.capacityControl() == CapControlMethod.method4)
                     {
-                        theData.CapControlData.getCurrentFromPower(pel);
+                        ai = theData.CapControlData.getCurrentFromPower(pel);
                     }
 
                     if ((theData.coeffStatus[1] & 3) != 0)
@@ -3127,8 +3127,8 @@ namespace SelectBusiness.SelectObjects
                     if ((Int32)doCalc(opConditions, 1, data) < 0x7)
                     {
                         double currentcap1 = getPrimaryValue(mode, Params.Capacity);
-                        // Check if we are able to reach the required cap
-                        if (currentcap1 >= requiredCap)
+                        // Full load when it cannot exceed the required cap
+                        if (currentcap1 <= requiredCap)
                         {
                             percentage = 100;
                         }
