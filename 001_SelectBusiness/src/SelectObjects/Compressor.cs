@@ -1374,7 +1374,7 @@ namespace SelectBusiness.SelectObjects
                 condPress = refrigerant.p1_p_D(dis);
                 condBubbleTemp = refrigerant.p1_t_B(condPress);
                 if (isEVI())
-                    refrigerant.getMidFromPress(evapPress, condPress, (condDewTemp + evapDewTemp) * 0.6, out evapMidTemp, out condMidTemp);
+                    refrigerant.getMidFromPress(evapPress, condPress, (condDewTemp - evapDewTemp) * 0.6, out evapMidTemp, out condMidTemp);
                 else
                     refrigerant.getMidFromPress(evapPress, condPress, sub, out evapMidTemp, out condMidTemp);
             }
@@ -1711,7 +1711,7 @@ namespace SelectBusiness.SelectObjects
                     if (theData.CapControlData != null)
                         power = theData.CapControlData.getPower(power, RequiredHzSpeed, requiredLoading, t0, tk);
                     if (capacityControl() == CapControlMethod.method3 || capacityControl() == CapControlMethod.method4)
-                        theData.CapControlData.getCurrentFromPower(power);
+                        current = theData.CapControlData.getCurrentFromPower(power);
                     if ((theData.coeffStatus[1] & 3) != 0)
                         power = power * .001;
 
@@ -1815,7 +1815,7 @@ namespace SelectBusiness.SelectObjects
                     if (theData.CapControlData != null)
                         power = theData.CapControlData.getPower(power, RequiredHzSpeed, requiredLoading, t0, tk);
                     if (capacityControl() == CapControlMethod.method3 || capacityControl() == CapControlMethod.method4)
-                        theData.CapControlData.getCurrentFromPower(power);
+                        current = theData.CapControlData.getCurrentFromPower(power);
                     if ((theData.coeffStatus[1] & 3) != 0)
                         power = power * .001;
 
@@ -1891,7 +1891,7 @@ namespace SelectBusiness.SelectObjects
                     if (theData.CapControlData != null)
                         power = theData.CapControlData.getTLPower(power, RequiredHzSpeed, t0, tk);
                     if (capacityControl() == CapControlMethod.method3 || capacityControl() == CapControlMethod.method4)
-                        theData.CapControlData.getCurrentFromPower(power);
+                        current = theData.CapControlData.getCurrentFromPower(power);
                     if ((theData.coeffStatus[1] & 3) != 0)
                         power = power * .001;
 
@@ -3237,7 +3237,7 @@ namespace SelectBusiness.SelectObjects
                     // Digital without partial-load data compares the full-load value against
                     // requiredCap. The computed loading is never set below 10.
                     var minPower = getPrimaryValue(mode, paramIndex);
-                    if (minPower >= requiredCap)
+                    if (minPower <= requiredCap)
                     {
                         loading = 100;
                     }
