@@ -915,7 +915,7 @@ namespace SelectBusiness.SelectObjects
             // With unit data and a failed result, the condensing point is raised to the envelope
             // minimum and the calculation rerun. TL compressors compare pressures; others compare
             // temperatures.
-            if (hasUnitPerf && retVal > ErrorCode.LowCond)
+            if (hasUnitPerf && retVal >= ErrorCode.LowCond)
             {
                 double minCond = 0, maxCond = 0;
                 comp.getVSenvelopeRange(newCalculationConditions.EvaporatingTemperature, out minCond, out maxCond);
@@ -959,7 +959,7 @@ namespace SelectBusiness.SelectObjects
             {
                 if (retVal == ErrorCode.NeedsFan)
                     retVal = ErrorCode.NoError;
-                if (!newCalculationConditions.useAll)  // need to check suction pressure
+                if (!originalConditions.useAll)  // need to check suction pressure
                 {
                     // This mirrors the suction correction in calcUnit. Capacity is reduced only
                     // when the ratio exceeds 1.
