@@ -41,9 +41,11 @@ namespace SelectBusiness.SelectObjects
                     if (units == MeasurementUnits.Imperial)
                         z = z / 1.8;
                     break;
-                /* No Conversion */
                 case Params.Volume:
+                    if (units == MeasurementUnits.Imperial)
+                        z = z / 11.5;
                     break;
+                /* No Conversion */
                 case Params.TechData:
                     break;
             }
