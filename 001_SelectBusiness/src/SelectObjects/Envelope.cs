@@ -573,6 +573,12 @@ namespace SelectBusiness.SelectObjects
                     c1 = c2;
 
                 }
+                if (this.envMin.Count > 1)
+                {
+                    env = this.envMin[this.envMin.Count - 2];
+                    c1 = env.getCond(glide);
+                    e1 = env.getEvap(glide);
+                }
                 env = this.envMin.Last();
                 c2 = env.getCond(glide);
                 e2 = env.getEvap(glide);
