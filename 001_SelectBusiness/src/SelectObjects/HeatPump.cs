@@ -243,6 +243,9 @@ namespace SelectBusiness.SelectObjects
 		/// </summary>
 		public bool willRun(OpConditions opConditions)
 		{
+			if (deltaStep < 0.01)
+				deltaStep = 0.1;
+
 			double delta = deltaA;
 
 			bool conditionOK = false;
