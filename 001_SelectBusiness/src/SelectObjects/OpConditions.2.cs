@@ -787,7 +787,8 @@ namespace SelectBusiness.SelectObjects
                     {
                         double midtemp, dewtemp;
                         refrig.getMidFromPress(CondensingPressure, out dewtemp);
-                        press = dewtemp + 10;
+                        CondensingTemperature = dewtemp;
+                        press = CondensingPressure + 10;
                         refrig.getMidFromPress(press, out midtemp);
                         tdroop = midtemp;
                     }
@@ -1165,8 +1166,8 @@ namespace SelectBusiness.SelectObjects
             double minDeltaT = ambient * unitData.DeltaTMinSpeedFirstDegreeTermCoeff + unitData.DeltaTMinSpeedConstantTerm;
             double maxDeltaT = ambient * unitData.DeltaTMaxSpeedFirstDegreeTermCoeff + unitData.DeltaTMaxSpeedConstantTerm;
 
-            if (speed <= unitData.FunctionMinSpeed - epsilon) return minDeltaT;
-            if (speed >= unitData.FunctionMaxSpeed + epsilon) return maxDeltaT;
+            if (speed <= unitData.FunctionMinSpeed - epsilon) return minDeltaT + ambient;
+            if (speed >= unitData.FunctionMaxSpeed + epsilon) return maxDeltaT + ambient;
 
             // Interpolates linearly between the two end values. For example, with a speed range of
             // 50..70, end values of 4 and 8, and a speed of 60, the interpolated part is 0.5 * 4 +
