@@ -113,6 +113,12 @@ namespace SelectBusiness.SelectObjects
             suctionLineLength = opConditions.suctionLineLength;
             evaporatorInnerVol = opConditions.evaporatorInnerVol;
             evaporatorFillingLevel = opConditions.evaporatorFillingLevel;
+
+            EvapCapacityMT = opConditions.EvapCapacityMT;
+            EvapCapacityLT = opConditions.EvapCapacityLT;
+            FlashTankTemp = opConditions.FlashTankTemp;
+            EvapTempMT = opConditions.EvapTempMT;
+            EvapTempLT = opConditions.EvapTempLT;
         }
 
         /// <summary>
@@ -547,7 +553,7 @@ namespace SelectBusiness.SelectObjects
                     if (findmedium)
                     {
                         refrig.getMidFromPress(CondensingPressure, out midlevel);
-                        refrig.getMidFromPress(midlevel + 10, out tcondnext);
+                        refrig.getMidFromPress(CondensingPressure + 10, out tcondnext);
                     }
                     else
                     {
@@ -965,14 +971,15 @@ namespace SelectBusiness.SelectObjects
 
             // defensive code
             if (speed <= unitData.FunctionMinSpeed - epsilon)
-                return deltaTForMinimumSpeed;
+                return deltaTForMinimumSpeed + ambient;
 
             if (speed >= unitData.FunctionMaxSpeed + epsilon)
-                return deltaTForMaximumSpeed;
+                return deltaTForMaximumSpeed + ambient;
 
             // Between the speed limits, delta T is interpolated on speed and ambient is added.
             // With speeds 30 to 60, limits 5 and 11, ambient 25 and speed 45, the result is 5 +
-            // 0.5 × 6 + 25 = 33. Outside the range, allowing epsilon, the limit value is returned.
+            // 0.5 × 6 + 25 = 33. Outside the range, allowing epsilon, the limit value plus ambient
+            // is returned.
             var speedRange = unitData.FunctionMaxSpeed - unitData.FunctionMinSpeed;
             var deltaTRange = deltaTForMaximumSpeed - deltaTForMinimumSpeed;
             var deltaTCco2Unit = ((speed - unitData.FunctionMinSpeed) / speedRange * deltaTRange) + deltaTForMinimumSpeed + ambient;
@@ -1139,8 +1146,8 @@ namespace SelectBusiness.SelectObjects
             if (useEconomizer)
             {
                 FlashTankAbsPressure = UnitConversions.ConvertToSI(preset.FlashTankAbsPressure ?? FlashTankAbsPressure, Params.EvapPressure, units);
-                deltaTHX = UnitConversions.ConvertToSI(preset.DeltaTHX ?? deltaTHX, Params.PressureDiff, units);
-                HXsh = UnitConversions.ConvertToSI(preset.HXsh ?? HXsh, Params.PressureDiff, units);
+                deltaTHX = UnitConversions.ConvertToSI(preset.DeltaTHX ?? deltaTHX, Params.TempDiff, units);
+                HXsh = UnitConversions.ConvertToSI(preset.HXsh ?? HXsh, Params.TempDiff, units);
             }
             // A false RequireDewPoint leaves the protocol as it was.
             if (preset.RequireDewPoint)
