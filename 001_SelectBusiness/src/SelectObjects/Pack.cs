@@ -223,7 +223,7 @@ namespace SelectBusiness.SelectObjects
                                         for (int k = j + 1; k < numModels; k++)
                                         {
                                             b3 = listBeforeMin[k];
-                                            if (b3.getPrimaryValue(prodCat, calcParam) >= minimum && isDiff(b2, b3, prodCat, calcParam))
+                                            if (b3.getPrimaryValue(prodCat, calcParam) >= minimum && isDiff(b2, b3, prodCat, calcParam) && isDiff(b1, b3, prodCat, calcParam))
                                             {
                                                 for (int n1 = 1; n1 < totalNumberModels - numberModelTypes + 2; n1++)
                                                 {
