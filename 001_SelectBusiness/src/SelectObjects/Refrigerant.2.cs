@@ -800,8 +800,8 @@ namespace SelectBusiness.SelectObjects
                 if (iteration_count > 0) {
                     difference = disisen;
                 } else {
-                    // If the start point already matched within Epsilon, tliq is returned.
-                    difference = tliq;
+                    // If the second start point already matched within Epsilon, it is returned.
+                    difference = tday;
                 }
                 temp = p1_s_V(difference, pv2);
                 s2c = temp;
@@ -880,6 +880,8 @@ namespace SelectBusiness.SelectObjects
 			if (iter < MaxIter) {
 				if (iter > 0)
 					diff = disotrop;
+				else
+					diff = tmin;
 				return diff;
 			}else
 			{
@@ -944,6 +946,8 @@ namespace SelectBusiness.SelectObjects
 			if (iter < MaxIter) {
 				if (iter > 0)
 					diff = disotrop;
+				else
+					diff = tmin;
 				return diff;
 			}else
 			{
@@ -1005,6 +1009,8 @@ namespace SelectBusiness.SelectObjects
 			if (iter < MaxIter) {
 				if (iter > 0)
 					diff = disotrop;
+				else
+					diff = tmin;
 				return diff;
 			}else
 			{
