@@ -1003,6 +1003,10 @@ namespace SelectBusiness.SelectObjects
                 {
                     f = temp_2;
                 }
+                else
+                {
+                    f = temp_1;
+                }
                 // s2c is recomputed at the returned temperature rather than taken from the loop.
                 s2c = this.p1_s_V(f, pv2);
                 return f;
@@ -1089,6 +1093,10 @@ namespace SelectBusiness.SelectObjects
                 {
                     f = temp_2;
                 }
+                else
+                {
+                    f = temp_1;
+                }
                 return f;
             }
             else
@@ -1154,6 +1162,10 @@ namespace SelectBusiness.SelectObjects
                 {
                     f = temp_n;
                 }
+                else
+                {
+                    f = temp_0;
+                }
                 return f;
             }
             else
@@ -1217,6 +1229,10 @@ namespace SelectBusiness.SelectObjects
                 if (cnt > 0)
                 {
                     f = temp_n;
+                }
+                else
+                {
+                    f = temp_0;
                 }
                 return f;
             }
