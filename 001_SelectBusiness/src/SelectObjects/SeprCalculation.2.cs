@@ -496,17 +496,22 @@ namespace SelectBusiness.SelectObjects
                         opConds.RequiredCapacity = coolingDemand[2];
                         errorCode = unit.calculate(opConds, ProductClass.CondUnit);
                         // If the unit cannot meet the 15 degree load, the temperature rises 1
-                        // degree at a time until it succeeds. This loop has no upper bound. The
+                        // degree at a time until it succeeds. The climb stops at the 32 degree point. The
                         // result is then reused for the 5 degree point, so that point is not
                         // evaluated separately.
                         if ((int) errorCode >= 7)
                         {
                             opConds.ambient = ambi[2];
-                            while ((int) errorCode >= 7)
+                            while ((int) errorCode >= 7 && opConds.ambient < ambi[0])
                             {
                                 opConds.ambient += 1.0;
                                 errorCode = unit.calculate(opConds, ProductClass.CondUnit);
                                 RequiredSpeed[2] = IsSynchronous ? unit.RequiredRpmSpeed : unit.RequiredHzSpeed;
+                            }
+
+                            if ((int) errorCode >= 7)
+                            {
+                                Error = errorCode;
                             }
 
                             Ambient[2] = opConds.ambient;
@@ -538,10 +543,15 @@ namespace SelectBusiness.SelectObjects
                             if ((int) errorCode >= 7)
                             {
                                 opConds.ambient = ambi[3];
-                                while ((int) errorCode >= 7)
+                                while ((int) errorCode >= 7 && opConds.ambient < ambi[0])
                                 {
                                     opConds.ambient += 1.0;
                                     errorCode = unit.calculate(opConds, ProductClass.CondUnit);
+                                }
+
+                                if ((int) errorCode >= 7)
+                                {
+                                    Error = errorCode;
                                 }
 
                                 Ambient[3] = opConds.ambient;
