@@ -384,6 +384,9 @@ namespace SelectBusiness.SelectObjects
                 // Last envelope speed at which the point was inside, starting at the overall
                 // minimum. Lower-bound searches begin just above it.
                 double previousSpeed = this.minSpeed;
+                // Set once an envelope above hiSpeed excludes the point, so no faster one raises
+                // the maximum past that gap.
+                bool maxSpeedCapped = false;
                 foreach (Envelope envelope in this.envelopes)
                 {
                     if (envelope.inside(isPressure ? pv2 : tc, t0, glide) == ErrorCode.NoError)
@@ -403,7 +406,7 @@ namespace SelectBusiness.SelectObjects
                             }
                         }
                         previousSpeed = envelope.speed;
-                        if ((envelope.speed >= hiSpeed) && (maxSpeed < envelope.speed))
+                        if (!maxSpeedCapped && (envelope.speed >= hiSpeed) && (maxSpeed < envelope.speed))
                         {
                             // Only the fastest envelope gives an exact bound. Otherwise the limit
                             // is searched upward from this envelope.
@@ -421,13 +424,14 @@ namespace SelectBusiness.SelectObjects
                     {
                         //if we get out of range we can jump to the next envelope above hiSpeed
                         maxSpeed = findSpeedForInterpolatedEnvelope(hiSpeed, t0, tc, pv2, glide, SpeedForInterpolatedEnvelopeOptions.MAX_SPEED);
+                        maxSpeedCapped = true;
                     }
                     else if (envelope.speed < speed)
                     {
                         // A slower envelope without the point sets the lower limit by searching up
-                        // from the last inside speed. Envelopes are visited in ascending order, so
+                        // from its own speed. Envelopes are visited in ascending order, so
                         // later ones can overwrite either output.
-                        minSpeed = findSpeedForInterpolatedEnvelope(previousSpeed, t0, tc, pv2, glide, SpeedForInterpolatedEnvelopeOptions.MIN_SPEED);
+                        minSpeed = findSpeedForInterpolatedEnvelope(envelope.speed, t0, tc, pv2, glide, SpeedForInterpolatedEnvelopeOptions.MIN_SPEED);
                     }
                 }
             }
