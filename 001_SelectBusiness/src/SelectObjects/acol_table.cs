@@ -287,6 +287,10 @@ namespace SelectBusiness.SelectObjects
                 {
                     return liquidRow.Data[evapIndex] + (exactEvapIndex - evapIndex) * (liquidRow.Data[evapIndex + 1] - liquidRow.Data[evapIndex]);
                 }
+                else if (Math.Abs(evap - (this.MinEvap + 5 * (this.ColumnCount - 1))) < EPSILON)
+                {
+                    return liquidRow.Data[this.ColumnCount - 1];
+                }
             }
 
             return 0;
