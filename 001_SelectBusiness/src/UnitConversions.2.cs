@@ -54,6 +54,7 @@ namespace SelectBusiness
 				case SelectObjects.Params.MassFlow:
 				case SelectObjects.Params.InjectionMassFlow:
 				case SelectObjects.Params.DischargeMassFlow:
+				case SelectObjects.Params.ByPassMassFlow:
 					// Mass flow is held in g/s. 1 g/s is 7.93656 lb/h, and KCal shows kg/s, so 250
 					// g/s becomes 0.25.
 					switch (conversionUnits)
@@ -195,6 +196,7 @@ namespace SelectBusiness
 				case SelectObjects.Params.MassFlow:
 				case SelectObjects.Params.InjectionMassFlow:
 				case SelectObjects.Params.DischargeMassFlow:
+				case SelectObjects.Params.ByPassMassFlow:
 					switch (conversionUnits)
 					{
 						case SelectObjects.MeasurementUnits.Imperial:
@@ -259,6 +261,24 @@ namespace SelectBusiness
 					if (conversionUnits == SelectObjects.MeasurementUnits.Imperial)
 					{
 						return dataValue * 16.387;
+					}
+					else
+					{
+						return dataValue;
+					}
+				case SelectObjects.Params.VolumeMass:
+					if (conversionUnits == SelectObjects.MeasurementUnits.Imperial)
+					{
+						return dataValue * 62.428;
+					}
+					else
+					{
+						return dataValue;
+					}
+				case SelectObjects.Params.EnergyMass:
+					if (conversionUnits == SelectObjects.MeasurementUnits.Imperial)
+					{
+						return dataValue / 0.429923;
 					}
 					else
 					{
