@@ -161,9 +161,10 @@ namespace SelectBusiness.ViewModels {
         var critPress = UnitConversions.ConvertFromSI(conditions.BaseModel.Refrigerant.CritPress, Params.EvapPressure, conditions.Units);
         if (conditions.MusselAutoModeAvailable && conditions.MusselAutoMode) {
           ShowTranscritOpConds = conditions.CondensingPressure.GetValueOrDefault() >= critPress;
+        } else {
+          // A missing condensing value counts as 0 in this comparison.
+          ShowTranscritOpConds = conditions.CondIsTemp && conditions.CondensingTemp.GetValueOrDefault() >= critTemp || !conditions.CondIsTemp && conditions.CondensingPressure.GetValueOrDefault() >= critPress;
         }
-        // A missing condensing value counts as 0 in this comparison.
-        ShowTranscritOpConds = conditions.CondIsTemp && conditions.CondensingTemp.GetValueOrDefault() >= critTemp || !conditions.CondIsTemp && conditions.CondensingPressure.GetValueOrDefault() >= critPress;
       } else {
         ShowTranscritOpConds = false;
       }
