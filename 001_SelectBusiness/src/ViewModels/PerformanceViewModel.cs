@@ -34,10 +34,10 @@ namespace SelectBusiness.ViewModels
         public bool HasLtSepr => SeprLtData.Count > 0;
         public bool HasMtSepr => SeprMtData.Count > 0;
         /// <summary>
-        /// System charge data needs at least two entries to count, while one entry is enough for
+        /// System charge data needs at least one entry to count, as does
         /// each SEPR list.
         /// </summary>
-        public bool HasSystemChargeData => SystemChargeData.Count > 1;
+        public bool HasSystemChargeData => SystemChargeData.Count > 0;
         public string SparePartsKey { get; set; }
         public string DocumentationUrl { get; set; }
         public DrawingViewModel PhotoRealismDrawing { get; set; }
