@@ -267,8 +267,7 @@ namespace DataManager.Concrete
                 var DataCustomTable = manager.GetCustomTable(customTableId);
                 if (DataCustomTable != null)
                 {
-                    // Units is not copied on this path, so the model keeps its default units.
-                    // GetModelsForCustomTables does copy them.
+                    // Units are copied from the stored table, as in GetModelsForCustomTables.
                     cTable = new CustomTableModel
                     {
                         ID = DataCustomTable.ID,
@@ -283,7 +282,8 @@ namespace DataManager.Concrete
                         IsCondensingUnitTable = DataCustomTable.IsCondensingUnitTable,
                         IsCustom = DataCustomTable.IsCustom,
                         CustomColumnCount = DataCustomTable.CustomColumnCount,
-                        CustomRowCount = DataCustomTable.CustomRowCount
+                        CustomRowCount = DataCustomTable.CustomRowCount,
+                        Units = (MeasurementUnits)DataCustomTable.Units
                     };
                     // Headers are stored as comma-separated text. Entries that do not parse as
                     // doubles are dropped, so "10,abc,20" gives [10, 20]. Parsing uses the current
