@@ -58,6 +58,7 @@ namespace DataManager.Concrete
 
             try
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(_filename));
                 using (Stream stream = File.Open(_filename, FileMode.Create, FileAccess.Write,FileShare.None))
                 {
                     var bin = new BinaryFormatter();
