@@ -38,6 +38,7 @@ namespace DataManager.Concrete
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

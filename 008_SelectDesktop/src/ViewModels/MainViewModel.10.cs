@@ -233,7 +233,15 @@ namespace SelectDesktop.ViewModels
         public void AutoSave()
         {
             var autoSavePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + Config.GetSetting("AutoSavePath") + "autosave.sd8";
-            ProjectFileStoreManager.SaveProject(UserDetails.UserId, autoSavePath);
+            try
+            {
+                ProjectFileStoreManager.SaveProject(UserDetails.UserId, autoSavePath);
+            }
+            catch (Exception e)
+            {
+                // The autosave runs in the background; a failure is logged and the next one tries again.
+                e.ToDebugLog();
+            }
         }
 
         public Boolean LoadFromAutoSave(Guid userId)

@@ -433,10 +433,19 @@ namespace SelectDesktop.ViewModels
         {
             if (!String.IsNullOrEmpty(CurrentFileSaveLocation))
             {
-                ProjectFileStoreManager.SaveProject(UserDetails.UserId, CurrentFileSaveLocation);                
-                // Clears the unsaved-changes flag only after the save call has returned.
-                ModelUpdated = false;
-                AddRecentFileToList(CurrentFileSaveLocation);
+                try
+                {
+                    ProjectFileStoreManager.SaveProject(UserDetails.UserId, CurrentFileSaveLocation);                
+                    // Clears the unsaved-changes flag only after the save call has returned.
+                    ModelUpdated = false;
+                    AddRecentFileToList(CurrentFileSaveLocation);
+                }
+                catch (Exception e)
+                {
+                    // A failed save is shown to the user; the project stays marked as unsaved.
+                    e.ToDebugLog();
+                    MessageBox.Show(e.Message);
+                }
             }
         }
 
