@@ -49,7 +49,7 @@ namespace DataManager.Concrete
         {
             using (var dm = new StateDataManager(SelectConfiguration.Config.ConnectionString(), userId, Data))
             {
-                if (dm.User != null)
+                if (dm.User != null && dm.User.Project != null)
                 {
                     dm.User.Project.InjectFrom(project);
                     if (project.LegacyFields != null)
