@@ -163,13 +163,13 @@ namespace R744SystemCore
         mfltTotalAvailable = 0.0;
       }
       hx_load = (h7 - h11) * mflt;
-      // With no fixed MT pack the MT load is the raw requirement. With one and parallel
-      // compression active, med_load keeps its previous value.
+      // With no fixed MT pack the MT load is the raw requirement. With one, it is the requirement
+      // capped at the installed MT capacity.
       if (packItem4 == null)
       {
         med_load = programInput.MT_RequiredEvapCapacity;
       }
-      else if (isSideIgnored(Side.ParallelComp))
+      else
       {
         if (packItem4 != null)
           mtQ = packItem4.getCapacityByQuantity();
@@ -931,6 +931,8 @@ namespace R744SystemCore
                     pack.capacity = pack.maxCapacity;
                     pack.power = pack.maxPower;
                     pack.speedload = pack.comp.isVariableSpeed() ? pack.maxSpeed : 100.0;
+                    pack.massFlow = pack.maxMassflow;
+                    pack.dischargeTemp = pack.maxDischTemp;
                   }
                 }
                 else if (side == Side.MediumTemp)
@@ -1272,20 +1274,20 @@ namespace R744SystemCore
         // spread over its own flow pMfSumR; if pMfSumR is zero this divides by zero.
         h2 = h1 + this.mtTotalPower * 0.95 / pMfSumR;
         // Same rebuild for the parallel compressor; mfpc is zero when the ratio is zero or there
-        // is no flash vapour, and this then divides by zero.
-        h2p = h1p + pcTotalPower * 0.95 / mfpc;
+        // is no flash vapour, and the suction state is then kept.
+        h2p = mfpc > 0.0 ? h1p + pcTotalPower * 0.95 / mfpc : h1p;
         // Mixed discharge enthalpy, weighted by flow: (mfpc*h2p + pMfSumR*h2)/pMfSum. Because
         // pMfSumR = pMfSum - mfpc, the weights add up to one.
         h2m = (mfpc * h2p + pMfSumR * h2) / pMfSum;
 
         t1p = num11 + programInput.PC_SuctionSuperHeat;
         t2 = refrigerant.p1_t_vH(programInput.GasCoolerOrCondensingPressure, h1 + 0.95 * this.mtTotalPower / pMfSumR);
-        t2p = refrigerant.p1_t_vH(programInput.GasCoolerOrCondensingPressure, h1p + 0.95 * pcTotalPower / mfpc);
+        t2p = mfpc > 0.0 ? refrigerant.p1_t_vH(programInput.GasCoolerOrCondensingPressure, h1p + 0.95 * pcTotalPower / mfpc) : t1p;
         t2m = refrigerant.p1_t_vH(programInput.GasCoolerOrCondensingPressure, h2m);
         t3 = t2m - programInput.HeatRecovery;
         h3 = refrigerant.p1_h_V(t3, programInput.GasCoolerOrCondensingPressure);
         if (programInput.HeatRecovery > 0.0)
-          mtRecoveryLoad = (h2m - num8) * mfSum;
+          mtRecoveryLoad = (h2m - h3) * mfSum;
         mtGascooler = (h3 - outletEnthalpy) * mfSumRed;
         requirement2 = mfpc * (h1p - outletEnthalpy);
       }
