@@ -274,12 +274,12 @@ namespace R744SystemCore
 
                 // Heat recovery is given as a temperature drop below the mixed discharge t2; with
                 // no recovery, t3 and h3 equal t2 and h2, and the gas cooler takes the whole load.
+                mtRecoveryLoad = 0;
                 if (programInput.HeatRecovery > 0)
                 {
                     t3 = t2 - programInput.HeatRecovery;
                     h3 = programInput.MT_Refrigerant.p1_h_V(t3, highPress); 
-                    // mtRecoveryLoad is only written when recovery is positive, so a value from an
-                    // earlier run remains when recovery is set back to zero.
+                    // mtRecoveryLoad is reset above, so it stays zero when recovery is off.
                     mtRecoveryLoad = (h2 - h3) * mfSum;
                 }
 
@@ -293,6 +293,9 @@ namespace R744SystemCore
 
             //Compute the capacity and power of each pack
 
+            ltCapacity = 0;
+            ltAvailableCapacity = 0;
+            ltPower = 0;
             if (fixPackLT != null)
             {
                 // The fixed pack contributes capacity times chosenNumber, while the variable pack
@@ -304,12 +307,15 @@ namespace R744SystemCore
             if (varPackLT != null)
             {
                 // These accumulate with +=, so when there is no fixed pack the variable pack adds
-                // onto the values left from the previous run.
+                // onto the zero values set above.
                 ltCapacity += varPackLT.capacity;
                 ltAvailableCapacity += varPackLT.maxCapacity;
                 ltPower += varPackLT.power;
             }
 
+            mtCapacity = 0;
+            mtAvailableCapacity = 0;
+            mtPower = 0;
             if (fixPackMT != null)
             {
                 mtCapacity = fixPackMT.getCapacityByQuantity();
@@ -816,11 +822,13 @@ namespace R744SystemCore
                             }
                             else
                             {
-                                // Over the max, the LT path caps capacity and power but leaves the
-                                // mass flow, discharge temperature and heat rejection from
-                                // earlier.
+                                // Over the max, the LT path sets capacity, power, mass flow,
+                                // discharge temperature and heat rejection to their maximums.
                                 pack.capacity = pack.maxCapacity;
                                 pack.power = pack.maxPower;
+                                pack.massFlow = pack.maxMassflow;
+                                pack.dischargeTemp = pack.maxDischTemp;
+                                pack.heatRejection = pack.maxHeatRejection;
                                 // Variable-speed packs show their maximum speed; the others show
                                 // 100% loading.
                                 pack.speedload = pack.comp.isVariableSpeed() ? pack.maxSpeed : 100.0;
@@ -964,11 +972,11 @@ namespace R744SystemCore
             t8 = t5;
 
             // The LT mass flow is the required capacity divided by the evaporator enthalpy rise; a
-            // zero LT requirement gives zero flow, and the h15 blend below then divides by zero.
+            // zero LT requirement gives zero flow, and the h15 blend below is then skipped.
             mflt = programInput.LT_RequiredEvapCapacity / (h12 - h10);
 
             double temp2 = fixPack != null ? refrigerant.p1_h_V(fixPack.dischargeTemp, highPress) : 0;
-            if (varPack != null && fixPack != null)
+            if (varPack != null && fixPack != null && mflt > 0)
             {
 
                 double temp1 = refrigerant.p1_h_V(varPack.dischargeTemp, highPress);
