@@ -913,8 +913,8 @@ namespace R744Booster
                 Type controlType = subcontrol.GetType();
 
                 // apply standard
-                string resstr = res.GetString(String.Format("{0}.Text", control.Name));
-                control.Text = resstr ?? control.Text;
+                string resstr = res.GetString(String.Format("{0}.Text", subcontrol.Name));
+                subcontrol.Text = resstr ?? subcontrol.Text;
 
                 if (subcontrol.GetType() == typeof(DataGridView))
                 {
