@@ -180,7 +180,7 @@ namespace R744Booster
             sl.SetCellValue(24, 1, Properties.Resources.ReportLTCompressorSuctionTemp);
             // The suction temperature is rounded to two decimals as text before being stored as a
             // number, so the cell holds the rounded value, not the full double.
-            sl.SetCellValueNumeric(24, 2, bsys.t15.ToString("0.00"));
+            sl.SetCellValueNumeric(24, 2, bsys.t15.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
             sl.SetCellValue(24, 3, "°C");
 
             sl.SetCellValue(25, 1, Properties.Resources.LTDeliveredEvaporatorQ);
