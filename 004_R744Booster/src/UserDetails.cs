@@ -69,8 +69,8 @@ namespace R744Booster
                 Type itemType = item.GetType();
 
                 // Apply resource to the control
-                string resource = res.GetString(string.Format("{0}.Text", control.Name));// Format the resource name with control name
-                control.Text = resource ?? control.Text;
+                string resource = res.GetString(string.Format("{0}.Text", item.Name));// Format the resource name with control name
+                item.Text = resource ?? item.Text;
 
                 if (item.GetType() == typeof(System.Windows.Forms.DataGridView))
                 {
