@@ -1703,7 +1703,7 @@ namespace FileReader
                             {
                                 envelope.MotorNominalSpeedAt50Hz = 1450;
                             }
-                            else
+                            else if (compressor.NativeMotorCode != null)
                             {
                                 // Evaluates as isSync ? 3000 : (2900 / polePairs) with integer
                                 // division, so two pole pairs give 1450 and three give 966.
@@ -1754,7 +1754,7 @@ namespace FileReader
                             {
                                 envelope.MotorNominalSpeedAt50Hz = 1450;
                             }
-                            else
+                            else if (compressor.NativeMotorCode != null)
                             {
                                 envelope.MotorNominalSpeedAt50Hz = compressor.NativeMotorCode.isSync ? 3000 : 2900 / compressor.NativeMotorCode.polePairs;
                             }
