@@ -265,6 +265,9 @@ namespace SelectDesktop.Tools.Downloads
 
             IsActivelyDownloading = true;
 
+            try
+            {
+
             _dataFolder = DownloadPath;
 
             // This is reset here so InitialiseDownload can set it again from the length of any
@@ -387,11 +390,19 @@ namespace SelectDesktop.Tools.Downloads
             }
 
             CheckDownloadComplete( abortOnException );
+            }
+            finally
+            {
+                if ( IsActivelyDownloading && FileValidator.ClearLock( DataFileBackgroundDownloader.LockFilePath ) )
+                {
+                    IsActivelyDownloading = false;
+                }
+            }
         }
 
         /// <summary>
-        /// Checks the finished temp file against the service hash. The lock is released only on a
-        /// match; on a mismatch the data is cleared and the lock stays in place.
+        /// Checks the finished temp file against the service hash. The lock is released here on a
+        /// match; on a mismatch the temp file and data are cleared and DoDownload releases the lock.
         /// </summary>
         private void CheckDownloadComplete( bool abortOnException )
         {
