@@ -90,15 +90,22 @@ namespace SelectDesktop.Tools.Downloads
 
 		private long GetSize(string url)
 		{
-			using (var client = new HttpClient())
+			try
 			{
-				// Any status other than OK, or a missing Content-Length, gives a size of 0, which
-				// DoDownload later reports as "Image unavailable".
-				HttpResponseMessage head = client.SendAsync(new HttpRequestMessage(HttpMethod.Head, url)).Result;
-				if (head.StatusCode == HttpStatusCode.OK)
+				using (var client = new HttpClient())
 				{
-					return head.Content.Headers.ContentLength ?? 0;
+					// Any status other than OK, a missing Content-Length, or a failed request gives a
+					// size of 0, which DoDownload later reports as "Image unavailable".
+					HttpResponseMessage head = client.SendAsync(new HttpRequestMessage(HttpMethod.Head, url)).Result;
+					if (head.StatusCode == HttpStatusCode.OK)
+					{
+						return head.Content.Headers.ContentLength ?? 0;
+					}
 				}
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine(e);
 			}
 			return 0;
 		}
