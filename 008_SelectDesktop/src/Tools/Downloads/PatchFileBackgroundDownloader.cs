@@ -362,7 +362,7 @@ namespace SelectDesktop.Tools.Downloads
 				if(_downloadData?.Queue?.Count > 0)
 				{
 					_downloadData.CurrentDownloadId = _downloadData.Queue[0];
-					_downloadData.CurrentTempFile = string.Format("{0}", _downloadData.CurrentDownloadId);
+					_downloadData.CurrentTempFile = string.Format("{0}.tmp", _downloadData.CurrentDownloadId);
 					_downloadData.CurrentDownloadHash = null;
 					_downloadData.Queue.RemoveAt(0);
 
@@ -434,7 +434,7 @@ namespace SelectDesktop.Tools.Downloads
 
 		protected void ClearDownloadedFiles(string patch)
 		{
-			string patch_folder = _dataFolder + patch + "\\";
+			string patch_folder = Path.Combine(_dataFolder, patch) + "\\";
 			if(!System.IO.Directory.Exists(patch_folder))
 			{
 				System.IO.Directory.CreateDirectory(patch_folder);
@@ -452,7 +452,7 @@ namespace SelectDesktop.Tools.Downloads
 			// Make sure the folder is empty first
 			ClearDownloadedFiles(_downloadData.CurrentDownloadId.ToString());
 
-			string patch_folder = _dataFolder + _downloadData.CurrentDownloadId.ToString() + "\\";
+			string patch_folder = Path.Combine(_dataFolder, _downloadData.CurrentDownloadId.ToString()) + "\\";
 
 			if(!Directory.Exists(patch_folder))
 			{
@@ -619,13 +619,19 @@ namespace SelectDesktop.Tools.Downloads
 									catch(Exception e)
 									{
 										Console.WriteLine(e);
+										foreach(var file in files.Where(f => !string.IsNullOrWhiteSpace(f) && !System.IO.File.Exists(f)))
+										{
+											System.IO.File.Move(target + Path.GetFileName(file), file);
+										}
+										Directory.Delete(target, true);
+										continue;
 									}
 								}
 							}
 						}
 					}
 
-					// Out with the old (whether it installs or not)
+					// Out with the old (installed or skipped; a failed install is rolled back and kept for a retry)
 					System.IO.Directory.Delete(dir, true);
 				}
 			}
@@ -685,6 +691,7 @@ namespace SelectDesktop.Tools.Downloads
 			else
 			{
 				this.DownloadAvailable = false;
+				this.Initialising = false;
 				return;
 			}
 
@@ -694,12 +701,14 @@ namespace SelectDesktop.Tools.Downloads
 				if((_downloadData?.Queue?.Count ?? 0) == 0)
 				{
 					this.DownloadAvailable = false;
+					this.Initialising = false;
 					return;
 				}
 			}
 			if(items != null && items.Length == 0)
 			{
 				this.DownloadAvailable = false;
+				this.Initialising = false;
 				return;
 			}
 
@@ -707,6 +716,7 @@ namespace SelectDesktop.Tools.Downloads
 			if(FileValidator.LockExists(PatchFileBackgroundDownloader.LockFilePath))
 			{
 				this.DownloadAvailable = false;
+				this.Initialising = false;
 				return;
 			}
 
@@ -714,6 +724,7 @@ namespace SelectDesktop.Tools.Downloads
 			if(!FileValidator.CreateLock(PatchFileBackgroundDownloader.LockFilePath))
 			{
 				this.DownloadAvailable = false;
+				this.Initialising = false;
 				return;
 			}
 
@@ -774,6 +785,7 @@ namespace SelectDesktop.Tools.Downloads
 					e.ToDebugLog();
 					if(abortOnException)
 					{
+						FileValidator.ClearLock(PatchFileBackgroundDownloader.LockFilePath);
 						throw;
 					}
 					System.IO.File.AppendAllText(_dataFolder + "patch-download-error-log.txt", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ": (1) " + e.Message + "\n");
@@ -838,6 +850,7 @@ namespace SelectDesktop.Tools.Downloads
 					e.ToDebugLog();
 					if(abortOnException)
 					{
+						FileValidator.ClearLock(PatchFileBackgroundDownloader.LockFilePath);
 						throw;
 					}
 					System.IO.File.AppendAllText(_dataFolder + "data-download-error-log.txt", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ": (2) " + e.Message + "\n");
@@ -856,8 +869,8 @@ namespace SelectDesktop.Tools.Downloads
 				this.TotalDownloadSize = 0;
 				this.IsActivelyDownloading = false;
 				this.DownloadComplete = true;
-				FileValidator.ClearLock(PatchFileBackgroundDownloader.DownloadPath);
 			}
+			FileValidator.ClearLock(PatchFileBackgroundDownloader.LockFilePath);
 			_aborting = false;
 		}
 
@@ -901,6 +914,7 @@ namespace SelectDesktop.Tools.Downloads
 				e.ToDebugLog();
 				if(abortOnException)
 				{
+					FileValidator.ClearLock(PatchFileBackgroundDownloader.LockFilePath);
 					throw;
 				}
 				System.IO.File.AppendAllText(_dataFolder + "data-download-error-log.txt", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ": (3) " + e.Message + "\n");
