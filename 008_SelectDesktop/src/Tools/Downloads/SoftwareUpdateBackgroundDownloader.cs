@@ -189,6 +189,7 @@ namespace SelectDesktop.Tools.Downloads
                 {
                     ex.ToDebugLog();
                     File.AppendAllText(_dataFolder + "software-download-error-log.txt", "\n" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ": (1) " + ex.Message);
+                    System.Threading.Thread.Sleep(Config.DownloadChunkInterval);
                 }
             }
 
@@ -260,9 +261,6 @@ namespace SelectDesktop.Tools.Downloads
                             SaveDownloadData(_downloadData);
 
                             CreateReadyUpdate();
-
-                            if (FileReader.FileValidator.ClearLock(LockFilePath))
-                                IsActivelyDownloading = false;
                         }
                         else
                         {
@@ -277,6 +275,11 @@ namespace SelectDesktop.Tools.Downloads
             {
                 ex.ToDebugLog();
                 File.AppendAllText(_dataFolder + "software-download-error-log.txt", "\n" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ": (3) " + ex.Message);
+            }
+            finally
+            {
+                if (FileReader.FileValidator.ClearLock(LockFilePath))
+                    IsActivelyDownloading = false;
             }
         }
 
