@@ -86,6 +86,9 @@ namespace SelectDesktop.Tools.Downloads
             {
                 File.Delete(UserLoginPath);
             }
+
+            Username = null;
+            Password = null;
         }
 
     }
