@@ -28,10 +28,9 @@ namespace SelectDesktop.Tools {
             Document doc = CreatePdfDocument(reportHtml, headerHeight, headerHtml, footerHeight, footerHtml, cover);
             // Each drawing is appended in list order. A null list throws.
             foreach (byte[] d in drawings) {
-                using (Stream drawingStream = new MemoryStream(d)) {
-                    Document drawingDoc = new Document(drawingStream);
-                    doc.AppendDocument(drawingDoc);
-                }
+                Stream drawingStream = new MemoryStream(d);
+                Document drawingDoc = new Document(drawingStream);
+                doc.AppendDocument(drawingDoc);
             }
             // Set after appending, so the appended documents are closed with the main document
             // after Save.
@@ -46,11 +45,10 @@ namespace SelectDesktop.Tools {
             // A null or empty cover is skipped. Only the first cover page is used, inserted before
             // page one of the report.
             if (cover != null && cover.Length > 0) {
-                using (Stream coverStream = new MemoryStream(cover)) {
-                    Document coverDoc = new Document(coverStream);
-                    if (coverDoc.Pages.Count > 0) {
-                        doc.InsertPage(0, coverDoc.Pages[0]);
-                    }
+                Stream coverStream = new MemoryStream(cover);
+                Document coverDoc = new Document(coverStream);
+                if (coverDoc.Pages.Count > 0) {
+                    doc.InsertPage(0, coverDoc.Pages[0]);
                 }
 
             }
