@@ -37,6 +37,9 @@ namespace SelectDesktop.Tools {
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
             var target = serviceProvider.GetService(typeof(IProvideValueTarget)) as IProvideValueTarget;
+            // Each further real target gets its own instance so every element keeps its own hooks.
+            if (_targetObject is DependencyObject && target.TargetObject is DependencyObject && !ReferenceEquals(_targetObject, target.TargetObject))
+                return new Translate(_key).ProvideValue(serviceProvider);
             _targetObject = target.TargetObject;
             // Inside templates the target is not a DependencyObject yet, so the extension returns
             // itself and WPF calls it again for each real target.
