@@ -57,7 +57,8 @@ namespace SelectDesktop.ValueConverters
         {
             double dblValue = 0.0;
             // Unparseable text converts back to zero.
-            double.TryParse((string)value, out dblValue);
+            var currentCulture = CultureInfo.GetCultures(CultureTypes.AllCultures).FirstOrDefault(c => c.TwoLetterISOLanguageName == Properties.Settings.Default.Language);
+            double.TryParse((string)value, NumberStyles.Float | NumberStyles.AllowThousands, currentCulture ?? CultureInfo.InvariantCulture, out dblValue);
             return dblValue;
         }
     }
