@@ -50,6 +50,7 @@ namespace SelectDesktop.ViewModels
             IncludePistons = currentFilter.IncludePistons;
             IncludeScrolls = currentFilter.IncludeScrolls;
 
+            _includeOutdoor = currentFilter.IncludeOutdoor;
             IncludeIndoor = currentFilter.IncludeIndoor;
             IncludeOutdoor = currentFilter.IncludeOutdoor;
             IncludeOtherTech = currentFilter.IncludeOtherTech;
