@@ -120,6 +120,10 @@ namespace SelectDesktop.ViewModels
             this.CustomDataManager.DeleteCustomCondensingUnit(userId, customCondensingUnit.Id);
             // Reloading clears the list, so the old selected unit no longer appears in it.
             this.PopulateCustomCondensingUnits();
+            if (this.SelectedUnit != null && this.SelectedUnit.Id == customCondensingUnit.Id)
+            {
+                this.SelectedUnit = null;
+            }
         }
 
         public void CreateCustomCondensingUnit(CustomCUCreationModel creationViewModel)
