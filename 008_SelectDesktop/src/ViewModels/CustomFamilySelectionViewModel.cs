@@ -328,12 +328,16 @@ namespace SelectDesktop.ViewModels
         }
 
         /// <summary>
-        /// After a delete, the remembered selection matches nothing, so SelectedFamily can still
-        /// hold the deleted family.
+        /// After a delete, the remembered selection matches nothing, so the selection is cleared
+        /// when it was the deleted family.
         /// </summary>
         public void DeleteCustomFamily(Guid userId, CustomFamilyViewModel customFamily)
         {
             CustomDataManager.DeleteCustomFamily(userId, customFamily.ID);
+            if (SelectedFamily != null && SelectedFamily.ID == customFamily.ID)
+            {
+                SelectedFamily = null;
+            }
 
             PopulateCustomFamilies(userId);
             PopulateAvailableModels();
