@@ -259,6 +259,11 @@ namespace SelectDesktop.ViewModels
                 }
             }
 
+            if (SelectedTable != null && !CustomTables.Contains(SelectedTable))
+            {
+                SelectedTable = null;
+            }
+
             RaisePropertyChanged(nameof(AllowAddTable));
         }
 
