@@ -1215,11 +1215,10 @@ namespace SelectDesktop.ViewModels
                 {
                     TableNeedsReCalc = true;
                 }
-                // The change notice uses the name "EconomizerSuperheat", which differs in case
-                // from the property name, so bindings to EconomizerSuperHeat are not told about
-                // the change.
-                SetProperty(ref _economizerSuperHeat, value, "EconomizerSuperheat");
-                RaisePropertyChanged("EconomizerSuperheat");
+                // The change notice uses the property name, so bindings to EconomizerSuperHeat
+                // are told about the change.
+                SetProperty(ref _economizerSuperHeat, value, nameof(EconomizerSuperHeat));
+                RaisePropertyChanged(nameof(EconomizerSuperHeat));
                 StatusUpdated(false);
             }
         }
