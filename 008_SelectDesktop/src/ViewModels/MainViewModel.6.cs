@@ -403,7 +403,7 @@ namespace SelectDesktop.ViewModels
         {
             var comparisonModel = ComparisonModel;
             ComparisonModels.Clear();
-            if (SelectedBaseModel != null)
+            if (SelectedBaseModel != null && SelectedBaseModel.BaseModel != null)
             {
                 foreach (var baseModel in ViewModelFactory.GetAlternateVersionsOfModel(SelectedBaseModel.BaseModel.Name, SelectedBaseModel.BaseModel.PowerSupplyIndex, View))
                 {
@@ -415,8 +415,8 @@ namespace SelectDesktop.ViewModels
                 }
                 // Falls back to the first alternative. If none exists, model comparison is turned
                 // off and the earlier comparison result stays.
-                if (ComparisonModel == null && ComparisonModels.Count > 0)
-                    ComparisonModel = ComparisonModels[0];
+                if (!ComparisonModels.Contains(ComparisonModel))
+                    ComparisonModel = ComparisonModels.FirstOrDefault();
                 if (ComparisonModel == null)
                 {
                     UseModelComparison = false;
@@ -486,8 +486,8 @@ namespace SelectDesktop.ViewModels
                         if (!UseModelComparison && baseModel.Index == CurrentPack.ModelsInPack.FirstOrDefault().Index)
                             ComparisonModel = baseModel;
                     }
-                    if (ComparisonModel == null && ComparisonModels.Count > 0)
-                        ComparisonModel = ComparisonModels[0];
+                    if (!ComparisonModels.Contains(ComparisonModel))
+                        ComparisonModel = ComparisonModels.FirstOrDefault();
                     if (ComparisonModel == null)
                     {
                         UseModelComparison = false;
