@@ -252,17 +252,33 @@ namespace SelectDesktop.ViewModels
 
         /// <summary>
         /// This runs on the loader thread. DrawingPdf and DrawingLoaded are assigned from that
-        /// thread, not the UI thread. If an older load finishes after a newer one, its result is
-        /// the one left in place.
+        /// thread, not the UI thread. If an older load finishes after a newer one was requested,
+        /// its result is discarded.
         /// </summary>
         protected void LoadDrawingFromFile(Object parameter)
         {
             if (parameter is DrawingViewModel)
             {
                 DrawingViewModel drawing = (DrawingViewModel)parameter;
-                // Any exception from LoadDrawing is not caught here. It would end the thread with
-                // DrawingLoaded still false.
-                DrawingPdf = ImageProvider.LoadDrawing(drawing);
+                // An exception from LoadDrawing is logged and leaves no drawing shown.
+                try
+                {
+                    var pdf = ImageProvider.LoadDrawing(drawing);
+                    if (drawing.DisplayName != DrawingName)
+                    {
+                        return;
+                    }
+                    DrawingPdf = pdf;
+                }
+                catch (Exception e)
+                {
+                    e.ToDebugLog();
+                    if (drawing.DisplayName != DrawingName)
+                    {
+                        return;
+                    }
+                    DrawingPdf = null;
+                }
             }
             else
             {
