@@ -747,13 +747,14 @@ namespace SelectDesktop.ViewModels
             // reported as modified.
             IsDirtyState = false;
             // The diagram visibility flags are set after the dirty reset. Their setters call
-            // StatusUpdated again, so the dirty flag ends up true once loading has finished.
+            // StatusUpdated again, so the dirty flag is cleared once more after them.
             ShowVapourInjection = viewModel.SelectedBaseModel?.BaseModel?.IsEvi == true;
             ShowBoosterCycleDiagram = viewModel.IsNewCoolLTBooster;
             // Exactly one of the default, vapour-injection and booster diagrams is shown when the
             // last two are exclusive. The default diagram appears only when neither of the other
             // two applies.
             ShowDefaultDiagram = !ShowVapourInjection && !ShowBoosterCycleDiagram;
+            IsDirtyState = false;
         }
 
 		/// <summary>
@@ -768,6 +769,8 @@ namespace SelectDesktop.ViewModels
             if (!_loadingInProgress)
 			{
 				_loadingInProgress = true;
+				try
+				{
 				// The factory receives this view model, so it works from the current input values.
 				// Every bound input therefore has to be assigned before this runs, or the results
 				// will be based on stale values.
@@ -798,7 +801,11 @@ namespace SelectDesktop.ViewModels
                 // The dirty flag is raised by any completed recalculation. SetupViewModel clears
                 // it afterwards, so loading does not by itself count as a change.
                 IsDirtyState = true;
+                }
+                finally
+                {
                 _loadingInProgress = false;				
+                }
 			}
 		}
         #endregion
