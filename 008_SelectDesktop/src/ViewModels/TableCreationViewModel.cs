@@ -237,10 +237,12 @@ namespace SelectDesktop.ViewModels
             RowStart = 0;
             RowIncrement = 0;
             RowEnd = 0;
-            // The collections are replaced, not cleared, and no change notification is raised for
-            // ColumnHeaders or RowHeaders, so bindings keep the old instances.
+            // The collections are replaced, not cleared, and change notification is raised for
+            // ColumnHeaders and RowHeaders, so bindings pick up the new instances.
             ColumnHeaders = new ObservableCollection<TableHeaderCreationViewModel>();
             RowHeaders = new ObservableCollection<TableHeaderCreationViewModel>();
+            RaisePropertyChanged("ColumnHeaders");
+            RaisePropertyChanged("RowHeaders");
             CustomColumnCount = 0;
             CustomRowCount = 0;
 
@@ -391,8 +393,8 @@ namespace SelectDesktop.ViewModels
         }
 
         /// <summary>
-        /// Builds at most 22 headers from ColumnStart by ColumnIncrement while the value is at most
-        /// ColumnEnd. Example: start 10, increment 5, end 30 gives 10, 15, 20, 25, 30.
+        /// Builds at most 22 headers from ColumnStart by ColumnIncrement while the value has not
+        /// passed ColumnEnd. Example: start 10, increment 5, end 30 gives 10, 15, 20, 25, 30.
         /// </summary>
         private void UpdateStandardColumnHeadersFromStart()
         {
@@ -404,9 +406,9 @@ namespace SelectDesktop.ViewModels
             if ((ColumnStart < ColumnEnd && ColumnIncrement > 0) || (ColumnStart > ColumnEnd && ColumnIncrement < 0))
             {
                 int index = 1;
-                // When start is greater than end with a negative increment, the loop condition i
-                // <= ColumnEnd is false at once, so only the fallback header below is produced.
-                for (decimal i = ColumnStart; index <= 22 && i <= ColumnEnd; i += ColumnIncrement, index++)
+                // When start is greater than end with a negative increment, the series descends
+                // and stops once the value falls below ColumnEnd.
+                for (decimal i = ColumnStart; index <= 22 && (ColumnIncrement > 0 ? i <= ColumnEnd : i >= ColumnEnd); i += ColumnIncrement, index++)
                 {
                     TableHeaderCreationViewModel vm = new TableHeaderCreationViewModel() { Name = index.ToString(), Value = i };
                     vm.ValueUpdated += columnHeader_ValueUpdated;
@@ -438,7 +440,7 @@ namespace SelectDesktop.ViewModels
             if ((RowStart < RowEnd && RowIncrement > 0) || (RowStart > RowEnd && RowIncrement < 0))
             {
                 int index = 1;
-                for (decimal i = RowStart; index <= 22 && i <= RowEnd; i += RowIncrement, index++)
+                for (decimal i = RowStart; index <= 22 && (RowIncrement > 0 ? i <= RowEnd : i >= RowEnd); i += RowIncrement, index++)
                 {
                     TableHeaderCreationViewModel vm = new TableHeaderCreationViewModel() { Name = index.ToString(), Value = i };
                     vm.ValueUpdated += rowHeader_ValueUpdated;
