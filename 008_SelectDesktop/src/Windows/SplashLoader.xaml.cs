@@ -29,6 +29,11 @@ namespace SelectDesktop.Windows
         /// take and overwrite locks without waiting.
         /// </summary>
         private bool _isFirstInstance;
+        /// <summary>
+        /// Set when file validation finds a first run, before the version stamp is written, so the
+        /// update step can still act on it.
+        /// </summary>
+        private bool _isFirstRun;
 
         /// <summary>
         /// Version stamps live under the public root, so the first-run check is shared by every
@@ -145,7 +150,7 @@ namespace SelectDesktop.Windows
                 SoftwareUpdateBackgroundDownloader.DeleteUsedInstaller();
 
                 //Before checking for an update option, determine if this is the first run and set software update as manual
-                if (IsFirstRun())
+                if (_isFirstRun)
                 {
                     //Start by deleting any old updates that were stored
                     SoftwareUpdateBackgroundDownloader.ClearDataFromPreviousVersion();
@@ -279,6 +284,7 @@ namespace SelectDesktop.Windows
             // stamp is written, so an interrupted run repeats next start.
             if (IsFirstRun())
             {
+                _isFirstRun = true;
                 if (Config.GetSetting("AllowUpdates") == "true")
                 {
                     //clear existing downloaded updates and patches last
