@@ -89,6 +89,20 @@ namespace Select.Tests.Desktop {
 		}
 
 		[Fact]
+		public void DataFrameInImperialUnitsAddsTheSuperheatInFahrenheitSteps() {
+			_s.UseSGR = false;
+			_s.SuctionSuperheat = 10;
+			_s.StatusUpdate();
+			var models = _w.ViewModelFactory.GetRawBaseModelsForCurrentProject(_w.UserId);
+			var table = _w.ViewModelFactory.GetDataFrameTableForCurrentProject(_w.UserId, models, MeasurementUnits.Imperial);
+
+			// without SGR the suction gas return is each grid point's evaporating temperature plus 10 K (18 °F)
+			var points = table.DataFrameTableRow.SelectMany(r => r.InnerTable).ToList();
+			Assert.NotEmpty(points);
+			Assert.All(points, p => Assert.Equal(p.EvapTemp.Value + 18, p.SuctionGasReturn.Value, 0.1));
+		}
+
+		[Fact]
 		public void ClipboardCopyIsTheSelectionListTabSeparated() {
 			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
 			var list = _w.ViewModelFactory.GetSelectionListForCurrentProject(_w.UserId, 0, true);
