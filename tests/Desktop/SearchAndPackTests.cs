@@ -78,5 +78,26 @@ namespace Select.Tests.Desktop {
 			Assert.True(adjusted.SpeedHz < 50);
 			Assert.Equal(fullSpeedCapacity * adjusted.SpeedHz / 50, adjusted.Capacity, 1);
 		}
+
+		[Fact]
+		public void AdjustedPackMeetsTheRequirementInImperialUnits() {
+			var s = _w.NewProject();
+			s.SelectFamilies(69, 81);
+			var vmf = _w.ViewModelFactory;
+			try {
+				_w.UserDetails.Units = MeasurementUnits.Imperial;
+				_w.UserManager.SaveUserDetails(_w.UserDetails, _w.UserId);
+				// AdjustCustomPack with two ZO-X050 and one ZOD-X060 for 14 kW, given in kBtu/h
+				var pack = vmf.GetPackForCurrentProject(_w.UserId, 0, 0, 0, 0);
+				pack.Models.Single(m => m.Name == "ZO-X050").NumberInPack = 2;
+				pack.Models.Single(m => m.Name == "ZOD-X060").NumberInPack = 1;
+				pack.IsCustomPack = true;
+				pack = vmf.AdjustPackForCurrentProject(_w.UserId, pack, 14 * 3.41214);
+				Assert.Equal(14 * 3.41214, pack.TotalPackageCapacity, 0);
+			} finally {
+				_w.UserDetails.Units = MeasurementUnits.SI;
+				_w.UserManager.SaveUserDetails(_w.UserDetails, _w.UserId);
+			}
+		}
 	}
 }
