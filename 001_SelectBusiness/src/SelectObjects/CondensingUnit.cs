@@ -974,7 +974,7 @@ namespace SelectBusiness.SelectObjects
             if (errCode < ErrorCode.FirstFatalError)
             {
                 if (errCode == ErrorCode.NeedsFan) { errCode = ErrorCode.NoError; }
-                if (!oCond.useAll)
+                if (!originalConditions.useAll)
                 {
                     double fa;
                     double cond_p = refrigerant.p1_p_D(oCond.satDis);
