@@ -438,14 +438,16 @@ namespace SelectBusiness.SelectObjects
                             // Cal for 15 not possoble, start to go up tempature, find the highest possible tempature
 
                             opConds.ambient = ambi[2];
-                            // Raises ambient 1 °C at a time; the loop ends only when calculate
-                            // succeeds. The result is reused as the 5 °C point.
-                            while (errorCode >= ErrorCode.FirstFatalError)
+                            // Raises ambient 1 °C at a time until calculate succeeds, at most to
+                            // the 32 °C point. The result is reused as the 5 °C point.
+                            while (errorCode >= ErrorCode.FirstFatalError && opConds.ambient < ambi[0])
                             {
                                 opConds.ambient++;
                                 errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
                                 RequiredSpeed[2] = IsSynchronous ? unit.RequiredRpmSpeed : unit.RequiredHzSpeed;
                             }
+                            if (errorCode >= ErrorCode.FirstFatalError)
+                                Error = errorCode;
                             // Records the shifted temperature. DoCalc still bins by the fixed
                             // indexes.
                             Ambient[2] = opConds.ambient;
@@ -481,11 +483,13 @@ namespace SelectBusiness.SelectObjects
                                 // Cal for 5 not possoble, start to go up tempature, find the highest possible tempature
 
                                 opConds.ambient = ambi[3];
-                                while (errorCode >= ErrorCode.FirstFatalError)
+                                while (errorCode >= ErrorCode.FirstFatalError && opConds.ambient < ambi[0])
                                 {
                                     opConds.ambient++;
                                     errorCode = unit.calculate(opConds, ProductClass.CondUnit, true, true);
                                 }
+                                if (errorCode >= ErrorCode.FirstFatalError)
+                                    Error = errorCode;
                                 Ambient[3] = opConds.ambient;
                                 Subcooling[3] = computeSubcooling(unit);
                             }
@@ -520,8 +524,8 @@ namespace SelectBusiness.SelectObjects
                 LiquidReceiverPressure[4] = unit.getValue(Params.IntermediatePressure);
             }
 
-            // Error is set only by the 32 and 25 °C points. Failures at 15 and 5 °C are handled by
-            // raising ambient.
+            // Failures at 15 and 5 °C are handled by raising ambient; they set Error only when
+            // they still fail at 32 °C.
             if (Error >= ErrorCode.FirstFatalError)
             {
                 return -1;
