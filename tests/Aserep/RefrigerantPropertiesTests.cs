@@ -26,5 +26,19 @@ namespace Select.Tests {
 			Assert.Equal(40.0, r134a.p1_t_D(r134a.p1_p_D(40)), 3);
 			Assert.False(co2.cumerror || r134a.cumerror);
 		}
+
+		[Fact]
+		public void SecantSearchesReturnTheStartTemperatureWhenItAlreadyMatches() {
+			string data = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "007_FileReader", "Data", "CUSTOMER")) + @"\";
+			Assert.NotEqual(0, Aserep.Load(data));
+			Refrigerant.initialise(data);
+			var r134a = new Refrigerant("R134a", 1.1, 2, 'N', 2);
+			// each search's second start point is 0.1 K off saturation; a target taken there matches at once
+			double p = r134a.p1_p_D(40), tD = r134a.p1_t_D(p), tB = r134a.p1_t_B(p);
+			Assert.Equal(tD + 0.1, r134a.p1_t_vH(p, r134a.p1_h_V(tD + 0.1, p)), 6);
+			Assert.Equal(tD + 0.1, r134a.p1_dfentha(p, 0, r134a.p1_h_V(tD + 0.1, p)), 6);
+			Assert.Equal(tB - 0.1, r134a.p1_t_liqH(p, r134a.p1_h_L(tB - 0.1, p)), 6);
+			Assert.Equal(tD + 0.1, r134a.p1_disotrop(tD + 0.1, 0, p, p, out _), 6);
+		}
 	}
 }
