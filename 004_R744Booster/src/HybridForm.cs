@@ -1982,8 +1982,8 @@ namespace R744Booster
             {
                 ApplyResourceToControl(res, childControl);
                 childControl.GetType();
-                string resourceText = res.GetString(string.Format("{0}.Text", control.Name));
-                control.Text = resourceText ?? control.Text;
+                string resourceText = res.GetString(string.Format("{0}.Text", childControl.Name));
+                childControl.Text = resourceText ?? childControl.Text;
 
                 if (childControl.GetType() == typeof(DataGridView))
                 {
