@@ -37,6 +37,16 @@ namespace Select.Tests.Desktop {
 		}
 
 		[Fact]
+		public void AdvancedSearchReopensWithTheSavedOutdoorOnlyFilter() {
+			var vmf = _w.ViewModelFactory;
+			// MainViewModel.GetAdvanceSearchViewModel opens the dialog on the current filter
+			var filter = new SearchFilterViewModel(vmf.GetAvailableRefrigerants(), vmf.GetAvailablePowerSupplies()) { IncludeIndoor = false, IncludeOutdoor = true };
+			var search = new SelectDesktop.ViewModels.AdvanceSearchViewModel(vmf, filter, _w.UserId);
+			Assert.False(search.IncludeIndoor);
+			Assert.True(search.IncludeOutdoor);
+		}
+
+		[Fact]
 		public void PackSelectionSuggestsAndAdjustsPacksOfTheListedModels() {
 			var s = _w.NewProject();
 			s.SelectFamilies(69, 81);
