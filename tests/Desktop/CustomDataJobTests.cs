@@ -82,6 +82,16 @@ namespace Select.Tests.Desktop {
 		}
 
 		[Fact]
+		public void TableEditorMakesDescendingHeaders() {
+			// the custom tables dialog's editor: start 60, end 30, increment -10
+			var editor = new SelectDesktop.ViewModels.TableCreationViewModel();
+			editor.RowStart = 60;
+			editor.RowEnd = 30;
+			editor.RowIncrement = -10;
+			Assert.Equal(new decimal[] { 60, 50, 40, 30 }, editor.RowHeaders.Select(h => h.Value));
+		}
+
+		[Fact]
 		public void CustomUnitIsSelectedLikeTheUnitItCopies() {
 			var s = R134aProject.Unit(_w, "UB-X045");
 			var unit = _w.DataManager.CondensingUnits.Single(u => u.modelName == "UB-X045");
