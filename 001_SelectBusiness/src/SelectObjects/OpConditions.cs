@@ -1165,7 +1165,7 @@ namespace SelectBusiness.SelectObjects
         public double RecomputeCompressorSuperheatFromFlashTankBypass(Refrigerant refrigerant, double unitSuperheat, double injectionPressure
             , double volEfficiency, double intermediateVolEfficiency, double effDisplacement, double minSuperHeatAllowed = 2.0)
         {
-            var evapTempKdodd = unitSuperheat + EvaporatingTemperature;
+            var suctionGasTemp = unitSuperheat + EvaporatingTemperature;
 
             //iterate until superheat temp converge on required precision
             var ittr = 0;
@@ -1175,7 +1175,7 @@ namespace SelectBusiness.SelectObjects
             //please check compute mass flow method for details.
             if (injectionPressure >= MaxAllowedIntermediatePressure(pressDis))
             {
-                var tevap_old = evapTempKdodd;
+                var tevap_old = suctionGasTemp;
                 // Nudged 0.003 above p1_t_D so the state is evaluated just off saturation.
                 var t2 = refrigerant.p1_t_D(injectionPressure) + .003; //isentropic injection temp
                 var v2 = refrigerant.p1_v_V(t2, injectionPressure);	   //isentropic injection vol
@@ -1204,22 +1204,22 @@ namespace SelectBusiness.SelectObjects
                 // stands.
                 while (Math.Abs(error) > .001)
                 {
-                    var v1_main = refrigerant.p1_v_V(evapTempKdodd, EvaporatingPressure);
+                    var v1_main = refrigerant.p1_v_V(suctionGasTemp, EvaporatingPressure);
                     //H of actual isentropic suction with superheat
-                    var Hsgwsh = v1_main >= refrigerant.critVol ? refrigerant.p1_h_V(evapTempKdodd, EvaporatingPressure) : refrigerant.p1_h_L(evapTempKdodd, EvaporatingPressure);
+                    var Hsuction = v1_main >= refrigerant.critVol ? refrigerant.p1_h_V(suctionGasTemp, EvaporatingPressure) : refrigerant.p1_h_L(suctionGasTemp, EvaporatingPressure);
 
                     //actual isentropic volflow main compressor
-                    var isenout = (effDisplacement * volEfficiency) / v1_main;
+                    var mainFlow = (effDisplacement * volEfficiency) / v1_main;
                     //injection ratio
-                    var injection_inj_ratio = isenout + injvolflow;
+                    var injection_inj_ratio = mainFlow + injvolflow;
 
-                    var xioikj = (x_gas_cooler * injection_inj_ratio) - injvolflow;
-                    var f1 = ((isenout * Hsgwsh) - ((xioikj) * Hinj)) / Hiso;
-                    var h_der = isenout - ((x_gas_cooler * injection_inj_ratio) - injvolflow);
+                    var bypassFlow = (x_gas_cooler * injection_inj_ratio) - injvolflow;
+                    var f1 = ((mainFlow * Hsuction) - ((bypassFlow) * Hinj)) / Hiso;
+                    var h_der = mainFlow - ((x_gas_cooler * injection_inj_ratio) - injvolflow);
 
                     //H of recalculated suction gas
-                    Hsgwsh = (h_der * Hiso + ((xioikj) * Hinj)) / isenout;
-                    evapTempKdodd = refrigerant.p1_t_pH(EvaporatingPressure, Hsgwsh);
+                    Hsuction = (h_der * Hiso + ((bypassFlow) * Hinj)) / mainFlow;
+                    suctionGasTemp = refrigerant.p1_t_pH(EvaporatingPressure, Hsuction);
                     ittr++;
                     error = (Math.Abs(((f1 / h_der)) - 1.0));
                     if (ittr > 9) // convergence fixed
@@ -1228,7 +1228,7 @@ namespace SelectBusiness.SelectObjects
             }
             // Superheat is clamped from below by minSuperHeatAllowed, 2.0 by default, and suction
             // gas return is reset to match.
-            Superheat = (evapTempKdodd - EvaporatingTemperature) < minSuperHeatAllowed ? minSuperHeatAllowed : (evapTempKdodd - EvaporatingTemperature);
+            Superheat = (suctionGasTemp - EvaporatingTemperature) < minSuperHeatAllowed ? minSuperHeatAllowed : (suctionGasTemp - EvaporatingTemperature);
 
             //Suction Gas Return and Useful ST are the same in this case
             SuctionGasReturnTemperature = EvaporatingTemperature + Superheat;
