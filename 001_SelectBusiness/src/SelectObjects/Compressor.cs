@@ -2662,12 +2662,12 @@ namespace SelectBusiness.SelectObjects
         //Computes the liquid temperature out of the flash tank
         private ErrorCode computeLiquidOutWithFlashTank(double p7_rp, double t1, double tgco, double pv1, double pv2, double ve, double ve2, double sh7, double dt, double VE2Corr_rp, out double result)
         {
-            // Iterates on intermediate pressure; tliq holds a pressure until the end, where it
-            // becomes a dew temperature. −999 with IntermediatePressSupCrit marks failure.
+            // Iterates on the intermediate pressure pInter; at the end the result becomes its
+            // dew temperature. −999 with IntermediatePressSupCrit marks failure.
             double epsilon = 0.00001;
-            double enthalpy1, enthalpy2, enthalpy3, enthalpy4, specVol2, hTemperature, exyT2, hResult, tliq;
-            double tributionBlending = 1.0;
-            int commit = 0;
+            double enthalpy1, enthalpy2, enthalpy3, enthalpy4, specVol2, tsatInter, tLiquid, perturbedInterPress, pInter;
+            double balanceError = 1.0;
+            int iteration = 0;
             result = -999;
             ErrorCode status = ErrorCode.NoError;
             double specVol = refrigerant.p1_v_V(t1, pv1);
@@ -2686,85 +2686,85 @@ namespace SelectBusiness.SelectObjects
 
             // The first guess is the geometric mean of suction and discharge pressure. Example: 16
             // and 64 give 32.
-            tliq = Math.Pow(pv1 * pv2, 0.5);
+            pInter = Math.Pow(pv1 * pv2, 0.5);
 
             // Converges when |energy balance| ≤ 0.00001.
-            while (tributionBlending * 1000.0 > 0.01)
+            while (balanceError * 1000.0 > 0.01)
             {
-                commit++;
-                double supHeat = tliq - p7_rp;
+                iteration++;
+                double pressDiff = pInter - p7_rp;
 
                 // intermediate pressure true specific volume
-                hTemperature = refrigerant.p1_t_D(tliq); // sat.vapour temp at
-                specVol2 = refrigerant.p1_v_V(hTemperature + sh7, tliq); // intermediate pressure temp. + SH 
+                tsatInter = refrigerant.p1_t_D(pInter); // sat.vapour temp at
+                specVol2 = refrigerant.p1_v_V(tsatInter + sh7, pInter); // intermediate pressure temp. + SH 
                 // −999 from the volume routine is a failure value, retried slightly further off
                 // saturation.
                 if (specVol2 == -999)
                 {
-                    specVol2 = refrigerant.p1_v_V(hTemperature + SATURATION_TWEAK + sh7, tliq);
+                    specVol2 = refrigerant.p1_v_V(tsatInter + SATURATION_TWEAK + sh7, pInter);
                 }
 
-                enthalpy2 = refrigerant.p1_h_V(hTemperature + sh7, tliq); // h at ip temp +SGR
-                exyT2 = refrigerant.p1_t_B(tliq) + dt;
+                enthalpy2 = refrigerant.p1_h_V(tsatInter + sh7, pInter); // h at ip temp +SGR
+                tLiquid = refrigerant.p1_t_B(pInter) + dt;
 
-                if (exyT2 >= refrigerant.critTemp)
+                if (tLiquid >= refrigerant.critTemp)
                 {
-                    enthalpy4 = refrigerant.p1_h_V(exyT2, -1);
+                    enthalpy4 = refrigerant.p1_h_V(tLiquid, -1);
                 }
                 else
                 {
-                    enthalpy4 = refrigerant.p1_h_L(exyT2, -1);
+                    enthalpy4 = refrigerant.p1_h_L(tLiquid, -1);
                 }
 
                 // injection mass flow
-                double correction = supHeat * VE2Corr_rp;
+                double correction = pressDiff * VE2Corr_rp;
 
                 // linear
-                double IJ_I = (ve * specVol2) / (ve2 + correction) / specVol;
+                double massRatio = (ve * specVol2) / (ve2 + correction) / specVol;
 
-                enthalpy2 = (IJ_I * (enthalpy1 - enthalpy4)) + ((1.0 - IJ_I) * (enthalpy1 - enthalpy2));
+                enthalpy2 = (massRatio * (enthalpy1 - enthalpy4)) + ((1.0 - massRatio) * (enthalpy1 - enthalpy2));
 
                 // variation
-                hResult = 1.0001 * tliq;
+                perturbedInterPress = 1.0001 * pInter;
 
                 // The numerical slope uses a second point at 1.0001 × the guess.
-                double T2_liq_diff = refrigerant.p1_t_D(hResult);
-                specVol2 = refrigerant.p1_v_V(T2_liq_diff + sh7, hResult);
+                double T2_liq_diff = refrigerant.p1_t_D(perturbedInterPress);
+                specVol2 = refrigerant.p1_v_V(T2_liq_diff + sh7, perturbedInterPress);
                 if (specVol2 == -999)
                 {
-                    specVol2 = refrigerant.p1_v_V(T2_liq_diff + SATURATION_TWEAK + sh7, hResult);
+                    specVol2 = refrigerant.p1_v_V(T2_liq_diff + SATURATION_TWEAK + sh7, perturbedInterPress);
                 }
 
-                enthalpy3 = refrigerant.p1_h_V(T2_liq_diff + sh7, hResult);
+                enthalpy3 = refrigerant.p1_h_V(T2_liq_diff + sh7, perturbedInterPress);
 
-                exyT2 = refrigerant.p1_t_B(hResult) + dt;
-                if (exyT2 >= refrigerant.critTemp)
+                tLiquid = refrigerant.p1_t_B(perturbedInterPress) + dt;
+                if (tLiquid >= refrigerant.critTemp)
                 {
-                    enthalpy4 = refrigerant.p1_h_V(exyT2, -1);
+                    enthalpy4 = refrigerant.p1_h_V(tLiquid, -1);
                 }
                 else
                 {
-                    enthalpy4 = refrigerant.p1_h_L(exyT2, -1);
+                    enthalpy4 = refrigerant.p1_h_L(tLiquid, -1);
                 }
 
-                correction = (hResult - p7_rp) * VE2Corr_rp;
+                correction = (perturbedInterPress - p7_rp) * VE2Corr_rp;
 
-                IJ_I = (ve * specVol2) / (ve2 + correction) / specVol;
+                massRatio = (ve * specVol2) / (ve2 + correction) / specVol;
 
-                enthalpy3 = (IJ_I * (enthalpy1 - enthalpy4)) + ((1.0 - IJ_I) * (enthalpy1 - enthalpy3));
+                enthalpy3 = (massRatio * (enthalpy1 - enthalpy4)) + ((1.0 - massRatio) * (enthalpy1 - enthalpy3));
 
                 // Newton step on the energy balance using the finite-difference slope.
-                tliq -= (enthalpy2 / ((enthalpy2 - enthalpy3) / (tliq - hResult)));
+                pInter -= (enthalpy2 / ((enthalpy2 - enthalpy3) / (pInter - perturbedInterPress)));
 
-                tributionBlending = Math.Abs(enthalpy2);
-                result = tliq;
+                balanceError = Math.Abs(enthalpy2);
+                result = pInter;
 
                 // condition incorrect
-                if ((commit == 20) || double.IsNaN(tliq) || double.IsNaN(hResult) || (tliq > pv2))
+                if ((iteration == 20) || double.IsNaN(pInter) || double.IsNaN(perturbedInterPress) || (pInter > pv2))
                 {
                     // Stops after 20 steps, on NaN, or when the guess exceeds discharge pressure.
                     result = -999;
-                    tributionBlending = 0;
+                    balanceError = 0;
                     status = ErrorCode.IntermediatePressSupCrit;
                 }
             }
@@ -2787,11 +2787,11 @@ namespace SelectBusiness.SelectObjects
         /// </summary>
         private ErrorCode computeLiquidOutWithEconomizer(double p7_rp, double t1, double tgco, double pv1, double pv2, double ve, double ve2, double sh7, double dt, double VE2Corr_rp, out double result)
         {
-            int commit = 0;
-            double tributionBlending = 1.0;
+            int iteration = 0;
+            double balanceError = 1.0;
             double epsilon = 0;
             result = -999;
-            double tliq;
+            double pInter;
             ErrorCode status = ErrorCode.NoError;
 
             // Discharge pressure is nudged by 0.00001 only at or below 74.
@@ -2805,7 +2805,7 @@ namespace SelectBusiness.SelectObjects
             }
 
             pv2 = pv2 + epsilon;
-            tliq = Math.Pow(pv1 * pv2, 0.5);
+            pInter = Math.Pow(pv1 * pv2, 0.5);
             double specVol = refrigerant.p1_v_V(t1, pv1);
             double enthalpy1;
 
@@ -2819,57 +2819,57 @@ namespace SelectBusiness.SelectObjects
             }
 
             // Stops when |balance| × 1000 ≤ 0.1.
-            while (Math.Abs(tributionBlending * 1000.0) > CO2_UNIT_NEWCOOL_MINIMUM_SUPERHEAT)
+            while (Math.Abs(balanceError * 1000.0) > CO2_UNIT_NEWCOOL_MINIMUM_SUPERHEAT)
             {
                 double J_B;
 
-                commit++;
+                iteration++;
 
-                double supHeat = tliq - p7_rp;
+                double pressDiff = pInter - p7_rp;
 
                 //intermediate tempertatue and volume
-                double T2_liq = refrigerant.p1_t_D(tliq);
+                double T2_liq = refrigerant.p1_t_D(pInter);
 
-                double specVol2 = refrigerant.p1_v_V(T2_liq + sh7, tliq);
-                double Enthalpy2 = refrigerant.p1_h_V(T2_liq + sh7, tliq);
-                double exyT2 = refrigerant.p1_t_B(tliq) + dt;
+                double specVol2 = refrigerant.p1_v_V(T2_liq + sh7, pInter);
+                double Enthalpy2 = refrigerant.p1_h_V(T2_liq + sh7, pInter);
+                double tLiquid = refrigerant.p1_t_B(pInter) + dt;
                 double Enthalpy4;
 
-                if (exyT2 >= refrigerant.critTemp)
+                if (tLiquid >= refrigerant.critTemp)
                 {
-                    Enthalpy4 = refrigerant.p1_h_V(exyT2, pv2);
+                    Enthalpy4 = refrigerant.p1_h_V(tLiquid, pv2);
                 }
                 else
                 {
-                    Enthalpy4 = refrigerant.p1_h_L(exyT2, pv2);
+                    Enthalpy4 = refrigerant.p1_h_L(tLiquid, pv2);
                 }
 
-                double correction = supHeat * VE2Corr_rp;
+                double correction = pressDiff * VE2Corr_rp;
 
                 //Sm1=full massflow
-                double IJ_I = (ve * specVol2) / (ve2 + correction) / specVol;
+                double massRatio = (ve * specVol2) / (ve2 + correction) / specVol;
 
-                J_B = IJ_I * (enthalpy1 - Enthalpy4) + (1.0 - IJ_I) * (enthalpy1 - Enthalpy2);
+                J_B = massRatio * (enthalpy1 - Enthalpy4) + (1.0 - massRatio) * (enthalpy1 - Enthalpy2);
 
                 //S variation/temperatrue variation
-                double delTliq = 1.001 * tliq;
+                double perturbedInterPress = 1.001 * pInter;
 
-                double T2_liq_diff = refrigerant.p1_t_D(delTliq);
-                specVol2 = refrigerant.p1_v_V(T2_liq_diff + sh7, delTliq);
+                double T2_liq_diff = refrigerant.p1_t_D(perturbedInterPress);
+                specVol2 = refrigerant.p1_v_V(T2_liq_diff + sh7, perturbedInterPress);
 
-                Enthalpy2 = refrigerant.p1_h_V(T2_liq_diff + sh7, delTliq);
+                Enthalpy2 = refrigerant.p1_h_V(T2_liq_diff + sh7, perturbedInterPress);
 
-                double temp = refrigerant.p1_t_B(delTliq);
+                double temp = refrigerant.p1_t_B(perturbedInterPress);
                 if (temp >= refrigerant.critTemp)
                 {
-                    Enthalpy4 = refrigerant.p1_h_V(refrigerant.p1_t_B(delTliq) + dt, pv2);
+                    Enthalpy4 = refrigerant.p1_h_V(refrigerant.p1_t_B(perturbedInterPress) + dt, pv2);
                 }
                 else
                 {
-                    Enthalpy4 = refrigerant.p1_h_L(refrigerant.p1_t_B(delTliq) + dt, pv2);
+                    Enthalpy4 = refrigerant.p1_h_L(refrigerant.p1_t_B(perturbedInterPress) + dt, pv2);
                 }
 
-                correction = (delTliq - p7_rp) * VE2Corr_rp;
+                correction = (perturbedInterPress - p7_rp) * VE2Corr_rp;
 
                 //massflow slop
                 double m2 = (ve * specVol2) / (ve2 + correction) / specVol;
@@ -2877,34 +2877,34 @@ namespace SelectBusiness.SelectObjects
                 double m21 = enthalpy1 - Enthalpy4;
                 double m22 = enthalpy1 - Enthalpy2;
 
-                double dot_j = (J_B - ((m2 * m21) + ((1.0 - m2) * m22))) / (tliq - delTliq);
+                double dot_j = (J_B - ((m2 * m21) + ((1.0 - m2) * m22))) / (pInter - perturbedInterPress);
                 double tmp = (J_B / dot_j);
                 // When the Newton step exceeds the guess itself, the guess shrinks by 1% instead,
                 // which avoids zero or negative pressures.
-                if (tmp > tliq)
+                if (tmp > pInter)
                 {
-                    tliq *= 0.99;
+                    pInter *= 0.99;
                 }
                 else
                 {
-                    tliq -= tmp;
+                    pInter -= tmp;
                 }
 
                 // Guesses above critical pressure are pulled back by the iteration count, e.g. 3
                 // below critical on step 3.
-                if (tliq > refrigerant.critPress)
+                if (pInter > refrigerant.critPress)
                 {
-                    tliq = refrigerant.critPress - commit;
+                    pInter = refrigerant.critPress - iteration;
                 }
 
-                result = tliq;
+                result = pInter;
 
-                tributionBlending = Math.Abs(J_B);
+                balanceError = Math.Abs(J_B);
 
-                if (commit == 20 || tliq > pv2 || double.IsNaN(tliq))
+                if (iteration == 20 || pInter > pv2 || double.IsNaN(pInter))
                 {
                     result = -999;
-                    tributionBlending = 0;
+                    balanceError = 0;
                     status = ErrorCode.IntermediatePressSupCrit;
                 }
             } // while loop
@@ -3066,13 +3066,13 @@ namespace SelectBusiness.SelectObjects
         /// </summary>
         private double computeLiquidOutWithDefaultSetup(double guessTLO, double pv2, double tcBub, double mf, double tu, double hxsuper, double approach, double disp, double lambda, double test)
         {
-            int commit = 0;
+            int iteration = 0;
             bool status = true;
             double tliq_func = guessTLO;
             bool InconsistentStatus = false;
             while (status)
             {
-                commit++;
+                iteration++;
                 var timeTlo = tliq_func - approach;
                 var pr_ip = refrigerant.p1_p_B(timeTlo);
                 var timeTloSat = refrigerant.p1_t_D(pr_ip);
@@ -3094,13 +3094,13 @@ namespace SelectBusiness.SelectObjects
 
                 // The first step's direction is remembered; crossing lambda ends the walk at the
                 // first guess past it.
-                if (commit == 1)
+                if (iteration == 1)
                 {
                     if (d > lambda) InconsistentStatus = true;
                 }
                 else if ((d > lambda) != InconsistentStatus) status = false;
 
-                if (commit > 100) status = false;
+                if (iteration > 100) status = false;
             }
 
             return tliq_func;
@@ -3113,11 +3113,11 @@ namespace SelectBusiness.SelectObjects
         private double getSGRcutoff(double lambda_rp, double pv1, double pv2, double sgr, double sgr_rp, double disp, double pel, double tliq, double evap, PerformanceData theData)
         {
             bool cond = true;
-            int commit = 0;
+            int iteration = 0;
             while (cond)
             {
                 sgr--;
-                commit++;
+                iteration++;
 
                 var flowrat = 1 / refrigerant.flowcf2(lambda_rp, theData.gFactor2, sgr_rp, sgr);
                 var specVol = lambda_rp * flowrat * disp / refrigerant.p1_v_V(sgr, pv1);
@@ -3780,10 +3780,10 @@ namespace SelectBusiness.SelectObjects
         private ErrorCode computeIntermediatePressureEcoAndFlashTank(bool useFlashTank, double p1, double p2, double speed, double tc2, double sh1, double sh7, double dt, PerformanceData theData, out double result)
         {
             ErrorCode status = ErrorCode.NoError;
-            int commit = 0;
+            int iteration = 0;
             double epsilon = 1.0;
             result = -999;
-            double maxBalanceSrcPress = Math.Sqrt(p1 * p2);
+            double pInter = Math.Sqrt(p1 * p2);
             double hCondLiquid;
 
             if (tc2 >= refrigerant.critTemp)
@@ -3799,22 +3799,22 @@ namespace SelectBusiness.SelectObjects
             // Converges when |balance| × 1000 ≤ 5.
             while (epsilon * 1000 > 5.0)
             {
-                commit++;
-                var flowRate = voleff(p1, p2, theData, maxBalanceSrcPress, speed);
+                iteration++;
+                var flowRate = voleff(p1, p2, theData, pInter, speed);
 
                 // masslfow for DLI or LI
-                var ve2Corr_rp = voleffInterm(p1, p2, theData, maxBalanceSrcPress, speed);
+                var ve2Corr_rp = voleffInterm(p1, p2, theData, pInter, speed);
 
                 var specVol1 = refrigerant.p1_v_V(tsat_pv1 + sh1, p1);
 
                 //volumes and enthalpies at IP pressure
-                var tsatInter = refrigerant.p1_t_D(maxBalanceSrcPress);
-                var specVol2 = refrigerant.p1_v_V(tsatInter + sh7 + SATURATION_TWEAK, maxBalanceSrcPress);
-                var hInterVapour = refrigerant.p1_h_V(tsatInter + sh7 + SATURATION_TWEAK, maxBalanceSrcPress);
-                var tbubInter = refrigerant.p1_t_B(maxBalanceSrcPress);
+                var tsatInter = refrigerant.p1_t_D(pInter);
+                var specVol2 = refrigerant.p1_v_V(tsatInter + sh7 + SATURATION_TWEAK, pInter);
+                var hInterVapour = refrigerant.p1_h_V(tsatInter + sh7 + SATURATION_TWEAK, pInter);
+                var tbubInter = refrigerant.p1_t_B(pInter);
                 // Flash-tank liquid is at the intermediate pressure; otherwise it is at discharge
                 // pressure.
-                var liquidPress = useFlashTank ? maxBalanceSrcPress : p2;
+                var liquidPress = useFlashTank ? pInter : p2;
                 double hInterLiquid;
                 if (refrigerant.p1_v_V(tbubInter + dt - SATURATION_TWEAK, liquidPress) >= refrigerant.critVol)
                 {
@@ -3830,13 +3830,13 @@ namespace SelectBusiness.SelectObjects
                 var mainShare = mainFlow / totalFlow;
                 var balance1 = mainShare * (hCondLiquid - hInterLiquid) + (1.0 - mainShare) * (hCondLiquid - hInterVapour);
 
-                var volumish = 1.0001 * maxBalanceSrcPress; // variation
+                var perturbedInterPress = 1.0001 * pInter; // variation
 
-                tsatInter = refrigerant.p1_t_D(volumish);
-                specVol2 = refrigerant.p1_v_V(tsatInter + sh7 + SATURATION_TWEAK, volumish);
-                hInterVapour = refrigerant.p1_h_V(tsatInter + sh7 + SATURATION_TWEAK, volumish);
-                tbubInter = refrigerant.p1_t_B(volumish);
-                liquidPress = useFlashTank ? volumish : p2;
+                tsatInter = refrigerant.p1_t_D(perturbedInterPress);
+                specVol2 = refrigerant.p1_v_V(tsatInter + sh7 + SATURATION_TWEAK, perturbedInterPress);
+                hInterVapour = refrigerant.p1_h_V(tsatInter + sh7 + SATURATION_TWEAK, perturbedInterPress);
+                tbubInter = refrigerant.p1_t_B(perturbedInterPress);
+                liquidPress = useFlashTank ? perturbedInterPress : p2;
                 if (refrigerant.p1_v_V(tbubInter + dt - SATURATION_TWEAK, liquidPress) >= refrigerant.critVol)
                 {
                     hInterLiquid = refrigerant.p1_h_V(tbubInter + dt - SATURATION_TWEAK, liquidPress);
@@ -3850,12 +3850,12 @@ namespace SelectBusiness.SelectObjects
                 mainShare = mainFlow / totalFlow;
                 var balance2 = mainShare * (hCondLiquid - hInterLiquid) + (1.0 - mainShare) * (hCondLiquid - hInterVapour);
 
-                maxBalanceSrcPress -= balance1 / ((balance1 - balance2) / (maxBalanceSrcPress - volumish)) * 0.6;
+                pInter -= balance1 / ((balance1 - balance2) / (pInter - perturbedInterPress)) * 0.6;
 
-                result = maxBalanceSrcPress;
+                result = pInter;
                 epsilon = Math.Abs(balance1);
 
-                if (commit == 30)
+                if (iteration == 30)
                 {
                     result = -999;
                     epsilon = 0;
@@ -3869,24 +3869,24 @@ namespace SelectBusiness.SelectObjects
         private ErrorCode computeIntermediatePressureForEco(double p1, double p2, double speed, double tc2, double sh1, double sh7, double dt, PerformanceData theData, out double result)
         {
             ErrorCode status = ErrorCode.NoError;
-            int commit = 0;
+            int iteration = 0;
             double epsilon = 1.0;
             result = -999;
-            double maxBalanceSrcPress;
+            double pInter;
 
             // Start guess: the arithmetic mean below 90, otherwise the log mean. Example: 20 and
             // 60 give 40; 20 and 100 give 80 / ln 5 ≈ 49.7.
             if (p2 < 90)
             {
-                maxBalanceSrcPress = (p1 + p2) / 2;
+                pInter = (p1 + p2) / 2;
             }
             else
             {
-                maxBalanceSrcPress = (p2 - p1) / (Math.Log(p2 / p1));
+                pInter = (p2 - p1) / (Math.Log(p2 / p1));
             }
 
             // Damping scales with the start guess. Example: 49.7 / 70 × 1.1 ≈ 0.78.
-            double chiz = maxBalanceSrcPress / 70.0 * 1.1; // simplex
+            double stepDamping = pInter / 70.0 * 1.1; // simplex
 
             // condensing liquid enthalpy
             double hCondLiquid;
@@ -3905,19 +3905,19 @@ namespace SelectBusiness.SelectObjects
             // Converges when |balance| × 1000 ≤ 10.
             while ((epsilon * 1000.0) > 10)
             {
-                commit++;
-                var flowRate = voleff(p1, p2, theData, maxBalanceSrcPress, speed);
+                iteration++;
+                var flowRate = voleff(p1, p2, theData, pInter, speed);
 
                 // masslfow for DLI or LI
-                var ve2Corr_rp = voleffInterm(p1, p2, theData, maxBalanceSrcPress, speed);
+                var ve2Corr_rp = voleffInterm(p1, p2, theData, pInter, speed);
 
                 var specVol1 = refrigerant.p1_v_V(tsat_pv1 + sh1, p1); // suction temperature + SGR
 
                 //volumes at IP pressure
-                var tsatInter = refrigerant.p1_t_D(maxBalanceSrcPress);
-                var specVol2 = refrigerant.p1_v_V(tsatInter + sh7 + SATURATION_TWEAK, maxBalanceSrcPress);
-                var hInterVapour = refrigerant.p1_h_V(tsatInter + sh7 + SATURATION_TWEAK, maxBalanceSrcPress); // intermediate sgr 
-                var tbubInter = refrigerant.p1_t_B(maxBalanceSrcPress);
+                var tsatInter = refrigerant.p1_t_D(pInter);
+                var specVol2 = refrigerant.p1_v_V(tsatInter + sh7 + SATURATION_TWEAK, pInter);
+                var hInterVapour = refrigerant.p1_h_V(tsatInter + sh7 + SATURATION_TWEAK, pInter); // intermediate sgr 
+                var tbubInter = refrigerant.p1_t_B(pInter);
                 double hInterLiquid;
                 if (refrigerant.p1_v_V(tbubInter + dt - SATURATION_TWEAK, p2) >= refrigerant.critVol)
                 {
@@ -3933,11 +3933,11 @@ namespace SelectBusiness.SelectObjects
                 var mainShare = mainFlow / totalFlow;
                 var balance1 = mainShare * (hCondLiquid - hInterLiquid) + (1.0 - mainShare) * (hCondLiquid - hInterVapour);
 
-                var volumeConcept = 1.0001 * maxBalanceSrcPress; // variation
-                tsatInter = refrigerant.p1_t_D(volumeConcept);
-                specVol2 = refrigerant.p1_v_V(tsatInter + sh7 + SATURATION_TWEAK, volumeConcept);
-                hInterVapour = refrigerant.p1_h_V(tsatInter + sh7 + SATURATION_TWEAK, volumeConcept);
-                tbubInter = refrigerant.p1_t_B(volumeConcept);
+                var perturbedInterPress = 1.0001 * pInter; // variation
+                tsatInter = refrigerant.p1_t_D(perturbedInterPress);
+                specVol2 = refrigerant.p1_v_V(tsatInter + sh7 + SATURATION_TWEAK, perturbedInterPress);
+                hInterVapour = refrigerant.p1_h_V(tsatInter + sh7 + SATURATION_TWEAK, perturbedInterPress);
+                tbubInter = refrigerant.p1_t_B(perturbedInterPress);
                 if (refrigerant.p1_v_V(tbubInter + dt - SATURATION_TWEAK, p2) >= refrigerant.critVol)
                 {
                     hInterLiquid = refrigerant.p1_h_V(tbubInter + dt - SATURATION_TWEAK, p2);
@@ -3951,14 +3951,14 @@ namespace SelectBusiness.SelectObjects
                 mainShare = mainFlow / totalFlow;
                 var balance2 = mainShare * (hCondLiquid - hInterLiquid) + (1.0 - mainShare) * (hCondLiquid - hInterVapour);
 
-                maxBalanceSrcPress -= balance1 / ((balance1 - balance2) / (maxBalanceSrcPress - volumeConcept)) * chiz;
+                pInter -= balance1 / ((balance1 - balance2) / (pInter - perturbedInterPress)) * stepDamping;
 
-                result = maxBalanceSrcPress;
+                result = pInter;
 
                 // Above critical pressure the result is pinned at the allowed maximum and the loop
                 // ends with MaximumIntermediatePressInUse, unless the failure check below
                 // overrides it.
-                if (maxBalanceSrcPress > refrigerant.critPress)
+                if (pInter > refrigerant.critPress)
                 {
                     result = OpConditions.MaxAllowedIntermediatePressure(p2);
                     balance1 = 0;
@@ -3969,7 +3969,7 @@ namespace SelectBusiness.SelectObjects
 
                 // 30 steps, NaN or exceeding discharge pressure give −999 with
                 // IntermediatePressSupCrit.
-                if (commit == 30 || double.IsNaN(maxBalanceSrcPress) || double.IsNaN(volumeConcept) || maxBalanceSrcPress > p2)
+                if (iteration == 30 || double.IsNaN(pInter) || double.IsNaN(perturbedInterPress) || pInter > p2)
                 {
                     result = -999;
                     epsilon = 0;
@@ -3983,64 +3983,64 @@ namespace SelectBusiness.SelectObjects
         private ErrorCode computeIntermediatePressureForFlashTank(double p1, double p2, double speed, double tc2, double sh1, double sh7, double dt, PerformanceData theData, bool isCUMode, out double result)
         {
             ErrorCode status = ErrorCode.NoError;
-            var commit = 0;
+            var iteration = 0;
             double epsilon = 10.0;
             result = -999;
             // Example: 20 and 80 give 40 and damping 40 / 70 × 1.05 = 0.6.
-            double maxBalanceSrcPress = Math.Pow((p1 * p2), 0.5); // first guess - geometric for linear traces
-            double chiz = maxBalanceSrcPress / 70 * 1.05; // simplex
+            double pInter = Math.Pow((p1 * p2), 0.5); // first guess - geometric for linear traces
+            double stepDamping = pInter / 70 * 1.05; // simplex
             double tsat_pv1 = refrigerant.p1_t_D(p1);
 
             while (epsilon > 1.0e-4)
             {
-                commit++;
-                var flowRate = voleff(p1, p2, theData, maxBalanceSrcPress, speed);
+                iteration++;
+                var flowRate = voleff(p1, p2, theData, pInter, speed);
 
-                var ve2Corr_rp = voleffInterm(p1, p2, theData, maxBalanceSrcPress, speed);
+                var ve2Corr_rp = voleffInterm(p1, p2, theData, pInter, speed);
 
                 var specVol1 = refrigerant.p1_v_V(tsat_pv1 + sh1, p1);
 
-                var r = refrigerant.p1_t_D(maxBalanceSrcPress);
-                var f = refrigerant.p1_v_V(r + sh7 + SATURATION_TWEAK, maxBalanceSrcPress);
+                var r = refrigerant.p1_t_D(pInter);
+                var f = refrigerant.p1_v_V(r + sh7 + SATURATION_TWEAK, pInter);
 
                 // vapour quality in the flash tank
                 var refdryness1 = refrigerant.computeVapourQualityInFlashTank(tc2, p2, r);
 
-                var tmp11 = flowRate / specVol1;
-                var tmp22 = ve2Corr_rp / f;
-                var tmp3Math = tmp22 + tmp11;
+                var mainFlow = flowRate / specVol1;
+                var injFlow = ve2Corr_rp / f;
+                var totalFlow = injFlow + mainFlow;
 
                 // The residual is the injected share of total flow minus the tank vapour quality;
                 // it is solved to zero.
-                var volDryness = tmp22 / tmp3Math - refdryness1;
+                var balance1 = injFlow / totalFlow - refdryness1;
 
-                var volumish = 1.0001 * maxBalanceSrcPress; // variation
+                var perturbedInterPress = 1.0001 * pInter; // variation
 
-                r = refrigerant.p1_t_D(volumish);
-                f = refrigerant.p1_v_V(r + sh7 + SATURATION_TWEAK, volumish);
+                r = refrigerant.p1_t_D(perturbedInterPress);
+                f = refrigerant.p1_v_V(r + sh7 + SATURATION_TWEAK, perturbedInterPress);
 
-                double result2 = refrigerant.computeVapourQualityInFlashTank(tc2, p2, r);
+                double refdryness2 = refrigerant.computeVapourQualityInFlashTank(tc2, p2, r);
 
-                tmp22 = ve2Corr_rp / f;
-                tmp3Math = tmp22 + tmp11;
+                injFlow = ve2Corr_rp / f;
+                totalFlow = injFlow + mainFlow;
 
-                var refdryness2 = tmp22 / tmp3Math - result2;
+                var balance2 = injFlow / totalFlow - refdryness2;
 
-                maxBalanceSrcPress -= volDryness / ((volDryness - refdryness2) / (maxBalanceSrcPress - volumish)) * chiz;
+                pInter -= balance1 / ((balance1 - balance2) / (pInter - perturbedInterPress)) * stepDamping;
 
-                result = maxBalanceSrcPress;
+                result = pInter;
                 // The supercritical clamp applies only in condensing-unit mode; otherwise the
                 // pressure may exceed critical.
-                if (isCUMode && maxBalanceSrcPress > refrigerant.critPress)
+                if (isCUMode && pInter > refrigerant.critPress)
                 {
                     result = OpConditions.MaxAllowedIntermediatePressure(p2);
-                    volDryness = 0;
+                    balance1 = 0;
                     status = ErrorCode.MaximumIntermediatePressInUse;
                 }
 
-                epsilon = Math.Abs(volDryness);
+                epsilon = Math.Abs(balance1);
 
-                if (commit == 30 || double.IsNaN(maxBalanceSrcPress) || double.IsNaN(volumish))
+                if (iteration == 30 || double.IsNaN(pInter) || double.IsNaN(perturbedInterPress))
                 {
                     result = -999;
                     epsilon = 0;
