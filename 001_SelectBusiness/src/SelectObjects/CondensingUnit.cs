@@ -829,9 +829,9 @@ namespace SelectBusiness.SelectObjects
             {
                 double compDischargeTemp = this.comp.getValue(Params.DischargeTemp);
                 double compDischargeMinusAmbientTemp = compDischargeTemp - conditions.ambient;
-                double rationHAtoY = ((compDischargeMinusAmbientTemp - condenserPinchDT) / Math.Log(compDischargeMinusAmbientTemp / condenserPinchDT)) * rate;
+                double fanCapacity = ((compDischargeMinusAmbientTemp - condenserPinchDT) / Math.Log(compDischargeMinusAmbientTemp / condenserPinchDT)) * rate;
                 double capacity = this.comp.getValue(Params.Capacity) + this.comp.getValue(Params.Power) * 0.95;
-                capacityRatio = (rationHAtoY / capacity) - 1.0;
+                capacityRatio = (fanCapacity / capacity) - 1.0;
             }
 
             return new CalculatedResult(errCode, capacityRatio);
