@@ -303,7 +303,7 @@ namespace SelectBusiness.SelectObjects
         }
 
         /// <summary>
-        /// Digital = Capacity Control 1 and 2, as of SCRGN-387.
+        /// Digital = Capacity Control 1 and 2.
         /// </summary>
         public override CapControlMethod capacityControl()
         {

@@ -903,7 +903,7 @@ namespace SelectBusiness.SelectObjects
         /// <returns></returns>
         private ErrorCode calcCo2Unit(OpConditions originalConditions, bool shouldAdjustToRequirement, bool excludeMinMaxCap)
         {
-            // Stored required speed.... Will need to restore this speed for TF (ref ASSC-648).
+            // Stored required speed.... Will need to restore this speed for TF.
             double speed = originalConditions.SpeedHz;
             // speed is the value RequiredHzSpeed returns to after the end-of-range capacity runs.
             // After adjustToRequirement it becomes the adjusted speed.
@@ -1700,7 +1700,7 @@ namespace SelectBusiness.SelectObjects
             }
             else
             {
-                // Gas cooler subcooling for subcritical cooling mode (ASSC-607)
+                // Gas cooler subcooling for subcritical cooling mode
                 lOpConditions.Subcooling = Co2Data.GasCoolerSubcooling;
             }
 
