@@ -406,9 +406,9 @@ namespace SelectBusiness.Concrete
                 }
 
                 // The top and bottom lines join the matching ends of the min and max curves.
-                Point firstMaxStartPoint = scale(envelope.EnvMin.First());
-                Point firstMaxEndPoint = scale(envelope.EnvMax.First());
-                graphics.DrawLine(topBottomPen, firstMaxStartPoint, firstMaxEndPoint);
+                Point scaledFirstMinPoint = scale(envelope.EnvMin.First());
+                Point scaledFirstMaxPoint = scale(envelope.EnvMax.First());
+                graphics.DrawLine(topBottomPen, scaledFirstMinPoint, scaledFirstMaxPoint);
 
                 Point lastMINPoint = scale(envelope.EnvMin.Last());
                 Point lastMaxPoint = scale(envelope.EnvMax.Last());

@@ -2894,9 +2894,9 @@ namespace SelectBusiness.Concrete
             {
                 List<CustomFamilyModel> customFamilies = this._customData.GetCustomFamiliesForUser(userId);
                 List<Guid> selectedFamilies = project.GetCustomFamilyIndexes();
-                List<CustomFamilyModel> selectedCustomFamizzle = customFamilies.Where(customFamily => selectedFamilies.Contains(customFamily.ID)).ToList();
+                List<CustomFamilyModel> selectedCustomFamilies = customFamilies.Where(customFamily => selectedFamilies.Contains(customFamily.ID)).ToList();
                 List<int> compressorIndexes = new List<int>();
-                foreach (CustomFamilyModel model in selectedCustomFamizzle)
+                foreach (CustomFamilyModel model in selectedCustomFamilies)
                 {
                     compressorIndexes.AddRange(model.BaseModelIndexes);
                 }

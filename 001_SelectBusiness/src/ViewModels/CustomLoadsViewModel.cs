@@ -89,10 +89,10 @@ namespace SelectBusiness.ViewModels
 				}
 				else
 				{
-					double tempMinCap = (Double)(interval.DayLoad * (interval.NightLoadPercentage / 100));
-					if (tempMinCap > maxCap)
+					double nightLoad = (Double)(interval.DayLoad * (interval.NightLoadPercentage / 100));
+					if (nightLoad > maxCap)
 					{
-						maxCap = tempMinCap;
+						maxCap = nightLoad;
 					}
 				}
 			}
