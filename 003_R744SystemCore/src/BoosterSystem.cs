@@ -71,7 +71,7 @@ namespace R744SystemCore
       lowPress = refrigerant.p1_p_D(programInput.LT_EvaporatingTemperature);
       medPress = refrigerant.p1_p_D(programInput.MT_EvaporatingTemperature);
       highPress = programInput.GasCoolerOrCondensingPressure;
-      double num1 = refrigerant.p1_t_B(programInput.ReceiverAbsPresssure);
+      double receiverBubbleTemp = refrigerant.p1_t_B(programInput.ReceiverAbsPresssure);
       t4 = programInput.CoolGasOrLiquidTemperature;
             if (isTranscritical())
                 h4 = refrigerant.p1_h_V(programInput.CoolGasOrLiquidTemperature, highPress);
@@ -81,7 +81,7 @@ namespace R744SystemCore
       // The 0.1 K offset above saturation makes sure the vapour-property call evaluates on the
       // superheated side.
       h5 = refrigerant.p1_h_V(t5 + 0.1, programInput.ReceiverAbsPresssure);
-      h6 = refrigerant.p1_h_V(num1 + 0.1, programInput.ReceiverAbsPresssure);
+      h6 = refrigerant.p1_h_V(receiverBubbleTemp + 0.1, programInput.ReceiverAbsPresssure);
       t7 = refrigerant.p1_t_B(programInput.ReceiverAbsPresssure);
       h7 = refrigerant.p1_h_L(t7, programInput.ReceiverAbsPresssure);
       t8 = programInput.MT_EvaporatingTemperature;
@@ -113,48 +113,48 @@ namespace R744SystemCore
       PackItem packItem2 = getLTFixedPack();
       PackItem packItem3 = getMTVariablePack();
       PackItem packItem4 = getMTFixedPack();
-      double num1 = 0.0;
+      double ltPackCapacity = 0.0;
       mflt = 0.0;
       mfltTotalAvailable = 0.0;
       // The parallel ratio is fetched before the temperatures are refreshed; it depends only on
       // inputs and on the pack list.
-      double num2 = determineRatio4ParallelCompression();
+      double parallelRatio = determineRatio4ParallelCompression();
       // All enthalpies below depend on this refresh, so it must come before any mass-flow
       // arithmetic.
       computeTemperatures();
-      double num3 = 0.0;
-      double num4 = 0.0;
-      double num5 = 0.0;
-      double num6 = 0.0;
-      double num7 = 0.0;
+      double hFixedLtDischarge = 0.0;
+      double hVariableLtDischarge = 0.0;
+      double mfVariableLt = 0.0;
+      double ltPackMaxPower = 0.0;
+      double ltPackMaxCapacity = 0.0;
       if (!isSideIgnored(Side.LowTemp))
       {
         if (packItem2 != null)
         {
-          num1 = packItem2.getCapacityByQuantity();
+          ltPackCapacity = packItem2.getCapacityByQuantity();
           mfltTotalAvailable = packItem2.getMassFlowByQuantity();
-          num3 = refrigerant.p1_h_V(packItem2.dischargeTemp, medPress);
-          num6 = packItem2.getPowerByQuantity();
-          num7 = num1;
+          hFixedLtDischarge = refrigerant.p1_h_V(packItem2.dischargeTemp, medPress);
+          ltPackMaxPower = packItem2.getPowerByQuantity();
+          ltPackMaxCapacity = ltPackCapacity;
         }
         if (packItem1 != null)
         {
-          num1 += packItem1.capacity;
+          ltPackCapacity += packItem1.capacity;
           mfltTotalAvailable += packItem1.maxMassflow;
-          num4 = refrigerant.p1_h_V(packItem1.dischargeTemp, medPress);
-          num5 = packItem1.massFlow;
-          num6 += packItem1.maxPower;
-          num7 += packItem1.maxCapacity;
+          hVariableLtDischarge = refrigerant.p1_h_V(packItem1.dischargeTemp, medPress);
+          mfVariableLt = packItem1.massFlow;
+          ltPackMaxPower += packItem1.maxPower;
+          ltPackMaxCapacity += packItem1.maxCapacity;
         }
-        double reducedCyclingFactor = computeCyclingFactor(programInput.LT_RequiredEvapCapacity, num1);
-        double num8 = num1 * reducedCyclingFactor;
+        double reducedCyclingFactor = computeCyclingFactor(programInput.LT_RequiredEvapCapacity, ltPackCapacity);
+        double ltDeliveredCapacity = ltPackCapacity * reducedCyclingFactor;
         // LT mass flow from delivered capacity over the evaporator enthalpy rise. Capacity is cut
         // by the cycling factor so that flow matches the requirement rather than the installed
         // pack.
-        mflt = num8 / (h13 - h11);
+        mflt = ltDeliveredCapacity / (h13 - h11);
         // Discharge enthalpy mixed from variable and fixed LT packs. It divides by mflt, so with
         // no LT capacity this is 0/0.
-        h16 = (num5 * num4 + (mflt - num5) * num3) / mflt;
+        h16 = (mfVariableLt * hVariableLtDischarge + (mflt - mfVariableLt) * hFixedLtDischarge) / mflt;
         t16 = refrigerant.p1_dfentha(medPress, 0.0, h16);
       }
       else
@@ -177,10 +177,10 @@ namespace R744SystemCore
           mtQ += packItem3.capacity;
         if (mtQ <= 0.0)
           mtQ = programInput.MT_RequiredEvapCapacity == 0.0 ? 1.0 : programInput.MT_RequiredEvapCapacity;
-        double num8 = programInput.MT_RequiredEvapCapacity / mtQ;
-        if (num8 > 1.0)
-          num8 = 1.0;
-        med_load = mtQ * num8;
+        double mtLoadFactor = programInput.MT_RequiredEvapCapacity / mtQ;
+        if (mtLoadFactor > 1.0)
+          mtLoadFactor = 1.0;
+        med_load = mtQ * mtLoadFactor;
       }
       // MT evaporator flow: load over the rise from receiver liquid (h7) to evaporator outlet
       // (h9).
@@ -200,23 +200,24 @@ namespace R744SystemCore
       {
         desup_load = (h16 - h17) * mflt;
         suctLineLosses = (h14 - h13) * mflt + (h10 - h9) * mfmt;
-        double num8 = mfmt + mfltTotalAvailable;
-        double num9 = 0.0;
+        double mflAvailable = mfmt + mfltTotalAvailable;
+        double mfvAvailable = 0.0;
         if (h4 > h7)
-          num9 = num8 * (h4 - h7) / (h5 - h4);
-        double num10 = num9 + num8;
-        // The denominator reduces to num8 + num9*num2 minus the parallel share: num10 - num9*num2
-        // = num8 + num9*(1 - num2). So only the flash vapour left over after parallel compression
-        // mixes into the MT suction. Example: num8=1, num9=0.4, num2=0.25 gives 1.3.
-        h1 = (mfmt * h10 + mfltTotalAvailable * h17 + (num9 - num9 * num2) * h6) / (num10 - (num9 - (num9 - num9 * num2)));
-        mtReqPackCapacity = (num10 - (num9 - (num9 - num9 * num2))) * (h1 - h4);
+          mfvAvailable = mflAvailable * (h4 - h7) / (h5 - h4);
+        double mfSumAvailable = mfvAvailable + mflAvailable;
+        // The denominator reduces to mflAvailable + mfvAvailable*parallelRatio minus the parallel
+        // share: mfSumAvailable - mfvAvailable*parallelRatio = mflAvailable + mfvAvailable*(1 -
+        // parallelRatio). So only the flash vapour left over after parallel compression mixes into
+        // the MT suction. Example: mflAvailable=1, mfvAvailable=0.4, parallelRatio=0.25 gives 1.3.
+        h1 = (mfmt * h10 + mfltTotalAvailable * h17 + (mfvAvailable - mfvAvailable * parallelRatio) * h6) / (mfSumAvailable - (mfvAvailable - (mfvAvailable - mfvAvailable * parallelRatio)));
+        mtReqPackCapacity = (mfSumAvailable - (mfvAvailable - (mfvAvailable - mfvAvailable * parallelRatio))) * (h1 - h4);
       }
       else
       {
         desup_load = 0.0;
         suctLineLosses = (h10 - h9) * mfmt;
-        h1 = (mfmt * h10 + mfv * h5) / (mfSum - (mfv - (mfv - mfv * num2)));
-        mtReqPackCapacity = (mfSum - (mfv - (mfv - mfv * num2))) * (h1 - h4);
+        h1 = (mfmt * h10 + mfv * h5) / (mfSum - (mfv - (mfv - mfv * parallelRatio)));
+        mtReqPackCapacity = (mfSum - (mfv - (mfv - mfv * parallelRatio))) * (h1 - h4);
       }
       h1_aver = computeAverageEnthalpyAtMTPackInlet();
       t1 = refrigerant.p1_dfentha(medPress, 0.0, h1);
@@ -225,10 +226,10 @@ namespace R744SystemCore
 
     private double determineRatio4ParallelCompression()
     {
-      double num = 0.0;
+      double ratio = 0.0;
       if (!isSideIgnored(Side.ParallelComp) && listParallelSide.Count > 0)
-        num = programInput.ParallelCompressionRatio / 100.0;
-      return num;
+        ratio = programInput.ParallelCompressionRatio / 100.0;
+      return ratio;
     }
 
     /// <summary>
@@ -508,18 +509,18 @@ namespace R744SystemCore
     /// <returns>double</returns>
     public override double Value(OutputParameters param, Side side)
     {
-      double num = 0.0;
+      double result = 0.0;
       switch (param)
       {
         case OutputParameters.DeliveredEvaporatorCapacity:
           if (side == Side.LowTemp)
           {
-            num = ltCapacity;
+            result = ltCapacity;
             break;
           }
           if (side == Side.MediumTemp)
           {
-            num = mtCapacity;
+            result = mtCapacity;
             break;
           }
           break;
@@ -527,17 +528,17 @@ namespace R744SystemCore
         case OutputParameters.PowerInput:
           if (side == Side.LowTemp)
           {
-            num = ltPackPower;
+            result = ltPackPower;
             break;
           }
           if (side == Side.MediumTemp)
           {
-            num = mtTotalPower;
+            result = mtTotalPower;
             break;
           }
           if (side == Side.ParallelComp)
         {
-            num = pcTotalPower;
+            result = pcTotalPower;
             break;
           }
           break;
@@ -545,38 +546,38 @@ namespace R744SystemCore
         case OutputParameters.MassFlow:
           if (side == Side.LowTemp)
           {
-            num = mflt;
+            result = mflt;
             break;
           }
           if (side == Side.MediumTemp)
           {
-            num = mfmtDelivered;
+            result = mfmtDelivered;
             break;
           }
           if (side == Side.ParallelComp)
           {
-            num = mfpc;
+            result = mfpc;
             break;
           }
           break;
 
         case OutputParameters.SubcoolerLoad:
-          num = hx_load;
+          result = hx_load;
           break;
 
         case OutputParameters.DesuperheatingLoad:
-          num = desup_load;
+          result = desup_load;
           break;
 
         case OutputParameters.SystemCOP:
           if (side == Side.LowTemp)
           {
-            num = ltCOP;
+            result = ltCOP;
             break;
           }
           if (side == Side.MediumTemp)
           {
-            num = mtCOP;
+            result = mtCOP;
             break;
           }
           break;
@@ -584,7 +585,7 @@ namespace R744SystemCore
         case OutputParameters.AvailableEvaporatorCapacity:
           if (side == Side.LowTemp)
           {
-            num = ltAvailableCapacity;
+            result = ltAvailableCapacity;
             break;
           }
           break;
@@ -592,7 +593,7 @@ namespace R744SystemCore
         case OutputParameters.RequiredPackCapacity:
           if (side == Side.MediumTemp)
           {
-            num = mtReqPackCapacity;
+            result = mtReqPackCapacity;
             break;
           }
           break;
@@ -600,7 +601,7 @@ namespace R744SystemCore
         case OutputParameters.AdjustedRequiredPackCapacity:
           if (side == Side.MediumTemp)
           {
-            num = mtReqPackCapacityForDeliveredMF;
+            result = mtReqPackCapacityForDeliveredMF;
             break;
           }
           break;
@@ -608,12 +609,12 @@ namespace R744SystemCore
         case OutputParameters.Relative2Required:
           if (side == Side.LowTemp)
           {
-            num = ltPercentRequired;
+            result = ltPercentRequired;
             break;
           }
           if (side == Side.MediumTemp)
           {
-            num = mtPercentRequired;
+            result = mtPercentRequired;
             break;
           }
           break;
@@ -621,49 +622,49 @@ namespace R744SystemCore
         case OutputParameters.DeliveredPackCapacity:
           if (side == Side.MediumTemp)
           {
-            num = mtDeliveredPackCapacity;
+            result = mtDeliveredPackCapacity;
             break;
           }
           break;
 
         case OutputParameters.CondensingTemperature:
-          num = t18;
+          result = t18;
           break;
 
         case OutputParameters.AvailableMassFlow:
           if (side == Side.LowTemp)
           {
-            num = mfltTotalAvailable;
+            result = mfltTotalAvailable;
             break;
           }
           if (side == Side.MediumTemp)
           {
-            num = mfmtTotalAvailable;
+            result = mfmtTotalAvailable;
             break;
           }
           break;
 
         case OutputParameters.HeatRecoveryLoad:
-          num = mtRecoveryLoad;
+          result = mtRecoveryLoad;
           break;
 
         case OutputParameters.MFV:
-          num = mfvDelivered;
+          result = mfvDelivered;
           break;
 
         case OutputParameters.MFL:
-          num = mflDelivered;
+          result = mflDelivered;
           break;
 
         case OutputParameters.MFSUM:
           if (side == Side.MediumTemp)
           {
-            num = mfSumRed;
+            result = mfSumRed;
             break;
           }
           if (side == Side.ParallelComp)
           {
-            num = pMfSum;
+            result = pMfSum;
             break;
           }
           break;
@@ -671,45 +672,45 @@ namespace R744SystemCore
         case OutputParameters.MFSUMR:
           if (side == Side.MediumTemp)
           {
-            num = mfSumRed;
+            result = mfSumRed;
             break;
           }
           if (side == Side.ParallelComp)
           {
-            num = pMfSumR;
+            result = pMfSumR;
             break;
           }
           break;
 
         case OutputParameters.MFX:
-          num = mfx;
+          result = mfx;
           break;
 
         case OutputParameters.GasCoolerOrCondensorCapacity:
-          num = mtGascooler;
+          result = mtGascooler;
           break;
 
         case OutputParameters.OverallCOPwoPC:
-          num = overallCOP;
+          result = overallCOP;
             break;
 
         case OutputParameters.OverallCOPwPC:
-            num = overallCOPwPC;
+            result = overallCOPwPC;
             break;
 
         case OutputParameters.ImprovementAgainstwoPC:
-            num = withPCImprovement;
+            result = withPCImprovement;
           break;
 
         case OutputParameters.AvailablePackCapacity:
           if (side == Side.MediumTemp)
           {
-            num = mtAvailableCapacity;
+            result = mtAvailableCapacity;
             break;
           }
           break;
       }
-      return num;
+      return result;
     }
 
     /// <summary>
@@ -740,22 +741,22 @@ namespace R744SystemCore
     /// <returns>true means ignore and false means use the computed value</returns>
     public override bool isSideIgnored(Side side)
     {
-      bool flag = false;
+      bool ignored = false;
       switch (side)
       {
         case Side.LowTemp:
-          flag = ignoreLTside;
+          ignored = ignoreLTside;
           break;
 
         case Side.MediumTemp:
-          flag = ignoreMTside;
+          ignored = ignoreMTside;
           break;
 
         case Side.ParallelComp:
-          flag = ignorePCside;
+          ignored = ignorePCside;
           break;
       }
-      return flag;
+      return ignored;
     }
 
     /// <summary>
@@ -916,11 +917,11 @@ namespace R744SystemCore
                     {
                       // Fixed-speed variable packs are modelled as linearly unloading, with a
                       // floor of 10% of maximum capacity. Example: max 50, need 3 gives 5 (10%).
-                      double num = pack.maxCapacity * 0.1;
-                      if (num < requirements)
-                        num = requirements;
-                      double speedReductionFactor = num / pack.maxCapacity;
-                      pack.capacity = num;
+                      double capacity = pack.maxCapacity * 0.1;
+                      if (capacity < requirements)
+                        capacity = requirements;
+                      double speedReductionFactor = capacity / pack.maxCapacity;
+                      pack.capacity = capacity;
                       pack.massFlow = pack.maxMassflow * speedReductionFactor;
                       pack.power = pack.maxPower * speedReductionFactor;
                       pack.speedload = 100.0 * speedReductionFactor;
@@ -1049,13 +1050,13 @@ namespace R744SystemCore
     /// </summary>
     public override void calculateOverAllSystem()
     {
-      double num1 = 0.0;
-      double num2 = 0.0;
-      double num3 = 0.0;
+      double mtPackCapacity = 0.0;
+      double mtPackMassFlow = 0.0;
+      double ltTotalPower = 0.0;
       double cyclingFactor = 1.0;
-      double num5 = 0.0;
-      double num6 = 0.0;
-      double num7 = 0.0;
+      double mtPackMaxCapacity = 0.0;
+      double ltWorkFraction = 0.0;
+      double mtWorkFraction = 0.0;
       determineRatio4ParallelCompression();
       PackItem packItem1 = getLTVariablePack();
       PackItem packItem2 = getLTFixedPack();
@@ -1094,39 +1095,39 @@ namespace R744SystemCore
         ltPercentRequired = (double)((decimal)ltAvailableCapacity / (decimal)programInput.LT_RequiredEvapCapacity * 100.0M);
       if (ltCapacity > 0.0)
         cyclingFactor = computeCyclingFactor(programInput.LT_RequiredEvapCapacity, ltCapacity);
-      num3 = ltPackPower;
+      ltTotalPower = ltPackPower;
       double requirement1 = computeAverageMTReqPackCapacity();
       if (packItem4 != null)
       {
         mtTotalPower = packItem4.power * packItem4.chosenNumber;
-        num1 = packItem4.capacity * packItem4.chosenNumber;
-        num2 = packItem4.massFlow * packItem4.chosenNumber;
+        mtPackCapacity = packItem4.capacity * packItem4.chosenNumber;
+        mtPackMassFlow = packItem4.massFlow * packItem4.chosenNumber;
         double multiplyChosenNumber = (double)packItem4.chosenNumber;
         if (!isSideIgnored(Side.ParallelComp))
           multiplyChosenNumber = (double)packItem4.chosenNumbermf;
         mtAvailableCapacity = packItem4.capacity * multiplyChosenNumber;
-        num5 = packItem4.capacity * multiplyChosenNumber;
+        mtPackMaxCapacity = packItem4.capacity * multiplyChosenNumber;
       }
       if (packItem3 != null)
       {
         mtTotalPower += packItem3.power;
-        num1 += packItem3.capacity;
-        num2 += packItem3.massFlow;
-        num5 += packItem3.maxCapacity;
+        mtPackCapacity += packItem3.capacity;
+        mtPackMassFlow += packItem3.massFlow;
+        mtPackMaxCapacity += packItem3.maxCapacity;
         // Variable MT pack capacity counts as available only when the speed load lies within
         // 25..70 inclusive.
         if (packItem3.speedload >= 25.0 && packItem3.speedload <= 70.0)
           mtAvailableCapacity += packItem3.maxCapacity;
       }
-      if (requirement1 > 0.0 && num2 > 0.0)
+      if (requirement1 > 0.0 && mtPackMassFlow > 0.0)
       {
                 double capHeld = computeAverageMTPackCapacity(packItem3, packItem4, requirement1);
                 double factorCapHeld = computeCyclingFactor(requirement1, capHeld);
         // Power, capacity and flow are scaled by the ratio of required to averaged held capacity,
         // capped at 1.
         this.mtTotalPower = this.mtTotalPower * factorCapHeld;
-        num1 *= factorCapHeld;
-        num2 *= factorCapHeld;
+        mtPackCapacity *= factorCapHeld;
+        mtPackMassFlow *= factorCapHeld;
       }
       if (this.mtTotalPower < 0.0)
         this.mtTotalPower = 0.0;
@@ -1150,7 +1151,7 @@ namespace R744SystemCore
         h2 = refrigerant.p1_h_V(packItem3.dischargeTemp, highPress);
       }
       t3 = t2;
-      double num8 = h2;
+      double hGasCoolerInlet = h2;
       double outletEnthalpy = computeEnthalpyBasedOnTemperatureAndPressure(t4, highPress);
       // Without parallel compression, heat recovery and gas-cooler loads are set here; with it,
       // they are recomputed further down from the mixed discharge state.
@@ -1159,15 +1160,15 @@ namespace R744SystemCore
         if (programInput.HeatRecovery > 0.0)
         {
           t3 = t2 - programInput.HeatRecovery;
-          num8 = refrigerant.p1_h_V(t3, highPress);
-          mtRecoveryLoad = (h2 - num8) * mfSum;
+          hGasCoolerInlet = refrigerant.p1_h_V(t3, highPress);
+          mtRecoveryLoad = (h2 - hGasCoolerInlet) * mfSum;
         }
-        mtGascooler = (num8 - outletEnthalpy) * mfSum;
+        mtGascooler = (hGasCoolerInlet - outletEnthalpy) * mfSum;
       }
 
             // The cycling factor caps delivered/required at 1, so mfSumRed never exceeds mfSum.
             // Example: 80 delivered against 100 required gives 0.8*mfSum.
-            mfSumRed = computeCyclingFactor(num1, requirement1) * mfSum;
+            mfSumRed = computeCyclingFactor(mtPackCapacity, requirement1) * mfSum;
       // Splits the reduced total flow using the vapour fraction at the outlet enthalpy: the liquid
       // share (h5-h)/(h5-h7), less the LT flow, gives the MT evaporator flow.
       mfmtDelivered = mfSumRed * (h5 - outletEnthalpy) / (h5 - h7) - mflt;
@@ -1177,11 +1178,11 @@ namespace R744SystemCore
       mtTotalPower = mfSumRed / mfSum * this.mtTotalPower;
             double mfmt_w = isSideIgnored(Side.ParallelComp) ? mfmtDelivered : mfmt;
       mtCapacity = mfmt_w * (h9 - h7);
-      double num9 = mfmt * (h9 - h7);
+      double mtEvapLoad = mfmt * (h9 - h7);
       // Required MT pack capacity: LT load plus MT evaporator load plus 95% of LT compressor power
       // (the heat that enters the MT suction), plus suction-line gains, less the desuperheater
       // load.
-      requirement1 = ltCapacity * cyclingFactor + num9 + 0.95 * ltPackPower * cyclingFactor + suctLineLosses - desup_load;
+      requirement1 = ltCapacity * cyclingFactor + mtEvapLoad + 0.95 * ltPackPower * cyclingFactor + suctLineLosses - desup_load;
       double mtPowerShare = 0.0;
       double ltPowerShare = 0.0;
       if (this.mtTotalPower > 0.0 && mtCapacity > 0.0)
@@ -1199,41 +1200,41 @@ namespace R744SystemCore
         // Fraction of MT compressor work charged to the LT side: LT liquid plus the flash it
         // causes, over MT liquid plus the flash it causes. Note the denominator holds mfl rather
         // than mfmt.
-        num6 = (mflt + mfv4LT) / (mfl + mfv4MT);
-        num7 = 1.0 - num6;
-        double num10 = mfSumRed;
+        ltWorkFraction = (mflt + mfv4LT) / (mfl + mfv4MT);
+        mtWorkFraction = 1.0 - ltWorkFraction;
+        double totalFlow = mfSumRed;
         double currentPower = this.mtTotalPower;
-        double ratio = mfmt / mfl * mfv / num10;
-        double num11 = mfmt / num10;
-        double num12 = currentPower * ratio;
-        double num13 = currentPower * num11;
-        double ratioLT = mflt / mfl * mfv / num10;
-        double num14 = mflt / num10;
-        double val1 = currentPower * ratioLT;
-        double num15 = currentPower * num14;
-        mtPowerShare = num12 + num13;
-        ltPowerShare = val1 + num15 + ltPackPower * cyclingFactor;
+        double ratio = mfmt / mfl * mfv / totalFlow;
+        double mtLiquidRatio = mfmt / totalFlow;
+        double mtVapourPower = currentPower * ratio;
+        double mtLiquidPower = currentPower * mtLiquidRatio;
+        double ratioLT = mflt / mfl * mfv / totalFlow;
+        double ltLiquidRatio = mflt / totalFlow;
+        double ltVapourPower = currentPower * ratioLT;
+        double ltLiquidPower = currentPower * ltLiquidRatio;
+        mtPowerShare = mtVapourPower + mtLiquidPower;
+        ltPowerShare = ltVapourPower + ltLiquidPower + ltPackPower * cyclingFactor;
         if (ltCapacity > 0.0)
         {
-          num3 = ltPackPower * cyclingFactor + this.mtTotalPower * num6;
+          ltTotalPower = ltPackPower * cyclingFactor + this.mtTotalPower * ltWorkFraction;
         }
         if (ltPowerShare == 0.0)
-          ltPowerShare = num3;
+          ltPowerShare = ltTotalPower;
         if (mtPowerShare == 0.0)
           mtPowerShare = this.mtTotalPower;
-        if (num3 > 0.0)
+        if (ltTotalPower > 0.0)
           ltCOP = programInput.LT_RequiredEvapCapacity / ltPowerShare;
-        if (mtCapacity > 0.0 && this.mtTotalPower * num7 > 0.0)
+        if (mtCapacity > 0.0 && this.mtTotalPower * mtWorkFraction > 0.0)
           mtCOP = mtCapacity / mtPowerShare;
-        if (num3 + this.mtTotalPower * num7 > 0.0 && isSideIgnored(Side.ParallelComp))
+        if (ltTotalPower + this.mtTotalPower * mtWorkFraction > 0.0 && isSideIgnored(Side.ParallelComp))
           overallCOP = (mtCapacity + programInput.LT_RequiredEvapCapacity) / (ltPackPower * cyclingFactor + this.mtTotalPower);
       }
       else
         overallCOP = mtCOP;
       if (requirement1 > 0.0)
       {
-        mtPercentRequired = num5 / requirement1 * 100.0;
-        mfmtTotalAvailable = mfSumRed * (num5 / requirement1);
+        mtPercentRequired = mtPackMaxCapacity / requirement1 * 100.0;
+        mfmtTotalAvailable = mfSumRed * (mtPackMaxCapacity / requirement1);
       }
       // Parallel flow is the chosen percentage of flash vapour; mfx is the rest of the vapour,
       // which goes to the MT pack.
@@ -1250,7 +1251,7 @@ namespace R744SystemCore
         // Parallel compression packs are balanced against mfpc, so mfpc has to be updated before
         // this call.
         balancePCPackItems(packItem5, packItem6, pcConditions);
-        double num10 = 1.0;
+        double pcCyclingFactor = 1.0;
         pcTotalPower = 0.0;
                 if (packItem6 != null)
                 {
@@ -1258,18 +1259,18 @@ namespace R744SystemCore
                     double massFlow = packItem6.chosenNumbermf * packItem6.massFlow;
                     // The fixed PC packs are rounded up to whole units, so power is scaled down by
                     // required/delivered flow, capped at 1.
-                    num10 = computeCyclingFactor(mfpc, massFlow);
+                    pcCyclingFactor = computeCyclingFactor(mfpc, massFlow);
                 }
         if (packItem5 != null)
           pcTotalPower += packItem5.power;
-        pcTotalPower *= num10;
+        pcTotalPower *= pcCyclingFactor;
         overallCOPwPC = (mtCapacity + programInput.LT_RequiredEvapCapacity) / (ltPackPower + this.mtTotalPower + pcTotalPower);
         // Percentage gain over the COP without parallel compression. overallCOP is set only when
         // the PC side is ignored, so this uses whatever value an earlier call left behind.
         withPCImprovement = (overallCOPwPC / overallCOP - 1.0) * 100.0;
-        double num11 = refrigerant.p1_t_B(programInput.ReceiverAbsPresssure);
+        double receiverBubbleTemp = refrigerant.p1_t_B(programInput.ReceiverAbsPresssure);
 
-        h1p = refrigerant.p1_h_V(num11 + programInput.PC_SuctionSuperHeat, programInput.ReceiverAbsPresssure);
+        h1p = refrigerant.p1_h_V(receiverBubbleTemp + programInput.PC_SuctionSuperHeat, programInput.ReceiverAbsPresssure);
         // Discharge enthalpy of the MT pack is rebuilt from suction enthalpy plus 95% of its power
         // spread over its own flow pMfSumR; if pMfSumR is zero this divides by zero.
         h2 = h1 + this.mtTotalPower * 0.95 / pMfSumR;
@@ -1280,7 +1281,7 @@ namespace R744SystemCore
         // pMfSumR = pMfSum - mfpc, the weights add up to one.
         h2m = (mfpc * h2p + pMfSumR * h2) / pMfSum;
 
-        t1p = num11 + programInput.PC_SuctionSuperHeat;
+        t1p = receiverBubbleTemp + programInput.PC_SuctionSuperHeat;
         t2 = refrigerant.p1_t_vH(programInput.GasCoolerOrCondensingPressure, h1 + 0.95 * this.mtTotalPower / pMfSumR);
         t2p = mfpc > 0.0 ? refrigerant.p1_t_vH(programInput.GasCoolerOrCondensingPressure, h1p + 0.95 * pcTotalPower / mfpc) : t1p;
         t2m = refrigerant.p1_t_vH(programInput.GasCoolerOrCondensingPressure, h2m);
@@ -1302,12 +1303,12 @@ namespace R744SystemCore
       double temperature,
       double pressure)
     {
-      double num;
+      double enthalpy;
             if (!isTranscritical())
-                num = refrigerant.p1_h_L(t4, highPress);
+                enthalpy = refrigerant.p1_h_L(t4, highPress);
             else
-              num = refrigerant.p1_h_V(t4, highPress);
-      return num;
+              enthalpy = refrigerant.p1_h_V(t4, highPress);
+      return enthalpy;
     }
 
     /// <summary>
@@ -1329,7 +1330,7 @@ namespace R744SystemCore
       PackItem pFixpack,
       double requirement)
     {
-      double num = 0.0;
+      double capacity = 0.0;
       List<PackItem> sideLists = new List<PackItem>();
       PackItem pack1 = null;
       PackItem pack2 = null;
@@ -1350,34 +1351,34 @@ namespace R744SystemCore
       }
       calculatePackItemData(sideLists, cond, Side.MediumTemp);
       if (pack1 != null)
-        num = pack1.capacity * pack1.chosenNumber;
+        capacity = pack1.capacity * pack1.chosenNumber;
       if (pack2 != null)
       {
         balanceMTPackItems(pack2, pack1, cond, requirement);
-        num += pack2.capacity;
+        capacity += pack2.capacity;
       }
-      return num;
+      return capacity;
     }
 
     private double computeAverageMTReqPackCapacity()
     {
-      double num = 0.0;
-      double num1 = determineRatio4ParallelCompression();
-      num = computeAverageEnthalpyAtMTPackInlet();
+      double hInletAverage = 0.0;
+      double parallelRatio = determineRatio4ParallelCompression();
+      hInletAverage = computeAverageEnthalpyAtMTPackInlet();
       // mfSum - (mfv - (mfv - mfv*r)) simplifies to mfSum - mfv*r: the total flow less the vapour
       // taken by the parallel compressor. Example: mfSum=1.4, mfv=0.4, r=0.5 gives 1.2.
-      return (mfSum - (mfv - (mfv - mfv * num1))) * (num - h4);
+      return (mfSum - (mfv - (mfv - mfv * parallelRatio))) * (hInletAverage - h4);
     }
 
     private double computeAverageEnthalpyAtMTPackInlet()
     {
-      double num1 = 0.0;
-      double num2 = determineRatio4ParallelCompression();
+      double hInletAverage = 0.0;
+      double parallelRatio = determineRatio4ParallelCompression();
       if (!isSideIgnored(Side.LowTemp))
-        num1 = (mfmt * h10 + mflt * h17 + (mfv - mfv * num2) * h6) / (mfSum - (mfv - (mfv - mfv * num2)));
+        hInletAverage = (mfmt * h10 + mflt * h17 + (mfv - mfv * parallelRatio) * h6) / (mfSum - (mfv - (mfv - mfv * parallelRatio)));
       else
-        num1 = (mfmt * h10 + mfv * h5) / (mfSum - (mfv - (mfv - mfv * num2)));
-      return num1;
+        hInletAverage = (mfmt * h10 + mfv * h5) / (mfSum - (mfv - (mfv - mfv * parallelRatio)));
+      return hInletAverage;
     }
 
         public class InputParameters
