@@ -975,20 +975,20 @@ namespace R744SystemCore
             // zero LT requirement gives zero flow, and the h15 blend below is then skipped.
             mflt = programInput.LT_RequiredEvapCapacity / (h12 - h10);
 
-            double temp2 = fixPack != null ? refrigerant.p1_h_V(fixPack.dischargeTemp, highPress) : 0;
+            double hFixedDischarge = fixPack != null ? refrigerant.p1_h_V(fixPack.dischargeTemp, highPress) : 0;
             if (varPack != null && fixPack != null && mflt > 0)
             {
 
-                double temp1 = refrigerant.p1_h_V(varPack.dischargeTemp, highPress);
+                double hVariableDischarge = refrigerant.p1_h_V(varPack.dischargeTemp, highPress);
                 // Here the fixed pack's flow is multiplied by chosenNumber, but in
                 // calculateOverAllSystem the fixed share is taken as a remainder instead.
-                h15 = (varPack.massFlow * temp1 + fixPack.chosenNumber * fixPack.massFlow * temp2) / mflt;
+                h15 = (varPack.massFlow * hVariableDischarge + fixPack.chosenNumber * fixPack.massFlow * hFixedDischarge) / mflt;
                 t15 = refrigerant.p1_t_vH(highPress, h15);
             }
             else if (fixPack != null)
             {
                 t15 = fixPack.dischargeTemp;
-                h15 = temp2;
+                h15 = hFixedDischarge;
             }
 
             t16 = t15 - programInput.DeSuperHeating;
