@@ -3,7 +3,7 @@ using SelectBusiness;
 
 namespace R744SystemCore
 {
-    public class Class1
+    public class BoosterSystemSample
     {
         BoosterSystem.InputParameters param = new BoosterSystem.InputParameters();
         public void init(Refrigerant r)
