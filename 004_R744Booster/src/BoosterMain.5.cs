@@ -128,17 +128,17 @@ namespace R744Booster
                 {
                     _cursorManager.Set(this, Cursors.WaitCursor);
 
-                    string mywsDir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                    string executingFolder = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     // The template path comes from the assembly location rather than the working
                     // directory, so the export works wherever the tool is started from.
-                    string templateFilePDFPath = mywsDir + @"\Resources\en_reporttemplate.pdf";
+                    string templateFilePDFPath = executingFolder + @"\Resources\en_reporttemplate.pdf";
 
 
                     string fileNamePath = saveFileDialog1.FileName;
                     using (Stream sourceStream = new FileStream(templateFilePDFPath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     using (Stream outStream = new FileStream(fileNamePath, FileMode.Create, FileAccess.Write, FileShare.None))
                     {
-                        exportTool.exportBooster2PDF(cud, cpd, sourceStream, outStream, mywsDir);
+                        exportTool.exportBooster2PDF(cud, cpd, sourceStream, outStream, executingFolder);
                     }
 
                     // The cursor is only reset on success. An exception from the streams or the

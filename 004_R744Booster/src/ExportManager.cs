@@ -66,8 +66,8 @@ namespace R744Booster
             SLStyle underlinedStyle = sourceDoc.CreateStyle();
             underlinedStyle.Font.Underline = UnderlineValues.Single;
 
-            SLStyle QTyle = sourceDoc.CreateStyle();
-            QTyle.FormatCode = "0.00";
+            SLStyle twoDecimalStyle = sourceDoc.CreateStyle();
+            twoDecimalStyle.FormatCode = "0.00";
 
             SLStyle massStyle = sourceDoc.CreateStyle();
             massStyle.FormatCode = "0.000";
@@ -336,8 +336,8 @@ namespace R744Booster
                          
             // The two-decimal format is applied to the whole value columns first. The mass-flow
             // styles below must come after it so those cells end up with three decimals.
-            sourceDoc.SetCellStyle(9, 2, 34, 2, QTyle);
-            sourceDoc.SetCellStyle(9, 6, 38, 6, QTyle);
+            sourceDoc.SetCellStyle(9, 2, 34, 2, twoDecimalStyle);
+            sourceDoc.SetCellStyle(9, 6, 38, 6, twoDecimalStyle);
             // Only the LT mass flow needs three decimals in column 2.
             sourceDoc.SetCellStyle(26, 2, massStyle);
             // Rows 28 to 30 hold the three MT mass flows (mfmt, mfhx and mfsum).

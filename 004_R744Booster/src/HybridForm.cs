@@ -620,10 +620,10 @@ namespace R744Booster
         /// </summary>
         private void OutputSummary()
         {
-            PackItem pi1 = ltSideManager.getModel(PackType.Variable);
-            PackItem pi2 = ltSideManager.getModel(PackType.Fixed);
-            PackItem pi3 = mtSideManager.getModel(PackType.Variable);
-            PackItem pi4 = mtSideManager.getModel(PackType.Fixed);
+            PackItem ltVariablePack = ltSideManager.getModel(PackType.Variable);
+            PackItem ltFixedPack = ltSideManager.getModel(PackType.Fixed);
+            PackItem mtVariablePack = mtSideManager.getModel(PackType.Variable);
+            PackItem mtFixedPack = mtSideManager.getModel(PackType.Fixed);
 
             summary.LtMaxLoadDescription = "";
             summary.LtVariableSpeedCompressor = Resources.ResourceManager.GetString("NoCapCtrl");
@@ -634,29 +634,29 @@ namespace R744Booster
 
             // The variable-speed line is filled only when a variable model is chosen and the side
             // is not fixed-only. Otherwise the localized "NoCapCtrl" text stays.
-            if (null != pi1 && !ltSideManager.isFixedModelOnly())
+            if (null != ltVariablePack && !ltSideManager.isFixedModelOnly())
             {
-                summary.LtVariableSpeedCompressor = string.Format("{0} x {1}, {2}{3}", 1, pi1.comp.modelName, formatNumber(pi1.speedload, 2), pi1.comp.isVariableSpeed()? " Hz":" %");
+                summary.LtVariableSpeedCompressor = string.Format("{0} x {1}, {2}{3}", 1, ltVariablePack.comp.modelName, formatNumber(ltVariablePack.speedload, 2), ltVariablePack.comp.isVariableSpeed()? " Hz":" %");
                 // The maximum load is reported in Hz from maxSpeed for variable-speed models, and
                 // as a flat 100 % otherwise.
-                summary.LtMaxLoadDescription = string.Format("{0} {1} {2}", Resources.ResourceManager.GetString("LtMaxLoadDescription"), pi1.comp.isVariableSpeed()? formatNumber(pi1.maxSpeed, 2):"100", pi1.comp.isVariableSpeed()? " Hz":" %");
+                summary.LtMaxLoadDescription = string.Format("{0} {1} {2}", Resources.ResourceManager.GetString("LtMaxLoadDescription"), ltVariablePack.comp.isVariableSpeed()? formatNumber(ltVariablePack.maxSpeed, 2):"100", ltVariablePack.comp.isVariableSpeed()? " Hz":" %");
             }
 
-            if (null != pi2)
+            if (null != ltFixedPack)
             {
-                summary.LtFixedSpeedCompressors = string.Format("{0} x {1}", pi2.chosenNumber, pi2.comp.modelName);
+                summary.LtFixedSpeedCompressors = string.Format("{0} x {1}", ltFixedPack.chosenNumber, ltFixedPack.comp.modelName);
             }
 
-            if (null != pi3 && !mtSideManager.isFixedModelOnly())
+            if (null != mtVariablePack && !mtSideManager.isFixedModelOnly())
             {
-                summary.MtMaxLoadDescription = string.Format("{0} {1} {2}", Resources.ResourceManager.GetString("MtMaxLoadDescription"), formatNumber(pi3.maxSpeed, 2), pi3.comp.isVariableSpeed() ? " Hz" : " %");
+                summary.MtMaxLoadDescription = string.Format("{0} {1} {2}", Resources.ResourceManager.GetString("MtMaxLoadDescription"), formatNumber(mtVariablePack.maxSpeed, 2), mtVariablePack.comp.isVariableSpeed() ? " Hz" : " %");
                 // The MT speed is shown with no decimals; the LT speed uses two.
-                summary.MtVariableSpeedCompressor = string.Format("{0} x {1}, {2}{3}", 1, pi3.comp.modelName, formatNumber(pi3.speedload, 0), pi3.comp.isVariableSpeed() ? " Hz" : " %");
+                summary.MtVariableSpeedCompressor = string.Format("{0} x {1}, {2}{3}", 1, mtVariablePack.comp.modelName, formatNumber(mtVariablePack.speedload, 0), mtVariablePack.comp.isVariableSpeed() ? " Hz" : " %");
             }
 
-            if (null != pi4)
+            if (null != mtFixedPack)
             {
-                summary.MtFixedSpeedCompressors = string.Format("{0} x {1}", pi4.chosenNumber, pi4.comp.modelName);
+                summary.MtFixedSpeedCompressors = string.Format("{0} x {1}", mtFixedPack.chosenNumber, mtFixedPack.comp.modelName);
             }
 
             summary.LtCapacity = cascadeSystem.Value(OutputParameters.DeliveredEvaporatorCapacity, Side.LowTemp);

@@ -83,14 +83,14 @@ namespace R744Booster
 
         private void btnHybrid_Click(object sender, EventArgs e)
         {
-            var mele = new HybridForm();
-            mele.Setup(_data);
-            mele.SetLanguage(currLang);
-            mele.FormDetail("Version " + lblVersion.Text, lblDataVersion.Text);
+            var hybridForm = new HybridForm();
+            hybridForm.Setup(_data);
+            hybridForm.SetLanguage(currLang);
+            hybridForm.FormDetail("Version " + lblVersion.Text, lblDataVersion.Text);
             Hide();
-            mele.ShowDialog();
+            hybridForm.ShowDialog();
             Show();
-            currLang = mele.CurrentLanguage;
+            currLang = hybridForm.CurrentLanguage;
         }
 
         private void btn2Stage_Click(object sender, EventArgs e)
