@@ -1363,12 +1363,12 @@ namespace FileReader
                     {
                         var webId = reader.ReadUInt16();
                         var fileName = ReadVbString(reader, 35);
-                        var title = ReadVbString(reader, 40);
-                        var _14 = ReadVbString(reader, 3);
-                        var _33 = ReadVbString(reader, 1);
-                        var _kind = ReadVbString(reader, 2);
+                        var checksum = ReadVbString(reader, 40);
+                        var extension = ReadVbString(reader, 3);
+                        var kind = ReadVbString(reader, 1);
+                        var subKind = ReadVbString(reader, 2);
 
-                        data.Drawings.Add(webId, new DrawingData(webId, fileName, _33, _kind, title, _14));
+                        data.Drawings.Add(webId, new DrawingData(webId, fileName, kind, subKind, checksum, extension));
 
                         offset += recordLength;
                     }

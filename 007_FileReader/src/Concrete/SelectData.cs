@@ -574,8 +574,8 @@ namespace FileReader.Concrete
                     // Filter driers are left out of the per-refrigerant valve query. They are
                     // added once, after this loop, through the two GetComponentsForFilter calls,
                     // so refrigerant does not restrict them.
-                    Family[] xyz = project.AvailableComponentFamilies.Where(f => f.CategoryType != CategoryType.LiquidLineFilterDrier && f.CategoryType != CategoryType.SuctionLineFilterDrier).ToArray();
-                    selection.AddRange(GetComponents(refrigerant, xyz, project.SelectedValveConnectionType, project.SelectedValveSystemOfUnits, project.SelectedValveMOPFlag, project.SelectedValveEqualizerType, project.SelectedValveValveType));
+                    Family[] nonFilterDrierFamilies = project.AvailableComponentFamilies.Where(f => f.CategoryType != CategoryType.LiquidLineFilterDrier && f.CategoryType != CategoryType.SuctionLineFilterDrier).ToArray();
+                    selection.AddRange(GetComponents(refrigerant, nonFilterDrierFamilies, project.SelectedValveConnectionType, project.SelectedValveSystemOfUnits, project.SelectedValveMOPFlag, project.SelectedValveEqualizerType, project.SelectedValveValveType));
                 }
 
                 Family[] fdfams = project.AvailableComponentFamilies.Where(f => f.CategoryType == CategoryType.LiquidLineFilterDrier).ToArray();
