@@ -2468,7 +2468,7 @@ namespace SelectBusiness.Concrete
                     BaseModel baseModel = this._selectData.GetCondensingUnitByIndex(cu.Index);
                     // The && operator evaluates calculate before getValue reads the capacity, so
                     // the operand order matters.
-                    if((int)baseModel.calculate(opconds, ProductClass.CondUnit) < 8 && Rounding.KRound(baseModel.getValue(Params.Capacity), Params.Capacity) >= requirement) {
+                    if(baseModel.calculate(opconds, ProductClass.CondUnit) < ErrorCode.FirstFatalError && Rounding.KRound(baseModel.getValue(Params.Capacity), Params.Capacity) >= requirement) {
                         return false;
                     }
                 }
