@@ -229,7 +229,7 @@ namespace SelectBusiness.Concrete
             opConditions.RefrigerantProtocol = settings.UseMidPoint ? GlideRefrigerantProtocol.MidPoint : GlideRefrigerantProtocol.DewPoint;
             // A cap requirement type of 2 means a heating requirement; any other value
             // means cooling power.
-            opConditions.CapRequirementType = settings.CapRequirementType == 2 ? CapacityRequirementType.Heating : CapacityRequirementType.Cooling;
+            opConditions.CapRequirementType = settings.CapRequirementType == (int)CapacityRequirementType.Heating ? CapacityRequirementType.Heating : CapacityRequirementType.Cooling;
 
             // When the speed unit changes, the incoming Speed is still in the old unit, so it is
             // converted to the new one before use.

@@ -1646,7 +1646,7 @@ namespace SelectBusiness.Concrete
                 {
                     // A requirement type of 2 selects the heating label; any other value is
                     // labelled as a cooling requirement.
-                    if (conditions.CapRequirementType == 2)
+                    if (conditions.CapRequirementType == (int)CapacityRequirementType.Heating)
                     {
                         tablesHeader.Append("[key.HeatingCapRequirement] ");
                     }

@@ -266,7 +266,7 @@ namespace SelectBusiness.Models
             CondensingUnitSelectionListDataColumns = defaultColumns.Select(columnParam => new SelectionListColumn(columnParam)).ToArray();
             ComponentSelectionListDataColumns = DefaultObbemexColumns.Select(columnParam => new SelectionListColumn(columnParam)).ToArray();
 
-            CapRequirementType = 1;
+            CapRequirementType = (int)CapacityRequirementType.Cooling;
             PowerFrequency = 50;
             // First pass only. Refrigerant and power supply are chosen again below with fallbacks,
             // but SelectedRefrigerantIndexes comes only from this first refrigerant lookup.

@@ -110,8 +110,8 @@ namespace SelectBusiness.ViewModels {
       ShowComponentManufacturerFilter = conditions.ShowComponentManufacturerFilter;
       // CapRequirementType 1 shows the cooling field and 2 the heating field. Any other value
       // shows neither.
-      ShowCoolingReqCapacity = conditions.View == ProductGroup.Compressors && conditions.CapRequirementType == 1;
-      ShowHeatingReqCapacity = conditions.View == ProductGroup.Compressors && conditions.CapRequirementType == 2;
+      ShowCoolingReqCapacity = conditions.View == ProductGroup.Compressors && conditions.CapRequirementType == (int)CapacityRequirementType.Cooling;
+      ShowHeatingReqCapacity = conditions.View == ProductGroup.Compressors && conditions.CapRequirementType == (int)CapacityRequirementType.Heating;
       ShowRequiredPressureDiff = conditions.View == ProductGroup.Components && (conditions.BaseModel?.IsSolenoid ?? false);
       // These flags read SelectedFamilyType rather than BaseModel, so they follow the chosen
       // family type.
