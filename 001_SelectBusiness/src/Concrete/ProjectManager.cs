@@ -267,7 +267,7 @@ namespace SelectBusiness.Concrete
             opConditions.percentLoaded = settings.PercentLoaded;
             // Booster and economizer both require a compatible model. They switch on with cycle
             // option 0 and EVI setup option 0.
-            opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == 0;
+            opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == (int)SystemCycleOptions.BoosterSystem;
             opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == 0);
             opConditions.FlashTankAbsPressure = UnitConversions.ConvertToSI((Double) settings.FlashTankPressure, Params.EvapPressure, units);
             // DeltaTEconomizer and EconomizerSuperHeat must have values, because .Value is read
@@ -641,7 +641,7 @@ namespace SelectBusiness.Concrete
             opConditions.useSGR = settings.UseSGR;
             opConditions.CapRequirementType = settings.SelectedCapRequirementType;
 
-            opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == 0;
+            opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == (int)SystemCycleOptions.BoosterSystem;
             opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == 0);
             opConditions.FlashTankAbsPressure = UnitConversions.ConvertToSI((Double) settings.InputFlashTankPressure, Params.EvapPressure, units);
             opConditions.deltaTHX = UnitConversions.ConvertToSI((Double) settings.DeltaTEconomizer, Params.TempDiff, units);
@@ -1465,7 +1465,7 @@ namespace SelectBusiness.Concrete
             // Option 0 is the booster cycle.
             ProjectModel project = this.GetCurrentProject(userId);
             project.CycleOptionIndex = (int) cycleOption;
-            project.UseBoosterCycle = project.CycleOptionIndex == 0;
+            project.UseBoosterCycle = project.CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem;
             this.UpdateCurrentProject(project, userId);
         }
 
@@ -3067,8 +3067,8 @@ namespace SelectBusiness.Concrete
                         {
                             // Booster-compatible compressors follow the cycle option, where option
                             // 0 is the booster cycle, as in SetSelectedCycleOption.
-                            project.UseBoosterCycle = (project.CycleOptionIndex == 0);
-                            opConditions.useBoosterCycle = (project.CycleOptionIndex == 0);
+                            project.UseBoosterCycle = (project.CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem);
+                            opConditions.useBoosterCycle = (project.CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem);
                         }
 
                         // This applies only when a model was picked where none was stored. A

@@ -218,7 +218,7 @@ namespace SelectBusiness.ViewModels
 		{
 			// Needs a booster-compatible base model and cycle option 0. It is false while
 			// BaseModel is null.
-			get { return (BaseModel?.IsBoosterCycleCompatible ?? false) && CycleOptionIndex == 0; }
+			get { return (BaseModel?.IsBoosterCycleCompatible ?? false) && CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem; }
 		}
 
 		public double? EvapCapacityMT { get; set; }
