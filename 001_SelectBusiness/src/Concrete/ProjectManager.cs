@@ -249,7 +249,7 @@ namespace SelectBusiness.Concrete
 
             // The cap is compared in Hz, so an RPM speed is converted back first.
             decimal actualDesiredFrequency = settings.Speed;
-            if (settings.SpeedTypeIndex == 1) // RPM
+            if (settings.SpeedTypeIndex == (int)SpeedType.SpeedTypeRpm)
             {
                 actualDesiredFrequency = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, (int)settings.PowerFrequency, nominalSpeed);
             }
@@ -704,7 +704,7 @@ namespace SelectBusiness.Concrete
             // disagrees with it.
             if (baseModel != null && baseModel.isVariableSpeed() && baseModel.IsSynchronous() != settings.IsSynchronous && baseModel.IsSynchronous())
             {
-                settings.SpeedTypeIndex = 1;
+                settings.SpeedTypeIndex = (int)SpeedType.SpeedTypeRpm;
             }
 
             if (settings.SpeedTypeIndex != project.SpeedTypeIndex)
@@ -722,7 +722,7 @@ namespace SelectBusiness.Concrete
             }
 
             decimal actualDesiredFrequency = settings.Speed;
-            if (settings.SpeedTypeIndex == 1) // RPM
+            if (settings.SpeedTypeIndex == (int)SpeedType.SpeedTypeRpm)
             {
                 actualDesiredFrequency = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, (int)settings.SelectedPowerFrequency, nominalSpeed);
             }
@@ -1245,17 +1245,17 @@ namespace SelectBusiness.Concrete
                 project.SpeedTypeIndex = settings.SpeedTypeIndex;
                 switch (project.SpeedTypeIndex)
                 {
-                    case 0: // Hertz
+                    case (int)SpeedType.SpeedTypeHz:
                         settings.SpeedHz = (Double) UnitConversions.ConvertRpmToHz((double)settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
                         break;
-                    case 1: // RPM
+                    case (int)SpeedType.SpeedTypeRpm:
                         settings.SpeedHz = (Double) UnitConversions.ConvertHzToRpm((double)settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
                         break;
                 }
             }
             // project.SpeedHz holds Hz, so an RPM input is converted back.
             double speed = settings.SpeedHz;
-            if (settings.SpeedTypeIndex == 1) // RPM
+            if (settings.SpeedTypeIndex == (int)SpeedType.SpeedTypeRpm)
             {
                 speed = UnitConversions.ConvertRpmToHz((double)settings.SpeedHz, settings.PowerFrequency, nominalSpeed);
             } 
@@ -3075,8 +3075,8 @@ namespace SelectBusiness.Concrete
                         // synchronous compressor then switches the speed input from Hz (0) to RPM
                         // (1) and takes the model's nominal speed. The stored speed value is not
                         // converted here.
-                        if(optCopsUpdated && currentCompressor.IsSynchronous() && project.SpeedTypeIndex == 0) {
-                            project.SpeedTypeIndex = 1;
+                        if(optCopsUpdated && currentCompressor.IsSynchronous() && project.SpeedTypeIndex == (int)SpeedType.SpeedTypeHz) {
+                            project.SpeedTypeIndex = (int)SpeedType.SpeedTypeRpm;
                             project.NominalSpeed = currentCompressor.NominalSpeed;
                         }
                     }
