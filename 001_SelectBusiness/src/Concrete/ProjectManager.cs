@@ -268,7 +268,7 @@ namespace SelectBusiness.Concrete
             // Booster and economizer both require a compatible model. They switch on with cycle
             // option 0 and EVI setup option 0.
             opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == (int)SystemCycleOptions.BoosterSystem;
-            opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == 0);
+            opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == (int)MusselEviSetupOptions.EconomizerHX);
             opConditions.FlashTankAbsPressure = UnitConversions.ConvertToSI((Double) settings.FlashTankPressure, Params.EvapPressure, units);
             // DeltaTEconomizer and EconomizerSuperHeat must have values, because .Value is read
             // unconditionally.
@@ -642,7 +642,7 @@ namespace SelectBusiness.Concrete
             opConditions.CapRequirementType = settings.SelectedCapRequirementType;
 
             opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == (int)SystemCycleOptions.BoosterSystem;
-            opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == 0);
+            opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == (int)MusselEviSetupOptions.EconomizerHX);
             opConditions.FlashTankAbsPressure = UnitConversions.ConvertToSI((Double) settings.InputFlashTankPressure, Params.EvapPressure, units);
             opConditions.deltaTHX = UnitConversions.ConvertToSI((Double) settings.DeltaTEconomizer, Params.TempDiff, units);
             opConditions.HXsh = UnitConversions.ConvertToSI((Double) settings.EconomizerSuperHeat, Params.TempDiff, units);

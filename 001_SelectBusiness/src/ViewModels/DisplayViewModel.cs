@@ -143,7 +143,7 @@ namespace SelectBusiness.ViewModels {
       // 0, or for a Mussel compressor with EVI setup index 0.
       ShowExtendedOperatingConditions = (conditions.View == ProductGroup.Compressors || conditions.View == ProductGroup.CondensingUnits) &&
         ((conditions.BaseModel?.IsBoosterCycleCompatible ?? false) && conditions.CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem
-        || (conditions.BaseModel?.IsMusselCompressor ?? false) && conditions.EviSetupFilterIndex == 0);
+        || (conditions.BaseModel?.IsMusselCompressor ?? false) && conditions.EviSetupFilterIndex == (int)MusselEviSetupOptions.EconomizerHX);
       // Components with a transcritical valve or transcritical heat reclaim always show
       // transcritical conditions. CO2 TL compressors instead compare the condensing input with the
       // refrigerant's critical point.
