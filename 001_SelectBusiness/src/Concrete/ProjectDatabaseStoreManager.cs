@@ -47,7 +47,7 @@ namespace SelectBusiness.Concrete
             currentProject.Postcode = projectDetails.Postcode;
             currentProject.Country = projectDetails.Country;
             // A project saved as new always starts with filter index 0.
-            currentProject.ErpFilterIndex = 0;
+            currentProject.ErpFilterIndex = (int)ErpFilterOptions.AllModels;
 
             _projectDatabaseStore.SaveProjectAsNew(currentProject, userId);
         }

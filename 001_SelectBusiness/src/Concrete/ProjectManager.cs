@@ -3282,7 +3282,7 @@ namespace SelectBusiness.Concrete
         public void ResetDefaults(Guid userId)
         {
             ProjectModel project = this.GetCurrentProject(userId);
-            project.ErpFilterIndex = 1;
+            project.ErpFilterIndex = (int)ErpFilterOptions.ErpCompliantModels;
             this.UpdateCurrentProject(project, userId);
         }
 

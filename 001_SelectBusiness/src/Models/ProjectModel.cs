@@ -449,7 +449,7 @@ namespace SelectBusiness.Models
 
             DayElectricityCost = 1m;
             NightElectricityCost = 1m;
-            ErpFilterIndex = 1;
+            ErpFilterIndex = (int)ErpFilterOptions.ErpCompliantModels;
             // Writing the conditions back also recalculates the cycle. SetCVDefaults then reads
             // them again, so the CV defaults go on top of these values.
             SetOperatingConditions(opConditions);
