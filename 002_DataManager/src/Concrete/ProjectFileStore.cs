@@ -61,7 +61,7 @@ namespace DataManager.Concrete
             if (projectFile != null)
             {
                 project = new ProjectModel(_data);
-                project.ErpFilterIndex = 0;
+                project.ErpFilterIndex = (int)ErpFilterOptions.AllModels;
                 project.InjectFrom(projectFile);
                 project.LegacyFields.InjectFrom(projectFile);
 
@@ -80,7 +80,7 @@ namespace DataManager.Concrete
 
         public ProjectModel NewProject(Guid userId)
         {
-            var project = new ProjectModel(_data) {Id = Guid.NewGuid(), UserId = userId, IsAutoSave = true, ErpFilterIndex = 0};
+            var project = new ProjectModel(_data) {Id = Guid.NewGuid(), UserId = userId, IsAutoSave = true, ErpFilterIndex = (int)ErpFilterOptions.AllModels};
             project.InsertDefaults();
             return project;
         }
