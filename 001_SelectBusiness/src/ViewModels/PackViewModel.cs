@@ -595,11 +595,11 @@ namespace SelectBusiness.ViewModels
 
                 foreach (var model in Models)
                 {
-                    if (model.FamilySection == 1)
+                    if (model.FamilySection == (int)FamilySection.ScrollCompressors)
                     {
                         _containScroll = true;
                     }
-                    else if (model.FamilySection == 2)
+                    else if (model.FamilySection == (int)FamilySection.SemiHermeticCompressors)
                     {
                         _containSemis = true;
                     }
@@ -626,11 +626,11 @@ namespace SelectBusiness.ViewModels
 
                 foreach (var model in Models)
                 {
-                    if (model.FamilySection == 2 && model.IsDigital == false)
+                    if (model.FamilySection == (int)FamilySection.SemiHermeticCompressors && model.IsDigital == false)
                     {
                         _containSemisStandard = true;
                     }
-                    else if (model.FamilySection == 2 && model.IsDigital)
+                    else if (model.FamilySection == (int)FamilySection.SemiHermeticCompressors && model.IsDigital)
                     {
                         _containSemisDigital = true;
                     }
@@ -853,7 +853,7 @@ namespace SelectBusiness.ViewModels
                 // scroll (family 1) or a New COOL MT model.
                 if (numberOfCompressors == 0)
                 {
-                    if (!(packModel.IsNewCoolLT && packModel.FamilySection == 1)) //NEW COOL LT will allow to select leading scroll
+                    if (!(packModel.IsNewCoolLT && packModel.FamilySection == (int)FamilySection.ScrollCompressors)) //NEW COOL LT will allow to select leading scroll
                     {
                         if (!packModel.IsNewCoolMT)
                         {
@@ -926,8 +926,8 @@ namespace SelectBusiness.ViewModels
 
             // && binds tighter than ||, so this means a semi-hermetic model joining a pack with
             // scrolls, or a scroll joining a pack with semi-hermetics.
-            if (packModel.FamilySection == 2 && ModelsInPackContainFamily(1) ||
-                packModel.FamilySection == 1 && ModelsInPackContainFamily(2))
+            if (packModel.FamilySection == (int)FamilySection.SemiHermeticCompressors && ModelsInPackContainFamily((int)FamilySection.ScrollCompressors) ||
+                packModel.FamilySection == (int)FamilySection.ScrollCompressors && ModelsInPackContainFamily((int)FamilySection.SemiHermeticCompressors))
             {
                 errorCode = (int)SelectionErrorMessage.MixedScrollAndSemis;
                 return false;
