@@ -1794,19 +1794,19 @@ namespace FileReader
                 {
                     foreach (var envelope in perf.envelopeList)
                     {
-                        if (envelope.header.control == 7)
+                        if (envelope.header.control == (int)Envelope.EnvelopeNameStringType.Limitedsuperheat)
                         {
                             perf.MaximumSuperheatEnvelope = envelope;
                         }
-                        else if (envelope.header.control == 5 || envelope.header.control == 21)
+                        else if (envelope.header.control == (int)Envelope.EnvelopeNameStringType.Maximumpowerlimit || envelope.header.control == (int)Envelope.EnvelopeNameStringType.MaxEvapLimit)
                         {
                             perf.maxPowLine = envelope;
                         }
-                        else if (envelope.header.control == 27 || envelope.header.control == 43)
+                        else if (envelope.header.control == (int)Envelope.EnvelopeNameStringType.ControlledDischarge || envelope.header.control == (int)Envelope.EnvelopeNameStringType.VSControlledDischarge)
                         {
                             perf.ControlledDischargeEnvelope = envelope;
                         }
-                        else if (envelope.header.control == 17)
+                        else if (envelope.header.control == (int)Envelope.EnvelopeNameStringType.WorkinglimitEnvLimitinsubcool)
                         {
                             perf.WorkingLimitEnvelope = envelope;
                         }
