@@ -648,7 +648,7 @@ namespace FileReader.Concrete
                 // In advance search, cooler condensing units and families with TechnologyType 0
                 // are always dropped. The filters below only remove models, so a model has to
                 // survive every step that applies to it.
-                selection = selection.Where(m => m.ApplicationRange != BaseUnitApplicationRange.CoolerCondensingUnit && (uint)m.family.TechnologyType != 0).ToList();
+                selection = selection.Where(m => m.ApplicationRange != BaseUnitApplicationRange.CoolerCondensingUnit && m.family.TechnologyType != TechnologyType.NotSet).ToList();
 
                 if (project.View == ProductGroup.CondensingUnits)
                 {
