@@ -239,10 +239,10 @@ namespace SelectBusiness.Concrete
                 switch (project.SpeedTypeIndex)
                 {
                     case 0: // Hertz
-                        settings.Speed = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, (int)settings.PowerFrequency, nominalSpeed);
+                        settings.Speed = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, settings.PowerFrequency, nominalSpeed);
                         break;
                     case 1: // RPM
-                        settings.Speed = (decimal) UnitConversions.ConvertHzToRpm((double)settings.Speed, (int)settings.PowerFrequency, nominalSpeed);
+                        settings.Speed = (decimal) UnitConversions.ConvertHzToRpm((double)settings.Speed, settings.PowerFrequency, nominalSpeed);
                         break;
                 }
             }
@@ -251,7 +251,7 @@ namespace SelectBusiness.Concrete
             decimal actualDesiredFrequency = settings.Speed;
             if (settings.SpeedTypeIndex == (int)SpeedType.SpeedTypeRpm)
             {
-                actualDesiredFrequency = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, (int)settings.PowerFrequency, nominalSpeed);
+                actualDesiredFrequency = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, settings.PowerFrequency, nominalSpeed);
             }
             
             // The model's nominal speed wins over the client's value.
@@ -1163,7 +1163,7 @@ namespace SelectBusiness.Concrete
         public void SetConditionsSettings(Guid userId, ConditionsSettingsViewModel settings, MeasurementUnits units)
         {
             ProjectModel project = this.GetCurrentProject(userId, false);
-            double nominalSpeed = (double)settings.NominalSpeed;
+            double nominalSpeed = settings.NominalSpeed;
             project.View = settings.View;
             if (settings.BaseModel != null)
             {
@@ -1246,10 +1246,10 @@ namespace SelectBusiness.Concrete
                 switch (project.SpeedTypeIndex)
                 {
                     case (int)SpeedType.SpeedTypeHz:
-                        settings.SpeedHz = (Double) UnitConversions.ConvertRpmToHz((double)settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
+                        settings.SpeedHz = UnitConversions.ConvertRpmToHz(settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
                         break;
                     case (int)SpeedType.SpeedTypeRpm:
-                        settings.SpeedHz = (Double) UnitConversions.ConvertHzToRpm((double)settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
+                        settings.SpeedHz = UnitConversions.ConvertHzToRpm(settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
                         break;
                 }
             }
@@ -1257,7 +1257,7 @@ namespace SelectBusiness.Concrete
             double speed = settings.SpeedHz;
             if (settings.SpeedTypeIndex == (int)SpeedType.SpeedTypeRpm)
             {
-                speed = UnitConversions.ConvertRpmToHz((double)settings.SpeedHz, settings.PowerFrequency, nominalSpeed);
+                speed = UnitConversions.ConvertRpmToHz(settings.SpeedHz, settings.PowerFrequency, nominalSpeed);
             } 
             project.SpeedHz = speed;
 
