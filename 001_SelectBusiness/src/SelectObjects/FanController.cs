@@ -78,8 +78,7 @@ namespace SelectBusiness.SelectObjects
             {
                 // Load is passed as the first axis and ambient as the second, the reverse order of
                 // this method's own parameters.
-                var relativefanspeed = ToolBox.interpolateXY(load, ambient, Ambients, RelativeCompSpeed, Data);
-                return relativefanspeed;
+                return ToolBox.interpolateXY(load, ambient, Ambients, RelativeCompSpeed, Data);
             }
             catch (Exception)
             {

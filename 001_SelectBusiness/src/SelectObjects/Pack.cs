@@ -298,8 +298,7 @@ namespace SelectBusiness.SelectObjects
         /// </summary>
         private static bool isDiff(BaseModel b1, BaseModel b2, ProductClass prodCat, Params defaultParam)
         {
-            bool returnVal = ((b1.baseName() != b2.baseName()) && (b1.getPrimaryValue(prodCat, defaultParam) != b2.getPrimaryValue(prodCat, defaultParam)));
-            return returnVal;
+            return ((b1.baseName() != b2.baseName()) && (b1.getPrimaryValue(prodCat, defaultParam) != b2.getPrimaryValue(prodCat, defaultParam)));
         }
     }
 }
