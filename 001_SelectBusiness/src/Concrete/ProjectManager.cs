@@ -229,7 +229,7 @@ namespace SelectBusiness.Concrete
             opConditions.RefrigerantProtocol = settings.UseMidPoint ? GlideRefrigerantProtocol.MidPoint : GlideRefrigerantProtocol.DewPoint;
             // A cap requirement type of 2 means a heating requirement; any other value
             // means cooling power.
-            opConditions.CapRequirementType = settings.CapRequirementType == 2 ? CapacityRequirementType.Heating : CapacityRequirementType.Cooling;
+            opConditions.CapRequirementType = settings.CapRequirementType == (int)CapacityRequirementType.Heating ? CapacityRequirementType.Heating : CapacityRequirementType.Cooling;
 
             // When the speed unit changes, the incoming Speed is still in the old unit, so it is
             // converted to the new one before use.
@@ -239,19 +239,19 @@ namespace SelectBusiness.Concrete
                 switch (project.SpeedTypeIndex)
                 {
                     case 0: // Hertz
-                        settings.Speed = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, (int)settings.PowerFrequency, nominalSpeed);
+                        settings.Speed = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, settings.PowerFrequency, nominalSpeed);
                         break;
                     case 1: // RPM
-                        settings.Speed = (decimal) UnitConversions.ConvertHzToRpm((double)settings.Speed, (int)settings.PowerFrequency, nominalSpeed);
+                        settings.Speed = (decimal) UnitConversions.ConvertHzToRpm((double)settings.Speed, settings.PowerFrequency, nominalSpeed);
                         break;
                 }
             }
 
             // The cap is compared in Hz, so an RPM speed is converted back first.
             decimal actualDesiredFrequency = settings.Speed;
-            if (settings.SpeedTypeIndex == 1) // RPM
+            if (settings.SpeedTypeIndex == (int)SpeedType.SpeedTypeRpm)
             {
-                actualDesiredFrequency = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, (int)settings.PowerFrequency, nominalSpeed);
+                actualDesiredFrequency = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, settings.PowerFrequency, nominalSpeed);
             }
             
             // The model's nominal speed wins over the client's value.
@@ -267,8 +267,8 @@ namespace SelectBusiness.Concrete
             opConditions.percentLoaded = settings.PercentLoaded;
             // Booster and economizer both require a compatible model. They switch on with cycle
             // option 0 and EVI setup option 0.
-            opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == 0;
-            opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == 0);
+            opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == (int)SystemCycleOptions.BoosterSystem;
+            opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == (int)MusselEviSetupOptions.EconomizerHX);
             opConditions.FlashTankAbsPressure = UnitConversions.ConvertToSI((Double) settings.FlashTankPressure, Params.EvapPressure, units);
             // DeltaTEconomizer and EconomizerSuperHeat must have values, because .Value is read
             // unconditionally.
@@ -641,8 +641,8 @@ namespace SelectBusiness.Concrete
             opConditions.useSGR = settings.UseSGR;
             opConditions.CapRequirementType = settings.SelectedCapRequirementType;
 
-            opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == 0;
-            opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == 0);
+            opConditions.useBoosterCycle = (baseModel != null && baseModel.IsBoosterCycleCompatible) && settings.CycleOptionSelection == (int)SystemCycleOptions.BoosterSystem;
+            opConditions.useEconomizer = baseModel != null && baseModel.IsNewCoolMediumTemp && baseModel != null && baseModel.isEVI() && (settings.EviSetupFilterIndex == (int)MusselEviSetupOptions.EconomizerHX);
             opConditions.FlashTankAbsPressure = UnitConversions.ConvertToSI((Double) settings.InputFlashTankPressure, Params.EvapPressure, units);
             opConditions.deltaTHX = UnitConversions.ConvertToSI((Double) settings.DeltaTEconomizer, Params.TempDiff, units);
             opConditions.HXsh = UnitConversions.ConvertToSI((Double) settings.EconomizerSuperHeat, Params.TempDiff, units);
@@ -704,7 +704,7 @@ namespace SelectBusiness.Concrete
             // disagrees with it.
             if (baseModel != null && baseModel.isVariableSpeed() && baseModel.IsSynchronous() != settings.IsSynchronous && baseModel.IsSynchronous())
             {
-                settings.SpeedTypeIndex = 1;
+                settings.SpeedTypeIndex = (int)SpeedType.SpeedTypeRpm;
             }
 
             if (settings.SpeedTypeIndex != project.SpeedTypeIndex)
@@ -722,7 +722,7 @@ namespace SelectBusiness.Concrete
             }
 
             decimal actualDesiredFrequency = settings.Speed;
-            if (settings.SpeedTypeIndex == 1) // RPM
+            if (settings.SpeedTypeIndex == (int)SpeedType.SpeedTypeRpm)
             {
                 actualDesiredFrequency = (decimal) UnitConversions.ConvertRpmToHz((double)settings.Speed, (int)settings.SelectedPowerFrequency, nominalSpeed);
             }
@@ -1163,7 +1163,7 @@ namespace SelectBusiness.Concrete
         public void SetConditionsSettings(Guid userId, ConditionsSettingsViewModel settings, MeasurementUnits units)
         {
             ProjectModel project = this.GetCurrentProject(userId, false);
-            double nominalSpeed = (double)settings.NominalSpeed;
+            double nominalSpeed = settings.NominalSpeed;
             project.View = settings.View;
             if (settings.BaseModel != null)
             {
@@ -1245,19 +1245,19 @@ namespace SelectBusiness.Concrete
                 project.SpeedTypeIndex = settings.SpeedTypeIndex;
                 switch (project.SpeedTypeIndex)
                 {
-                    case 0: // Hertz
-                        settings.SpeedHz = (Double) UnitConversions.ConvertRpmToHz((double)settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
+                    case (int)SpeedType.SpeedTypeHz:
+                        settings.SpeedHz = UnitConversions.ConvertRpmToHz(settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
                         break;
-                    case 1: // RPM
-                        settings.SpeedHz = (Double) UnitConversions.ConvertHzToRpm((double)settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
+                    case (int)SpeedType.SpeedTypeRpm:
+                        settings.SpeedHz = UnitConversions.ConvertHzToRpm(settings.SpeedHz, settings.PowerFrequency, settings.NominalSpeed);
                         break;
                 }
             }
             // project.SpeedHz holds Hz, so an RPM input is converted back.
             double speed = settings.SpeedHz;
-            if (settings.SpeedTypeIndex == 1) // RPM
+            if (settings.SpeedTypeIndex == (int)SpeedType.SpeedTypeRpm)
             {
-                speed = UnitConversions.ConvertRpmToHz((double)settings.SpeedHz, settings.PowerFrequency, nominalSpeed);
+                speed = UnitConversions.ConvertRpmToHz(settings.SpeedHz, settings.PowerFrequency, nominalSpeed);
             } 
             project.SpeedHz = speed;
 
@@ -1465,7 +1465,7 @@ namespace SelectBusiness.Concrete
             // Option 0 is the booster cycle.
             ProjectModel project = this.GetCurrentProject(userId);
             project.CycleOptionIndex = (int) cycleOption;
-            project.UseBoosterCycle = project.CycleOptionIndex == 0;
+            project.UseBoosterCycle = project.CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem;
             this.UpdateCurrentProject(project, userId);
         }
 
@@ -2468,7 +2468,7 @@ namespace SelectBusiness.Concrete
                     BaseModel baseModel = this._selectData.GetCondensingUnitByIndex(cu.Index);
                     // The && operator evaluates calculate before getValue reads the capacity, so
                     // the operand order matters.
-                    if((int)baseModel.calculate(opconds, ProductClass.CondUnit) < 8 && Rounding.KRound(baseModel.getValue(Params.Capacity), Params.Capacity) >= requirement) {
+                    if(baseModel.calculate(opconds, ProductClass.CondUnit) < ErrorCode.FirstFatalError && Rounding.KRound(baseModel.getValue(Params.Capacity), Params.Capacity) >= requirement) {
                         return false;
                     }
                 }
@@ -3067,16 +3067,16 @@ namespace SelectBusiness.Concrete
                         {
                             // Booster-compatible compressors follow the cycle option, where option
                             // 0 is the booster cycle, as in SetSelectedCycleOption.
-                            project.UseBoosterCycle = (project.CycleOptionIndex == 0);
-                            opConditions.useBoosterCycle = (project.CycleOptionIndex == 0);
+                            project.UseBoosterCycle = (project.CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem);
+                            opConditions.useBoosterCycle = (project.CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem);
                         }
 
                         // This applies only when a model was picked where none was stored. A
                         // synchronous compressor then switches the speed input from Hz (0) to RPM
                         // (1) and takes the model's nominal speed. The stored speed value is not
                         // converted here.
-                        if(optCopsUpdated && currentCompressor.IsSynchronous() && project.SpeedTypeIndex == 0) {
-                            project.SpeedTypeIndex = 1;
+                        if(optCopsUpdated && currentCompressor.IsSynchronous() && project.SpeedTypeIndex == (int)SpeedType.SpeedTypeHz) {
+                            project.SpeedTypeIndex = (int)SpeedType.SpeedTypeRpm;
                             project.NominalSpeed = currentCompressor.NominalSpeed;
                         }
                     }
@@ -3282,7 +3282,7 @@ namespace SelectBusiness.Concrete
         public void ResetDefaults(Guid userId)
         {
             ProjectModel project = this.GetCurrentProject(userId);
-            project.ErpFilterIndex = 1;
+            project.ErpFilterIndex = (int)ErpFilterOptions.ErpCompliantModels;
             this.UpdateCurrentProject(project, userId);
         }
 

@@ -266,7 +266,7 @@ namespace SelectBusiness.Models
             CondensingUnitSelectionListDataColumns = defaultColumns.Select(columnParam => new SelectionListColumn(columnParam)).ToArray();
             ComponentSelectionListDataColumns = DefaultObbemexColumns.Select(columnParam => new SelectionListColumn(columnParam)).ToArray();
 
-            CapRequirementType = 1;
+            CapRequirementType = (int)CapacityRequirementType.Cooling;
             PowerFrequency = 50;
             // First pass only. Refrigerant and power supply are chosen again below with fallbacks,
             // but SelectedRefrigerantIndexes comes only from this first refrigerant lookup.
@@ -449,7 +449,7 @@ namespace SelectBusiness.Models
 
             DayElectricityCost = 1m;
             NightElectricityCost = 1m;
-            ErpFilterIndex = 1;
+            ErpFilterIndex = (int)ErpFilterOptions.ErpCompliantModels;
             // Writing the conditions back also recalculates the cycle. SetCVDefaults then reads
             // them again, so the CV defaults go on top of these values.
             SetOperatingConditions(opConditions);

@@ -110,8 +110,8 @@ namespace SelectBusiness.ViewModels {
       ShowComponentManufacturerFilter = conditions.ShowComponentManufacturerFilter;
       // CapRequirementType 1 shows the cooling field and 2 the heating field. Any other value
       // shows neither.
-      ShowCoolingReqCapacity = conditions.View == ProductGroup.Compressors && conditions.CapRequirementType == 1;
-      ShowHeatingReqCapacity = conditions.View == ProductGroup.Compressors && conditions.CapRequirementType == 2;
+      ShowCoolingReqCapacity = conditions.View == ProductGroup.Compressors && conditions.CapRequirementType == (int)CapacityRequirementType.Cooling;
+      ShowHeatingReqCapacity = conditions.View == ProductGroup.Compressors && conditions.CapRequirementType == (int)CapacityRequirementType.Heating;
       ShowRequiredPressureDiff = conditions.View == ProductGroup.Components && (conditions.BaseModel?.IsSolenoid ?? false);
       // These flags read SelectedFamilyType rather than BaseModel, so they follow the chosen
       // family type.
@@ -142,8 +142,8 @@ namespace SelectBusiness.ViewModels {
       // && binds tighter than ||. The panel shows for a booster-compatible model with cycle option
       // 0, or for a Mussel compressor with EVI setup index 0.
       ShowExtendedOperatingConditions = (conditions.View == ProductGroup.Compressors || conditions.View == ProductGroup.CondensingUnits) &&
-        ((conditions.BaseModel?.IsBoosterCycleCompatible ?? false) && conditions.CycleOptionIndex == 0
-        || (conditions.BaseModel?.IsMusselCompressor ?? false) && conditions.EviSetupFilterIndex == 0);
+        ((conditions.BaseModel?.IsBoosterCycleCompatible ?? false) && conditions.CycleOptionIndex == (int)SystemCycleOptions.BoosterSystem
+        || (conditions.BaseModel?.IsMusselCompressor ?? false) && conditions.EviSetupFilterIndex == (int)MusselEviSetupOptions.EconomizerHX);
       // Components with a transcritical valve or transcritical heat reclaim always show
       // transcritical conditions. CO2 TL compressors instead compare the condensing input with the
       // refrigerant's critical point.
