@@ -261,24 +261,20 @@ namespace SelectDesktop.ViewModels
             {
                 DrawingViewModel drawing = (DrawingViewModel)parameter;
                 // An exception from LoadDrawing is logged and leaves no drawing shown.
+                Stream pdf = null;
                 try
                 {
-                    var pdf = ImageProvider.LoadDrawing(drawing);
-                    if (drawing.DisplayName != DrawingName)
-                    {
-                        return;
-                    }
-                    DrawingPdf = pdf;
+                    pdf = ImageProvider.LoadDrawing(drawing);
                 }
                 catch (Exception e)
                 {
                     e.ToDebugLog();
-                    if (drawing.DisplayName != DrawingName)
-                    {
-                        return;
-                    }
-                    DrawingPdf = null;
                 }
+                if (drawing.DisplayName != DrawingName)
+                {
+                    return;
+                }
+                DrawingPdf = pdf;
             }
             else
             {
