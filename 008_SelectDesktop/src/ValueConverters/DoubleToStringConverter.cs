@@ -17,6 +17,14 @@ namespace SelectDesktop.ValueConverters
         public int DecimalPlaces { get; set; }
         public bool TrimZeroes { get; set; }
 
+        /// <summary>
+        /// The culture of the language setting, or null when none matches it.
+        /// </summary>
+        private static CultureInfo LanguageCulture()
+        {
+            return CultureInfo.GetCultures(CultureTypes.AllCultures).FirstOrDefault(c => c.TwoLetterISOLanguageName == Properties.Settings.Default.Language);
+        }
+
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             double dblValue = 0.0;
@@ -30,7 +38,7 @@ namespace SelectDesktop.ValueConverters
             }
 
             //Get the current culture
-            var currentCulture = CultureInfo.GetCultures(CultureTypes.AllCultures).FirstOrDefault(c => c.TwoLetterISOLanguageName == Properties.Settings.Default.Language);
+            var currentCulture = LanguageCulture();
 
             // Falls back to a dot when no culture matches the language setting.
             var decimalSeparator = currentCulture != null ? currentCulture.NumberFormat.NumberDecimalSeparator : ".";
@@ -57,7 +65,7 @@ namespace SelectDesktop.ValueConverters
         {
             double dblValue = 0.0;
             // Unparseable text converts back to zero.
-            var currentCulture = CultureInfo.GetCultures(CultureTypes.AllCultures).FirstOrDefault(c => c.TwoLetterISOLanguageName == Properties.Settings.Default.Language);
+            var currentCulture = LanguageCulture();
             double.TryParse((string)value, NumberStyles.Float | NumberStyles.AllowThousands, currentCulture ?? CultureInfo.InvariantCulture, out dblValue);
             return dblValue;
         }
