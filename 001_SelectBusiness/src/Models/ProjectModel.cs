@@ -221,7 +221,6 @@ namespace SelectBusiness.Models
         public ProjectModel(ISelectData data, ProjectModel template)
         {
             _data = data;
-            LegacyFields = new ProjectLegacyFields();
             // ValueInjecter copies properties whose name and type match. Legacy values are then
             // copied separately from the template's LegacyFields when it has them.
             this.InjectFrom(template);
