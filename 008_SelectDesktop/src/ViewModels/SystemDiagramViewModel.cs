@@ -743,17 +743,16 @@ namespace SelectDesktop.ViewModels
 			_loadingInProgress = false;
 			// This is the one recalculation after loading, and it runs with every input in place.
 			StatusUpdated();
-            // Reset after the initial recalculation so that a freshly loaded diagram is not
-            // reported as modified.
-            IsDirtyState = false;
-            // The diagram visibility flags are set after the dirty reset. Their setters call
-            // StatusUpdated again, so the dirty flag is cleared once more after them.
+            // The diagram visibility flags are set before the dirty reset. Their setters call
+            // StatusUpdated again.
             ShowVapourInjection = viewModel.SelectedBaseModel?.BaseModel?.IsEvi == true;
             ShowBoosterCycleDiagram = viewModel.IsNewCoolLTBooster;
             // Exactly one of the default, vapour-injection and booster diagrams is shown when the
             // last two are exclusive. The default diagram appears only when neither of the other
             // two applies.
             ShowDefaultDiagram = !ShowVapourInjection && !ShowBoosterCycleDiagram;
+            // Reset after the recalculations above so that a freshly loaded diagram is not
+            // reported as modified.
             IsDirtyState = false;
         }
 
