@@ -6,12 +6,17 @@ using Xunit;
 
 namespace Select.Tests {
 	public class RefrigerantPropertiesTests {
-		[Fact]
-		public void PropertiesComeThroughTheLibraryAsTheDataLoaderSetsItUp() {
-			// as SelectData: load the library from the data folder, initialise, then build each refrigerant
+		// as SelectData: load the library from the data folder, then initialise
+		static void LoadFromDataFolder() {
 			string data = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "007_FileReader", "Data", "CUSTOMER")) + @"\";
 			Assert.NotEqual(0, Aserep.Load(data));
 			Refrigerant.initialise(data);
+		}
+
+		[Fact]
+		public void PropertiesComeThroughTheLibraryAsTheDataLoaderSetsItUp() {
+			// as SelectData: load and initialise, then build each refrigerant
+			LoadFromDataFolder();
 			var co2 = new Refrigerant("R744", 1.3, 1, 'N', 1);
 			var r134a = new Refrigerant("R134a", 1.1, 2, 'N', 2);
 
@@ -29,9 +34,7 @@ namespace Select.Tests {
 
 		[Fact]
 		public void SecantSearchesReturnTheStartTemperatureWhenItAlreadyMatches() {
-			string data = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "007_FileReader", "Data", "CUSTOMER")) + @"\";
-			Assert.NotEqual(0, Aserep.Load(data));
-			Refrigerant.initialise(data);
+			LoadFromDataFolder();
 			var r134a = new Refrigerant("R134a", 1.1, 2, 'N', 2);
 			// each search's second start point is 0.1 K off saturation; a target taken there matches at once
 			double p = r134a.p1_p_D(40), tD = r134a.p1_t_D(p), tB = r134a.p1_t_B(p);
