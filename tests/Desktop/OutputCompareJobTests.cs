@@ -48,5 +48,30 @@ namespace Select.Tests.Desktop {
 			Assert.Contains("ZB-X045", csv);
 			Assert.Contains("ZB-X090", csv);
 		}
+
+		/// <summary>A model's Capacity table of the given rows at -10 °C; the first cell an engineering-limit point when asked.</summary>
+		private static TablesViewModel CapacityTable(int rows, bool engineering) {
+			var table = new TableViewModel { TableType = ProductClass.Compressor, ViewParameter = "Capacity", DisplayName = "Capacity", Unit = "kW", ColumnHeaders = { "-10.0" } };
+			for (int i = 0; i < rows; i++)
+				table.RowData.Add(new TableRowViewModel { Header = (30 + 5 * i).ToString("0.0", CultureInfo.InvariantCulture), RowValues = { (4 - 0.5 * i).ToString("0.00", CultureInfo.InvariantCulture) },
+					ErrorValues = { (engineering && i == 0 ? ErrorCode.Engineering : ErrorCode.NoError).ToString() }, CellContentCanBeShown = { true } });
+			return new TablesViewModel { HasEngineeringPoints = engineering, Tables = { table } };
+		}
+
+		private string MultiTablesCsv(params TablesViewModel[] tables) {
+			R134aProject.Compressor(_w, "ZB-X045");
+			var conditions = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId);
+			var models = new[] { "ZB-X045", "ZB-X090" }.Select(m => new BaseModelViewModel { Name = m, IsOfficialModel = true, Refrigerant = new RefrigerantViewModel { Name = "R134a" }, PowerSupplyName = "380-420V/3/50Hz" }).ToList();
+			return _w.SpreadsheetGenerator(conditions.CSVFormat).GenerateMultiTablesReportCsv(tables.ToList(), conditions, models, _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+		}
+
+		[Fact]
+		public void EngineeringPointsOfTheFirstModelAreMarkedWhenTheSecondHasNone() {
+			var csv = MultiTablesCsv(CapacityTable(2, true), CapacityTable(2, false));
+
+			Assert.Contains("\"4.00*\"", csv);
+			Assert.DoesNotContain("&", csv);
+			Assert.Contains("[key.Warning_OpPointOutsideReleasedLimitEng]", csv);
+		}
 	}
 }

@@ -1444,9 +1444,9 @@ namespace SelectBusiness.Concrete
                 {
                     var headerCollection = new Dictionary<string, string>();
                     var table = tables[j].Tables[i];
-                    // Overwritten on every entry, so only the last TablesViewModel decides whether
-                    // the engineering warning footnote is written.
-                    hasEngineeringPoints = tables[j].HasEngineeringPoints;
+                    // Any TablesViewModel with engineering points sets it, so the engineering
+                    // warning footnote is written.
+                    hasEngineeringPoints |= tables[j].HasEngineeringPoints;
                     var model = string.Empty;
                     var unit = string.Empty;
                     // Model headers are written only for entries that have a matching model and
