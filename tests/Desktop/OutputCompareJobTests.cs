@@ -73,5 +73,12 @@ namespace Select.Tests.Desktop {
 			Assert.DoesNotContain("&", csv);
 			Assert.Contains("[key.Warning_OpPointOutsideReleasedLimitEng]", csv);
 		}
+
+		[Fact]
+		public void AShorterTableIsPaddedWithBlankRows() {
+			var csv = MultiTablesCsv(CapacityTable(3, false), CapacityTable(2, false));
+
+			Assert.Contains("\"40.0\",\"3.00\",,\"\",\"\",,", csv);
+		}
 	}
 }

@@ -1625,9 +1625,9 @@ namespace SelectBusiness.Concrete
 
                 foreach (TableViewModel table in tables)
                 {
-                    // RowData[i] is read before the bounds check in the next branch, so a table
-                    // shorter than the longest one must not reach this line with i past its end.
-                    if (table.RowData[i].IsTranscritHeader && table.TableType != ProductClass.CondUnit && !addedTgcHead)
+                    // A table shorter than the longest one skips to the padding branch once i is
+                    // past its end.
+                    if (i < table.RowData.Count && table.RowData[i].IsTranscritHeader && table.TableType != ProductClass.CondUnit && !addedTgcHead)
                     {
                         isTColRow = true;
                         // setTableRowEmpty clears the passed row in place and returns that same
