@@ -80,5 +80,35 @@ namespace Select.Tests.Desktop {
 
 			Assert.Contains("\"40.0\",\"3.00\",,\"\",\"\",,", csv);
 		}
+
+		[Fact]
+		public void TheTranscriticalMarkerRowLeavesTheTablesRowsAsTheyWere() {
+			// the two transcritical models: their tables carry a "Tgc" marker row before 35 °C
+			var s = _w.NewProject();
+			s.SelectFamilies(70);
+			s.Select("MTC-X150");
+			var vmf = _w.ViewModelFactory;
+			var selected = vmf.GetSelectedBaseModelForCurrentProject(_w.UserId);
+			var supply = vmf.GetAvailablePowerSupplies().Find(p => p.Index == selected.PowerSupplyIndex);
+			var other = vmf.GetSelectionListForCustomCondition(_w.UserId, 0, false, selected.Refrigerant, supply).AllCompressors.Single(c => c.BaseModelName == "MTC-X200");
+			var models = new List<BaseModelViewModel> {
+				new BaseModelViewModel { Index = selected.Index, Name = selected.Name, Refrigerant = selected.Refrigerant, PowerSupplyIndex = supply.Index, PowerSupplyName = supply.Name },
+				new BaseModelViewModel { Index = other.BaseModelIndex, Name = other.BaseModelName, Refrigerant = selected.Refrigerant, PowerSupplyIndex = supply.Index, PowerSupplyName = supply.Name } };
+			var tables = vmf.GetTablesViewForOutputComparison(_w.UserId, models[0], models[1], new List<Params> { Params.Capacity });
+			var firstRow = tables[0].Tables[0].RowData[0];
+			string header = firstRow.Header, values = string.Join("|", firstRow.RowValues);
+
+			var csv = _w.SpreadsheetGenerator(s.Conditions.CSVFormat).GenerateMultiTablesReportCsv(tables, vmf.GetConditionsSettingsForCurrentProject(_w.UserId), models, "", "");
+
+			Assert.Contains("\"Tgc\"", csv);
+			Assert.Equal(header, firstRow.Header);
+			Assert.Equal(values, string.Join("|", firstRow.RowValues));
+
+			// a marker on the first row: that row is still written after the marker
+			var first = CapacityTable(2, false);
+			var second = CapacityTable(2, false);
+			first.Tables[0].RowData[0].IsTranscritHeader = second.Tables[0].RowData[0].IsTranscritHeader = true;
+			Assert.Contains("\"Tgc\",\"\",,\"Tgc\",\"\",,\n\"30.0\",\"4.00\",,\"30.0\",\"4.00\",,", MultiTablesCsv(first, second).Replace("\r", ""));
+		}
 	}
 }

@@ -1630,9 +1630,8 @@ namespace SelectBusiness.Concrete
                     if (i < table.RowData.Count && table.RowData[i].IsTranscritHeader && table.TableType != ProductClass.CondUnit && !addedTgcHead)
                     {
                         isTColRow = true;
-                        // setTableRowEmpty clears the passed row in place and returns that same
-                        // instance, so RowData[0] of this table ends up blank with the header
-                        // "Tgc" for any later use of it.
+                        // setTableRowEmpty returns a blank copy of the passed row, so RowData[0]
+                        // of this table keeps its header and values.
                         var tgcRow = setTableRowEmpty(table.RowData[0]);
                         tgcRow.Header = "Tgc";
                         strCsv.Append(GenerateTableRowCsv(tgcRow, string.Empty, false));
@@ -1644,8 +1643,8 @@ namespace SelectBusiness.Concrete
                     else
                     {
                         // Shorter tables are padded with a blanked copy of their first row so
-                        // every table keeps its column positions; this overwrites RowData[0] in
-                        // place, and an empty RowData would throw here.
+                        // every table keeps its column positions; an empty RowData would throw
+                        // here.
                         strCsv.Append(GenerateTableRowCsv(setTableRowEmpty(table.RowData[0]), string.Empty, false));
                     }
 
@@ -1668,12 +1667,12 @@ namespace SelectBusiness.Concrete
 
         private TableRowViewModel setTableRowEmpty(TableRowViewModel row)
         {
-            row.Header = string.Empty;
+            var emptyRow = new TableRowViewModel { ErrorValues = row.ErrorValues, CellContentCanBeShown = row.CellContentCanBeShown };
             for (var i = 0; i < row.RowValues.Count; i++)
             {
-                row.RowValues[i] = string.Empty;
+                emptyRow.RowValues.Add(string.Empty);
             }
-            return row;
+            return emptyRow;
         }
 
         public string GenerateAnnualRunningCostReportCsv(AnnualRunningCostViewModel annualRunningCost, AnnualRunningCostViewModel comparison, ConditionsSettingsViewModel conditions, string dataVersion, MeasurementUnits units)
