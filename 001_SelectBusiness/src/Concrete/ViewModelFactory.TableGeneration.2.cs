@@ -295,7 +295,6 @@ namespace SelectBusiness.Concrete
                             tableModel.Unit = "Hz";
                         }
                         // set flag to indicate this table contains engineering points
-                        tables.HasEngineeringPoints = false;
                         if (tableModel.RowData.FirstOrDefault(x => x.ErrorValues.Contains(ErrorCode.Engineering.ToString())) != null)
                         {
                             tables.HasEngineeringPoints = true;

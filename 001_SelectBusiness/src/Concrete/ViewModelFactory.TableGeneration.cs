@@ -317,7 +317,6 @@ namespace SelectBusiness.Concrete
                         }
                         #endregion
 
-                        tablesViewModel.HasEngineeringPoints = false;
                         // Any cell in any row carrying the Engineering error name sets the flag.
                         if (viewModel.RowData.FirstOrDefault(x => x.ErrorValues.Contains(ErrorCode.Engineering.ToString())) != null)
                         {
