@@ -92,6 +92,20 @@ namespace Select.Tests.Desktop {
 		}
 
 		[Fact]
+		public void CreatedCustomLoadsAreFoundAtTheirLocation() {
+			var s = R134aProject.Unit(_w, "UB-X045");
+			// the project's default loads with July changed, stored through CreateCustomLoadsForUser
+			var loads = _w.ViewModelFactory.GetCustomLoadsForCurrentProject(_w.UserId, 5, 60);
+			loads.Intervals[6].DayLoad = 3;
+			_w.CustomDataManager.CreateCustomLoadsForUser(_w.UserId, loads);
+			try {
+				Assert.Equal(3m, _w.ViewModelFactory.GetCustomLoadsForCurrentProject(_w.UserId, 5, 60).Intervals[6].DayLoad);
+			} finally {
+				_w.CustomDataManager.DeleteCustomLoadsForLocation(_w.UserId, s.Location);
+			}
+		}
+
+		[Fact]
 		public void CustomUnitIsSelectedLikeTheUnitItCopies() {
 			var s = R134aProject.Unit(_w, "UB-X045");
 			var unit = _w.DataManager.CondensingUnits.Single(u => u.modelName == "UB-X045");

@@ -209,11 +209,12 @@ namespace SelectBusiness.Concrete
         /// <param name="customLoads">Custom loads</param>
         public void CreateCustomLoadsForUser(Guid userId, CustomLoadsViewModel customLoads)
         {
-            // Location is not set here, unlike the create path in UpdateCustomLoads, so these
-            // loads cannot match a later lookup by location.
+            // Location is set as in the create path of UpdateCustomLoads, so these loads match a
+            // later lookup by location.
             var newLoads = new CustomLoadsModel
                 {
                     UserId = customLoads.UserId,
+                    Location = customLoads.Location
                 };
 
             foreach (var loadModel in customLoads.Intervals)
