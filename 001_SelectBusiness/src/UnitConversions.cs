@@ -335,6 +335,28 @@ namespace SelectBusiness
                         outputValue = dataValue;
                     }
                     break;
+                case Params.VolumeMass:
+                    if (conversionUnits == MeasurementUnits.Imperial)
+                    {
+                        // ft³/lb back to dm³/kg, so 1 ft³/lb becomes 62.428 dm³/kg.
+                        outputValue = dataValue * 62.428;
+                    }
+                    else
+                    {
+                        outputValue = dataValue;
+                    }
+                    break;
+                case Params.EnergyMass:
+                    if (conversionUnits == MeasurementUnits.Imperial)
+                    {
+                        // Btu/lb back to kJ/kg, so 42.99 Btu/lb becomes 100 kJ/kg.
+                        outputValue = dataValue / 0.429923;
+                    }
+                    else
+                    {
+                        outputValue = dataValue;
+                    }
+                    break;
                 case Params.SystemChargeInputDiameter:
                     if (conversionUnits == MeasurementUnits.Imperial)
                     {

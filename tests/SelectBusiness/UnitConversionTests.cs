@@ -52,6 +52,8 @@ namespace Select.Tests {
 				Assert.Equal("lb/h", UnitConversions.GetUnitForParam(p, MeasurementUnits.Imperial));
 				Assert.Equal(250.0, UnitConversions.ConvertToSI(UnitConversions.ConvertFromSI(250, p, MeasurementUnits.Imperial), p, MeasurementUnits.Imperial), 9);
 			}
+			foreach (var p in new[] { Params.EnergyMass, Params.VolumeMass })
+				Assert.Equal(38.0, UnitConversions.ConvertToSI(UnitConversions.ConvertFromSI(38, p, MeasurementUnits.Imperial), p, MeasurementUnits.Imperial), 9);
 			Assert.Equal("kW", UnitConversions.GetUnitForParam(Params.Power, MeasurementUnits.Imperial));
 			Assert.Equal(7.5, UnitConversions.ConvertFromSI(7.5, Params.Power, MeasurementUnits.Imperial));
 			Assert.Equal("x", UnitConversions.GetUnitForParam(Params.TechData, MeasurementUnits.Imperial, "x"));
