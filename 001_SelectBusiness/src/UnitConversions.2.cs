@@ -114,7 +114,8 @@ namespace SelectBusiness
 				case SelectObjects.Params.Volume:
 					if (conversionUnits == SelectObjects.MeasurementUnits.Imperial)
 					{
-						return dataValue * 11.5;
+						// Labelled m³/h in every unit system (GetUnitForParam), so not scaled.
+						return dataValue;
 					}
 					else
 					{
@@ -251,7 +252,8 @@ namespace SelectBusiness
 				case SelectObjects.Params.Volume:
 					if (conversionUnits == SelectObjects.MeasurementUnits.Imperial)
 					{
-						return dataValue / 11.5;
+						// Shown in m³/h in every unit system, so not scaled back.
+						return dataValue;
 					}
 					else
 					{

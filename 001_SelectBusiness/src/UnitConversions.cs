@@ -133,7 +133,8 @@ namespace SelectBusiness
                 {
                     if (conversionUnits == MeasurementUnits.Imperial)
                     {
-                        outputValue = dataValue * 11.5;
+                        // Labelled m³/h in every unit system (GetUnitForParam), so not scaled.
+                        outputValue = dataValue;
                     }
                     else
                     {
@@ -317,7 +318,8 @@ namespace SelectBusiness
                     {
                         if (conversionUnits == MeasurementUnits.Imperial)
                         {
-                            outputValue = dataValue / 11.5;
+                            // Shown in m³/h in every unit system, so not scaled back.
+                            outputValue = dataValue;
                         }
                         else
                         {

@@ -54,6 +54,8 @@ namespace Select.Tests {
 			}
 			foreach (var p in new[] { Params.EnergyMass, Params.VolumeMass })
 				Assert.Equal(38.0, UnitConversions.ConvertToSI(UnitConversions.ConvertFromSI(38, p, MeasurementUnits.Imperial), p, MeasurementUnits.Imperial), 9);
+			Assert.Equal("m³/h", UnitConversions.GetUnitForParam(Params.Volume, MeasurementUnits.Imperial));
+			Assert.Equal(12.0, UnitConversions.ConvertFromSI(12, Params.Volume, MeasurementUnits.Imperial));
 			Assert.Equal("kW", UnitConversions.GetUnitForParam(Params.Power, MeasurementUnits.Imperial));
 			Assert.Equal(7.5, UnitConversions.ConvertFromSI(7.5, Params.Power, MeasurementUnits.Imperial));
 			Assert.Equal("x", UnitConversions.GetUnitForParam(Params.TechData, MeasurementUnits.Imperial, "x"));
