@@ -81,10 +81,9 @@ namespace R744SystemCore
                             {
                                 if (packItem.compType == CompressorFam.Scroll)
                                 {
-                                    // capacity still holds the previous assignment here, so a
-                                    // value of 50 gives a minimum of 5; capacity is overwritten
-                                    // with the full-load value further down.
-                                    packItem.minCapacity = packItem.capacity * 0.1;
+                                    // A tenth of the full-load point just calculated, so 50 gives a
+                                    // minimum of 5.
+                                    packItem.minCapacity = packItem.comp.getValue(Params.Capacity) * 0.1;
                                     packItem.maxSpeed = 100;
                                     packItem.speedload = 100;
                                     packItem.minSpeed = 10;

@@ -108,6 +108,22 @@ namespace Select.Tests.R744SystemCore {
 		}
 
 		[Fact]
+		public void ScrollVariableLTPackRunsDownToATenthOfItsFullLoad() {
+			// BoosterMain's default LT pack: scroll, the variable model at full load and its range 10..100 %
+			var input = new BoosterSystem.InputParameters {
+				LT_RequiredEvapCapacity = 10, LT_EvaporatingTemperature = -35, LT_EvaporatorSuperHeat = 10, MT_EvaporatingTemperature = -5,
+				ReceiverAbsPresssure = 40, GasCoolerOrCondensingPressure = 90, CoolGasOrLiquidTemperature = 35
+			};
+			var booster = new BoosterSystem(Data.GetRefrigerantByDisplayName("R744"), input);
+			var variable = new PackItem(Data.Compressors.First(c => c.modelName == "ZOD-X060"), PackType.Variable, CompressorFam.Scroll);
+			var lt = new List<PackItem> { variable, null };
+
+			Assert.Equal(ErrorCode.NoError, booster.calculatePackItemData(lt, booster.getLTConditions(), Side.LowTemp));
+			Assert.True(variable.maxCapacity > 0);
+			Assert.Equal(variable.maxCapacity / 10, variable.minCapacity, 6);
+		}
+
+		[Fact]
 		public void ConditionOutsideEveryModelsEnvelopeGivesItsErrorCode() {
 			// the LT models run from -50 to -20 °C evaporating: at -10 °C none can take the load
 			var input = new BoosterSystem.InputParameters {
