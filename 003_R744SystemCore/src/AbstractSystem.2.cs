@@ -73,6 +73,14 @@ namespace R744SystemCore
                                 // left at that end so its capacity and RequiredHzSpeed can be read
                                 // as the minimum.
                                 packItem.ErrorCode = packItem.comp.getEndSpeed(cond, default(ProductClass), -1);
+                                if (packItem.ErrorCode < ErrorCode.FirstFatalError)
+                                {
+                                    packItem.minCapacity = packItem.comp.getValue(Params.Capacity);
+                                    packItem.minSpeed = packItem.comp.RequiredHzSpeed;
+                                    // The high speed end's code is kept as well, so a failure
+                                    // there takes the failure branch below.
+                                    packItem.ErrorCode = packItem.comp.getEndSpeed(cond, default(ProductClass), 1);
+                                }
                             }
 
                             // Codes below FirstFatalError count as usable results; this relies on
@@ -90,12 +98,6 @@ namespace R744SystemCore
                                 }
                                 else
                                 {
-                                    packItem.minCapacity = packItem.comp.getValue(Params.Capacity);
-                                    packItem.minSpeed = packItem.comp.RequiredHzSpeed;
-                                    // The return code of this call is not checked; the maximum
-                                    // values below come from whatever state the compressor is left
-                                    // in.
-                                    packItem.comp.getEndSpeed(cond, default(ProductClass), 1);
                                     packItem.maxSpeed = packItem.comp.RequiredHzSpeed;
                                     packItem.speedload = packItem.maxSpeed;
                                 }
@@ -168,7 +170,12 @@ namespace R744SystemCore
                             {
                                 packItem.minCapacity = packItem.comp.getValue(Params.Capacity);
                                 packItem.minSpeed = packItem.comp.RequiredHzSpeed;
-                                packItem.comp.getEndSpeed(cond, default(ProductClass), 1);
+                                // The high speed end's code is kept as well, so a failure there
+                                // clears the item below.
+                                packItem.ErrorCode = packItem.comp.getEndSpeed(cond, default(ProductClass), 1);
+                            }
+                            if (packItem.ErrorCode < ErrorCode.FirstFatalError)
+                            {
                                 packItem.maxCapacity = packItem.comp.getValue(Params.Capacity);
                                 packItem.maxSpeed = packItem.comp.RequiredHzSpeed;
                                 packItem.maxDischTemp = packItem.comp.getValue(Params.DischargeTemp);

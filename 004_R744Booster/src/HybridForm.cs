@@ -230,8 +230,16 @@ namespace R744Booster
                         {
                             // Non-scroll models are evaluated at two speed ends. The first call's
                             // result is stored as the minimum and the call with 1 as the maximum.
-                            // Only the first call's code is kept in ErrorCode.
+                            // The code of the maximum is kept too, so a failure there takes the
+                            // failure branch below.
                             item.ErrorCode = item.comp.getEndSpeed(cond, ProductClass.Compressor, -1);
+                            if (item.ErrorCode < SelectBusiness.Constant.ErrorModelTooSmall)
+                            {
+                                item.minCapacity = item.comp.getValue(Params.Capacity);
+                                item.minSpeed = item.comp.RequiredHzSpeed;
+
+                                item.ErrorCode = item.comp.getEndSpeed(cond, ProductClass.Compressor, 1);
+                            }
                         }
 
                         if (item.ErrorCode < SelectBusiness.Constant.ErrorModelTooSmall)
@@ -245,10 +253,6 @@ namespace R744Booster
                             }
                             else
                             {
-                                item.minCapacity = item.comp.getValue(Params.Capacity);
-                                item.minSpeed = item.comp.RequiredHzSpeed;
-
-                                item.comp.getEndSpeed(cond, ProductClass.Compressor, 1);
                                 item.maxSpeed = item.comp.RequiredHzSpeed;
                                 item.speedload = item.maxSpeed;
                             }
@@ -317,7 +321,8 @@ namespace R744Booster
                                 item.minCapacity = item.comp.getValue(Params.Capacity);
                                 item.minSpeed = item.comp.RequiredHzSpeed;
 
-                                item.comp.getEndSpeed(cond, ProductClass.Compressor, 1);
+                                // A failure at the maximum is kept, so the item is zeroed below.
+                                item.ErrorCode = item.comp.getEndSpeed(cond, ProductClass.Compressor, 1);
                                 item.maxCapacity = item.comp.getValue(Params.Capacity);
                                 item.maxSpeed = item.comp.RequiredHzSpeed;
                                 item.maxDischTemp = item.comp.getValue(Params.DischargeTemp);
