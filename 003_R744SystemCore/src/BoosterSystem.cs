@@ -1266,7 +1266,8 @@ namespace R744SystemCore
         pcTotalPower *= pcCyclingFactor;
         overallCOPwPC = (mtCapacity + programInput.LT_RequiredEvapCapacity) / (ltPackPower + this.mtTotalPower + pcTotalPower);
         // Percentage gain over the COP without parallel compression. overallCOP is set only when
-        // the PC side is ignored, so this uses whatever value an earlier call left behind.
+        // the PC side is ignored, so this uses the value of an earlier call; BoosterMain's
+        // computeBooster makes that call, with the same packs, before each run with PC.
         withPCImprovement = (overallCOPwPC / overallCOP - 1.0) * 100.0;
         double receiverBubbleTemp = refrigerant.p1_t_B(programInput.ReceiverAbsPresssure);
 

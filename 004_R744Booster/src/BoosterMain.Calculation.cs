@@ -174,6 +174,12 @@ namespace R744Booster
                         //--------------------------------
                         // PCside is in use
                         //--------------------------------
+                        // The system without PC is calculated first, while the PC side is still
+                        // ignored: its COP is what the improvement with PC is measured against.
+                        boosterSystem.AssignSidePack(Side.MediumTemp, mtSideManager.getModels());
+                        boosterSystem.calculateSide(Side.MediumTemp, mtSideManager.OpCond);
+                        boosterSystem.calculateOverAllSystem();
+
                         pcSideManager.OpCond = boosterSystem.getPCConditions();
                         pcSideManager.ClearError();
 

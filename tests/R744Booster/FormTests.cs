@@ -301,6 +301,19 @@ namespace Select.Tests.R744Booster {
 			double withPC = Number(form, "lblSystemCopPC"), withoutPC = Number(form, "lb_SystemCop");
 			Assert.True(withPC > withoutPC);
 			Assert.InRange(Number(form, "lblImprovementVal") - (withPC / withoutPC - 1) * 100, -1, 1);
+
+			// other MT models picked while parallel compression stays on: the COP without it, and the
+			// improvement, are those of the new MT pack (as unticking parallel compression shows)
+			Pick(form, "boxMTvariable", "listMTvariable", null);
+			Pick(form, "boxMTfixed", "listMTfixed", "MTC-X150");
+			withPC = Number(form, "lblSystemCopPC");
+			withoutPC = Number(form, "lb_SystemCop");
+			double improvement = Number(form, "lblImprovementVal");
+			Field<CheckBox>(form, "chkIncludePC").Checked = false;
+			Application.DoEvents();
+			Assert.EndsWith(" x MTC-X150", Text(form, "lb_MtFixedSpeedCompressors"));
+			Assert.Equal(Number(form, "lb_SystemCop"), withoutPC, 0.01);
+			Assert.InRange(improvement - (withPC / Number(form, "lb_SystemCop") - 1) * 100, -1, 1);
 			form.Close();
 		}
 
