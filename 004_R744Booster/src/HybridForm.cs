@@ -448,6 +448,8 @@ namespace R744Booster
             listLTvariable.Clear();
             listLTfixed.Clear();
             ltSideManager.ClearError();
+            // The fixed choice goes with the old list; saving must not read the grid's old row.
+            ltfixedHasBeenClicked = false;
 
             bool isScroll = radScrollLT.Checked;
 
@@ -512,6 +514,7 @@ namespace R744Booster
             // Selections are cleared before the lists, so the manager never points at items no
             // longer shown in the grids.
             mtSideManager.removeModels();
+            mtfixedHasBeenClicked = false;
             listMTvariable.Clear();
             listMTfixed.Clear();
 

@@ -423,5 +423,32 @@ namespace Select.Tests.R744Booster {
 			Assert.Equal(120 / power, Number(form, "lb_SystemCop"), 1);
 			form.Close();
 		}
+
+		private static HybridForm HybridCalculated() {
+			var form = Open(new HybridForm());
+			Pick(form, "boxLTvariable", "listLTvariable", null);
+			Pick(form, "boxLTfixed", "listLTfixed", "ZO-X068");
+			Pick(form, "boxMTvariable", "listMTvariable", null);
+			Pick(form, "boxMTfixed", "listMTfixed", "ZB-X090");
+			Assert.True(Field<Control>(form, "outputGroup").Visible);
+			return form;
+		}
+
+		[Fact]
+		public void HybridSavesAfterACompressorTypeChangeEmptiedThePickedFixedList() {
+			var form = HybridCalculated();
+			// the data set has no stream (4M/6M) high-stage models: both MT lists empty
+			Field<RadioButton>(form, "radStreamMT").Checked = true;
+			Application.DoEvents();
+			string file = Path.GetTempFileName();
+			try {
+				var copy = SaveAndReopen(form, new HybridForm(), file);
+				Assert.True(Field<RadioButton>(copy, "radStreamMT").Checked);
+				copy.Close();
+			} finally {
+				File.Delete(file);
+			}
+			form.Close();
+		}
 	}
 }
