@@ -1466,7 +1466,7 @@ namespace R744Booster
                 ltSideManager.setModel(PackType.Variable, null);
 
                 setLTbox();
-                
+                computeCascade();
                 _cursorManager.Set(this, Cursors.Default);
             }
         }
@@ -1481,7 +1481,7 @@ namespace R744Booster
                 ltSideManager.setModel(PackType.Variable, null);
 
                 setLTbox();
-                
+                computeCascade();
                 _cursorManager.Set(this, Cursors.Default);
             }
         }

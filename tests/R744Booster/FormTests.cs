@@ -450,5 +450,14 @@ namespace Select.Tests.R744Booster {
 			}
 			form.Close();
 		}
+
+		[Fact]
+		public void HybridHidesTheResultsWhenTheLowStageCompressorTypeChanges() {
+			var form = HybridCalculated();
+			Field<RadioButton>(form, "radStreamLT").Checked = true;
+			Application.DoEvents();
+			Assert.False(Field<Control>(form, "outputGroup").Visible);
+			form.Close();
+		}
 	}
 }
