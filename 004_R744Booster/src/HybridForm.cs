@@ -367,7 +367,8 @@ namespace R744Booster
                             // here, which is why the grids show " %" for models that are not
                             // variable speed.
                             item.comp.requiredLoading = 100;
-                            if (item.comp.calculate(cond, ProductClass.Compressor, false) < SelectBusiness.Constant.ErrorModelTooSmall)
+                            item.ErrorCode = item.comp.calculate(cond, ProductClass.Compressor, false);
+                            if (item.ErrorCode < SelectBusiness.Constant.ErrorModelTooSmall)
                             {
                                 item.maxCapacity = item.comp.getValue(Params.Capacity);
                                 item.maxSpeed = 100;
