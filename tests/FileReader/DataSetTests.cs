@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FileReader.Concrete;
+using Select.Tests.Desktop;
 using SelectBusiness.Abstract;
 using SelectBusiness.Concrete;
+using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using Xunit;
 
@@ -60,6 +63,19 @@ namespace Select.Tests.FileReader {
 			Assert.Equal(11.5, mt.getValue(Params.Power), 3);
 			Assert.Equal(138.0, mt.getValue(Params.MassFlow), 1);
 			Assert.InRange(mt.getValue(Params.Capacity), 15, 25);
+		}
+
+		[Fact]
+		public void SelectionListIsSortedOnTheChosenColumn() {
+			var w = new DesktopWiring();
+			w.NewProject().SelectFamilies(69, 81);
+			var project = w.ProjectRepository.GetCurrentProject(w.UserId);
+			var capacity = new SelectionListColumn(Params.Capacity);
+			Func<bool, string[]> names = descending => SelectData.Instance.GetSelectionList(project, new List<CustomFamilyModel>(), capacity, descending).CompressorData.Select(c => c.Name).ToArray();
+
+			// built family by family: ZO-X034 3.4, ZO-X050 5, ZO-X068 6.8 kW, then ZOD-X060 6 kW
+			Assert.Equal(new[] { "ZO-X034", "ZO-X050", "ZOD-X060", "ZO-X068" }, names(false));
+			Assert.Equal(new[] { "ZO-X068", "ZOD-X060", "ZO-X050", "ZO-X034" }, names(true));
 		}
 
 		[Fact]

@@ -767,10 +767,15 @@ namespace FileReader.Concrete
             }
 
 
+            if (sortColumn != null)
+            {
+                list = list.OrderBy(slc => slc.GetSortValue(sortColumn)).ToList();
+            }
+
             if (descending)
             {
-                // This reverses the order in which the selection was built: refrigerant, then
-                // power supply, then custom members. The list is not re-sorted here.
+                // Sorted on sortColumn when one is given; without one, this reverses the order in
+                // which the selection was built: refrigerant, then power supply, then custom members.
                 list.Reverse();
             }
 
