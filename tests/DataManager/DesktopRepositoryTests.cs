@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using DataManager.Concrete;
 using SelectBusiness.Concrete;
 using SelectBusiness.SelectObjects;
@@ -63,6 +65,23 @@ namespace Select.Tests.DataManager {
 
 			Assert.ThrowsAny<Exception>(() => desktop.ProjectFileStoreManager.LoadProject(_userId, file));
 			Assert.Equal("Kept", desktop.ProjectManager.GetProjectDetails(_userId).Title);
+
+			// a file holding another type: the type is refused before anything of it is made
+			using (var stream = File.Create(file)) {
+				new BinaryFormatter().Serialize(stream, new NotAProject());
+			}
+			NotAProject.Made = 0;
+			Assert.ThrowsAny<Exception>(() => desktop.ProjectFileStoreManager.LoadProject(_userId, file));
+			Assert.Equal(0, NotAProject.Made);
+			Assert.Equal("Kept", desktop.ProjectManager.GetProjectDetails(_userId).Title);
+		}
+
+		[Serializable]
+		private class NotAProject {
+			public static int Made;
+
+			[OnDeserialized]
+			private void Deserialized(StreamingContext context) { Made++; }
 		}
 
 		[Fact]

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using FileReader.Concrete;
 using Omu.ValueInjecter;
@@ -49,7 +51,7 @@ namespace DataManager.Concrete
             {
                 try
                 {
-                    var bin = new BinaryFormatter();
+                    var bin = new BinaryFormatter { Binder = new ProjectFileBinder() };
                     projectFile = (ProjectFile) bin.Deserialize(stream);
                 }
                 catch (Exception)
@@ -83,6 +85,25 @@ namespace DataManager.Concrete
             var project = new ProjectModel(_data) {Id = Guid.NewGuid(), UserId = userId, IsAutoSave = true, ErpFilterIndex = (int)ErpFilterOptions.AllModels};
             project.InsertDefaults();
             return project;
+        }
+
+        /// <summary>
+        /// A project file may come from someone else: only ProjectFile and the types of its
+        /// properties are made from it; any other type named in the file is refused.
+        /// </summary>
+        private sealed class ProjectFileBinder : SerializationBinder
+        {
+            private static readonly Type[] AllowedTypes = { typeof(ProjectFile), typeof(ProductGroup), typeof(Guid), typeof(Guid?), typeof(int?), typeof(double?), typeof(decimal?) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = AllowedTypes.FirstOrDefault(t => t.FullName == typeName);
+                if (type == null)
+                {
+                    throw new SerializationException("Type not allowed in a project file: " + typeName);
+                }
+                return type;
+            }
         }
     }
 }
