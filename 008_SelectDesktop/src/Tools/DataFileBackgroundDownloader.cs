@@ -174,7 +174,7 @@ namespace SelectDesktop.Tools
 
 		/// <summary>
 		/// Blocks until every byte is fetched. When abortOnException is false, each failure is
-		/// logged and retried at once with no limit.
+		/// logged and retried after DownloadChunkInterval, with no limit.
 		/// </summary>
 		public void DoDownload(bool abortOnException)
 		{
@@ -215,6 +215,7 @@ namespace SelectDesktop.Tools
 					else
 					{
 						File.AppendAllText(_dataFolder + @"data-download-error-log.txt", string.Format("{0}: (1) {1}\n", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), ex.Message));
+						System.Threading.Thread.Sleep(Config.DownloadChunkInterval);
 					}
 				}
 			}
@@ -289,6 +290,7 @@ namespace SelectDesktop.Tools
 					else
 					{
 						File.AppendAllText(_dataFolder + @"data-download-error-log.txt", string.Format("{0}: (2) {1}\n", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), ex.Message));
+						System.Threading.Thread.Sleep(Config.DownloadChunkInterval);
 					}
 				}
 			}

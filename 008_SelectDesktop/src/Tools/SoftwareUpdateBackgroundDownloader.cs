@@ -202,6 +202,7 @@ namespace SelectDesktop.Tools
                 catch (Exception ex)
                 {
                     System.IO.File.AppendAllText(_dataFolder + "software-download-error-log.txt", string.Format("\n{0}: (2) {1}", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), ex.Message));
+                    System.Threading.Thread.Sleep(TimeSpan.FromSeconds(30));
                 }
             }
             CheckDownloadComplete();

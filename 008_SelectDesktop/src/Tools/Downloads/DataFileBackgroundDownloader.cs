@@ -276,8 +276,8 @@ namespace SelectDesktop.Tools.Downloads
 
             bool downloadDetailsInitialised = false;
 
-            // Repeats until the service answers. Errors are only logged when not aborting, so an
-            // unreachable service keeps this loop spinning with no delay.
+            // Repeats until the service answers. Errors are only logged when not aborting, and the
+            // next try waits DownloadChunkInterval, as the download loop below does.
             while ( !downloadDetailsInitialised )
             {
                 try
@@ -312,6 +312,7 @@ namespace SelectDesktop.Tools.Downloads
                     else
                     {
                         File.AppendAllText( _dataFolder + "data-download-error-log.txt", DateTime.Now.ToString( "dd/MM/yyyy HH:mm:ss" ) + ": (1) " + ex.Message + "\n" );
+                        Thread.Sleep( Config.DownloadChunkInterval );
                     }
                 }
             }
