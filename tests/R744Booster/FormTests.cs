@@ -406,13 +406,7 @@ namespace Select.Tests.R744Booster {
 		[Fact]
 		public void HybridCalculatesThePickedCompressors() {
 			// defaults: LT 20 kW at -35 °C, R744 condensing at 0 °C; R134a high stage 100 kW at 50 °C
-			var form = Open(new HybridForm());
-			Pick(form, "boxLTvariable", "listLTvariable", null);
-			Pick(form, "boxLTfixed", "listLTfixed", "ZO-X068");
-			Pick(form, "boxMTvariable", "listMTvariable", null);
-			Pick(form, "boxMTfixed", "listMTfixed", "ZB-X090");
-
-			Assert.True(Field<Control>(form, "outputGroup").Visible);
+			var form = HybridCalculated();
 			Assert.Equal("R134a", Text(form, "lb_highStageRefrigerant"));
 			Assert.Equal("4 x ZO-X068", Text(form, "lb_LtFixedSpeedCompressors"));
 			Assert.Equal(Text(form, "lb_LtAvailableCapactity"), Text(form, "lb_LtCapacity"));

@@ -16,6 +16,14 @@ namespace Select.Tests.R744SystemCore {
 		}
 
 		// The compressor's own result at the conditions: capacity, power, mass flow (kg/s).
+		/// <summary>A booster with an LT load of 10 kW at the given evaporating temperature, MT at -5 °C.</summary>
+		private static BoosterSystem LTBooster(double ltEvaporating) {
+			return new BoosterSystem(Data.GetRefrigerantByDisplayName("R744"), new BoosterSystem.InputParameters {
+				LT_RequiredEvapCapacity = 10, LT_EvaporatingTemperature = ltEvaporating, LT_EvaporatorSuperHeat = 10, MT_EvaporatingTemperature = -5,
+				ReceiverAbsPresssure = 40, GasCoolerOrCondensingPressure = 90, CoolGasOrLiquidTemperature = 35
+			});
+		}
+
 		private static double[] Own(PackItem pack, OpConditions cond) {
 			Assert.Equal(ErrorCode.NoError, pack.comp.calculate(cond, ProductClass.Compressor, false));
 			return new[] { pack.comp.getValue(Params.Capacity), pack.comp.getValue(Params.Power), pack.comp.getValue(Params.MassFlow) / 1000 };
@@ -110,11 +118,7 @@ namespace Select.Tests.R744SystemCore {
 		[Fact]
 		public void ScrollVariableLTPackRunsDownToATenthOfItsFullLoad() {
 			// BoosterMain's default LT pack: scroll, the variable model at full load and its range 10..100 %
-			var input = new BoosterSystem.InputParameters {
-				LT_RequiredEvapCapacity = 10, LT_EvaporatingTemperature = -35, LT_EvaporatorSuperHeat = 10, MT_EvaporatingTemperature = -5,
-				ReceiverAbsPresssure = 40, GasCoolerOrCondensingPressure = 90, CoolGasOrLiquidTemperature = 35
-			};
-			var booster = new BoosterSystem(Data.GetRefrigerantByDisplayName("R744"), input);
+			var booster = LTBooster(-35);
 			var variable = new PackItem(Data.Compressors.First(c => c.modelName == "ZOD-X060"), PackType.Variable, CompressorFam.Scroll);
 			var lt = new List<PackItem> { variable, null };
 
@@ -126,11 +130,7 @@ namespace Select.Tests.R744SystemCore {
 		[Fact]
 		public void ConditionOutsideEveryModelsEnvelopeGivesItsErrorCode() {
 			// the LT models run from -50 to -20 °C evaporating: at -10 °C none can take the load
-			var input = new BoosterSystem.InputParameters {
-				LT_RequiredEvapCapacity = 10, LT_EvaporatingTemperature = -10, LT_EvaporatorSuperHeat = 10, MT_EvaporatingTemperature = -5,
-				ReceiverAbsPresssure = 40, GasCoolerOrCondensingPressure = 90, CoolGasOrLiquidTemperature = 35
-			};
-			var booster = new BoosterSystem(Data.GetRefrigerantByDisplayName("R744"), input);
+			var booster = LTBooster(-10);
 			var lt = new List<PackItem> { Pack("ZOD-X060", PackType.Variable), Pack("ZO-X068", PackType.Fixed) };
 
 			Assert.Equal(ErrorCode.HighEvap, booster.calculatePackItemData(lt, booster.getLTConditions(), Side.LowTemp));
