@@ -184,6 +184,7 @@ namespace R744SystemCore
 
                                 packItem.heatRejection = packItem.maxHeatRejection;
                                 packItem.capacity = packItem.maxCapacity;
+                                packItem.dischargeTemp = packItem.maxDischTemp;
                                 packItem.speedload = packItem.comp.RequiredHzSpeed;
                                 packItem.massFlow = packItem.maxMassflow;
                                 packItem.power = packItem.comp.getValue(Params.Power);

@@ -331,6 +331,7 @@ namespace R744Booster
                                 item.capacity = item.maxCapacity;
                                 item.speedload = item.maxSpeed;
                                 item.massFlow = item.maxMassflow;
+                                item.dischargeTemp = item.maxDischTemp;
 
                                 item.power = item.comp.getValue(Params.Power);
                                 item.maxPower = item.power;
@@ -378,6 +379,7 @@ namespace R744Booster
                                 item.capacity = item.maxCapacity;
                                 item.speedload = item.maxSpeed;
                                 item.massFlow = item.maxMassflow;
+                                item.dischargeTemp = item.maxDischTemp;
 
                                 item.power = item.comp.getValue(Params.Power);
                                 item.maxPower = item.power;

@@ -50,6 +50,8 @@ namespace Select.Tests.R744SystemCore {
 			var mt = new List<PackItem> { mtVariable, null };
 			var mtCond = booster.getMTConditions();
 			Assert.Equal(ErrorCode.NoError, booster.calculatePackItemData(mt, mtCond, Side.MediumTemp));
+			// as on the LT side, the current discharge temperature starts at the full speed point
+			Assert.Equal(mtVariable.maxDischTemp, mtVariable.dischargeTemp);
 			booster.AssignSidePack(Side.MediumTemp, mt);
 			booster.calculateSide(Side.MediumTemp, mtCond);
 			booster.calculateOverAllSystem();
