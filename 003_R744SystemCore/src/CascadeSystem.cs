@@ -496,12 +496,11 @@ namespace R744SystemCore
 
                     if (variablePack.comp.capacityControl() == CapControlMethod.method101)
                     {
-                        PackItem ltSideVariablePack = getLTVariablePack();
                         // For a digital MT variable pack, a small remainder is raised to 10% of
-                        // the LT variable pack's max capacity, not the MT pack's own capacity.
-                        if (ltSideVariablePack != null && ltSideVariablePack.maxCapacity * 0.1 > req)
+                        // the pack's own max capacity.
+                        if (variablePack.maxCapacity * 0.1 > req)
                         {
-                            req = ltSideVariablePack.maxCapacity*0.1;
+                            req = variablePack.maxCapacity*0.1;
                         }
                     }
                 }
