@@ -151,6 +151,13 @@ namespace Select.Tests.Desktop {
 				Assert.Equal(int.Parse(row[1]) * double.Parse(capacity, CultureInfo.InvariantCulture), double.Parse(row[3], CultureInfo.InvariantCulture), 0.01);
 			}
 			Assert.EndsWith("," + rows.Sum(r => double.Parse(r[3], CultureInfo.InvariantCulture)).ToString("0.00", CultureInfo.InvariantCulture), Lines(csv).Single(l => l.Contains("[key.TotalPackageCapacity]")));
+
+			// a model's restriction is marked with the asterisks of its footnote's place, whatever its code
+			var restricted = pack.ModelsInPack[0];
+			restricted.RestrictionCode = 4;
+			csv = _w.SpreadsheetGenerator(conditions.CSVFormat).GeneratePackSelectionResult(pack, conditions, _w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0");
+			Assert.Equal(restricted.Name + "*", Cells(Lines(csv).Single(l => l.StartsWith(restricted.Name)))[0]);
+			Assert.Contains("\"*[key.Restriction4_popup]\"", Lines(csv));
 		}
 	}
 }

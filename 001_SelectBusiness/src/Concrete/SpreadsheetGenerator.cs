@@ -1152,10 +1152,8 @@ namespace SelectBusiness.Concrete
                 }
                 else if (model.RestrictionCode > 0)
                 {
-                    // The marker uses the restriction code itself as the asterisk count, while the
-                    // footnotes below number codes by position; they match only when the codes are
-                    // 1, 2, 3 in order.
-                    restrictionNotation = GenerateLegendIndicator(model.RestrictionCode);
+                    // The marker's asterisk count is the place of the code's footnote below.
+                    restrictionNotation = GenerateLegendIndicator(pack.GetRestrictionCodesInModel.IndexOf(model.RestrictionCode) + 1);
                 }
 
                 rowStr = model.Name + restrictionNotation;
