@@ -135,6 +135,22 @@ namespace Select.Tests.Desktop {
 			Assert.Equal(2, capacityHours.Count);
 			Assert.EndsWith("," + cost.TotalColumn.DayCapacityHours.ToString("0", CultureInfo.InvariantCulture), capacityHours[0].TrimEnd('\r'));
 			Assert.EndsWith("," + cost.TotalColumn.NightCapacityHours.ToString("0", CultureInfo.InvariantCulture), capacityHours[1].TrimEnd('\r'));
+
+			// a variable speed model's requirement, shown in Imperial units, is reported in kW
+			var v = _w.NewProject();
+			v.SelectFamilies(69, 81);
+			v.Select("ZOD-X060");
+			double requirement = _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId).Requirement.Value;
+			try {
+				_w.UserDetails.Units = MeasurementUnits.Imperial;
+				_w.UserManager.SaveUserDetails(_w.UserDetails, _w.UserId);
+				csv = _w.SpreadsheetGenerator(s.Conditions.CSVFormat).GenerateAnnualRunningCostReportCsv(cost, null, _w.ViewModelFactory.GetConditionsSettingsForCurrentProject(_w.UserId),
+					_w.VersionManager.GetDatabaseRevisionVersion(), "1.0.0.0", _w.UserDetails.Units);
+			} finally {
+				_w.UserDetails.Units = MeasurementUnits.SI;
+				_w.UserManager.SaveUserDetails(_w.UserDetails, _w.UserId);
+			}
+			Assert.Contains("[key.Requirement],\"" + requirement.ToString("0.00", CultureInfo.InvariantCulture) + " kW\"", csv);
 		}
 	}
 }

@@ -1789,9 +1789,7 @@ namespace SelectBusiness.Concrete
 
             if(conditions.BaseModel.IsVariableSpeed)
             {
-                // The requirement is converted with the Temperature parameter yet labelled kW, so
-                // a non-SI unit choice changes the number.
-                strCsv.AppendLine($"[key.Requirement]{CsvDelimiter}\"{(UnitConversions.ConvertToSI(conditions.Requirement.GetValueOrDefault(), Params.Temperature, units).ToRoundedString(2))} kW\"");
+                strCsv.AppendLine($"[key.Requirement]{CsvDelimiter}\"{(UnitConversions.ConvertToSI(conditions.Requirement.GetValueOrDefault(), Params.Capacity, units).ToRoundedString(2))} kW\"");
             }
 
             strCsv.AppendLine($"[key.EvaporatingTemperature]{CsvDelimiter}\"{UnitConversions.ConvertToSI(conditions.EvaporatingTemp.GetValueOrDefault(), Params.Temperature, units).ToRoundedString(2)} °C\"");
