@@ -34,7 +34,7 @@ namespace R744Booster
             this.panel1.Dock = DockStyle.Fill;
             this.panel1.AutoScroll = true;
 
-            foreach (Control c in this.Controls)
+            foreach (Control c in new ArrayList(this.Controls))
             {
                 if (c.Name != menuStrip2.Name && c.Name != panel1.Name)
                 {

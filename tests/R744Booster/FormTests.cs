@@ -314,6 +314,10 @@ namespace Select.Tests.R744Booster {
 			Assert.EndsWith(" x MTC-X150", Text(form, "lb_MtFixedSpeedCompressors"));
 			Assert.Equal(Number(form, "lb_SystemCop"), withoutPC, 0.01);
 			Assert.InRange(improvement - (withPC / Number(form, "lb_SystemCop") - 1) * 100, -1, 1);
+
+			// fixLayout moves every other top-level control into the scrolling panel below the menu
+			form.fixLayout();
+			Assert.Equal(2, form.Controls.Count);
 			form.Close();
 		}
 
