@@ -1138,7 +1138,8 @@ namespace SelectBusiness.Concrete
 
             double totalCapacity = 0;
             string extraColumns = "";
-            int restrictionCount = pack.GetRestrictionCodesInModel.Count;
+            List<int> restrictionCodes = pack.GetRestrictionCodesInModel;
+            int restrictionCount = restrictionCodes.Count;
             string restrictionNotation = string.Empty;
             // Unofficial models are marked with one asterisk more than the number of restriction
             // codes, so their marker follows the restriction footnotes.
@@ -1153,7 +1154,7 @@ namespace SelectBusiness.Concrete
                 else if (model.RestrictionCode > 0)
                 {
                     // The marker's asterisk count is the place of the code's footnote below.
-                    restrictionNotation = GenerateLegendIndicator(pack.GetRestrictionCodesInModel.IndexOf(model.RestrictionCode) + 1);
+                    restrictionNotation = GenerateLegendIndicator(restrictionCodes.IndexOf(model.RestrictionCode) + 1);
                 }
 
                 rowStr = model.Name + restrictionNotation;
@@ -1228,7 +1229,7 @@ namespace SelectBusiness.Concrete
 
             sb.AppendLine();
             restrictionNotation = GenerateLegendIndicator(1);
-            foreach (var code in pack.GetRestrictionCodesInModel)
+            foreach (var code in restrictionCodes)
             {
                 sb.AppendLine($"\"{restrictionNotation}[key.Restriction{code}_popup]\"");
                 restrictionNotation = GenerateLegendIndicator(restrictionNotation.Length + 1);
